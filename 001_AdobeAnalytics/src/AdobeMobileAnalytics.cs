@@ -281,7 +281,7 @@ namespace AdobeAnalytics
             mAdobeAnalytics.TrackAction(AdobeConstants.ACTION_CONFIRM_PRIVACY_NOTICE, context);
 
             // 通知同意確認
-            SetPrivacyState(privacyNotice.Marketing ? PrivacyStatus.OPTIN : PrivacyStatus.OUT);
+            SetPrivacyState(privacyNotice.Marketing ? PrivacyStatus.OptIn : PrivacyStatus.OptOut);
         }
 
         // ガイドの表示

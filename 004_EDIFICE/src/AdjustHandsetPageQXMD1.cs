@@ -1,5 +1,5 @@
-using DORDARIO_Lib;
-using DORDARIO_UI_Kit;
+using CASIO_Lib;
+using CASIO_UI_Kit;
 using EDIFICE.Resx;
 using Xamarin.Forms;
 
@@ -37,7 +37,7 @@ namespace EDIFICE
             // Usable width is the content width less a 15 margin on each side, e.g. 375 wide gives
             // 345.
             double width = App.Model.Navigation.ContentsArea.Width - 15d - 15d;
-            DordarioTheme theme = App.Model.AppTheme();
+            CasioTheme theme = App.Model.AppTheme();
 
             mWatchView = new WatchViewQXMD1(WatchView.WatchMode.AdjustHand);
             AbsoluteLayout.SetLayoutFlags(mWatchView, AbsoluteLayoutFlags.XProportional);
@@ -46,7 +46,7 @@ namespace EDIFICE
             var y1 = aReferenceY - mWatchView.BODY_HEIGHT / 2;
             AbsoluteLayout.SetLayoutBounds(mWatchView, new Rectangle(0.5, y1, AbsoluteLayout.AutoSize, AbsoluteLayout.AutoSize));
 
-            mGuideImage = new DordarioImage()
+            mGuideImage = new CasioImage()
             {
                 WidthRequest = 120d,
                 HeightRequest = 260d,
@@ -58,7 +58,7 @@ namespace EDIFICE
             var y2 = aReferenceY - 130;
             AbsoluteLayout.SetLayoutBounds(mGuideImage, new Rectangle(0.5, y2, AbsoluteLayout.AutoSize, AbsoluteLayout.AutoSize));
 
-            var touch1 = new DordarioImageButton()
+            var touch1 = new CasioImageButton()
             {
                 AutomationId = "ATButton_Touch1",
                 VerticalOptions = LayoutOptions.Center,
@@ -68,7 +68,7 @@ namespace EDIFICE
             };
             touch1.Clicked += Touch1Icon_Clicked;
 
-            var touch2 = new DordarioImageButton()
+            var touch2 = new CasioImageButton()
             {
                 AutomationId = "ATButton_Touch2",
                 VerticalOptions = LayoutOptions.Center,
@@ -94,7 +94,7 @@ namespace EDIFICE
             var y3 = aReferenceY - 128 - 42;
             AbsoluteLayout.SetLayoutBounds(mTouchUpper, new Rectangle(0.5, y3 , AbsoluteLayout.AutoSize, AbsoluteLayout.AutoSize));
 
-            var touch3 = new DordarioImageButton()
+            var touch3 = new CasioImageButton()
             {
                 AutomationId = "ATButton_Touch3",
                 VerticalOptions = LayoutOptions.Center,
@@ -104,7 +104,7 @@ namespace EDIFICE
             };
             touch3.Clicked += Touch3Icon_Clicked;
 
-            var touch4 = new DordarioImageButton()
+            var touch4 = new CasioImageButton()
             {
                 AutomationId = "ATButton_Touch4",
                 VerticalOptions = LayoutOptions.Center,
@@ -130,7 +130,7 @@ namespace EDIFICE
             var y4 = aReferenceY + 128;
             AbsoluteLayout.SetLayoutBounds(mTouchLower, new Rectangle(0.5, y4, AbsoluteLayout.AutoSize, AbsoluteLayout.AutoSize));
 
-            mBackButton = new DordarioImageButton()
+            mBackButton = new CasioImageButton()
             {
                 AutomationId = "ATButton_Back",
                 VerticalOptions = LayoutOptions.Center,
@@ -143,7 +143,7 @@ namespace EDIFICE
             mBackButton.Down += BackButton_Down;
             mBackButton.Clicked += BackForeButton_Up;
 
-            mForeButton = new DordarioImageButton()
+            mForeButton = new CasioImageButton()
             {
                 AutomationId = "ATButton_Fore",
                 VerticalOptions = LayoutOptions.Center,
@@ -174,7 +174,7 @@ namespace EDIFICE
             var height = 213d;
             AbsoluteLayout.SetLayoutBounds(mBackFore, new Rectangle(0.5, 1, 1, height ));
 
-            mMessageLabel = new DordarioLabel()
+            mMessageLabel = new CasioLabel()
             {
                 AutomationId = "ATLabel_Message",
                 FontSize = 12,
@@ -187,7 +187,7 @@ namespace EDIFICE
                 new Rectangle(15d, 45d, width, AbsoluteLayout.AutoSize)
             );
 
-            mDescriptionLabel = new DordarioLabel()
+            mDescriptionLabel = new CasioLabel()
             {
                 AutomationId = "ATLabel_Description",
                 FontSize = 12,
@@ -203,7 +203,7 @@ namespace EDIFICE
                 new Rectangle(15d, 1, width, 151)
             );
 
-            mSendButton = new DordarioButton()
+            mSendButton = new CasioButton()
             {
                 AutomationId = "ATButton_Send",
                 Style = SettingsStyle.SettingButtonStyle(),

@@ -1,5 +1,5 @@
 using System;
-using DORDARIO_UI_Kit;
+using CASIO_UI_Kit;
 using EDIFICE;
 using Realms;
 using Xamarin.Forms;
@@ -10,7 +10,7 @@ namespace EDIFICE
 	/// This is a dimmed full-screen overlay with a close control and a white popup holding a
 	/// description and two buttons.
 	/// </summary>
-	public class AlertOverlay : DordarioPopupBase
+	public class AlertOverlay : CasioPopupBase
 	{
 		private double mWidth;
 		private double mHeight;
@@ -23,7 +23,7 @@ namespace EDIFICE
 		private TapGestureRecognizer mTapRecognizer;
 		private bool mTapped;
 
-		public DordarioLabel LabelDescription { get; set; }
+		public CasioLabel LabelDescription { get; set; }
 
 		public string Description {
 			set {
@@ -55,7 +55,7 @@ namespace EDIFICE
 
 		public void LayoutContent(double aWidth, double aHeight)
 		{
-			IDordarioTheme theme = App.Model.AppTheme();
+			ICasioTheme theme = App.Model.AppTheme();
 			IDependencyUtils dependencyUtils = DependencyService.Get<IDependencyUtils>();
 
 			mWidth = aWidth;
@@ -72,7 +72,7 @@ namespace EDIFICE
 			AbsoluteLayout.SetLayoutBounds(mLayout, new Rectangle(0, TopMargin(), mWidth, mHeight));
 
 			// 閉じるのボタン画像
-			DordarioImage imgCloseButton = new DordarioImage { Source = "cmn_btn_close" };
+			CasioImage imgCloseButton = new CasioImage { Source = "cmn_btn_close" };
 			AbsoluteLayout.SetLayoutFlags(imgCloseButton, AbsoluteLayoutFlags.None);
 			AbsoluteLayout.SetLayoutBounds(imgCloseButton, new Rectangle(15, 15, 16, 16));
 			mLayout.Children.Add(imgCloseButton);
@@ -114,11 +114,11 @@ namespace EDIFICE
 
 		public virtual void PopupLayout(AbsoluteLayout aPanel)
 		{
-			IDordarioTheme theme = App.Model.AppTheme();
+			ICasioTheme theme = App.Model.AppTheme();
 			IDependencyUtils dependencyUtils = DependencyService.Get<IDependencyUtils>();
 			double contentsWd = PopupWidth - 25 - 25;
 
-			LabelDescription = new DordarioLabel
+			LabelDescription = new CasioLabel
 			{ 
 				AutomationId = "ATLabel_Description",
 				Text = mDescriptionText,
@@ -198,18 +198,18 @@ namespace EDIFICE
 
 		private double TopMargin()
 		{
-			return DordarioNavigationPage.ContentsAreaMargin.Top + DordarioViewConstants.STATUS_BAR_HEIGHT;
+			return CasioNavigationPage.ContentsAreaMargin.Top + CasioViewConstants.STATUS_BAR_HEIGHT;
 		}
 
-		private class SimpleButton : DordarioCompoundControl
+		private class SimpleButton : CasioCompoundControl
 		{
-			private DordarioLabel ButtonLabel;
+			private CasioLabel ButtonLabel;
 
 			public SimpleButton(string aText, Color aTextColor, string aAutoID)
 			{
-				DordarioTheme theme = (DordarioTheme)App.Model.AppTheme();
+				CasioTheme theme = (CasioTheme)App.Model.AppTheme();
 
-				Children.Add(ButtonLabel = new DordarioLabel
+				Children.Add(ButtonLabel = new CasioLabel
 				{
 					AutomationId = "ATLabel_" + aAutoID,
 					FontSize = 12,

@@ -1,5 +1,5 @@
-using DORDARIO_Lib;
-using DORDARIO_UI_Kit;
+using CASIO_Lib;
+using CASIO_UI_Kit;
 using Xamarin.Forms;
 
 namespace EDIFICE
@@ -17,8 +17,8 @@ namespace EDIFICE
 		private const string ANIMATION_HANDLE = "ANIMATION_CONNECT_VIEW";
 		private const uint ANIM_MAX_TIME = 1500;
 
-		private DordarioImage mConnect;
-		private DordarioAnimatableImage mPopLine;
+		private CasioImage mConnect;
+		private CasioAnimatableImage mPopLine;
 
 		protected AnimConnectGuideView(double aWidth, double aHeight)
 		{
@@ -54,13 +54,13 @@ namespace EDIFICE
 		protected virtual void Initialize()
 		{
 			// 丸の部分.
-			mConnect = new DordarioImage { Source = "cmn_figure_attention_connect" };
+			mConnect = new CasioImage { Source = "cmn_figure_attention_connect" };
 			SetLayoutFlags(mConnect, AbsoluteLayoutFlags.XProportional);
 			SetLayoutBounds(mConnect, new Rectangle(0.5, 0, TARGET_SIZE, TARGET_SIZE));
 			Children.Add(mConnect);
 
 			// 点線の部分.
-			mPopLine = new DordarioAnimatableImage(POPLINE_WIDTH, POPLINE_HEIGHT) { Source = "cmn_figure_attention_disconnect" };
+			mPopLine = new CasioAnimatableImage(POPLINE_WIDTH, POPLINE_HEIGHT) { Source = "cmn_figure_attention_disconnect" };
 			SetLayoutFlags(mPopLine, AbsoluteLayoutFlags.XProportional);
 			// The line starts at the circle's vertical centre, raised by half its width: 27.5 - 2
 			// = 25.5.

@@ -1,4 +1,4 @@
-using DORDARIO_UI_Kit;
+using CASIO_UI_Kit;
 using EDIFICE.Resx;
 using Xamarin.Forms;
 
@@ -6,8 +6,8 @@ namespace EDIFICE
 {
     internal sealed class AnimConnectGuideViewQXMD1 : AnimConnectGuideView
     {
-        private DordarioImage mConnect;
-        private DordarioAnimatableImage mPopLine;
+        private CasioImage mConnect;
+        private CasioAnimatableImage mPopLine;
 
         private const double BALLOON_WIDTH  = 55d;
         private const double BALLOON_HEIGHT = 55d;
@@ -30,13 +30,13 @@ namespace EDIFICE
 
         protected override void Initialize()
         {
-            DordarioTheme theme = App.Model.AppTheme();
+            CasioTheme theme = App.Model.AppTheme();
             // 5.5 plus the 11 offset gives 16.5; a Y of -27.5 is half the balloon height, so the
             // balloon centres on the top edge.
             mBalloonX = 5.5 + mOffsetX;
             mBalloonY = -27.5;
 
-            mConnect = new DordarioImage()
+            mConnect = new CasioImage()
             {
                 Source = "cmn_figure_attention_connect"
             };
@@ -44,7 +44,7 @@ namespace EDIFICE
             AbsoluteLayout.SetLayoutBounds(mConnect, new Rectangle( mBalloonX, mBalloonY, BALLOON_WIDTH, BALLOON_HEIGHT));
             Children.Add(mConnect);
 
-            mPopLine = new DordarioAnimatableImage(POPLINE_WIDTH, POPLINE_HEIGHT)
+            mPopLine = new CasioAnimatableImage(POPLINE_WIDTH, POPLINE_HEIGHT)
             {
                 Source = "cmn_figure_attention_disconnect",
             };

@@ -1,5 +1,5 @@
 using Xamarin.Forms;
-using DORDARIO_UI_Kit;
+using CASIO_UI_Kit;
 
 namespace EDIFICE
 {
@@ -16,7 +16,7 @@ namespace EDIFICE
 		private double mImageHeight = 126;
 		private double mAnimationTime;
 
-		private DordarioImage[] mImage = new DordarioImage[IMAGE_NUM];
+		private CasioImage[] mImage = new CasioImage[IMAGE_NUM];
 
 		public AnimLoadingView(string aImageName, double aImageWidth, double aImageHeight)
 		{
@@ -29,7 +29,7 @@ namespace EDIFICE
 			// 画像.
 			for (int index = 0; index < IMAGE_NUM; index++)
 			{
-				mImage[index] = new DordarioImage
+				mImage[index] = new CasioImage
 				{
 					Source = aImageName,
 					Rotation = ROTATION_ANGLE * index,

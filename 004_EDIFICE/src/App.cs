@@ -1,13 +1,13 @@
 using System;
-using DordarioEventLogger;
-using DORDARIO_UI_Kit;
+using CasioEventLogger;
+using CASIO_UI_Kit;
 using EDIFICE;
 using Xamarin.Forms;
 using System.Threading.Tasks;
 
 namespace EDIFICE
 {
-	public class App : Application, IDordarioUIKit
+	public class App : Application, ICasioUIKit
 	{
 		public static double __ScreenWidth { get; set; }
 			
@@ -27,7 +27,7 @@ namespace EDIFICE
 		public static bool ProcessDigitalAttentionNextConnected { get; set; }
 
 		private AppModel mModel;
-		private IDordarioTheme mTheme;
+		private ICasioTheme mTheme;
 
 
 		public static AppModel Model { 
@@ -50,10 +50,10 @@ namespace EDIFICE
 
 			PrepareWorldtimeSelectedMarker();
 
-			DordarioEventLog logEntry = 
-				new DordarioEventLog { Source = "EDIFICE App", Target = "none" };
+			CasioEventLog logEntry = 
+				new CasioEventLog { Source = "EDIFICE App", Target = "none" };
 			logEntry.Info["act"] = "ctor.";
-			DordarioEventLoggerUtil.GetLogger().AddEventLog(logEntry);
+			CasioEventLoggerUtil.GetLogger().AddEventLog(logEntry);
 		}
 
 		protected override void OnStart()
@@ -71,9 +71,9 @@ namespace EDIFICE
 		
 		}
 
-		public IDordarioTheme GetTheme()
+		public ICasioTheme GetTheme()
 		{
-			IDordarioTheme currentTheme = null;
+			ICasioTheme currentTheme = null;
 
 			if (mModel != null) {
 				currentTheme = mModel.AppTheme();
@@ -83,13 +83,13 @@ namespace EDIFICE
 			return currentTheme == null ? mTheme: currentTheme;
 		}
 
-		public DordarioContentPage CreateInstance(string aClassName)
+		public CasioContentPage CreateInstance(string aClassName)
 		{
 			var myType = Type.GetType(aClassName);
 
 			// The name must be one that Type.GetType can resolve, and the type must derive from
-			// DordarioContentPage.
-			return (DordarioContentPage) Activator.CreateInstance(myType);
+			// CasioContentPage.
+			return (CasioContentPage) Activator.CreateInstance(myType);
 		}
 
 		public static void UpdateScreenType()

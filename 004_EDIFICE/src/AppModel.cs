@@ -73,7 +73,7 @@ namespace EDIFICE
         }
         private CasioNavigationPage mNavigation;
 
-        private GarrezoAppPage CurrentPage
+        private GshockAppPage CurrentPage
         {
             get
             {
@@ -84,7 +84,7 @@ namespace EDIFICE
                 else
                 {
                     // The last index is the top of the stack.
-                    return Navigation.PageAt(Navigation.CountPages - 1) as GarrezoAppPage;
+                    return Navigation.PageAt(Navigation.CountPages - 1) as GshockAppPage;
                 }
             }
         }
@@ -1610,7 +1610,7 @@ namespace EDIFICE
             Log.Debug(string.Empty, $"ConnectingPage.GoToHomePageAfterConnected| KindOfConnection={aKindOfConnection}");
 
 
-            GarrezoAppPage topPage = CurrentPage;
+            GshockAppPage topPage = CurrentPage;
             if (topPage is HomePage)
             {
                 Log.Debug(string.Empty, $"ConnectingPage.GoToHomePageAfterConnected 1");
@@ -1769,7 +1769,7 @@ namespace EDIFICE
                     break;
                 case ConnectionState.CONNECTED:
                     {
-                        GarrezoAppPage topPage = null;
+                        GshockAppPage topPage = null;
 
                         Action doAfterAppeared = delegate { };
 
@@ -1895,11 +1895,11 @@ namespace EDIFICE
             // With any registered watch the target is the home page, otherwise model selection.
             var pageType = mBLEManager.RegisteredWatches.Count > 0 ? typeof(HomePage) : typeof(ModelSelectPage);
 
-            GarrezoAppPage page = FindPageRev(pageType);
+            GshockAppPage page = FindPageRev(pageType);
 
             // If the target is not in the stack, the first page is rebuilt from the connection
             // state.
-            if (page == default(GarrezoAppPage))
+            if (page == default(GshockAppPage))
             {
                 GoToFirstPage();
             }
@@ -1959,7 +1959,7 @@ namespace EDIFICE
         /// <summary>Find Page in current navigator List</summary>
         /// <param name="typeOfPage">Page type.</param>
         /// <returns>Page object. If not found then null</returns>
-        public GarrezoAppPage FindPage(Type typeOfPage)
+        public GshockAppPage FindPage(Type typeOfPage)
         {
 
             // Searches from the top of the stack down. Only strict subclasses of typeOfPage match,
@@ -1969,7 +1969,7 @@ namespace EDIFICE
                 var checkPage = Navigation.PageAt(i);
                 if(checkPage.GetType().GetTypeInfo().IsSubclassOf(typeOfPage))
                 {
-                    return (GarrezoAppPage)(checkPage as GarrezoAppPage);
+                    return (GshockAppPage)(checkPage as GshockAppPage);
                 }
             }
             return null;
@@ -1978,7 +1978,7 @@ namespace EDIFICE
         /// <summary>Find Page in current navigator List.Search from first page</summary>
         /// <param name="typeOfPage">Page type.</param>
         /// <returns>Page object. If not found then null</returns>
-        public GarrezoAppPage FindPageRev(Type typeOfPage)
+        public GshockAppPage FindPageRev(Type typeOfPage)
         {
             // Searches from the bottom up and matches the exact type or a subclass.
             for (int page = 0; page < Navigation.CountPages; page++)
@@ -1988,7 +1988,7 @@ namespace EDIFICE
                 bool isParentType = checkPage.GetType().GetTypeInfo().IsSubclassOf(typeOfPage);
                 if (isTypeEqual || isParentType)
                 {
-                    return (GarrezoAppPage)(checkPage as GarrezoAppPage);
+                    return (GshockAppPage)(checkPage as GshockAppPage);
                 }
 
             }

@@ -1,11 +1,11 @@
-using DORDARIO_Lib;
+using CASIO_Lib;
 using EDIFICE.Resx;
 
 namespace EDIFICE
 {
     internal class BtOnGuidancePageQXMD1 : BtOnGuidancePage
     {
-        public BtOnGuidancePageQXMD1(DORDARIO_Lib.IWatch aWatch) : base(aWatch)
+        public BtOnGuidancePageQXMD1(CASIO_Lib.IWatch aWatch) : base(aWatch)
         {
         }
 

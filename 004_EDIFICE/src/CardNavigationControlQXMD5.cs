@@ -35,7 +35,7 @@ namespace EDIFICE
         double mWidth;
         double mHeight;
 
-        public CardNavigationControlQXMD5(GarrezoAppPage owner, IWatchProvider watchProvider, string backgroundImage, IList<CardItem> cardItems, uint defaultItemIndex = 0) : base(owner, watchProvider, backgroundImage, cardItems, defaultItemIndex)
+        public CardNavigationControlQXMD5(GshockAppPage owner, IWatchProvider watchProvider, string backgroundImage, IList<CardItem> cardItems, uint defaultItemIndex = 0) : base(owner, watchProvider, backgroundImage, cardItems, defaultItemIndex)
         {
         }
 

@@ -5,8 +5,8 @@ namespace EDIFICE
 
     using Xamarin.Forms;
 
-    using DORDARIO_UI_Kit;
-    using DORDARIO_Lib;
+    using CASIO_UI_Kit;
+    using CASIO_Lib;
 
     internal class CardNavigationControlQXR500: CardNavigationControl
     {
@@ -26,7 +26,7 @@ namespace EDIFICE
         private double mWidth;
         private double mHeight;
 
-        public CardNavigationControlQXR500(GarrezoAppPage owner, IWatchProvider watchProvider, string backgroundImage, IList<CardItem> cardItems, uint defaultItemIndex = 0) : base(owner, watchProvider, backgroundImage, cardItems, defaultItemIndex)
+        public CardNavigationControlQXR500(GshockAppPage owner, IWatchProvider watchProvider, string backgroundImage, IList<CardItem> cardItems, uint defaultItemIndex = 0) : base(owner, watchProvider, backgroundImage, cardItems, defaultItemIndex)
         {
         }
 
@@ -41,14 +41,14 @@ namespace EDIFICE
             };
             Children.Add(TabBorder);
 
-            TabFocusBg = new DordarioGradientView
+            TabFocusBg = new CasioGradientView
             {
                 BackgroundColor = Color.Transparent,
                 Opacity = 0.2,
                 InputTransparent = true,
                 GradientStartColor = Color.FromHex("#3471ef"),
                 GradientEndColor = Color.FromRgba(0, 0, 0, 0),
-                GradientDirection = DordarioGradientView.Direction.ToTop,
+                GradientDirection = CasioGradientView.Direction.ToTop,
             };
             Children.Add(TabFocusBg);
 
@@ -69,12 +69,12 @@ namespace EDIFICE
                     throw new ArgumentException("Tab title must not be empty");
                 }
 
-                var label = new DordarioLabel
+                var label = new CasioLabel
                 {
                     AutomationId = $"ATLabel_Tab{index}",
                     BackgroundColor = Color.Transparent,
                     Text = cardItem.TabTitle,
-                    DesignFont = DordarioLabel.HELVETICA_NEUE_BOLD,
+                    DesignFont = CasioLabel.HELVETICA_NEUE_BOLD,
                     VerticalTextAlignment = TextAlignment.Center,
                     HorizontalTextAlignment = TextAlignment.Center,
                     FontSize = TAB_TEXT_SIZE,
@@ -228,7 +228,7 @@ namespace EDIFICE
             {
                 for (int i = 0; i < Tabs.Count; i++)
                 {
-                    DordarioLabel tab = Tabs[i] as DordarioLabel;
+                    CasioLabel tab = Tabs[i] as CasioLabel;
                     if (tab != null)
                     {
                         Color unfocusColor, focusColor;
@@ -625,7 +625,7 @@ namespace EDIFICE
             // focused tab
             {
                 CardItem card = CardItems[(int)CardIndex];
-                DordarioLabel tab = Tabs[(int)CardIndex] as DordarioLabel;
+                CasioLabel tab = Tabs[(int)CardIndex] as CasioLabel;
                 tab.TextColor = FOCUS_COLOR;
                 tab.Opacity = 1.0;
 
@@ -640,7 +640,7 @@ namespace EDIFICE
                 for (int index = (int)CardIndex - 1; index >= 0; index--)
                 {
                     CardItem card = CardItems[index];
-                    DordarioLabel tab = Tabs[index] as DordarioLabel;
+                    CasioLabel tab = Tabs[index] as CasioLabel;
                     tab.TextColor = UNFOCUS_COLOR;
 
                     double tabWidth = card.TabTitleWidth + TAB_TAP_MARGIN * 2;
@@ -660,7 +660,7 @@ namespace EDIFICE
                 for (int index = (int)CardIndex + 1; index < CardItems.Count; index++)
                 {
                     CardItem card = CardItems[index];
-                    DordarioLabel tab = Tabs[index] as DordarioLabel;
+                    CasioLabel tab = Tabs[index] as CasioLabel;
                     tab.TextColor = UNFOCUS_COLOR;
 
                     double tabWidth = card.TabTitleWidth + TAB_TAP_MARGIN * 2;

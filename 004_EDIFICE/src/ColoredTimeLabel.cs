@@ -1,6 +1,6 @@
 using System;
 using Xamarin.Forms;
-using DORDARIO_UI_Kit;
+using CASIO_UI_Kit;
 
 namespace EDIFICE
 {
@@ -9,8 +9,8 @@ namespace EDIFICE
     /// </summary>
     public class ColoredTimeLabel : AbsoluteLayout
     {
-        private DordarioLabel HeadLabel { get; set; }
-        private DordarioLabel TailLabel { get; set; }
+        private CasioLabel HeadLabel { get; set; }
+        private CasioLabel TailLabel { get; set; }
 
         private TimeSpan mTime = TimeSpan.Zero;
         public TimeSpan Time
@@ -64,15 +64,15 @@ namespace EDIFICE
         }
         public ColoredTimeLabel() : base()
         {
-            HeadLabel = new DordarioLabel()
+            HeadLabel = new CasioLabel()
             {
-                DesignFont = DordarioLabel.HELVETICA_NEUE_REGULAR,
+                DesignFont = CasioLabel.HELVETICA_NEUE_REGULAR,
                 FontSize = 12,
                 TextColor = Color.FromHex("#284d99")
             };
-            TailLabel = new DordarioLabel()
+            TailLabel = new CasioLabel()
             {
-                DesignFont = DordarioLabel.HELVETICA_NEUE_REGULAR,
+                DesignFont = CasioLabel.HELVETICA_NEUE_REGULAR,
                 FontSize = 12,
                 TextColor = Color.White
             };

@@ -1,6 +1,6 @@
 using System;
-using DORDARIO_UI_Kit;
-using DordarioEventLogger;
+using CASIO_UI_Kit;
+using CasioEventLogger;
 using EDIFICE.Resx;
 using Xamarin.Forms;
 
@@ -11,17 +11,17 @@ namespace EDIFICE
     /// area. Subclasses must supply the watch image and may change the frame size, texts, popup
     /// content and extra layout.
     /// </summary>
-    internal abstract class ConnectionGuidanceDialog : AbsoluteLayout, IDordarioOverlay
+    internal abstract class ConnectionGuidanceDialog : AbsoluteLayout, ICasioOverlay
     {
-        private DordarioNavigationPage mNavigation;
-        private DordarioImage mCloseImage;
-        private DordarioButton mCloseButton;
+        private CasioNavigationPage mNavigation;
+        private CasioImage mCloseImage;
+        private CasioButton mCloseButton;
         private RelativeLayout mPopupLayout;
-        private DordarioShapeView mFrame;
-        private DordarioLabel mMessageLabel;
-        private DordarioImage mWatchImage;
-        private DordarioLabel mConnectionGuidanceCaption;
-        private DordarioLabel mConnectionGuidanceLabel;
+        private CasioShapeView mFrame;
+        private CasioLabel mMessageLabel;
+        private CasioImage mWatchImage;
+        private CasioLabel mConnectionGuidanceCaption;
+        private CasioLabel mConnectionGuidanceLabel;
 
         internal delegate void CloseButtonClickedHandler(ConnectionGuidanceDialog sender);
 
@@ -44,10 +44,10 @@ namespace EDIFICE
         {
             BackgroundColor = Color.Black;
 
-            mCloseImage = new DordarioImage() { Source = "cmn_btn_close" };
+            mCloseImage = new CasioImage() { Source = "cmn_btn_close" };
             Children.Add(mCloseImage);
 
-            mCloseButton = new DordarioButton() { AutomationId = "ATButton_close", BackgroundColor = Color.Transparent };
+            mCloseButton = new CasioButton() { AutomationId = "ATButton_close", BackgroundColor = Color.Transparent };
             mCloseButton.Clicked += MCloseButton_Clicked;
             Children.Add(mCloseButton);
 
@@ -62,11 +62,11 @@ namespace EDIFICE
 
         protected virtual void PopupContent(RelativeLayout aPopupLayout)
         {
-            DordarioTheme theme = App.Model.AppTheme();
+            CasioTheme theme = App.Model.AppTheme();
 
-            mFrame = new DordarioShapeView()
+            mFrame = new CasioShapeView()
             {
-                Shape = DordarioShapeView.ShapeType.RoundRectangle,
+                Shape = CasioShapeView.ShapeType.RoundRectangle,
                 BorderWidth = 1.0,
                 BorderRadius = 0,
                 CornerRadius = 0,
@@ -83,7 +83,7 @@ namespace EDIFICE
             // The 25-unit side insets give 50 in all, so a 270-wide frame leaves 220 for the text.
             double labelWidth = FrameSize.Width - 50.0;
 
-            mMessageLabel = new DordarioLabel()
+            mMessageLabel = new CasioLabel()
             {
                 AutomationId = "ATLabel_message",
                 HorizontalTextAlignment = TextAlignment.Start,
@@ -107,7 +107,7 @@ namespace EDIFICE
                 Constraint.Constant(labelHeight)
             );
 
-            mWatchImage = new DordarioImage()
+            mWatchImage = new CasioImage()
             {
                 AutomationId = "ATImage_watch",
                 Source = WatchImageSource,
@@ -120,7 +120,7 @@ namespace EDIFICE
                 null
             );
 
-            mConnectionGuidanceLabel = new DordarioLabel()
+            mConnectionGuidanceLabel = new CasioLabel()
             {
                 AutomationId = "ATLabel_guidance",
                 HorizontalTextAlignment = TextAlignment.Start,
@@ -144,11 +144,11 @@ namespace EDIFICE
                 Constraint.Constant(connectionGuidanceHeight)
             );
 
-            mConnectionGuidanceCaption = new DordarioLabel()
+            mConnectionGuidanceCaption = new CasioLabel()
             {
                 AutomationId = "ATLabel_caption",
                 Text = ConnectionGuidanceHoldSecond,
-                DesignFont = DordarioLabel.HIRA_KAKU_PRO_N_W6,
+                DesignFont = CasioLabel.HIRA_KAKU_PRO_N_W6,
                 FontSize = 13,
                 TextColor = theme.GetTextColor(AppTheme.COLOR_GUIDE_POP_TEXT),
                 HorizontalTextAlignment = TextAlignment.Start,
@@ -173,10 +173,10 @@ namespace EDIFICE
                 return;
             }
 
-            Thickness margin = DordarioNavigationPage.ContentsAreaMargin;
+            Thickness margin = CasioNavigationPage.ContentsAreaMargin;
             // The usable area leaves out the navigation margins and the status bar, and the frame
             // and close icon are placed inside it.
-            Rectangle actualArea = new Rectangle(margin.Left, margin.Top + DordarioViewConstants.STATUS_BAR_HEIGHT, width - margin.HorizontalThickness, height - margin.VerticalThickness - DordarioViewConstants.STATUS_BAR_HEIGHT);
+            Rectangle actualArea = new Rectangle(margin.Left, margin.Top + CasioViewConstants.STATUS_BAR_HEIGHT, width - margin.HorizontalThickness, height - margin.VerticalThickness - CasioViewConstants.STATUS_BAR_HEIGHT);
 
             Rectangle closeImgRect = new Rectangle(actualArea.Left + 15, actualArea.Top + 14, 16, 16);
             AbsoluteLayout.SetLayoutBounds(mCloseImage, closeImgRect);
@@ -218,9 +218,9 @@ namespace EDIFICE
             }
         }
 
-        // MARK: - IDordarioOverlay
+        // MARK: - ICasioOverlay
 
-        public void Show(DordarioNavigationPage aNavigation, AbsoluteLayout aParent)
+        public void Show(CasioNavigationPage aNavigation, AbsoluteLayout aParent)
         {
             mNavigation = aNavigation;
             // The proportional size of 1x1 makes the overlay fill the parent.

@@ -1,4 +1,4 @@
-using DORDARIO_UI_Kit;
+using CASIO_UI_Kit;
 using Xamarin.Forms;
 using EDIFICE.Resx;
 
@@ -22,13 +22,13 @@ namespace EDIFICE
 
         // MARK: - Properties
 
-        private DordarioShapeView mFrame;
-        private DordarioLabel mMessageLabel;
+        private CasioShapeView mFrame;
+        private CasioLabel mMessageLabel;
 
         // MARK: - UIImageView
 
-        private DordarioImage mWatchImage;
-        private DordarioBalloonView mBalloonView;
+        private CasioImage mWatchImage;
+        private CasioBalloonView mBalloonView;
 
         // MARK: - Constructor
 
@@ -42,9 +42,9 @@ namespace EDIFICE
         {
             var theme = App.Model.AppTheme();
 
-            mFrame = new DordarioShapeView()
+            mFrame = new CasioShapeView()
             {
-                Shape = DordarioShapeView.ShapeType.Rect,
+                Shape = CasioShapeView.ShapeType.Rect,
                 BorderWidth = 1,
                 BorderRadius = 0.0f,
                 CornerRadius = 0.0f,
@@ -57,7 +57,7 @@ namespace EDIFICE
                 Constraint.RelativeToParent(p => p.Width),
                 Constraint.RelativeToParent(p => p.Height));
 
-            mBalloonView = new DordarioBalloonView()
+            mBalloonView = new CasioBalloonView()
             {
                 TitleAutomationID = "ATLabel_guidance",
                 MessageAutomationID = "ATLabel_caption",
@@ -78,7 +78,7 @@ namespace EDIFICE
                 Constraint.Constant(balloonWidth),
                 Constraint.Constant(balloonHeight));
 
-            mWatchImage = new DordarioImage()
+            mWatchImage = new CasioImage()
             {
                 AutomationId = "ATImage_watch",
                 Source = WatchImageSource,
@@ -93,7 +93,7 @@ namespace EDIFICE
                 Constraint.Constant(WatchSize.Width),
                 Constraint.Constant(WatchSize.Height));
 
-            mMessageLabel = new DordarioLabel()
+            mMessageLabel = new CasioLabel()
             {
                 AutomationId = "ATLabel_message",
                 HorizontalTextAlignment = TextAlignment.Start,

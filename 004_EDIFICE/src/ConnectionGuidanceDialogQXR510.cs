@@ -1,4 +1,4 @@
-using DORDARIO_UI_Kit;
+using CASIO_UI_Kit;
 using Xamarin.Forms;
 
 namespace EDIFICE
@@ -8,10 +8,10 @@ namespace EDIFICE
     /// </summary>
     class ConnectionGuidanceDialogQXR510 : ConnectionGuidanceDialog
     {
-        private DordarioShapeView mFrame;
-        private DordarioLabel mMessageLabel;
-        private DordarioImage mWatchImage;
-        private DordarioBalloonView mBalloonView;
+        private CasioShapeView mFrame;
+        private CasioLabel mMessageLabel;
+        private CasioImage mWatchImage;
+        private CasioBalloonView mBalloonView;
 
         /// <summary>
         /// Image resource name for this model's watch illustration in the dialog.
@@ -24,12 +24,12 @@ namespace EDIFICE
         // ポップアップの子を作成する
         protected override void PopupContent(RelativeLayout aPopupLayout)
         {
-            DordarioTheme theme = App.Model.AppTheme();
+            CasioTheme theme = App.Model.AppTheme();
 
             // 白背景
-            mFrame = new DordarioShapeView
+            mFrame = new CasioShapeView
             {
-                Shape = DordarioShapeView.ShapeType.RoundRectangle,
+                Shape = CasioShapeView.ShapeType.RoundRectangle,
                 BorderWidth = 1,
                 BorderRadius = 0,
                 CornerRadius = 0,
@@ -47,7 +47,7 @@ namespace EDIFICE
             double balloonHeight = 77;
 
             // タイトル吹き出しエリア
-            mBalloonView = new DordarioBalloonView
+            mBalloonView = new CasioBalloonView
             {
                 TitleAutomationID = "ATLabel_guidance",
                 MessageAutomationID = "ATLabel_caption",
@@ -65,7 +65,7 @@ namespace EDIFICE
                                      Constraint.Constant(balloonHeight));
 
             //時計画像
-            mWatchImage = new DordarioImage
+            mWatchImage = new CasioImage
             {
                 AutomationId = "ATImage_watch",
                 Source = WatchImageSource
@@ -82,8 +82,8 @@ namespace EDIFICE
 
 
             // 案内文
-            // mMessageLabelは、DordarioBalloonViewと同じ背景色にしている。
-            mMessageLabel = new DordarioLabel
+            // mMessageLabelは、CasioBalloonViewと同じ背景色にしている。
+            mMessageLabel = new CasioLabel
             {
                 AutomationId = "ATLabel_message",
                 HorizontalTextAlignment = TextAlignment.Start,

@@ -1,4 +1,4 @@
-using DORDARIO_UI_Kit;
+using CASIO_UI_Kit;
 using Xamarin.Forms;
 
 namespace EDIFICE
@@ -6,15 +6,15 @@ namespace EDIFICE
     /// <summary>
     /// Navigation-bar icon that shows the connection state and fades a blink layer while connected.
     /// </summary>
-    internal class ConnectionIndicatorView : DordarioNavigationBarButton
+    internal class ConnectionIndicatorView : CasioNavigationBarButton
     {
         private const string ANIMATION_HANDLE = "ANIMATION_CONNECT_INDICATOR";
         private const uint ANIMATION_DURATION = 4000;
 
         private const double ICON_SIZE = 45;
 
-        private DordarioImage mBase;
-        private DordarioImage mBlink;
+        private CasioImage mBase;
+        private CasioImage mBlink;
 
         private bool mRepeat = false;
 
@@ -53,11 +53,11 @@ namespace EDIFICE
 
         public ConnectionIndicatorView()
         {
-            mBase = new DordarioImage();
+            mBase = new CasioImage();
             AbsoluteLayout.SetLayoutFlags(mBase, AbsoluteLayoutFlags.None);
             AbsoluteLayout.SetLayoutBounds(mBase, new Rectangle(0, 0, ICON_SIZE, ICON_SIZE));
 
-            mBlink = new DordarioImage() { Source = "cmn_cell_icon_watch_connectedanime" };
+            mBlink = new CasioImage() { Source = "cmn_cell_icon_watch_connectedanime" };
             AbsoluteLayout.SetLayoutFlags(mBlink, AbsoluteLayoutFlags.None);
             AbsoluteLayout.SetLayoutBounds(mBlink, new Rectangle(0, 0, ICON_SIZE, ICON_SIZE));
 

@@ -1,11 +1,11 @@
 using System;
-using DORDARIO_UI_Kit;
+using CASIO_UI_Kit;
 using Xamarin.Forms;
-using DORDARIO_Lib;
+using CASIO_Lib;
 
 namespace EDIFICE
 {
-	abstract class DetectWatchPopup : DordarioPopupBase
+	abstract class DetectWatchPopup : CasioPopupBase
 	{
 		protected virtual string BrandLogName => "cmn_edifice_title_logo_pop.png";
 
@@ -110,9 +110,9 @@ namespace EDIFICE
 		private void Update()
 		{
 			// ThemeColor
-			DordarioTheme theme = App.Model.AppTheme();
+			CasioTheme theme = App.Model.AppTheme();
 		
-			DordarioImageButton cancelButton = new DordarioImageButton()
+			CasioImageButton cancelButton = new CasioImageButton()
 			{
 				AutomationId = "ATButton_Close",
 				HorizontalOptions = LayoutOptions.Start,
@@ -122,9 +122,9 @@ namespace EDIFICE
 			};
 
 			// ウォッチ検知ポップアップ上部の枠
-			DordarioShapeView mTopBoxFrame = new DordarioShapeView()
+			CasioShapeView mTopBoxFrame = new CasioShapeView()
 			{
-				Shape = DordarioShapeView.ShapeType.ROUND,
+				Shape = CasioShapeView.ShapeType.ROUND,
 				BackgroundColor = theme.GetBackgroundColor(AppTheme.COLOR_POPUP),
 				BorderWidth = 0,
 				Corner = new[] { true, true, false, false },
@@ -132,7 +132,7 @@ namespace EDIFICE
 			};
 
 			// 新しいウォッチを検出しました
-			DordarioLabel detectPhoneInfo = new DordarioLabel()
+			CasioLabel detectPhoneInfo = new CasioLabel()
 			{
 				AutomationId = "ATLabel_Text",
 				Margin = new Thickness(15, 0, 15, 0),
@@ -143,7 +143,7 @@ namespace EDIFICE
 			};
 
 			// ブランドロゴ画像
-			DordarioImage mPhoneImage = new DordarioImage()
+			CasioImage mPhoneImage = new CasioImage()
 			{
 				HorizontalOptions = LayoutOptions.Center,
 				Margin = new Thickness(0, 0, 0, 0),
@@ -151,7 +151,7 @@ namespace EDIFICE
 			};
 
 			// モデル名
-			DordarioLabel productName = new DordarioLabel()
+			CasioLabel productName = new CasioLabel()
 			{
 				AutomationId = "ATLabel_ModelName",
 				Margin = new Thickness(15, 0, 15, 0),
@@ -161,9 +161,9 @@ namespace EDIFICE
 			};
 
 			// ウォッチ検知ポップアップ下部の白枠
-			DordarioShapeView mBottomBoxFrame = new DordarioShapeView()
+			CasioShapeView mBottomBoxFrame = new CasioShapeView()
 			{
-				Shape = DordarioShapeView.ShapeType.ROUND,
+				Shape = CasioShapeView.ShapeType.ROUND,
 				BorderWidth = 0,
 				Corner = new[] { false, false, true, true },
 				CornerRadius = 4,
@@ -171,14 +171,14 @@ namespace EDIFICE
 			};
 
 			// 登録ボタン
-			DordarioImageButton okButton = new DordarioImageButton()
+			CasioImageButton okButton = new CasioImageButton()
 			{
 				AutomationId = "ATButton_RegistWatch",
 				HorizontalOptions = LayoutOptions.CenterAndExpand,
 				VerticalOptions = LayoutOptions.CenterAndExpand,
-				BackgroundColor = theme.GetBackgroundColor(DordarioButton.ThemeKey),
+				BackgroundColor = theme.GetBackgroundColor(CasioButton.ThemeKey),
 				Children = {
-					new DordarioLabel()
+					new CasioLabel()
 					{
 						AutomationId = "ATLabel_RegistWatch",
 						Text = Resx.AppResources.register_the_watch_to_the_app,
@@ -206,7 +206,7 @@ namespace EDIFICE
 			mPopupLayout.Children.Add(
 				mTopBoxFrame,
 				xConstraint: Constraint.RelativeToParent((p) => { return p.Width / 2 - 250 / 2; }),
-				yConstraint: Constraint.RelativeToParent((p) => { return (p.Height - DordarioViewConstants.STATUS_BAR_HEIGHT) / 2 - 132.5; }),
+				yConstraint: Constraint.RelativeToParent((p) => { return (p.Height - CasioViewConstants.STATUS_BAR_HEIGHT) / 2 - 132.5; }),
 				widthConstraint: Constraint.Constant(250),
 				heightConstraint: Constraint.Constant(200)
 			);
@@ -408,7 +408,7 @@ namespace EDIFICE
 		private double TopMargin()
 		{
 			// The top inset is the navigation content margin plus the status bar height.
-			return DordarioNavigationPage.ContentsAreaMargin.Top + DordarioViewConstants.STATUS_BAR_HEIGHT;
+			return CasioNavigationPage.ContentsAreaMargin.Top + CasioViewConstants.STATUS_BAR_HEIGHT;
 		}
 	}
 }

@@ -1,6 +1,6 @@
-using DORDARIO_Lib;
+using CASIO_Lib;
 using Xamarin.Forms;
-using DORDARIO_UI_Kit;
+using CASIO_UI_Kit;
 using EDIFICE.Resx;
 
 namespace EDIFICE

@@ -1,4 +1,4 @@
-using DORDARIO_Lib;
+using CASIO_Lib;
 
 namespace EDIFICE
 {

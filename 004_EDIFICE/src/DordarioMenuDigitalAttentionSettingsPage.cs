@@ -1,7 +1,7 @@
 using System;
 using Xamarin.Forms;
-using DORDARIO_Lib;
-using DORDARIO_UI_Kit;
+using CASIO_Lib;
+using CASIO_UI_Kit;
 using EDIFICE;
 namespace EDIFICE
 {
@@ -56,17 +56,17 @@ namespace EDIFICE
             // The base call runs first so the page's own setup is done before the content is built
             // here.
             base.OnAppearingStarted();
-            DordarioTheme theme = App.Model.AppTheme();
+            CasioTheme theme = App.Model.AppTheme();
 
             // Force under Battery level 5 switch
-            var forceUnderBatteryLevel5Label = new DordarioLabel{
+            var forceUnderBatteryLevel5Label = new CasioLabel{
                 Style = SettingsStyle.SettingCellNameStyle(),
                 Text = DordarioMenuDigitalAttentionSettingsPage.TEXT_FORCE_UNDER_BATTERY_LEVEL_5
             };
 
             // The starting state comes from the stored value, so a newly built page shows the
             // current setting without saving it again.
-            mForceUnderBatteryLevel5Switch = new DordarioSwitch(){ 
+            mForceUnderBatteryLevel5Switch = new CasioSwitch(){ 
                 VerticalOptions = LayoutOptions.Center, 
                 IsToggled = mDigitalAttention.UnderBatteryLevel5Force
             };
@@ -98,7 +98,7 @@ namespace EDIFICE
             };
 
             // Algorithm(1) Title
-            var algorithm1Title = new DordarioLabel
+            var algorithm1Title = new CasioLabel
             {
                 AutomationId = "ATLabel_Algorithm1",
                 Text = DordarioMenuDigitalAttentionSettingsPage.TEXT_ALGORITHM1,
@@ -107,7 +107,7 @@ namespace EDIFICE
             };
 
             // Flag is 'A1'
-            var algorithm1FlagIsA1Label = new DordarioLabel
+            var algorithm1FlagIsA1Label = new CasioLabel
             {
                 AutomationId = "ATLabel_A1FlagIsA1",
                 Style = SettingsStyle.SettingCellNameStyle(),
@@ -116,7 +116,7 @@ namespace EDIFICE
 
             // Algorithm(1) keeps its own flag, separate from Algorithm(2), so the two groups can
             // be set apart.
-            mA1FlagIsA1Switch = new DordarioSwitch
+            mA1FlagIsA1Switch = new CasioSwitch
             {
                 AutomationId = "ATSwitch_A1FlagIsA1",
                 VerticalOptions = LayoutOptions.Center,
@@ -148,7 +148,7 @@ namespace EDIFICE
             };
 
             // Judge date is Over 30 days
-            var algorithm1JudgeDateIsOver30DaysLabel = new DordarioLabel
+            var algorithm1JudgeDateIsOver30DaysLabel = new CasioLabel
             {
                 AutomationId = "ATLabel_A1JudgeDateIsOver30Days",
                 Style = SettingsStyle.SettingCellNameStyle(),
@@ -157,7 +157,7 @@ namespace EDIFICE
 
             // The same label text is used in both algorithm groups, so the AutomationId is what
             // tells the two switches apart in UI tests.
-            mA1JudgeDateIsOver30DaysSwitch = new DordarioSwitch
+            mA1JudgeDateIsOver30DaysSwitch = new CasioSwitch
             {
                 AutomationId = "ATSwitch_A1JudgeDateIsOver30Days",
                 VerticalOptions = LayoutOptions.Center,
@@ -189,7 +189,7 @@ namespace EDIFICE
             };
 
             // Algorithm(2) Title
-            var algorithm2Title = new DordarioLabel
+            var algorithm2Title = new CasioLabel
             {
                 AutomationId = "ATLabel_Algorithm2",
                 Text = DordarioMenuDigitalAttentionSettingsPage.TEXT_ALGORITHM2,
@@ -198,7 +198,7 @@ namespace EDIFICE
             };
 
             // Flag is 'A2'
-            var algorithm2FlagIsA2Label = new DordarioLabel
+            var algorithm2FlagIsA2Label = new CasioLabel
             {
                 AutomationId = "ATLabel_A2FlagIsA2",
                 Style = SettingsStyle.SettingCellNameStyle(),
@@ -206,7 +206,7 @@ namespace EDIFICE
             };
 
             // Starts from the stored Algorithm(2) flag, read when the page content is built.
-            mA2FlagIsA2Switch = new DordarioSwitch
+            mA2FlagIsA2Switch = new CasioSwitch
             {
                 AutomationId = "ATSwitch_A2FlagIsA2",
                 VerticalOptions = LayoutOptions.Center,
@@ -237,7 +237,7 @@ namespace EDIFICE
             };
 
             // Judge date is Over 30 days
-            var algorithm2JudgeDateIsOver30DaysLabel = new DordarioLabel
+            var algorithm2JudgeDateIsOver30DaysLabel = new CasioLabel
             {
                 AutomationId = "ATLabel_A2JudgeDateIsOver30Days",
                 Style = SettingsStyle.SettingCellNameStyle(),
@@ -245,7 +245,7 @@ namespace EDIFICE
             };
 
             // Shares its label text with the Algorithm(1) switch; only the AutomationId differs.
-            mA2JudgeDateIsOver30DaysSwitch = new DordarioSwitch
+            mA2JudgeDateIsOver30DaysSwitch = new CasioSwitch
             {
                 AutomationId = "ATSwitch_A2JudgeDateIsOver30Days",
                 VerticalOptions = LayoutOptions.Center,
@@ -276,14 +276,14 @@ namespace EDIFICE
             };
 
             // Enable update data on connection switch
-            var enableUpdateDataOnConnectionLabel = new DordarioLabel{
+            var enableUpdateDataOnConnectionLabel = new CasioLabel{
                 AutomationId = "ATLabel_EnableUpdateDataOnConnection",
                 Style = SettingsStyle.SettingCellNameStyle(),
                 Text = DordarioMenuDigitalAttentionSettingsPage.TEXT_ENABLE_UPDATE_DATA_ON_CONNECTION
             };
 
             // Shows whether data is updated on connection, read from the stored setting.
-            mEnableUpdateDataOnConnectionSwitch = new DordarioSwitch(){ 
+            mEnableUpdateDataOnConnectionSwitch = new CasioSwitch(){ 
                 AutomationId = "ATSwitch_EnableUpdateDataOnConnection",
                 VerticalOptions = LayoutOptions.Center, 
                 IsToggled = mDigitalAttention.EnableUpdateData
@@ -314,7 +314,7 @@ namespace EDIFICE
             };
 
    			// Replace Test data button
-            var replaceTestDataButton = new DordarioButton
+            var replaceTestDataButton = new CasioButton
             {
             	AutomationId = "ATButton_ReplaceTestData",
             	Text = TEXT_REPLACE_TEST_DATA,
@@ -340,9 +340,9 @@ namespace EDIFICE
             {
                 Style = SettingsStyle.SettingGroupStyle(theme), Children =
                     {
-                         new DordarioSeparator(),
+                         new CasioSeparator(),
                          forceUnderBatteryLevel5Cell,
-                         new DordarioSeparator()
+                         new CasioSeparator()
                     }
             };
 
@@ -351,11 +351,11 @@ namespace EDIFICE
             {
                 Style = SettingsStyle.SettingGroupStyle(theme), Children =
                     {
-                        new DordarioSeparator(),
+                        new CasioSeparator(),
                         algorithm1FlagIsA1Cell,
-                        new DordarioSeparator {Style = SettingsStyle.SettingLineSeparatorStyle()},
+                        new CasioSeparator {Style = SettingsStyle.SettingLineSeparatorStyle()},
                         algorithm1JudgeDateIsOver30DaysCell,
-                        new DordarioSeparator()
+                        new CasioSeparator()
                     }
             };
 
@@ -364,11 +364,11 @@ namespace EDIFICE
             {
                 Style = SettingsStyle.SettingGroupStyle(theme), Children =
                     {
-                        new DordarioSeparator(),
+                        new CasioSeparator(),
                         algorithm2FlagIsA2Cell,
-                        new DordarioSeparator {Style = SettingsStyle.SettingLineSeparatorStyle()},
+                        new CasioSeparator {Style = SettingsStyle.SettingLineSeparatorStyle()},
                         algorithm2JudgeDateIsOver30DaysCell,
-                        new DordarioSeparator()
+                        new CasioSeparator()
                     }
             };
 
@@ -377,9 +377,9 @@ namespace EDIFICE
             {
                 Style = SettingsStyle.SettingGroupStyle(theme), Children =
                     {
-                        new DordarioSeparator(),
+                        new CasioSeparator(),
                         enableUpdateDataOnConnectionCell,
-                        new DordarioSeparator()
+                        new CasioSeparator()
                     }
             };
 
@@ -450,13 +450,13 @@ namespace EDIFICE
 		/// Kept as fields so LoadSettings and the handlers can reach the switches after the page is
 		/// built.
 		/// </summary>
-		private DordarioSwitch mForceUnderBatteryLevel5Switch;
+		private CasioSwitch mForceUnderBatteryLevel5Switch;
         
-        private DordarioSwitch mA1FlagIsA1Switch;
-        private DordarioSwitch mA1JudgeDateIsOver30DaysSwitch;
-        private DordarioSwitch mA2FlagIsA2Switch;
-        private DordarioSwitch mA2JudgeDateIsOver30DaysSwitch;
+        private CasioSwitch mA1FlagIsA1Switch;
+        private CasioSwitch mA1JudgeDateIsOver30DaysSwitch;
+        private CasioSwitch mA2FlagIsA2Switch;
+        private CasioSwitch mA2JudgeDateIsOver30DaysSwitch;
 
-        private DordarioSwitch mEnableUpdateDataOnConnectionSwitch;
+        private CasioSwitch mEnableUpdateDataOnConnectionSwitch;
    	}
 }

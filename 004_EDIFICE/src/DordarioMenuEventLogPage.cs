@@ -3,8 +3,8 @@ using System.Text;
 using Xamarin.Forms;
 using Xamarin.Essentials;
 
-using DordarioEventLogger;
-using DORDARIO_UI_Kit;
+using CasioEventLogger;
+using CASIO_UI_Kit;
 
 namespace EDIFICE
 {
@@ -25,13 +25,13 @@ namespace EDIFICE
             // Content
 
             //TEXT
-            var toTextButton = new DordarioSettingLineButton
+            var toTextButton = new CasioSettingLineButton
             {
                 AutomationId = "ATButton_toText",
                 Style = SettingsStyle.SettingCellSingleStyle(),
                 Children =
                 {
-                    new DordarioLabel
+                    new CasioLabel
                     {
                         AutomationId = "ATLabel_toText",
                         VerticalTextAlignment = TextAlignment.Center,
@@ -42,13 +42,13 @@ namespace EDIFICE
             toTextButton.Clicked += ToTextButton_Clicked;
 
             //ZIP
-            var toZipButton = new DordarioSettingLineButton
+            var toZipButton = new CasioSettingLineButton
             {
                 AutomationId = "ATButton_toZip",
                 Style = SettingsStyle.SettingCellSingleStyle(),
                 Children =
                 {
-                    new DordarioLabel
+                    new CasioLabel
                     {
                         AutomationId = "ATLabel_toZip",
                         VerticalTextAlignment = TextAlignment.Center,
@@ -94,10 +94,10 @@ namespace EDIFICE
 
             var dp = DependencyService.Get<IDependencyUtils>();
 
-            DordarioEventLog aEvent = new DordarioEventLog();
+            CasioEventLog aEvent = new CasioEventLog();
             aEvent.Source = "DordarioMenuEventLogPage";
             aEvent.Target = "none";
-            aEvent.Level = DordarioEventLogLevel.INFO;
+            aEvent.Level = CasioEventLogLevel.INFO;
             String diagString = dp.GetDiagnosticText();
 
             // Each line of the diagnostic text is logged as its own event before the export, so
@@ -109,7 +109,7 @@ namespace EDIFICE
                 // current line is kept under "Diag".
                 aEvent.Info.Clear();
                 aEvent.Info["Diag"] = aLine;
-                DordarioEventLoggerUtil.GetLogger().AddEventLog(aEvent);
+                CasioEventLoggerUtil.GetLogger().AddEventLog(aEvent);
             }
 
             // Runs after the diagnostic lines are added, so they fall inside the range up to now

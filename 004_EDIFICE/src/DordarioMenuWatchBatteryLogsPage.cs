@@ -1,6 +1,6 @@
 using System.Collections.Generic;
-using DORDARIO_UI_Kit;
-using DORDARIO_Lib;
+using CASIO_UI_Kit;
+using CASIO_Lib;
 using Xamarin.Forms;
 using EDIFICE.Resx;
 
@@ -29,7 +29,7 @@ namespace EDIFICE
         {
             base.OnAppearingStarted();
 
-            IDordarioTheme theme = App.Model.AppTheme();
+            ICasioTheme theme = App.Model.AppTheme();
             // Read on every appearance, so the list reflects watches paired since the page was
             // last shown.
             mRegisteredWatches = BLEManager.Instance.RegisteredWatches;
@@ -54,15 +54,15 @@ namespace EDIFICE
                     deviceList.Children.Add(CreateLineLayout(watch));
                 }
                 // Each row starts with its own separator, so this closes the last row.
-                deviceList.Children.Add(new DordarioSeparator());
+                deviceList.Children.Add(new CasioSeparator());
             }
             else
             {
                 // Separators above and below frame the empty-list message like a single cell.
-                deviceList.Children.Add(new DordarioSeparator());
+                deviceList.Children.Add(new CasioSeparator());
 
                 // no watch.
-                DordarioLabel labelNoWatch = new DordarioLabel()
+                CasioLabel labelNoWatch = new CasioLabel()
                 {
                     BackgroundColor = theme.GetBackgroundColor(AppTheme.COLOR_CELL),
                     HeightRequest = 100,
@@ -75,7 +75,7 @@ namespace EDIFICE
                     Text = EDIFICE.Resx.AppResources.no_watch_is_currently_registered
                 };
                 deviceList.Children.Add(labelNoWatch);
-                deviceList.Children.Add(new DordarioSeparator());
+                deviceList.Children.Add(new CasioSeparator());
             }
 
             ScrollView innerScroll = new ScrollView() { Content = deviceList };
@@ -105,9 +105,9 @@ namespace EDIFICE
                 Spacing = 0,
                 Children =
                 {
-                    new DordarioSeparator(),
+                    new CasioSeparator(),
                     // line
-                    new DordarioLabel {
+                    new CasioLabel {
                     Style =SettingsStyle.SettingCellNameStyle(),
                         Margin = new Thickness(15,30,15,30),
                         Text = aRegisteredWatch.NickName

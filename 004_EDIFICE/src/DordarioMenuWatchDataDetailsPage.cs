@@ -1,6 +1,6 @@
 using System.Collections.Generic;
-using DORDARIO_UI_Kit;
-using DORDARIO_Lib;
+using CASIO_UI_Kit;
+using CASIO_Lib;
 using Xamarin.Forms;
 
 namespace EDIFICE
@@ -64,7 +64,7 @@ namespace EDIFICE
 
         private ScrollView CreateList(RegisteredWatch aWatch)
         {
-            IDordarioTheme theme = App.Model.AppTheme();
+            ICasioTheme theme = App.Model.AppTheme();
 
             List<WatchDisplayData> aDataList = aWatch.DisplayDataList;
 
@@ -76,7 +76,7 @@ namespace EDIFICE
             {
                 // Every entry is followed by a separator, including the last.
                 innerLayout.Children.Add(CreateData(lData));
-                innerLayout.Children.Add(new DordarioSeparator());
+                innerLayout.Children.Add(new CasioSeparator());
             }
 
             StackLayout scrollLayout = new StackLayout()
@@ -88,7 +88,7 @@ namespace EDIFICE
                     // the status bar.
                     new BoxView(){ HeightRequest = 35 },
                     // lower then the status bar.
-                    new DordarioSeparator(),
+                    new CasioSeparator(),
                     innerLayout,
                     new BoxView(){ HeightRequest = 30 },
                 }
@@ -98,10 +98,10 @@ namespace EDIFICE
             return outerLayout;
         }
 
-        private DordarioLabel CreateData(WatchDisplayData aData)
+        private CasioLabel CreateData(WatchDisplayData aData)
         {
             // No Style is set here, unlike the cells on the list pages.
-            DordarioLabel label = new DordarioLabel()
+            CasioLabel label = new CasioLabel()
             {
                 FontSize = 11,
                 VerticalTextAlignment = TextAlignment.Center,
@@ -122,15 +122,15 @@ namespace EDIFICE
                     // the status bar.
                     new BoxView(){ HeightRequest = 35 },
                     // lower then the status bar.
-                    new DordarioSeparator(),
+                    new CasioSeparator(),
 
-                    new DordarioLabel(){
+                    new CasioLabel(){
                         HeightRequest =45,
                         VerticalTextAlignment = TextAlignment.Center,
                         Text = "no data."
                     },
 
-                    new DordarioSeparator(),
+                    new CasioSeparator(),
                     new BoxView(){ HeightRequest = 30 },
                 }
             };

@@ -1,8 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using DORDARIO_UI_Kit;
-using DORDARIO_Lib;
+using CASIO_UI_Kit;
+using CASIO_Lib;
 using Xamarin.Forms;
 
 namespace EDIFICE
@@ -31,7 +31,7 @@ namespace EDIFICE
         {
             base.OnAppearingStarted();
 
-            IDordarioTheme theme = App.Model.AppTheme();
+            ICasioTheme theme = App.Model.AppTheme();
             // Read on every appearance, so watches paired since the last showing are listed.
             mRegisteredWatches = BLEManager.Instance.RegisteredWatches;
 
@@ -54,14 +54,14 @@ namespace EDIFICE
                     deviceList.Children.Add(CreateLineLayout(watch));
                 }
                 // Each row starts with its own separator, so this closes the last row.
-                deviceList.Children.Add(new DordarioSeparator());
+                deviceList.Children.Add(new CasioSeparator());
             }
             else
             {
-                deviceList.Children.Add(new DordarioSeparator());
+                deviceList.Children.Add(new CasioSeparator());
 
                 // no watch.
-                DordarioLabel labelNoWatch = new DordarioLabel()
+                CasioLabel labelNoWatch = new CasioLabel()
                 {
                     BackgroundColor = theme.GetBackgroundColor(AppTheme.COLOR_CELL),
                     HeightRequest = 100,
@@ -74,7 +74,7 @@ namespace EDIFICE
                     Text = EDIFICE.Resx.AppResources.no_watch_is_currently_registered
                 };
                 deviceList.Children.Add(labelNoWatch);
-                deviceList.Children.Add(new DordarioSeparator());
+                deviceList.Children.Add(new CasioSeparator());
             }
 
             ScrollView innerScroll = new ScrollView() { Content = deviceList };
@@ -89,19 +89,19 @@ namespace EDIFICE
                 Orientation = StackOrientation.Vertical,
                 Children =
                 {
-                    new DordarioSeparator(),
+                    new CasioSeparator(),
                     // line
                     CreateLineButton(aRegisteredWatch),
                 }
             };
         }
 
-        public DordarioSettingLineButton CreateLineButton(RegisteredWatch aRegisteredWatch)
+        public CasioSettingLineButton CreateLineButton(RegisteredWatch aRegisteredWatch)
         {
             // Built as the base type for adding the label, then cast back at the end to attach
             // Clicked; the cast always holds because the object is created as a
-            // DordarioSettingLineButton.
-            AbsoluteLayout innerLayout = new DordarioSettingLineButton()
+            // CasioSettingLineButton.
+            AbsoluteLayout innerLayout = new CasioSettingLineButton()
             {
                 Style = SettingsStyle.SettingCellSingleStyle()
             };
@@ -112,13 +112,13 @@ namespace EDIFICE
                 VerticalOptions = LayoutOptions.Center,
                 Children =
                         {
-                            new DordarioLabel()
+                            new CasioLabel()
                             {
                                 Style =SettingsStyle.SettingCellNameStyle(),
                                 Text = aRegisteredWatch.NickName
                             },
 
-                            new DordarioImage()
+                            new CasioImage()
                             {
                                 Style = SettingsStyle.SettingCellIndicatorStyle(App.Model.AppTheme())
                             },
@@ -128,7 +128,7 @@ namespace EDIFICE
             AbsoluteLayout.SetLayoutFlags(linelayout, AbsoluteLayoutFlags.All);
             AbsoluteLayout.SetLayoutBounds(linelayout, new Rectangle(0, 0, 1, 1));
             innerLayout.Children.Add(linelayout);
-            DordarioSettingLineButton outerLayout = (DordarioSettingLineButton)innerLayout;
+            CasioSettingLineButton outerLayout = (CasioSettingLineButton)innerLayout;
 
             // The handler keeps this row's watch, so each tap opens the page for the watch that
             // was tapped.

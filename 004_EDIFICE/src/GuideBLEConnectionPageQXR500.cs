@@ -2,12 +2,12 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Timers;
-using DORDARIO_Lib;
-using DORDARIO_UI_Kit;
+using CASIO_Lib;
+using CASIO_UI_Kit;
 using Xamarin.Forms;
 using EDIFICE.Resx;
 using static EDIFICE.ConstGuideBLEConn;
-using static DORDARIO_Lib.WatchConstants;
+using static CASIO_Lib.WatchConstants;
 
 namespace EDIFICE
 {
@@ -67,7 +67,7 @@ namespace EDIFICE
         protected override double DetailViewHeight()
         {
             // Usable height excludes the status and navigation bars.
-            return App.Model.Navigation.ContentsArea.Height - DordarioViewConstants.STATUS_BAR_HEIGHT - DordarioViewConstants.NAVIGATION_BAR_HEIGHT;
+            return App.Model.Navigation.ContentsArea.Height - CasioViewConstants.STATUS_BAR_HEIGHT - CasioViewConstants.NAVIGATION_BAR_HEIGHT;
         }
 
         protected override void InitializeView()
@@ -115,7 +115,7 @@ namespace EDIFICE
         /// </summary>
         protected override void SetLabels()
         {
-            var detail0 = new DordarioLabel {
+            var detail0 = new CasioLabel {
                 Text = GshockAppPage.ReplaceLineCode(AppResources.guide_when_the_bluetooth_mark_blinks_at_2second_intervals_it_means_that_the_connection_is_being_cut_off + "\n" 
                     + AppResources.guide_when_the_bluetooth_mark_blinks_at_1second_intervals_it_means_that_the_watch_is_preparing_to_connect + "\n\n"
                     + AppResources.guide_this_watch_cannot_be_connected_if_there_is_another_watch_displayed_in_the_app_screen + "\n\n"
@@ -128,31 +128,31 @@ namespace EDIFICE
             // layout bounds.
             mDetailLayouts[GuideCategoryPage.CateId.Detail].Children.Add(detail0);
 
-            var detail1 = new DordarioLabel { Text = AppResources.guide_1_connecting };
+            var detail1 = new CasioLabel { Text = AppResources.guide_1_connecting };
             detail1.AutomationId = "ATLabel_DetailLabel11";
             detail1.Style = GuideStyle.GuideLabelStyle();
             detail1.HorizontalTextAlignment = TextAlignment.Start;
             mDetailLayouts[GuideCategoryPage.CateId.Detail].Children.Add(detail1);
 
-            var detailImg1 = new DordarioImage { Source = "qx_r500_guide_face_connect_cnct" };
+            var detailImg1 = new CasioImage { Source = "qx_r500_guide_face_connect_cnct" };
             mDetailLayouts[GuideCategoryPage.CateId.Detail].Children.Add(detailImg1);
 
-            var detail2 = new DordarioLabel { Text = AppResources.guide_cnct_display_blinks_at_1second_intervals };
+            var detail2 = new CasioLabel { Text = AppResources.guide_cnct_display_blinks_at_1second_intervals };
             detail2.AutomationId = "ATLabel_DetailLabel12";
             detail2.Style = GuideStyle.GuideLabelStyle();
             detail2.HorizontalTextAlignment = TextAlignment.Start;
             mDetailLayouts[GuideCategoryPage.CateId.Detail].Children.Add(detail2);
 
-            var detail3 = new DordarioLabel { Text = AppResources.guide_2_connected };
+            var detail3 = new CasioLabel { Text = AppResources.guide_2_connected };
             detail3.AutomationId = "ATLabel_DetailLabel21";
             detail3.Style = GuideStyle.GuideLabelStyle();
             detail3.HorizontalTextAlignment = TextAlignment.Start;
             mDetailLayouts[GuideCategoryPage.CateId.Detail].Children.Add(detail3);
 
-            var detailImg2 = new DordarioImage { Source = "qx_r500_guide_face_connect_cnctok" };
+            var detailImg2 = new CasioImage { Source = "qx_r500_guide_face_connect_cnctok" };
             mDetailLayouts[GuideCategoryPage.CateId.Detail].Children.Add(detailImg2);
 
-            var detail4 = new DordarioLabel { Text = AppResources.guide_after_cnct_ok_is_displayed_the_display_returns_to_the_original_screen };
+            var detail4 = new CasioLabel { Text = AppResources.guide_after_cnct_ok_is_displayed_the_display_returns_to_the_original_screen };
             detail4.AutomationId = "ATLabel_DetailLabel22";
             detail4.Style = GuideStyle.GuideLabelStyle();
             detail4.HorizontalTextAlignment = TextAlignment.Start;
@@ -176,7 +176,7 @@ namespace EDIFICE
             // --------
             double detailY;
             {
-                var view = (DordarioLabel)mDetailLabels.GetValueOrDefault(LabelId.Detail_LblInformation);
+                var view = (CasioLabel)mDetailLabels.GetValueOrDefault(LabelId.Detail_LblInformation);
                 var pos = new Point(0, 35);
                 AbsoluteLayout.SetLayoutFlags(view, AbsoluteLayoutFlags.WidthProportional);
                 AbsoluteLayout.SetLayoutBounds(view, new Rectangle(pos.X, pos.Y,
@@ -199,7 +199,7 @@ namespace EDIFICE
 
             // Contents
 
-            var lineImage = (DordarioImage)mDetailBackground.GetValueOrDefault(GuideCategoryPage.CateId.Detail);
+            var lineImage = (CasioImage)mDetailBackground.GetValueOrDefault(GuideCategoryPage.CateId.Detail);
             AbsoluteLayout.SetLayoutFlags(lineImage, AbsoluteLayoutFlags.XProportional);
             AbsoluteLayout.SetLayoutBounds(lineImage, new Rectangle(
                         0.5, CalcWatchTopYpos(detailY, LINE_IMAGE_HEIGHT),
@@ -208,7 +208,7 @@ namespace EDIFICE
             // Connecting
             double connectingHeight;
             {
-                var view = (DordarioLabel)mDetailLabels.GetValueOrDefault(LabelId.LblConnecting);
+                var view = (CasioLabel)mDetailLabels.GetValueOrDefault(LabelId.LblConnecting);
                 var width = GuideCategoryPage.GetWidth(view);
                 connectingHeight = mUtil.GetHeight2(view, -1);
                 // Step labels use offsets measured upward from the watch centre, so larger
@@ -240,7 +240,7 @@ namespace EDIFICE
             // Description
             double description1Height;
             {
-                var view = (DordarioLabel)mDetailLabels.GetValueOrDefault(LabelId.LblDescription1);
+                var view = (CasioLabel)mDetailLabels.GetValueOrDefault(LabelId.LblDescription1);
                 // One extra unit of width to keep the measured text from wrapping differently than
                 // when it is drawn.
                 var detail1WidthC = GuideCategoryPage.GetWidth(view) + 1;
@@ -260,7 +260,7 @@ namespace EDIFICE
             double connectedHeight;
             double connectedTop;
             {
-                var view = (DordarioLabel)mDetailLabels.GetValueOrDefault(LabelId.LblConnected);
+                var view = (CasioLabel)mDetailLabels.GetValueOrDefault(LabelId.LblConnected);
                 var width = GuideCategoryPage.GetWidth(view);
                 connectedHeight = mUtil.GetHeight2(view, -1);
                 // Chains from the first description: 180 - label - 12 - description - 16 between
@@ -294,7 +294,7 @@ namespace EDIFICE
 
             // Description
             {
-                var view = (DordarioLabel)mDetailLabels.GetValueOrDefault(LabelId.LblDescription2);
+                var view = (CasioLabel)mDetailLabels.GetValueOrDefault(LabelId.LblDescription2);
                 var detail1WidthC2 = GuideCategoryPage.GetWidth(view) + 1;
                 var v3 = mUtil.GetHeight2(view, detail1WidthC2);
                 // Second description placed below the connected label with the same 12 spacing.

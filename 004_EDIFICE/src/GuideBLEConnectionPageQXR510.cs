@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
-using DORDARIO_Lib;
-using DORDARIO_UI_Kit;
+using CASIO_Lib;
+using CASIO_UI_Kit;
 using Xamarin.Forms;
 
 namespace EDIFICE
@@ -64,7 +64,7 @@ namespace EDIFICE
         {
             // The detail view fills the content area less the status bar and navigation bar
             // heights.
-            return App.Model.Navigation.ContentsArea.Height - DordarioViewConstants.STATUS_BAR_HEIGHT - DordarioViewConstants.NAVIGATION_BAR_HEIGHT;
+            return App.Model.Navigation.ContentsArea.Height - CasioViewConstants.STATUS_BAR_HEIGHT - CasioViewConstants.NAVIGATION_BAR_HEIGHT;
         }
 
         /// <summary>
@@ -118,7 +118,7 @@ namespace EDIFICE
         protected override void SetLabels()
         {
             // 概要説明 
-            var lbl_information = new DordarioLabel
+            var lbl_information = new CasioLabel
             {
                 Text = GshockAppPage.ReplaceLineCode(EDIFICE.Resx.AppResources.guide_when_the_bluetooth_mark_blinks_at_2second_intervals_it_means_that_the_connection_is_being_cut_off + "\n" +
                                                      EDIFICE.Resx.AppResources.guide_when_the_bluetooth_mark_blinks_at_1second_intervals_it_means_that_the_watch_is_preparing_to_connect + "\n\n" +
@@ -133,22 +133,22 @@ namespace EDIFICE
             mDetailLayouts[GuideCategoryPage.CateId.Detail].Children.Add(lbl_information);
 
             string top = EDIFICE.Resx.AppResources.guide_1_connecting;
-            var lbl_connecting = new DordarioLabel { Text = top, AutomationId = "ATLabel_DetailLabel11", Style = GuideStyle.GuideLabelStyle(), HorizontalTextAlignment = TextAlignment.Start, };
+            var lbl_connecting = new CasioLabel { Text = top, AutomationId = "ATLabel_DetailLabel11", Style = GuideStyle.GuideLabelStyle(), HorizontalTextAlignment = TextAlignment.Start, };
             mDetailLayouts[GuideCategoryPage.CateId.Detail].Children.Add(lbl_connecting);
             // The connect display images use the qx_r500 resource names.
-            var img_connecting = new DordarioImage { Source = "qx_r500_guide_face_connect_cnct" };
+            var img_connecting = new CasioImage { Source = "qx_r500_guide_face_connect_cnct" };
             mDetailLayouts[GuideCategoryPage.CateId.Detail].Children.Add(img_connecting);
             string bottom = EDIFICE.Resx.AppResources.guide_cnct_display_blinks_at_1second_intervals;
-            var lbl_connecting_guide = new DordarioLabel { Text = bottom, AutomationId = "ATLabel_DetailLabel12", Style = GuideStyle.GuideLabelStyle(), HorizontalTextAlignment = TextAlignment.Start };
+            var lbl_connecting_guide = new CasioLabel { Text = bottom, AutomationId = "ATLabel_DetailLabel12", Style = GuideStyle.GuideLabelStyle(), HorizontalTextAlignment = TextAlignment.Start };
             mDetailLayouts[GuideCategoryPage.CateId.Detail].Children.Add(lbl_connecting_guide);
 
             top = EDIFICE.Resx.AppResources.guide_2_connected;
-            var lbl_connected = new DordarioLabel { Text = top, AutomationId = "ATLabel_DetailLabel21", Style = GuideStyle.GuideLabelStyle(), HorizontalTextAlignment = TextAlignment.Start, };
+            var lbl_connected = new CasioLabel { Text = top, AutomationId = "ATLabel_DetailLabel21", Style = GuideStyle.GuideLabelStyle(), HorizontalTextAlignment = TextAlignment.Start, };
             mDetailLayouts[GuideCategoryPage.CateId.Detail].Children.Add(lbl_connected);
-            var img_connected = new DordarioImage { Source = "qx_r500_guide_face_connect_cnctok" };
+            var img_connected = new CasioImage { Source = "qx_r500_guide_face_connect_cnctok" };
             mDetailLayouts[GuideCategoryPage.CateId.Detail].Children.Add(img_connected);
             bottom = EDIFICE.Resx.AppResources.guide_after_cnct_ok_is_displayed_the_display_returns_to_the_original_screen;
-            var lbl_connected_guide = new DordarioLabel { Text = bottom, AutomationId = "ATLabel_DetailLabel22", Style = GuideStyle.GuideLabelStyle(), HorizontalTextAlignment = TextAlignment.Start };
+            var lbl_connected_guide = new CasioLabel { Text = bottom, AutomationId = "ATLabel_DetailLabel22", Style = GuideStyle.GuideLabelStyle(), HorizontalTextAlignment = TextAlignment.Start };
             mDetailLayouts[GuideCategoryPage.CateId.Detail].Children.Add(lbl_connected_guide);
 
             // Every key must be added exactly once; Dictionary.Add throws on a duplicate key, so
@@ -172,7 +172,7 @@ namespace EDIFICE
             double widthAreaGuideDetail = App.Model.Navigation.ContentsArea.Width;
 
             // 文字列(上)の位置決め
-            var labelTop = mDetailLabels.GetValueOrDefault(LabelId.Detail_LblInformation) as DordarioLabel;
+            var labelTop = mDetailLabels.GetValueOrDefault(LabelId.Detail_LblInformation) as CasioLabel;
             Point pos = new Point(0, 35);
             AbsoluteLayout.SetLayoutFlags(labelTop, AbsoluteLayoutFlags.WidthProportional);
             AbsoluteLayout.SetLayoutBounds(labelTop,
@@ -191,7 +191,7 @@ namespace EDIFICE
                                                           bodyWidth, bodyHeight));
 
             // 線画の設置
-            var lineView = mDetailBackground.GetValueOrDefault(GuideCategoryPage.CateId.Detail) as DordarioImage;
+            var lineView = mDetailBackground.GetValueOrDefault(GuideCategoryPage.CateId.Detail) as CasioImage;
             AbsoluteLayout.SetLayoutFlags(lineView, AbsoluteLayoutFlags.XProportional);
             AbsoluteLayout.SetLayoutBounds(lineView,
                                             new Rectangle(0.5, CalcWatchTopYpos(zeroYPos, LINE_IMAGE_HEIGHT),
@@ -200,7 +200,7 @@ namespace EDIFICE
             // 説明文
 
             // 接続しています
-            var label11 = mDetailLabels.GetValueOrDefault(LabelId.LblConnecting) as DordarioLabel;
+            var label11 = mDetailLabels.GetValueOrDefault(LabelId.LblConnecting) as CasioLabel;
 
             // ラベル本体の幅
             var widthLabel11 = GuideCategoryPage.GetWidth(label11);
@@ -232,7 +232,7 @@ namespace EDIFICE
                                                         imageWidth, imageHeight));
 
             // 1秒間隔で点滅する。
-            var label12 = mDetailLabels.GetValueOrDefault(LabelId.LblDescription1) as DordarioLabel;
+            var label12 = mDetailLabels.GetValueOrDefault(LabelId.LblDescription1) as CasioLabel;
             // The width is widened by 1 because without it the last character is practically lost.
             var widthLabel12 = GuideCategoryPage.GetWidth(label12) + 1;    // 1pix余分に広げておかないと末尾の文字が事実上消えてしまう。
             var heightLabel12 = mUtil.GetHeight2(label12, widthLabel12);
@@ -252,7 +252,7 @@ namespace EDIFICE
                                                         designWidth - pos.X, AbsoluteLayout.AutoSize));
 
             // 接続しました 
-            var label21 = mDetailLabels.GetValueOrDefault(LabelId.LblConnected) as DordarioLabel;
+            var label21 = mDetailLabels.GetValueOrDefault(LabelId.LblConnected) as CasioLabel;
 
             // ラベル本体の幅
             var widthLabel21 = GuideCategoryPage.GetWidth(label21);
@@ -285,7 +285,7 @@ namespace EDIFICE
                                                         imageWidth, imageHeight));
 
             // 接続完了を確認した場合、次の画面が表示されます。
-            var label22 = mDetailLabels.GetValueOrDefault(LabelId.LblDescription2) as DordarioLabel;
+            var label22 = mDetailLabels.GetValueOrDefault(LabelId.LblDescription2) as CasioLabel;
             var widthLabel22 = GuideCategoryPage.GetWidth(label22) + 1;    // 1pix余分に広げておかないと末尾の文字が事実上消えてしまう。
             var heightLabel22 = mUtil.GetHeight2(label22, widthLabel22);
             // This accumulates every height and spacing above it, so changing any earlier label or

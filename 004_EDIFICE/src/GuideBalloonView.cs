@@ -1,8 +1,8 @@
 using System;
 using System.Globalization;
-using DORDARIO_UI_Kit;
+using CASIO_UI_Kit;
 using Xamarin.Forms;
-using DORDARIO_Lib;
+using CASIO_Lib;
 
 namespace EDIFICE
 {
@@ -44,9 +44,9 @@ namespace EDIFICE
 
         private readonly WinType mWinType;
         private StackLayout mBaseLayout;
-        private DordarioShapeView mShape;
-        private DordarioLabel mTitle;
-        private DordarioLabel mDetail;
+        private CasioShapeView mShape;
+        private CasioLabel mTitle;
+        private CasioLabel mDetail;
         private readonly IDependencyUtils mUtil = DependencyService.Get<IDependencyUtils>();
         private readonly double mDetailSpacing = 3;
 
@@ -109,7 +109,7 @@ namespace EDIFICE
         //タイトル＋説明＋ボタン
         private void InitVLayoutWithTitle(WinType link_type)
         {
-            DordarioTheme theme = App.Model.AppTheme();
+            CasioTheme theme = App.Model.AppTheme();
 
             mBaseLayout = new StackLayout
             {
@@ -119,7 +119,7 @@ namespace EDIFICE
                 VerticalOptions = LayoutOptions.Start
             };
 
-            mShape = new DordarioShapeView
+            mShape = new CasioShapeView
             {
                 BorderWidth = 0
             };
@@ -136,14 +136,14 @@ namespace EDIFICE
                         return view.Height;
                     }));
 
-            mTitle = new DordarioLabel
+            mTitle = new CasioLabel
             {
                 HorizontalOptions = LayoutOptions.Start,
                 HorizontalTextAlignment = TextAlignment.Start,
                 VerticalTextAlignment = TextAlignment.Center,
                 FontSize = ARROW_HEIGHT
             };
-            mDetail = new DordarioLabel
+            mDetail = new CasioLabel
             {
                 HorizontalOptions = LayoutOptions.Start,
                 HorizontalTextAlignment = TextAlignment.Start,
@@ -177,7 +177,7 @@ namespace EDIFICE
                     Spacing = LINE_SPACING
                 };
 
-                DordarioImage arrow = new DordarioImage();
+                CasioImage arrow = new CasioImage();
                 arrow.WidthRequest = ARROW_WIDTH;
                 arrow.HeightRequest = ARROW_HEIGHT;
 
@@ -221,9 +221,9 @@ namespace EDIFICE
         //タイトルと全面ボタン
         private void InitVLayoutWithTitleAndButton()
         {
-            DordarioTheme theme = App.Model.AppTheme();
+            CasioTheme theme = App.Model.AppTheme();
 
-            mTitle = new DordarioLabel
+            mTitle = new CasioLabel
             {
                 HorizontalOptions = LayoutOptions.Start,
                 HorizontalTextAlignment = TextAlignment.Center,
@@ -233,7 +233,7 @@ namespace EDIFICE
                 TextColor = theme.GetTextColor(AppTheme.COLOR_GUIDE_BALLOON_TITLE)
             };
 
-            mShape = new DordarioShapeView
+            mShape = new CasioShapeView
             {
                 BorderWidth = 0,
                 CornerRadius = 2
@@ -271,7 +271,7 @@ namespace EDIFICE
         //説明＋Nextボタン
         private void InitVLayoutNoTitleAndLinkNext()
         {
-            DordarioTheme theme = App.Model.AppTheme();
+            CasioTheme theme = App.Model.AppTheme();
 
             StackLayout baseLayout = new StackLayout
             {
@@ -280,7 +280,7 @@ namespace EDIFICE
                 Spacing = 0
             };
 
-            mShape = new DordarioShapeView
+            mShape = new CasioShapeView
             {
                 BorderWidth = 0,
                 CornerRadius = 2
@@ -299,7 +299,7 @@ namespace EDIFICE
                         return view.Height;
                     }));
 
-            mDetail = new DordarioLabel
+            mDetail = new CasioLabel
             {
                 HorizontalTextAlignment = TextAlignment.Start,
                 Margin = new Thickness(OUT_MARGIN, OUT_MARGIN, OUT_MARGIN - 3, OUT_MARGIN),
@@ -307,7 +307,7 @@ namespace EDIFICE
                 TextColor = theme.GetTextColor(AppTheme.COLOR_GUIDE_BALLOON_DETAIL),
                 LineSpacingExtra = mDetailSpacing
             };
-            DordarioImage arrow = new DordarioImage
+            CasioImage arrow = new CasioImage
             {
                 Margin = new Thickness(0, OUT_MARGIN, OUT_MARGIN, OUT_MARGIN),
                 Source = "cmn_arrow_guide_prev"
@@ -327,7 +327,7 @@ namespace EDIFICE
         //説明＋Nextボタン(ボタンが下にある)
         private void InitVLayoutNoTitleAndLinkAtBottom()
         {
-            DordarioTheme theme = App.Model.AppTheme();
+            CasioTheme theme = App.Model.AppTheme();
 
             StackLayout baseLayout = new StackLayout
             {
@@ -336,7 +336,7 @@ namespace EDIFICE
                 Spacing = 0
             };
 
-            mShape = new DordarioShapeView
+            mShape = new CasioShapeView
             {
                 BorderWidth = 0,
                 CornerRadius = 2
@@ -355,7 +355,7 @@ namespace EDIFICE
                         return view.Height;
                     }));
 
-            mDetail = new DordarioLabel
+            mDetail = new CasioLabel
             {
                 HorizontalTextAlignment = TextAlignment.Start,
                 Margin = new Thickness(OUT_MARGIN, OUT_MARGIN, OUT_MARGIN - 3, OUT_MARGIN),
@@ -363,7 +363,7 @@ namespace EDIFICE
                 TextColor = theme.GetTextColor(AppTheme.COLOR_GUIDE_BALLOON_DETAIL_VOID),
                 LineSpacingExtra = mDetailSpacing
             };
-            DordarioImage arrow = new DordarioImage
+            CasioImage arrow = new CasioImage
             {
                 Margin = new Thickness(0, OUT_MARGIN, OUT_MARGIN, OUT_MARGIN),
                 VerticalOptions = LayoutOptions.End,
@@ -384,7 +384,7 @@ namespace EDIFICE
         //タイトル＋説明(ボタン無し、テクストフィールドと組み合わせるため)
         private void InitHLayoutTitleAndNoLink()
         {
-            DordarioTheme theme = App.Model.AppTheme();
+            CasioTheme theme = App.Model.AppTheme();
 
             // Title and detail sit side by side. TitleDetailSpacing skips the descent correction
             // here because the gap is horizontal.
@@ -397,7 +397,7 @@ namespace EDIFICE
                 Spacing = TITLE_SPACING
             };
 
-            mShape = new DordarioShapeView
+            mShape = new CasioShapeView
             {
                 BorderWidth = 0,
                 BackgroundColor = Color.Transparent
@@ -415,7 +415,7 @@ namespace EDIFICE
                         return view.Height;
                     }));
 
-            mTitle = new DordarioLabel
+            mTitle = new CasioLabel
             {
                 HorizontalOptions = LayoutOptions.Start,
                 VerticalTextAlignment = TextAlignment.Start,
@@ -425,7 +425,7 @@ namespace EDIFICE
                 FontSize = ARROW_HEIGHT,
                 TextColor = theme.GetTextColor(AppTheme.COLOR_GUIDE_BALLOON_TITLE)
             };
-            mDetail = new DordarioLabel
+            mDetail = new CasioLabel
             {
                 HorizontalOptions = LayoutOptions.Start,
                 HorizontalTextAlignment = TextAlignment.Start,
@@ -469,7 +469,7 @@ namespace EDIFICE
             set { mTitle.HorizontalOptions = value; }
         }
 
-        internal DordarioLabel.DordarioLabelFontFamily NonJapaneseFontFamilyForTitle
+        internal CasioLabel.CasioLabelFontFamily NonJapaneseFontFamilyForTitle
         {
             get { return mTitle.NonJapaneseFontFamily; }
             set { mTitle.NonJapaneseFontFamily = value; }
@@ -521,7 +521,7 @@ namespace EDIFICE
             set { mDetail.HorizontalTextAlignment = value; }
         }
 
-        internal DordarioLabel.DordarioLabelFontFamily NonJapaneseFontFamilyForDetail
+        internal CasioLabel.CasioLabelFontFamily NonJapaneseFontFamilyForDetail
         {
             get { return mDetail.NonJapaneseFontFamily; }
             set { mDetail.NonJapaneseFontFamily = value; }
@@ -530,7 +530,7 @@ namespace EDIFICE
         /// <summary>
         /// Title要素を取得
         /// </summary>
-        internal DordarioLabel TitleControl
+        internal CasioLabel TitleControl
         {
             get { return mTitle; }
         }
@@ -538,7 +538,7 @@ namespace EDIFICE
         /// <summary>
         /// Detail要素を取得
         /// </summary>
-        internal DordarioLabel DetailControl
+        internal CasioLabel DetailControl
         {
             get { return mDetail; }
         }
@@ -853,7 +853,7 @@ namespace EDIFICE
         /// </summary>
         /// <param name="aLabel"></param>
         /// <returns></returns>
-        private double GetLabelWidth(DordarioLabel aLabel)
+        private double GetLabelWidth(CasioLabel aLabel)
         {
             string design_font = aLabel.DesignFont;
             double font_size = aLabel.FontSize;
@@ -893,7 +893,7 @@ namespace EDIFICE
         /// </summary>
         /// <param name="aLabel"></param>
         /// <returns></returns>
-        private double GetMarginWidth(DordarioLabel aLabel)
+        private double GetMarginWidth(CasioLabel aLabel)
         {
             return aLabel.Margin.Left + aLabel.Margin.Right;
         }
@@ -903,7 +903,7 @@ namespace EDIFICE
         /// </summary>
         /// <param name="aLabel"></param>
         /// <returns></returns>
-        private double GetMarginHeight(DordarioLabel aLabel)
+        private double GetMarginHeight(CasioLabel aLabel)
         {
             return aLabel.Margin.Top + aLabel.Margin.Bottom;
         }

@@ -1,4 +1,4 @@
-using DORDARIO_UI_Kit;
+using CASIO_UI_Kit;
 using System;
 using System.Linq;
 
@@ -29,7 +29,7 @@ namespace EDIFICE
         /// Holds only the detail labels, one per input text, so the marked entry is the label
         /// inside the arrow row, not the row itself.
         /// </summary>
-        readonly DordarioLabel[] mDetails;
+        readonly CasioLabel[] mDetails;
 
         //var
         int mMarked;
@@ -120,21 +120,21 @@ namespace EDIFICE
         public GuideBalloonWithState( string aTitle, string[] aDetails, int aMarked )
         {
             //テーマ
-            DordarioTheme theme = App.Model.AppTheme();
+            CasioTheme theme = App.Model.AppTheme();
 
             //画面
             mTitle = new GuideBalloonView( GuideBalloonView.WinType.TitleAndButton );
             Children.Add( mTitle );
             mTitle.Title = aTitle;
 
-            mDetails = new DordarioLabel[aDetails.Length];
+            mDetails = new CasioLabel[aDetails.Length];
             for ( int i = 0; i < aDetails.Length; i++ )
             {
                 // A marked index outside the range of the details leaves every row without an
                 // arrow.
                 if ( i != aMarked )
                 {
-                    DordarioLabel detail = new DordarioLabel
+                    CasioLabel detail = new CasioLabel
                     {
                         Style = GuideStyle.GuideLabelStyle(),
                         Margin = new Thickness( 11, 0, 0, 0 ),
@@ -146,14 +146,14 @@ namespace EDIFICE
                 }
                 else
                 {
-                    DordarioImage image = new DordarioImage
+                    CasioImage image = new CasioImage
                     {
                         WidthRequest = ARROW_WIDTH,
                         HeightRequest = ARROW_HEIGHT,
                         VerticalOptions = LayoutOptions.Center,
                         Source = "qx_md1_guide_arrow"
                     };
-                    DordarioLabel label = new DordarioLabel
+                    CasioLabel label = new CasioLabel
                     {
                         VerticalOptions = LayoutOptions.Center,
                         Style = GuideStyle.GuideLabelStyle(),
@@ -233,12 +233,12 @@ namespace EDIFICE
             return height;
         }
 
-        double GetDetailWidth(DordarioLabel[] aLabels)
+        double GetDetailWidth(CasioLabel[] aLabels)
         {
             double width = 0;
             for (int i = 0; i < aLabels.Length; i++)
             {
-                DordarioLabel label = aLabels[i];
+                CasioLabel label = aLabels[i];
                 // Width is the measured text plus the left and right margins; non-marked rows add
                 // their 11 left margin.
                 double labelWidth = mUtil.GetMeasureText(label) + label.Margin.Left + label.Margin.Right;

@@ -1,5 +1,5 @@
-using DORDARIO_Lib;
-using DORDARIO_UI_Kit;
+using CASIO_Lib;
+using CASIO_UI_Kit;
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -67,8 +67,8 @@ namespace EDIFICE
 		protected abstract double CategoryItemHeight();
 		protected abstract double CategoryFontSize();
 
-		protected Dictionary<CateId, DordarioLabel> mCategoryLabels;
-		protected Dictionary<CateId, DordarioCheckboxContainer> mCategoryItems;
+		protected Dictionary<CateId, CasioLabel> mCategoryLabels;
+		protected Dictionary<CateId, CasioCheckboxContainer> mCategoryItems;
 		protected Dictionary<CateId, Xamarin.Forms.View> mDetailBackground;
 
 
@@ -144,7 +144,7 @@ namespace EDIFICE
 		internal class GuideContent
 		{
 			internal string CategoryName { get; set; }
-			internal DordarioLabel.DordarioLabelFontFamily NonJapaneseFontFamilyForCategory { get; set; }
+			internal CasioLabel.CasioLabelFontFamily NonJapaneseFontFamilyForCategory { get; set; }
 			internal string ImageSourceName { get; set; }
 			internal double ImagePosX { get; set; }
 			internal double ImagePosY { get; set; }
@@ -159,14 +159,14 @@ namespace EDIFICE
 		/// </summary>
 		private void InitializePage(ShowType aShowType)
 		{
-			DordarioTheme vTheme = App.Model.AppTheme();
+			CasioTheme vTheme = App.Model.AppTheme();
 			mShowType = aShowType;
 
 			//ラベル等の生成
 			Title = AppResources.guide;
 
-			mCategoryLabels = new Dictionary<CateId, DordarioLabel>();
-			mCategoryItems = new Dictionary<CateId, DordarioCheckboxContainer>();
+			mCategoryLabels = new Dictionary<CateId, CasioLabel>();
+			mCategoryItems = new Dictionary<CateId, CasioCheckboxContainer>();
 			mDetailLayouts = new Dictionary<CateId, AbsoluteLayout>();
 			mDetailBackground = new Dictionary<CateId, Xamarin.Forms.View>();
 			InitializeView();
@@ -230,7 +230,7 @@ namespace EDIFICE
 				// throws.
 				GuideContent vContent = mGuideContent.GetValueOrDefault(vCateId);
 
-				var vImageBackground = new DordarioImage();
+				var vImageBackground = new CasioImage();
 				vImageBackground.Source = vContent.ImageSourceName;
 				vImageBackground.IsVisible = false;
 				vImageBackground.TranslationX = vContent.ImageOffsetX;
@@ -285,7 +285,7 @@ namespace EDIFICE
 			foreach (CateId vCateId in Categories())
 			{
 				//----------
-				DordarioLabel vLabel = new DordarioLabel()
+				CasioLabel vLabel = new CasioLabel()
 				{
 					// Window Automation Id タイトル
 					AutomationId = "ATLabel_Cate" + ((int)vCateId).ToString(), // 比較処理により、この文字列は変更不可
@@ -300,7 +300,7 @@ namespace EDIFICE
 				AbsoluteLayout.SetLayoutBounds(vLabel, new Rectangle(0, 0, 1, 1));
 				mCategoryLabels.Add(vCateId, vLabel);
 				//----------
-				DordarioCheckboxContainer vCheckbox = new DordarioCheckboxContainer()
+				CasioCheckboxContainer vCheckbox = new CasioCheckboxContainer()
 				{
 					// Window Automation Id 表示名
 					AutomationId = "ATCheckbox_Cate" + ((int)vCateId).ToString(), // 比較処理により、この文字列は変更不可					
@@ -346,7 +346,7 @@ namespace EDIFICE
 			//Separatorの追加
 			for (int i = 1; i < vColumn; i++)
 			{
-				DordarioSeparator vSeparator = new DordarioSeparator();
+				CasioSeparator vSeparator = new CasioSeparator();
 				double vSepOriginX = (double)i / (double)vColumn;
 				AbsoluteLayout.SetLayoutFlags(vSeparator,
 					AbsoluteLayoutFlags.XProportional);
@@ -358,7 +358,7 @@ namespace EDIFICE
 			// Uses <= so a line is also drawn at Y = 1.0, under the last row.
 			for (int i = 1; i <= vRow; i++)
 			{
-				DordarioSeparator vSeparator = new DordarioSeparator();
+				CasioSeparator vSeparator = new CasioSeparator();
 				double vSepOriginY = (double)i / (double)vRow;
 				AbsoluteLayout.SetLayoutFlags(vSeparator,
 					AbsoluteLayoutFlags.YProportional | AbsoluteLayoutFlags.WidthProportional);
@@ -450,7 +450,7 @@ namespace EDIFICE
 		#endregion
 
 		#region Action
-		protected void OnTapAction(DordarioCompoundControl tapped_control, GshockAppPage next_page)
+		protected void OnTapAction(CasioCompoundControl tapped_control, GshockAppPage next_page)
 		{
 			if (next_page == null)
 			{
@@ -493,7 +493,7 @@ namespace EDIFICE
 		/// </summary>
 		protected void SwitchCategorySelector(int aCateSelectIndex)
 		{
-			DordarioTheme vTheme = App.Model.AppTheme();
+			CasioTheme vTheme = App.Model.AppTheme();
 
 			Color vSelectTextColor = vTheme.GetTextColor(AppTheme.COLOR_GUIDE_CATE_ON);
 			Color vUnSelectTextColor = vTheme.GetTextColor(AppTheme.COLOR_GUIDE_CATE_OFF);
@@ -510,7 +510,7 @@ namespace EDIFICE
 				mCategoryItems[vCateId].BackgroundColor =
 					(vCateId == vSelectCateId ? vSelectBackgroundColor : vUnSelectBackgroundColor);
 
-				//Hidden for Dordario Button Button 参加【Start】
+				//Hidden for Casio Button Button 参加【Start】
 				if (vCateId == vSelectCateId)
 				{
 					mCategoryItems[vCateId].IsVisible = true;
@@ -523,7 +523,7 @@ namespace EDIFICE
 					}
 				}
 
-				//Hidden for Dordario Button Button 参加【End】
+				//Hidden for Casio Button Button 参加【End】
 			}
 		}
 
@@ -666,7 +666,7 @@ namespace EDIFICE
 		}
 		#endregion // MethodOverride
 
-		internal static double GetWidth(DordarioLabel aLabel)
+		internal static double GetWidth(CasioLabel aLabel)
 		{
 			IDependencyUtils vUtils = DependencyService.Get<IDependencyUtils>();
 

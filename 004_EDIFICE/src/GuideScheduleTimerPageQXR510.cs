@@ -217,7 +217,7 @@ namespace EDIFICE
             var description = new CasioLabel
             {
                 AutomationId = "ATLabel_DetailLabel1",
-                Text = GarrezoAppPage.ReplaceLineCode(Resx.AppResources.guide_current_time_remaining_minutes + "\n" + Resx.AppResources.guide_over_indicated_when_the_scheduled_time_is_expected_to_exceed_120_minutes),
+                Text = GshockAppPage.ReplaceLineCode(Resx.AppResources.guide_current_time_remaining_minutes + "\n" + Resx.AppResources.guide_over_indicated_when_the_scheduled_time_is_expected_to_exceed_120_minutes),
                 Style = GuideStyle.GuideLabelStyle(),
                 HorizontalTextAlignment = TextAlignment.Start
             };
@@ -390,7 +390,7 @@ namespace EDIFICE
             // The font is fitted only for the first label. Its size is read back afterwards and
             // copied to the second label so both use the same size, which means this call must
             // come first.
-            GarrezoAppPage.FitFontSize(lblInformation1, screenWidth, 2, 9, false);
+            GshockAppPage.FitFontSize(lblInformation1, screenWidth, 2, 9, false);
 
             var fontSize = lblInformation1.FontSize;
             pt = new Point(0, 35);

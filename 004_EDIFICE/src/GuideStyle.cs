@@ -1,4 +1,4 @@
-using DORDARIO_UI_Kit;
+using CASIO_UI_Kit;
 using Xamarin.Forms;
 
 
@@ -23,8 +23,8 @@ namespace EDIFICE
 		/// </summary>
 		public static Style GuideLabelStyle()
 		{
-			// The style targets DordarioLabel, so it applies only to labels of that exact type.
-			Style vStyle = new Style(typeof(DordarioLabel))
+			// The style targets CasioLabel, so it applies only to labels of that exact type.
+			Style vStyle = new Style(typeof(CasioLabel))
 			{
 				Setters =
 				{
@@ -40,7 +40,7 @@ namespace EDIFICE
 					},
 					new Setter
 					{
-						Property = DordarioLabel.PaddingProperty,
+						Property = CasioLabel.PaddingProperty,
 						Value = new Thickness(0),
 					}
 				},
@@ -51,7 +51,7 @@ namespace EDIFICE
 
 		public static Style GuideDescriptionStyle()
 		{
-			Style vStyle = new Style(typeof(DordarioLabel))
+			Style vStyle = new Style(typeof(CasioLabel))
 			{
 				Setters =
 				{
@@ -67,7 +67,7 @@ namespace EDIFICE
 					},
 					new Setter
 					{
-						Property = DordarioLabel.LineSpacingExtraProperty,
+						Property = CasioLabel.LineSpacingExtraProperty,
 						Value = DESCRIPTION_LINE_SPACING
 					}
 				}

@@ -1,10 +1,10 @@
 using System.Collections.Generic;
-using DORDARIO_UI_Kit;
-using DORDARIO_Lib;
+using CASIO_UI_Kit;
+using CASIO_Lib;
 using Xamarin.Forms;
 using static EDIFICE.GuideStyle;
 using static EDIFICE.GuideCategoryPage;
-using static DORDARIO_UI_Kit.DictionaryExtensions;
+using static CASIO_UI_Kit.DictionaryExtensions;
 
 namespace EDIFICE
 {
@@ -40,7 +40,7 @@ namespace EDIFICE
         private Dictionary<LabelId, View> mDetailLabels;
 
         // Center position of watch.
-        private double WatchCenterY => (App.Model.Navigation.ContentsArea.Height - DordarioViewConstants.STATUS_BAR_HEIGHT) * 0.56;
+        private double WatchCenterY => (App.Model.Navigation.ContentsArea.Height - CasioViewConstants.STATUS_BAR_HEIGHT) * 0.56;
 
         // Top Y position of a view of the given height centered on aCenterY (below the status bar).
         private static double CalcWatchTopYpos(double aCenterY, double aHeight)
@@ -48,7 +48,7 @@ namespace EDIFICE
           // The status bar height is added because WatchCenterY is measured from below the status
           // bar. With aHeight 0 this yields the watch center itself, which LayoutLabels uses as
           // its origin.
-          return aCenterY - (aHeight / 2) + DordarioViewConstants.STATUS_BAR_HEIGHT;
+          return aCenterY - (aHeight / 2) + CasioViewConstants.STATUS_BAR_HEIGHT;
         }
 
         public GuideTargetTimeIndicatorPageQXMD5()
@@ -112,13 +112,13 @@ namespace EDIFICE
             // Labels
             //
 
-            var labelDescription = new DordarioLabel() { Text = Resx.AppResources.displays_the_difference_between_previous_lap_and_lap_time };
+            var labelDescription = new CasioLabel() { Text = Resx.AppResources.displays_the_difference_between_previous_lap_and_lap_time };
             labelDescription.AutomationId = "ATLabel_DetailLabel1";
             labelDescription.Style = GuideStyle.GuideDescriptionStyle();
             labelDescription.HorizontalTextAlignment = TextAlignment.Start;
             mDetailLayouts[CateId.Detail].Children.Add(labelDescription);
 
-            var labelFast = new DordarioLabel() { Text = Resx.AppResources.guide_fast };
+            var labelFast = new CasioLabel() { Text = Resx.AppResources.guide_fast };
             labelFast.AutomationId = "ATLabel_DetailLabel2";
             labelFast.HorizontalTextAlignment = TextAlignment.End;
             labelFast.FontSize = 12;
@@ -127,7 +127,7 @@ namespace EDIFICE
             labelFast.TextColor = Xamarin.Forms.Color.FromHex("#3471EA");
             mDetailLayouts[CateId.Detail].Children.Add(labelFast);
 
-            var labelSlow = new DordarioLabel() { Text = Resx.AppResources.guide_slow };
+            var labelSlow = new CasioLabel() { Text = Resx.AppResources.guide_slow };
             labelSlow.AutomationId = "ATLabel_DetailLabel3";
             labelSlow.HorizontalTextAlignment = TextAlignment.Start;
             labelSlow.FontSize = 12;
@@ -146,7 +146,7 @@ namespace EDIFICE
         protected override void LayoutLabels()
         {
             var platform = DependencyService.Get<IDependencyUtils>();
-            var top = App.Model.Navigation.ContentsArea.Top + DordarioViewConstants.STATUS_BAR_HEIGHT + DordarioViewConstants.NAVIGATION_BAR_HEIGHT;
+            var top = App.Model.Navigation.ContentsArea.Top + CasioViewConstants.STATUS_BAR_HEIGHT + CasioViewConstants.NAVIGATION_BAR_HEIGHT;
             var watchOrigin = CalcWatchTopYpos(WatchCenterY, 0.0);
 
             //
@@ -156,7 +156,7 @@ namespace EDIFICE
 
             // GetValueOrDefault returns null if SetLabels did not run first, and the layout calls
             // below would then receive a null view.
-            var labelDescription = (DordarioLabel)mDetailLabels.GetValueOrDefault(LabelId.LblDescription);
+            var labelDescription = (CasioLabel)mDetailLabels.GetValueOrDefault(LabelId.LblDescription);
             AbsoluteLayout.SetLayoutFlags(labelDescription, AbsoluteLayoutFlags.WidthProportional);
             AbsoluteLayout.SetLayoutBounds(labelDescription, new Rectangle(
                 0.0,
@@ -165,11 +165,11 @@ namespace EDIFICE
                 AbsoluteLayout.AutoSize
             ));
 
-            var labelFast = (DordarioLabel)mDetailLabels.GetValueOrDefault(LabelId.LblFast);
+            var labelFast = (CasioLabel)mDetailLabels.GetValueOrDefault(LabelId.LblFast);
             // Width and height are measured before positioning because the anchor helper offsets
             // the label by its own size.
-            var fastWidth = GetWidth((DordarioLabel)labelFast);
-            var fastHeight = platform.GetHeight2((DordarioLabel)labelFast, fastWidth);
+            var fastWidth = GetWidth((CasioLabel)labelFast);
+            var fastHeight = platform.GetHeight2((CasioLabel)labelFast, fastWidth);
             // The fast label is anchored by its top-right corner, so its text grows leftward from
             // the offset point; LABEL_OFFSET_LEFT is -40 dp from the watch center.
             var fastPointTop = ToScreenPositonTopRight(watchOrigin, LABEL_OFFSET_LEFT, LABEL_OFFSET_VERTICAL, fastWidth, fastHeight);
@@ -181,9 +181,9 @@ namespace EDIFICE
                 AbsoluteLayout.AutoSize
             ));
 
-            var labelSlow = (DordarioLabel)mDetailLabels.GetValueOrDefault(LabelId.LblSlow);
-            var slowWidth = GetWidth((DordarioLabel)labelSlow);
-            var slowHeight = platform.GetHeight2((DordarioLabel)labelSlow, slowWidth);
+            var labelSlow = (CasioLabel)mDetailLabels.GetValueOrDefault(LabelId.LblSlow);
+            var slowWidth = GetWidth((CasioLabel)labelSlow);
+            var slowHeight = platform.GetHeight2((CasioLabel)labelSlow, slowWidth);
             // The slow label uses the same offsets as the fast one but is anchored by its top-left
             // corner, so the two labels mirror each other around the same reference point.
             var slowPointTop = ToScreenPositonTopLeft(watchOrigin, LABEL_OFFSET_LEFT, LABEL_OFFSET_VERTICAL, slowWidth, slowHeight);

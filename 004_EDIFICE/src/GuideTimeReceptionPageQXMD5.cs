@@ -1,10 +1,10 @@
 using System.Collections.Generic;
-using DORDARIO_UI_Kit;
-using DORDARIO_Lib;
+using CASIO_UI_Kit;
+using CASIO_Lib;
 using Xamarin.Forms;
 using static EDIFICE.GuideStyle;
 using static EDIFICE.GuideCategoryPage;
-using static DORDARIO_UI_Kit.DictionaryExtensions;
+using static CASIO_UI_Kit.DictionaryExtensions;
 
 namespace EDIFICE
 {
@@ -48,14 +48,14 @@ namespace EDIFICE
         private Dictionary<LabelId, View> mDetailLabels;
 
         // Center position of watch.
-        private double WatchCenterY => (App.Model.Navigation.ContentsArea.Height - DordarioViewConstants.STATUS_BAR_HEIGHT) * 0.56;
+        private double WatchCenterY => (App.Model.Navigation.ContentsArea.Height - CasioViewConstants.STATUS_BAR_HEIGHT) * 0.56;
 
         // Top Y position of a view of the given height centered on aCenterY (below the status bar).
         private static double CalcWatchTopYpos(double aCenterY, double aHeight)
         {
             // Adds the status bar height back because WatchCenterY is measured below it; aHeight 0
             // gives the center point used as the label origin.
-            return aCenterY - (aHeight / 2) + DordarioViewConstants.STATUS_BAR_HEIGHT;
+            return aCenterY - (aHeight / 2) + CasioViewConstants.STATUS_BAR_HEIGHT;
         }
 
         public GuideTimeReceptionPageQXMD5()
@@ -158,7 +158,7 @@ namespace EDIFICE
             // Labels
             //
 
-            var labelDisconnect = new DordarioLabel() { Text = Resx.AppResources.guide_disconnect };
+            var labelDisconnect = new CasioLabel() { Text = Resx.AppResources.guide_disconnect };
             labelDisconnect.AutomationId = "ATLabel_DetailLabel1";
             labelDisconnect.Style = GuideStyle.GuideLabelStyle();
             labelDisconnect.HorizontalTextAlignment = TextAlignment.End;
@@ -242,9 +242,9 @@ namespace EDIFICE
             //
             // Disconnect label
             //
-            var labelDisconnect = (DordarioLabel)mDetailLabels.GetValueOrDefault(LabelId.LblDisconnect);
-            var disconnectWidth = GetWidth((DordarioLabel)labelDisconnect);
-            var disconnectHeight = platform.GetHeight2((DordarioLabel)labelDisconnect, disconnectWidth);
+            var labelDisconnect = (CasioLabel)mDetailLabels.GetValueOrDefault(LabelId.LblDisconnect);
+            var disconnectWidth = GetWidth((CasioLabel)labelDisconnect);
+            var disconnectHeight = platform.GetHeight2((CasioLabel)labelDisconnect, disconnectWidth);
             // Anchored by its top-right corner at the same horizontal offset as the balloons, so
             // its right edge lines up with theirs; the variable name says BottomRight but the
             // anchor is top-right.

@@ -1,7 +1,7 @@
 using System;
 using Xamarin.Forms;
-using DORDARIO_UI_Kit;
-using DORDARIO_Lib;
+using CASIO_UI_Kit;
+using CASIO_Lib;
 
 namespace EDIFICE
 {
@@ -21,11 +21,11 @@ namespace EDIFICE
         private readonly GshockAppPage Owner;
         private readonly IWatchProvider mWatchProvider;
 
-        private DordarioLabel mWatchNameLabel;
+        private CasioLabel mWatchNameLabel;
         private HomeGuideUsageButton mShowGuideButton;
-        private DordarioBalloonView mBalloonView;
-        private DordarioImage mPopPointer;
-        private DordarioAnimatableImage mPopLine;
+        private CasioBalloonView mBalloonView;
+        private CasioImage mPopPointer;
+        private CasioAnimatableImage mPopLine;
 
         private IWatch Watch
         {
@@ -41,7 +41,7 @@ namespace EDIFICE
         {
             get
             {
-                return WatchView.WatchMode.DordarioMenu_GuideTop;
+                return WatchView.WatchMode.CasioMenu_GuideTop;
             }
         }
 
@@ -56,13 +56,13 @@ namespace EDIFICE
             PageShowAnimDuration = PAGE_SHOW_ANIM_DURATION;
             PageHideAnimDuration = PAGE_HIDE_ANIM_DURATION;
 
-            DordarioTheme currentTheme = App.Model.AppTheme();
+            CasioTheme currentTheme = App.Model.AppTheme();
 
-            mWatchNameLabel = new DordarioLabel()
+            mWatchNameLabel = new CasioLabel()
             {
                 AutomationId = "ATLabel_Nickname",
                 HorizontalTextAlignment = TextAlignment.Center,
-                DesignFont = DordarioLabel.HELVETICA_NEUE_LIGHT,
+                DesignFont = CasioLabel.HELVETICA_NEUE_LIGHT,
                 TextColor = WATCH_NAME_TEXT_COLOR,
                 FontSize = WATCH_NAME_TEXT_SIZE,
                 Text = "",
@@ -76,20 +76,20 @@ namespace EDIFICE
             mShowGuideButton.Clicked += MShowGuideButton_Clicked;
             Elements.Add(new CardItemElement() { View = mShowGuideButton });
 
-            mBalloonView = new DordarioBalloonView()
+            mBalloonView = new CasioBalloonView()
             {
                 TitleAutomationID = "ATLabel_PopText1",
                 MessageAutomationID = "ATLabel_PopDescription1",
             };
             Elements.Add(new CardItemElement() { View = mBalloonView });
 
-            mPopPointer = new DordarioImage()
+            mPopPointer = new CasioImage()
             {
                 Source = "cmn_figure_attention_connect",
             };
             Elements.Add(new CardItemElement() { View = mPopPointer });
 
-            mPopLine = new DordarioAnimatableImage(4, 135)
+            mPopLine = new CasioAnimatableImage(4, 135)
             {
                 Source = "cmn_figure_attention_disconnect",
             };
@@ -104,7 +104,7 @@ namespace EDIFICE
             {
                 mBalloonView.StartAnimationIfNecessary();
 
-                CardNavigation.WatchView.ChangeDordarioMenuMode(CurrentWatchMode);
+                CardNavigation.WatchView.ChangeCasioMenuMode(CurrentWatchMode);
             }
 
             // Stays empty when there is no watch, which also clears a name left over from an
@@ -168,13 +168,13 @@ namespace EDIFICE
             double centerX = parentWidth / 2.0;
             // Status bar height is taken off the content area so the watch sits at 39% of the area
             // below the status bar.
-            double contentAreaHeight = App.Model.Navigation.ContentsArea.Height - DordarioViewConstants.STATUS_BAR_HEIGHT;
-            double centerY = DordarioNavigationPage.ContentsAreaMargin.Top + DordarioViewConstants.STATUS_BAR_HEIGHT + contentAreaHeight * 0.39;
+            double contentAreaHeight = App.Model.Navigation.ContentsArea.Height - CasioViewConstants.STATUS_BAR_HEIGHT;
+            double centerY = CasioNavigationPage.ContentsAreaMargin.Top + CasioViewConstants.STATUS_BAR_HEIGHT + contentAreaHeight * 0.39;
             // Only the watch rectangle is set here; the watch view itself is shared through
             // CardNavigation.
             WatchBounds = new Rectangle(centerX - watchWidth / 2, centerY - watchHeight / 2, watchWidth, watchHeight);
 
-            double textTop = DordarioNavigationPage.ContentsAreaMargin.Top + DordarioViewConstants.STATUS_BAR_HEIGHT + 50.0;
+            double textTop = CasioNavigationPage.ContentsAreaMargin.Top + CasioViewConstants.STATUS_BAR_HEIGHT + 50.0;
             FindElement(mWatchNameLabel).Bounds = new Rectangle(
                 0,
                 textTop,
@@ -267,7 +267,7 @@ namespace EDIFICE
                 // watch fade over the first 400 ms.
                 CardAnimation anim = new CardAnimation(0, 400.0 / PageShowAnimDuration, x =>
                 {
-                    watchView.FadeDordarioMenuMode(CurrentWatchMode, x);
+                    watchView.FadeCasioMenuMode(CurrentWatchMode, x);
                 }, 0, 1, Easing.Linear);
                 AddPageCardAnimation(anim);
 
@@ -364,7 +364,7 @@ namespace EDIFICE
 
                 mBalloonView.StartAnimationIfNecessary();
 
-                CardNavigation.WatchView.ChangeDordarioMenuMode(CurrentWatchMode);
+                CardNavigation.WatchView.ChangeCasioMenuMode(CurrentWatchMode);
             }
             else
             {

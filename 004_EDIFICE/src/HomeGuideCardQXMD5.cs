@@ -2,9 +2,9 @@ using System;
 using System.Collections.Generic;
 using Xamarin.Forms;
 using AdobeAnalytics;
-using DordarioEventLogger;
-using DORDARIO_Lib;
-using DORDARIO_UI_Kit;
+using CasioEventLogger;
+using CASIO_Lib;
+using CASIO_UI_Kit;
 namespace EDIFICE
 {
     /// <summary>
@@ -75,7 +75,7 @@ namespace EDIFICE
         /// <summary>
         /// 時計のモデル名を表示するラベル
         /// </summary>
-        DordarioLabel mWatchNameLabel;
+        CasioLabel mWatchNameLabel;
 
         /// <summary>
         /// 吹き出しの背景を表示する View のインスタンス
@@ -85,22 +85,22 @@ namespace EDIFICE
         /// <summary>
         /// 吹き出しの上部テキストを表示するラベル
         /// </summary>
-        DordarioLabel mPopCaption;
+        CasioLabel mPopCaption;
 
         /// <summary>
         /// 吹き出しの下部テキストを表示するラベル
         /// </summary>
-        DordarioLabel mPopDescription;
+        CasioLabel mPopDescription;
 
         /// <summary>
         /// 吹き出しの三角形の指示線を表示するイメージ
         /// </summary>
-        DordarioImage mPopPointer;
+        CasioImage mPopPointer;
 
         /// <summary>
         /// 吹き出しの長方形の指示線を表示するイメージ
         /// </summary>
-        DordarioAnimatableImage mPopLine;
+        CasioAnimatableImage mPopLine;
 
         /// <summary>
         /// 吹き出しのアニメーション
@@ -132,7 +132,7 @@ namespace EDIFICE
             // Always the guide-top mode, whatever the connection state.
             get
             {
-                return WatchView.WatchMode.DordarioMenu_GuideTop;
+                return WatchView.WatchMode.CasioMenu_GuideTop;
             }
         }
 
@@ -151,7 +151,7 @@ namespace EDIFICE
             TabTitle = Resx.AppResources.guide_a;
 
             // 現在の画面テーマ
-            DordarioTheme dordarioTheme = App.Model.AppTheme();
+            CasioTheme dordarioTheme = App.Model.AppTheme();
 
             // アニメーションの時間を設定
             SwipeAnimDuration = SWIPE_ANIM_DURATION;
@@ -161,11 +161,11 @@ namespace EDIFICE
             PageHideAnimDuration = PAGE_HIDE_ANIM_DURATION;
 
             // 時計のモデル名を表示するラベルの作成
-            mWatchNameLabel = new DordarioLabel
+            mWatchNameLabel = new CasioLabel
             {
                 AutomationId = "ATLabel_Nickname",
                 HorizontalTextAlignment = TextAlignment.Center,
-                DesignFont = DordarioLabel.HELVETICA_NEUE_LIGHT,
+                DesignFont = CasioLabel.HELVETICA_NEUE_LIGHT,
                 TextColor = WATCH_NAME_TEXT_COLOR,
                 FontSize = WATCH_NAME_TEXT_SIZE,
                 Text = ""
@@ -185,7 +185,7 @@ namespace EDIFICE
             Elements.Add(new CardItemElement { View = mShowGuideButton });
 
             // 吹き出しの背景を表示する ViewItem の作成
-            mPopBase = new DordarioShapeView
+            mPopBase = new CasioShapeView
             {
                 BackgroundColor = Color.FromRgba(0.2019607843137255, 0.21568627450980393, 0.22941176470588234, 0.2),
                 Color = dordarioTheme.GetTextColor(AppTheme.COLOR_GUIDE_POP_TEXT),
@@ -195,18 +195,18 @@ namespace EDIFICE
             Elements.Add(new CardItemElement { View = mPopBase });
 
             // 吹き出しの上部テキストを表示するラベルの作成
-            mPopCaption = new DordarioLabel
+            mPopCaption = new CasioLabel
             {
                 AutomationId = "ATLabel_PopText1",
                 Text = "",
                 TextColor = dordarioTheme.GetTextColor(AppTheme.COLOR_GUIDE_POP_TEXT),
                 FontSize = POP_CAPTION_TEXT_SIZE,
-                DesignFont = DordarioLabel.HIRA_KAKU_PRO_N_W6
+                DesignFont = CasioLabel.HIRA_KAKU_PRO_N_W6
             };
             Elements.Add(new CardItemElement { View = mPopCaption });
 
             // 吹き出しの下部テキストを表示するラベルの作成
-            mPopDescription = new DordarioLabel
+            mPopDescription = new CasioLabel
             {
                 AutomationId = "ATLabel_PopDescription1",
                 Text = "",
@@ -217,14 +217,14 @@ namespace EDIFICE
             Elements.Add(new CardItemElement { View = mPopDescription });
 
             // 吹き出しの三角形の指示線を表示するイメージの作成
-            mPopPointer = new DordarioImage
+            mPopPointer = new CasioImage
             {
                 Source = "cmn_figure_attention_connect"
             };
             Elements.Add(new CardItemElement { View = mPopPointer });
 
             // 吹き出しの長方形の指示線を表示するイメージの作成
-            mPopLine = new DordarioAnimatableImage(4, 135)
+            mPopLine = new CasioAnimatableImage(4, 135)
             {
                 Source = "cmn_figure_attention_disconnect"
             };
@@ -243,7 +243,7 @@ namespace EDIFICE
             // Only a page transition switches the watch face here; a swipe between cards does not.
             if (isPageTransition)
             {
-                CardNavigation.WatchView.ChangeDordarioMenuMode(CurrentWatchMode);
+                CardNavigation.WatchView.ChangeCasioMenuMode(CurrentWatchMode);
             }
 
             // 吹き出しの指示線の種類の設定
@@ -339,16 +339,16 @@ namespace EDIFICE
             // 時計の位置
             double centerX = parentWidth / 2;
             // Height of the content area below the status bar.
-            double areaHeight = App.Model.Navigation.ContentsArea.Height - DordarioViewConstants.STATUS_BAR_HEIGHT;
+            double areaHeight = App.Model.Navigation.ContentsArea.Height - CasioViewConstants.STATUS_BAR_HEIGHT;
             // The watch centre sits 39% of the way down that area; with an 800 high area and a 24
             // high bar it lands at 24 + 776 * 0.39 = 326.64.
-            double centerY = (DordarioViewConstants.STATUS_BAR_HEIGHT) + areaHeight * 0.39;
+            double centerY = (CasioViewConstants.STATUS_BAR_HEIGHT) + areaHeight * 0.39;
 
             // 時計の表示領域
             WatchBounds = new Rectangle(centerX - bodyWidth / 2, centerY - bodyHeight / 2, bodyWidth, bodyHeight);
 
             // 時計のモデル名を表示するラベルの配置
-            FindElement(mWatchNameLabel).Bounds = new Rectangle(0, DordarioViewConstants.STATUS_BAR_HEIGHT + 50, parentWidth, mWatchNameLabel.FontSize + 10);
+            FindElement(mWatchNameLabel).Bounds = new Rectangle(0, CasioViewConstants.STATUS_BAR_HEIGHT + 50, parentWidth, mWatchNameLabel.FontSize + 10);
 
             // 吹き出しの背景を表示する ViewItem の配置
             Rectangle popBaseBounds = new Rectangle(centerX - 130, centerY + 133, 260, 77);
@@ -491,7 +491,7 @@ namespace EDIFICE
                 CardAnimation watchViewAnimation = new CardAnimation(
                     0, 400.0 / PageShowAnimDuration, (o) =>
                     {
-                        watchView.FadeDordarioMenuMode(watchMode, o);
+                        watchView.FadeCasioMenuMode(watchMode, o);
                     },
                     0, 1, Easing.Linear
                 );
@@ -616,7 +616,7 @@ namespace EDIFICE
                 mPopLine.ClippingRect = new Rectangle(0, 0, mPopLine.Width, 72);
 
                 // 時計の表示を復帰
-                CardNavigation.WatchView.ChangeDordarioMenuMode(CurrentWatchMode);
+                CardNavigation.WatchView.ChangeCasioMenuMode(CurrentWatchMode);
             }
             else
             {

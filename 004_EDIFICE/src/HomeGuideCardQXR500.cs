@@ -1,8 +1,8 @@
 using System;
 using System.Collections.Generic;
 using Xamarin.Forms;
-using DORDARIO_UI_Kit;
-using DordarioLib = DORDARIO_Lib;
+using CASIO_UI_Kit;
+using CasioLib = CASIO_Lib;
 
 namespace EDIFICE
 {
@@ -16,7 +16,7 @@ namespace EDIFICE
         /// Null while no provider was passed in; otherwise whatever the provider currently returns,
         /// so the value can change between reads.
         /// </summary>
-        private DordarioLib.IWatch Watch
+        private CasioLib.IWatch Watch
         {
             get
             {
@@ -36,7 +36,7 @@ namespace EDIFICE
         {
             get
             {
-                return WatchView.WatchMode.DordarioMenu_GuideTop;
+                return WatchView.WatchMode.CasioMenu_GuideTop;
             }
         }
 
@@ -50,27 +50,27 @@ namespace EDIFICE
             PageShowAnimDuration = PAGE_SHOW_ANIM_DURATION;
             PageHideAnimDuration = PAGE_HIDE_ANIM_DURATION;
 
-            DordarioTheme style = App.Model.AppTheme ();
+            CasioTheme style = App.Model.AppTheme ();
 
-            mWatchNameLabel = new DordarioLabel () {
+            mWatchNameLabel = new CasioLabel () {
                 AutomationId = "ATLabel_Nickname",
                 HorizontalTextAlignment = TextAlignment.Center,
-                DesignFont = DordarioLabel.HELVETICA_NEUE_LIGHT,
+                DesignFont = CasioLabel.HELVETICA_NEUE_LIGHT,
                 TextColor = WATCH_NAME_TEXT_COLOR,
                 FontSize = WATCH_NAME_TEXT_SIZE,
                 Text = ""
             };
             Elements.Add (new CardItemElement { View = mWatchNameLabel });
 
-            mBalloonView = new DordarioBalloonView () {
+            mBalloonView = new CasioBalloonView () {
                 TitleAutomationID = "ATLabel_PopText1",
                 MessageAutomationID = "ATLabel_PopDescription1" };
             Elements.Add (new CardItemElement { View = mBalloonView });
 
-            mPopPointer = new DordarioImage () { Source = "cmn_figure_attention_connect" };
+            mPopPointer = new CasioImage () { Source = "cmn_figure_attention_connect" };
             Elements.Add (new CardItemElement { View = mPopPointer });
 
-            mPopLine = new DordarioAnimatableImage (4, 135) { Source = "cmn_figure_attention_disconnect" };
+            mPopLine = new CasioAnimatableImage (4, 135) { Source = "cmn_figure_attention_disconnect" };
             Elements.Add (new CardItemElement { View = mPopLine });
 
             mShowGuideButton = new HomeGuideUsageButton (EDIFICE.Resx.AppResources.view_guide) { AutomationId = "ATButton_Guide" };
@@ -83,7 +83,7 @@ namespace EDIFICE
             base.OnAppearingStarted (isPageTransition);
 
             if (isPageTransition) {
-                CardNavigation.WatchView.ChangeDordarioMenuMode (CurrentWatchMode);
+                CardNavigation.WatchView.ChangeCasioMenuMode (CurrentWatchMode);
             }
 
             // Stays empty when there is no watch; a registered or connecting watch shows its
@@ -91,17 +91,17 @@ namespace EDIFICE
             string watchName = "";
             if (Watch != null)
             {
-                if (Watch is DordarioLib.RegisteredWatch)
+                if (Watch is CasioLib.RegisteredWatch)
                 {
-                    watchName = ((DordarioLib.RegisteredWatch)Watch).NickName;
+                    watchName = ((CasioLib.RegisteredWatch)Watch).NickName;
                 }
-                else if (Watch is DordarioLib.ConnectingWatch)
+                else if (Watch is CasioLib.ConnectingWatch)
                 {
-                    watchName = ((DordarioLib.ConnectingWatch)Watch).NickName;
+                    watchName = ((CasioLib.ConnectingWatch)Watch).NickName;
                 }
                 else
                 {
-                    watchName = DordarioLib.WatchUtils.GetShortModelName (Watch.WatchModel);
+                    watchName = CasioLib.WatchUtils.GetShortModelName (Watch.WatchModel);
                 }
             }
             mWatchNameLabel.Text = watchName;
@@ -109,7 +109,7 @@ namespace EDIFICE
             // A connecting watch gets only the inactivity message with no title; every other
             // state, including no watch, gets the hold-two-seconds connect instructions.
             string title, message;
-            if (Watch is DordarioLib.ConnectingWatch) {
+            if (Watch is CasioLib.ConnectingWatch) {
                 title = null;
                 message = EDIFICE.Resx.AppResources.if_the_watch_is_not_used_for_a_period_of_time;
             } else {
@@ -136,14 +136,14 @@ namespace EDIFICE
             double watchBodyWidth = CardNavigation.WatchView.BODY_WIDTH;
             double watchBodyHeight = CardNavigation.WatchView.BODY_HEIGHT;
             double x = parentWidth / 2.0;
-            double contentAreaHeightWithoutStatusbar = App.Model.Navigation.ContentsArea.Height - DordarioViewConstants.STATUS_BAR_HEIGHT;
+            double contentAreaHeightWithoutStatusbar = App.Model.Navigation.ContentsArea.Height - CasioViewConstants.STATUS_BAR_HEIGHT;
             // The watch centre sits 39% down the content area below the status bar; the balloon,
             // pointer and line below are placed from this point.
-            double y = DordarioViewConstants.STATUS_BAR_HEIGHT + contentAreaHeightWithoutStatusbar * 0.39;
+            double y = CasioViewConstants.STATUS_BAR_HEIGHT + contentAreaHeightWithoutStatusbar * 0.39;
 
             WatchBounds = new Rectangle (x - watchBodyWidth/2, y - watchBodyHeight/2, watchBodyWidth, watchBodyHeight);
 
-            double top = DordarioNavigationPage.ContentsAreaMargin.Top + DordarioViewConstants.STATUS_BAR_HEIGHT + 50;
+            double top = CasioNavigationPage.ContentsAreaMargin.Top + CasioViewConstants.STATUS_BAR_HEIGHT + 50;
             FindElement(mWatchNameLabel).Bounds = new Rectangle(0, top, parentWidth, mWatchNameLabel.FontSize + 10);
 
             double popWidth = 260;
@@ -218,7 +218,7 @@ namespace EDIFICE
                     // ms, 400 ms maps to about 0.44 of the whole run.
                     var anim = new CardAnimation (0, 400d / PageShowAnimDuration,
                                                   o => {
-                        watchView.FadeDordarioMenuMode (CurrentWatchMode, o);
+                        watchView.FadeCasioMenuMode (CurrentWatchMode, o);
                     }, 0, 1);
                     AddPageCardAnimation (anim);
                 }
@@ -231,7 +231,7 @@ namespace EDIFICE
                 }
 
                 // アニメーション：WatchViewにポップアップ
-                if (!(Watch is DordarioLib.ConnectingWatch)) {
+                if (!(Watch is CasioLib.ConnectingWatch)) {
                     // アニメーション：ポインター出現
                     {
                         var anim = new CardAnimation (0, 800d / PageShowAnimDuration,
@@ -301,7 +301,7 @@ namespace EDIFICE
                 foreach (View v in views) {
                     v.Opacity = 1;
                 }
-                if (Watch is DordarioLib.ConnectingWatch) {
+                if (Watch is CasioLib.ConnectingWatch) {
                     mPopPointer.Opacity = 0;
                     mPopLine.Opacity = 0;
                 } else {
@@ -310,7 +310,7 @@ namespace EDIFICE
                     // 72 is the full clip height the reveal animation ends at (36 × 2).
                     mPopLine.ClippingRect = new Rectangle (0, 0, mPopLine.DisplayingWidth, 72);
                 }
-                CardNavigation.WatchView.ChangeDordarioMenuMode (CurrentWatchMode);
+                CardNavigation.WatchView.ChangeCasioMenuMode (CurrentWatchMode);
             } else {
                 foreach (View v in views) {
                     v.Opacity = 0;
@@ -331,10 +331,10 @@ namespace EDIFICE
         readonly GshockAppPage Owner;
         readonly IWatchProvider mWatchProvider;
 
-        DordarioLabel mWatchNameLabel;
-        DordarioBalloonView mBalloonView;
-        DordarioImage mPopPointer;
-        DordarioAnimatableImage mPopLine;
+        CasioLabel mWatchNameLabel;
+        CasioBalloonView mBalloonView;
+        CasioImage mPopPointer;
+        CasioAnimatableImage mPopLine;
 
         HomeGuideUsageButton mShowGuideButton = null;
 

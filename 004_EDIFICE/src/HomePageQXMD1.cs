@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using Xamarin.Forms;
-using DORDARIO_UI_Kit;
-using DORDARIO_Lib;
+using CASIO_UI_Kit;
+using CASIO_Lib;
 
 namespace EDIFICE
 {
@@ -204,7 +204,7 @@ namespace EDIFICE
             // Hidden and switched to stopwatch mode before the animation plays, so the fade starts
             // from nothing in the right mode.
             watchView.Opacity = 0;
-            watchView.ChangeDordarioMenuMode(WatchView.WatchMode.DordarioMenu_StopWatchTop);
+            watchView.ChangeCasioMenuMode(WatchView.WatchMode.CasioMenu_StopWatchTop);
 
             mStopwatchCard.PrepareConnectedAnimation(mAppearingAnimation, mAppearingAnimDuration);
         }

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using Xamarin.Forms;
-using DordarioEventLogger;
+using CasioEventLogger;
 namespace EDIFICE
 {
     /// <summary>
@@ -90,7 +90,7 @@ namespace EDIFICE
         /// </summary>
         /// <param name="watch">この画面の初期表示で使う腕時計</param>
         /// <param name="isNewWatch">腕時計に情報が新規登録されたかどうか</param>
-        public HomePageQXMD5(DORDARIO_Lib.IWatch watch, bool isNewWatch)
+        public HomePageQXMD5(CASIO_Lib.IWatch watch, bool isNewWatch)
             : base(watch, isNewWatch)
         {
         }
@@ -232,7 +232,7 @@ namespace EDIFICE
         protected override void OnDisappearingStarted()
         {
             // An empty string is passed as the log tag.
-            DORDARIO_Lib.Log.Debug("", "HomePageQXMD5.OnDisappearingStarted()");
+            CASIO_Lib.Log.Debug("", "HomePageQXMD5.OnDisappearingStarted()");
 
             // ポップアップ表示判定は非表示直前のタイミングで
             mIsShowBtOffOverlay = IsBtOffPopup();
@@ -265,7 +265,7 @@ namespace EDIFICE
             watchView.Opacity = 0;
 
             // 時計の表示をストップウォッチ表示に更新する
-            watchView.ChangeDordarioMenuMode(WatchView.WatchMode.DordarioMenu_StopWatchTop);
+            watchView.ChangeCasioMenuMode(WatchView.WatchMode.CasioMenu_StopWatchTop);
 
             // ストップウォッチ部のアニメーション
             mStopwatchCard.PrepareConnectedAnimation(mAppearingAnimation, mAppearingAnimDuration);

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using Xamarin.Forms;
-using DordarioIO = DORDARIO_UI_Kit;
+using CasioIO = CASIO_UI_Kit;
 
 namespace EDIFICE
 {
@@ -63,7 +63,7 @@ namespace EDIFICE
         }
 
         private  bool mIsFirstTime = true;
-        public HomePageQXR500 (DORDARIO_Lib.IWatch watch, bool isNewWatch) : base (watch, isNewWatch) {
+        public HomePageQXR500 (CASIO_Lib.IWatch watch, bool isNewWatch) : base (watch, isNewWatch) {
             EnableBatteryIndicator = false;
         }
 
@@ -170,7 +170,7 @@ namespace EDIFICE
 
         protected override void OnDisappearingStarted ()
         {
-            DORDARIO_Lib.Log.Debug("", "HomePageQXR500.OnDisappearingStarted()");
+            CASIO_Lib.Log.Debug("", "HomePageQXR500.OnDisappearingStarted()");
 
             App.Model.SetWatchSettingMode ();
 
@@ -187,13 +187,13 @@ namespace EDIFICE
         }
 
         // WatchDataTransmitStarted発生時の処理
-        void OnWatchDataTransmitStartedHandler(object sender, DORDARIO_Lib.Native.OnWatchDataTransmitStartedEventArgs e) {
+        void OnWatchDataTransmitStartedHandler(object sender, CASIO_Lib.Native.OnWatchDataTransmitStartedEventArgs e) {
             // ストップウォッチカード
             mStopwatchCard?.OnWatchDataTransmitStartedForWatchEvent(sender, e);
         }
 
         // WatchDataTransmitCompleted発生時の処理
-        void OnWatchDataTransmitCompletedHandler(object sender, DORDARIO_Lib.Native.OnWatchDataTransmitCompletedEventArgs e) {
+        void OnWatchDataTransmitCompletedHandler(object sender, CASIO_Lib.Native.OnWatchDataTransmitCompletedEventArgs e) {
             // ストップウォッチカード
             mStopwatchCard?.OnWatchDataTransmitCompletedForWatchEvent(sender, e);
         }
@@ -310,7 +310,7 @@ namespace EDIFICE
             watchView.Opacity = 0;
 
             // 定位置に移動
-            watchView.ChangeDordarioMenuMode (WatchView.WatchMode.DordarioMenu_StopWatchTop);
+            watchView.ChangeCasioMenuMode (WatchView.WatchMode.CasioMenu_StopWatchTop);
 
             // ストップウォッチカードのアニメーション作成
             mStopwatchCard.PrepareConnectedAnimation (mAppearingAnimation, mAppearingAnimDuration);

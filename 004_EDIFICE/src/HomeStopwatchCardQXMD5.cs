@@ -6,7 +6,7 @@ using CASIO_Lib.Native;
 using CASIO_UI_Kit;
 
 using AdobeAnalytics;
-using CASIOEventLogger;
+using CasioEventLogger;
 using Realms;
 using Xamarin.Forms;
 

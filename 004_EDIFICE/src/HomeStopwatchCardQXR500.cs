@@ -4,10 +4,10 @@ using System.Linq;
 
 using Xamarin.Forms;
 
-using DORDARIO_UI_Kit;
-using DORDARIO_Lib;
+using CASIO_UI_Kit;
+using CASIO_Lib;
 using Adobe = AdobeAnalytics;
-using DORDARIO_Lib.Native;
+using CASIO_Lib.Native;
 
 
 
@@ -32,11 +32,11 @@ namespace EDIFICE
 		IWatchProvider mWatchProvider;
 
 		
-		DordarioStopwatchGraphView mGraph;
-		DordarioComboButton mLastDataButton;
-		DordarioLabel mLastDataLabel;
-		DordarioComboButton mAllDataButton;
-		DordarioImageButton mLogImportButton;
+		CasioStopwatchGraphView mGraph;
+		CasioComboButton mLastDataButton;
+		CasioLabel mLastDataLabel;
+		CasioComboButton mAllDataButton;
+		CasioImageButton mLogImportButton;
 
 		
 		LoadingOverlay mLogImportOverlay;
@@ -124,14 +124,14 @@ namespace EDIFICE
 		#region Content management
 		void InitContent ()
 		{
-			mGraph = new DordarioStopwatchGraphView (false)
+			mGraph = new CasioStopwatchGraphView (false)
 			{
 				AutomationId = "ATGraph",
-				DisplayType = DordarioStopwatchGraphView.StopwatchGraphDisplayType.Measure,
+				DisplayType = CasioStopwatchGraphView.StopwatchGraphDisplayType.Measure,
 				WidthRequest = 190,
 				HeightRequest = 120
 			};
-			mGraph.Data = new DordarioStopwatchGraphView.StopwatchGraphData () {
+			mGraph.Data = new CasioStopwatchGraphView.StopwatchGraphData () {
 				TargetTime = 0,
 				Distance = 0,
 				SplitTimeList = new List<long> ()
@@ -140,10 +140,10 @@ namespace EDIFICE
 
 			var activatedTextColor = Color.FromHex ("#3471ea");
 			var inactivatedTextColor = Color.FromHex ("#5e677a");
-			DordarioTheme theme = App.Model.AppTheme ();
-			mLastDataButton = new DordarioComboButton (DordarioComboButton.ButtonType.SideAlignedIconButton);
+			CasioTheme theme = App.Model.AppTheme ();
+			mLastDataButton = new CasioComboButton (CasioComboButton.ButtonType.SideAlignedIconButton);
 			mLastDataButton.Label.AutomationId = "ATButton_LastData";
-			mLastDataButton.Label.DesignFont = DordarioLabel.HELVETICA_NEUE_BOLD;
+			mLastDataButton.Label.DesignFont = CasioLabel.HELVETICA_NEUE_BOLD;
 			mLastDataButton.Label.FontAttributes = FontAttributes.Bold | FontAttributes.Italic;
 			mLastDataButton.Label.Text = Resx.AppResources.last_data;
 			mLastDataButton.Label.FontSize = 16;
@@ -153,18 +153,18 @@ namespace EDIFICE
 			mLastDataButton.Clicked += MLastDataButton_Clicked;
 			Elements.Add (new CardItemElement () { View = mLastDataButton });
 
-			mLastDataLabel = new DordarioLabel {
+			mLastDataLabel = new CasioLabel {
 				AutomationId = "ATLabel_LastData",
-				DesignFont = DordarioLabel.HELVETICA_NEUE_REGULAR,
+				DesignFont = CasioLabel.HELVETICA_NEUE_REGULAR,
 				FontSize = 10,
 				TextColor = Color.White,
 				HorizontalTextAlignment = TextAlignment.Start,
 			};
 			Elements.Add (new CardItemElement () { View = mLastDataLabel });
 
-			mAllDataButton = new DordarioComboButton (DordarioComboButton.ButtonType.SideAlignedIconButton);
+			mAllDataButton = new CasioComboButton (CasioComboButton.ButtonType.SideAlignedIconButton);
 			mAllDataButton.Label.AutomationId = "ATButton_AllData";
-			mAllDataButton.Label.DesignFont = DordarioLabel.HELVETICA_NEUE_BOLD;
+			mAllDataButton.Label.DesignFont = CasioLabel.HELVETICA_NEUE_BOLD;
 			mAllDataButton.Label.FontAttributes = FontAttributes.Bold | FontAttributes.Italic;
 			mAllDataButton.Label.Text = Resx.AppResources.all_data;
 			mAllDataButton.Label.FontSize = 16;
@@ -175,7 +175,7 @@ namespace EDIFICE
 			mAllDataButton.IsActive = true;
 			Elements.Add (new CardItemElement () { View = mAllDataButton });
 
-			mLogImportButton = new DordarioImageButton {
+			mLogImportButton = new CasioImageButton {
 				AutomationId = "ATButton_LogImport",
 				Source = "qx_md1_btn_logimport",
 			};
@@ -198,7 +198,7 @@ namespace EDIFICE
 			// The watch body is centred at 15% of the width and vertically within the area below
 			// the status bar.
 			double watchBodyX = (parentWidth * 0.15 - watchBodyWidth / 2);
-			double statusBarHeight = DordarioViewConstants.STATUS_BAR_HEIGHT;
+			double statusBarHeight = CasioViewConstants.STATUS_BAR_HEIGHT;
 			double usableHeight = parentHeight - statusBarHeight;
 			double watchBodyY = statusBarHeight + (usableHeight - watchBodyHeight) / 2;
 			WatchBounds = new Rectangle (watchBodyX, watchBodyY, watchBodyWidth, watchBodyHeight);
@@ -245,7 +245,7 @@ namespace EDIFICE
 
 			if (isPageTransition)
 			{
-				CardNavigation.WatchView.ChangeDordarioMenuMode (WatchView.WatchMode.DordarioMenu_StopWatchTop);
+				CardNavigation.WatchView.ChangeCasioMenuMode (WatchView.WatchMode.CasioMenu_StopWatchTop);
 				if (mIsConnectedAnimInitialized)
 				{
 					PrepareFadeInViews ();
@@ -326,7 +326,7 @@ namespace EDIFICE
 						// 1234.9 ms becomes 1234.
 						splitTimeList.Add((long)Math.Floor(split.TotalMilliseconds));
 					}
-					mGraph.Data = new DordarioStopwatchGraphView.StopwatchGraphData () {
+					mGraph.Data = new CasioStopwatchGraphView.StopwatchGraphData () {
 						TargetTime = (long)Math.Floor (data.TargetTime.TotalMilliseconds),
 						Distance = (long)Math.Floor (data.Distance),
 						SplitTimeList = splitTimeList
@@ -338,7 +338,7 @@ namespace EDIFICE
 					// graph gets empty data.
 					mLastDataButton.Opacity = 0;
 					mLastDataLabel.Opacity = 0;
-					mGraph.Data = new DordarioStopwatchGraphView.StopwatchGraphData () {
+					mGraph.Data = new CasioStopwatchGraphView.StopwatchGraphData () {
 						TargetTime = 0,
 						Distance = 0,
 						SplitTimeList = new List<long> ()
@@ -368,12 +368,12 @@ namespace EDIFICE
 			if (willAppear)
 			{
 				var duration = SwipeAnimDuration;
-				CardNavigation.WatchView.Prepare4Transition (WatchView.WatchMode.DordarioMenu_StopWatchTop);
+				CardNavigation.WatchView.Prepare4Transition (WatchView.WatchMode.CasioMenu_StopWatchTop);
 				// The fade occupies 400 ms of the swipe; with the 600 ms swipe it runs over the
 				// first two thirds of the animation.
 				var animation = new CardAnimation (0, 400.0 / duration,
 					(double value) => {
-						CardNavigation.WatchView.FadeDordarioMenuMode (WatchView.WatchMode.DordarioMenu_StopWatchTop, value);
+						CardNavigation.WatchView.FadeCasioMenuMode (WatchView.WatchMode.CasioMenu_StopWatchTop, value);
 					});
 				AddPageCardAnimation (animation);
 
@@ -418,7 +418,7 @@ namespace EDIFICE
 			if (willAppear)
 			{
 				double fadedLevel = IsConnected ? 1.0 : 0.5;
-				CardNavigation.WatchView.ChangeDordarioMenuMode (WatchView.WatchMode.DordarioMenu_StopWatchTop);
+				CardNavigation.WatchView.ChangeCasioMenuMode (WatchView.WatchMode.CasioMenu_StopWatchTop);
 				foreach (View view in mFadingInViews)
 				{
 					view.Opacity = 1;

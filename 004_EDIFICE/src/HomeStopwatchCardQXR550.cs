@@ -3,9 +3,9 @@ using System.Collections.Generic;
 using System.Linq;
 using Xamarin.Essentials;
 using Xamarin.Forms;
-using DORDARIO_UI_Kit;
-using DORDARIO_Lib;
-using DORDARIO_Lib.Native;
+using CASIO_UI_Kit;
+using CASIO_Lib;
+using CASIO_Lib.Native;
 using EDIFICE.Resx;
 using EDICOMMON;
 using Point = Xamarin.Forms.Point;
@@ -25,11 +25,11 @@ namespace EDIFICE
         private HomePageQXR550 mHomePage = null;
         private IWatchProvider mWatchProvider = null;
 
-        private DordarioStopwatchGraphView mGraph = null;
-        private DordarioComboButton mLastDataButton = null;
-        private DordarioLabel mLastDataLabel = null;
-        private DordarioComboButton mAllDataButton = null;
-        private DordarioImageButton mLogImportButton = null;
+        private CasioStopwatchGraphView mGraph = null;
+        private CasioComboButton mLastDataButton = null;
+        private CasioLabel mLastDataLabel = null;
+        private CasioComboButton mAllDataButton = null;
+        private CasioImageButton mLogImportButton = null;
 
         private LoadingOverlay mLogImportOverlay = null;
         private ConnectionGuidanceDialog mGuidanceDialog = null;
@@ -119,12 +119,12 @@ namespace EDIFICE
         private void InitContent()
         {
             // グラフ
-            mGraph = new DordarioStopwatchGraphView(false);
+            mGraph = new CasioStopwatchGraphView(false);
             mGraph.AutomationId = "ATGraph";
-            mGraph.DisplayType = DordarioStopwatchGraphView.StopwatchGraphDisplayType.Small;
+            mGraph.DisplayType = CasioStopwatchGraphView.StopwatchGraphDisplayType.Small;
             mGraph.WidthRequest = 190;
             mGraph.HeightRequest = 120;
-            mGraph.Data = new DordarioStopwatchGraphView.StopwatchGraphData() {
+            mGraph.Data = new CasioStopwatchGraphView.StopwatchGraphData() {
                 TargetTime = 0,
                 Distance = 0,
                 SplitTimeList = new List<long>()
@@ -137,11 +137,11 @@ namespace EDIFICE
             // 最後のデータ
             Color activated = Color.FromHex("#3471ea");
             Color inactivated = Color.FromHex("#5e677a");
-            DordarioTheme theme = App.Model.AppTheme();
+            CasioTheme theme = App.Model.AppTheme();
 
-            mLastDataButton = new DordarioComboButton(DordarioComboButton.ButtonType.SideAlignedIconButton);
+            mLastDataButton = new CasioComboButton(CasioComboButton.ButtonType.SideAlignedIconButton);
             mLastDataButton.Label.AutomationId = "ATButton_LastData";
-            mLastDataButton.Label.DesignFont = DordarioLabel.HELVETICA_NEUE_BOLD;
+            mLastDataButton.Label.DesignFont = CasioLabel.HELVETICA_NEUE_BOLD;
             mLastDataButton.Label.FontAttributes = FontAttributes.Bold | FontAttributes.Italic;
             mLastDataButton.Label.Text = AppResources.last_data;
             mLastDataButton.Label.FontSize = 16;
@@ -154,9 +154,9 @@ namespace EDIFICE
                 View = mLastDataButton
             });
 
-            mLastDataLabel = new DordarioLabel();
+            mLastDataLabel = new CasioLabel();
             mLastDataLabel.AutomationId = "ATLabel_LastData";
-            mLastDataLabel.DesignFont = DordarioLabel.HELVETICA_NEUE_REGULAR;
+            mLastDataLabel.DesignFont = CasioLabel.HELVETICA_NEUE_REGULAR;
             mLastDataLabel.FontSize = 10;
             mLastDataLabel.TextColor = Color.White;
             mLastDataLabel.HorizontalTextAlignment = TextAlignment.Start;
@@ -166,9 +166,9 @@ namespace EDIFICE
             });
 
             // すべてのデータ
-            mAllDataButton = new DordarioComboButton(DordarioComboButton.ButtonType.SideAlignedIconButton);
+            mAllDataButton = new CasioComboButton(CasioComboButton.ButtonType.SideAlignedIconButton);
             mAllDataButton.Label.AutomationId = "ATButton_AllData";
-            mAllDataButton.Label.DesignFont = DordarioLabel.HELVETICA_NEUE_BOLD;
+            mAllDataButton.Label.DesignFont = CasioLabel.HELVETICA_NEUE_BOLD;
             mAllDataButton.Label.FontAttributes = FontAttributes.Bold | FontAttributes.Italic;
             mAllDataButton.Label.Text = AppResources.all_data;
             mAllDataButton.Label.FontSize = 16;
@@ -183,7 +183,7 @@ namespace EDIFICE
             });
 
             // ログデータの転送
-            mLogImportButton = new DordarioImageButton();
+            mLogImportButton = new CasioImageButton();
             mLogImportButton.AutomationId = "ATButton_LogImport";
             mLogImportButton.Source = "qx_md1_btn_logimport";
             mLogImportButton.Clicked += MLogImportButton_Clicked;
@@ -208,7 +208,7 @@ namespace EDIFICE
             // The watch graphic is centered at 15% of the width, and vertically in the space below
             // the status bar.
             double hx = parentWidth * 0.15 - handWidth / 2;
-            double statusBarHeight = DordarioViewConstants.STATUS_BAR_HEIGHT;
+            double statusBarHeight = CasioViewConstants.STATUS_BAR_HEIGHT;
             double hy = statusBarHeight + ( parentHeight - statusBarHeight - handHeight ) / 2;
 
             WatchBounds = new Rectangle(hx, hy, handWidth, handHeight);
@@ -254,7 +254,7 @@ namespace EDIFICE
             }
 
             if (isPageTransition) {
-                CardNavigation.WatchView.ChangeDordarioMenuMode(WatchView.WatchMode.DordarioMenu_StopWatchTop);
+                CardNavigation.WatchView.ChangeCasioMenuMode(WatchView.WatchMode.CasioMenu_StopWatchTop);
                 if (mIsConnectedAnimInitialized) {
                     PrepareFadeInViews();
                     OnTransitionAnimationFinished(true);
@@ -331,7 +331,7 @@ namespace EDIFICE
                         timeList.Add((long)Math.Floor(time.TotalMilliseconds));
                     }
 
-                    mGraph.Data = new DordarioStopwatchGraphView.StopwatchGraphData() {
+                    mGraph.Data = new CasioStopwatchGraphView.StopwatchGraphData() {
                         TargetTime = (long)Math.Floor(lastLog.TargetTime.TotalMilliseconds),
                         Distance = (long)Math.Floor(lastLog.Distance),
                         SplitTimeList = timeList
@@ -339,7 +339,7 @@ namespace EDIFICE
                 } else {
                     mLastDataButton.Opacity = 0;
                     mLastDataLabel.Opacity = 0;
-                    mGraph.Data = new DordarioStopwatchGraphView.StopwatchGraphData() {
+                    mGraph.Data = new CasioStopwatchGraphView.StopwatchGraphData() {
                         TargetTime = 0,
                         Distance = 0,
                         SplitTimeList = new List<long>()
@@ -374,11 +374,11 @@ namespace EDIFICE
             if (willAppear) {
                 // 表示開始側のカード側
                 double d = SwipeAnimDuration;
-                CardNavigation.WatchView.Prepare4Transition(WatchView.WatchMode.DordarioMenu_StopWatchTop);
+                CardNavigation.WatchView.Prepare4Transition(WatchView.WatchMode.CasioMenu_StopWatchTop);
                 // The fade takes the first 400 ms of the swipe, given as a fraction of its length:
                 // 400 / 600, about 0.67.
                 CardAnimation cardAnimation = new CardAnimation(0, 400 / d, (o) => {
-                    CardNavigation.WatchView.FadeDordarioMenuMode(WatchView.WatchMode.DordarioMenu_StopWatchTop, o);
+                    CardNavigation.WatchView.FadeCasioMenuMode(WatchView.WatchMode.CasioMenu_StopWatchTop, o);
                 });
                 AddPageCardAnimation(cardAnimation);
 
@@ -418,7 +418,7 @@ namespace EDIFICE
 
             if (willAppear) {
                 double touchOpacity = IsConnected ? 1 : 0.5;
-                CardNavigation.WatchView.ChangeDordarioMenuMode(WatchView.WatchMode.DordarioMenu_StopWatchTop);
+                CardNavigation.WatchView.ChangeCasioMenuMode(WatchView.WatchMode.CasioMenu_StopWatchTop);
                 foreach (Xamarin.Forms.View view in mFadingInViews) {
                     // Opacity is forced to 1 at the end, in case the animation stopped short of
                     // its final value.

@@ -1,8 +1,8 @@
 using System;
-using DORDARIO_UI_Kit;
+using CASIO_UI_Kit;
 using Xamarin.Forms;
 using EDIFICE.Resx;
-using DORDARIO_Lib;
+using CASIO_Lib;
 
 namespace EDIFICE
 {
@@ -13,8 +13,8 @@ namespace EDIFICE
         InfoView mAlarmInfoView;
         InfoView mTimerInfoView;
 
-        DordarioButton mAlarmInfoButton;
-        DordarioButton mTimerInfoButton;
+        CasioButton mAlarmInfoButton;
+        CasioButton mTimerInfoButton;
 
         /// <summary>
         /// True only when the provider returns a ConnectingWatch. Row taps, button enabling,
@@ -56,7 +56,7 @@ namespace EDIFICE
 
             // Transparent buttons over the captions widen the tap area. They call the same
             // handlers as the rows, which check the connection again.
-            mAlarmInfoButton = new DordarioButton()
+            mAlarmInfoButton = new CasioButton()
             {
                 BackgroundColor = Color.Transparent,
             };
@@ -64,7 +64,7 @@ namespace EDIFICE
 
             Elements.Add(new CardItemElement() { View = mAlarmInfoButton });
 
-            mTimerInfoButton = new DordarioButton()
+            mTimerInfoButton = new CasioButton()
             {
                 BackgroundColor = Color.Transparent,
             };
@@ -151,7 +151,7 @@ namespace EDIFICE
             // the same mode.
             if (isPageTransition)
             {
-                CardNavigation.WatchView.ChangeDordarioMenuMode(WatchView.WatchMode.DordarioMenu_UtilityTop);
+                CardNavigation.WatchView.ChangeCasioMenuMode(WatchView.WatchMode.CasioMenu_UtilityTop);
             }
 
             // Evaluated only when the card starts appearing. A connection change while it is shown
@@ -183,12 +183,12 @@ namespace EDIFICE
                 AddPageCardAnimation(infoAnimation);
 
                 // Prepare the watch for this mode before the fade callback starts driving it.
-                CardNavigation.WatchView.Prepare4Transition(WatchView.WatchMode.DordarioMenu_UtilityTop);
+                CardNavigation.WatchView.Prepare4Transition(WatchView.WatchMode.CasioMenu_UtilityTop);
                 // The watch menu fade finishes after 400 ms of the 700 ms show, which is an end
                 // fraction of about 0.571.
                 var watchAnimation = new CardAnimation(0, 400.0 / PageShowAnimDuration, (double o) =>
                 {
-                    CardNavigation.WatchView.FadeDordarioMenuMode(WatchView.WatchMode.DordarioMenu_UtilityTop, o);
+                    CardNavigation.WatchView.FadeCasioMenuMode(WatchView.WatchMode.CasioMenu_UtilityTop, o);
                 }, 0, 1, null, null, null, false);
                 AddPageCardAnimation(watchAnimation);
                 // Return here so that the hide fade is only added when the card disappears.
@@ -217,7 +217,7 @@ namespace EDIFICE
                 mTimerInfoView.SetTransitionAnimationPosition(1);
                 mAlarmInfoView.Opacity = 1;
                 mTimerInfoView.Opacity = 1;
-                CardNavigation.WatchView.ChangeDordarioMenuMode(WatchView.WatchMode.DordarioMenu_UtilityTop);
+                CardNavigation.WatchView.ChangeCasioMenuMode(WatchView.WatchMode.CasioMenu_UtilityTop);
             }
         }
 
@@ -234,11 +234,11 @@ namespace EDIFICE
             readonly static Size IconSize = new Size(10, 15);
             readonly static double InactiveOpacity = 0.3;
 
-            internal DordarioGradientView BackgroundView { get; private set; }
+            internal CasioGradientView BackgroundView { get; private set; }
             internal BoxView BackgroundCoverView { get; private set; }
 
-            internal DordarioLabel Caption { get; private set; }
-            internal DordarioImage DisclosureIcon { get; private set; }
+            internal CasioLabel Caption { get; private set; }
+            internal CasioImage DisclosureIcon { get; private set; }
 
             internal event EventHandler Clicked;
 
@@ -248,9 +248,9 @@ namespace EDIFICE
 
                 var appTheme = App.Model.AppTheme();
 
-                BackgroundView = new DordarioGradientView()
+                BackgroundView = new CasioGradientView()
                 {
-                    GradientDirection = DordarioGradientView.Direction.LeftRight,
+                    GradientDirection = CasioGradientView.Direction.LeftRight,
                     GradientMultiColorMode = true,
                     GradientColors = new Color[4]{
                         Color.Transparent,
@@ -267,10 +267,10 @@ namespace EDIFICE
                 };
                 Children.Add(BackgroundCoverView);
 
-                Caption = new DordarioLabel()
+                Caption = new CasioLabel()
                 {
                     TextColor = appTheme.GetTextColor(AppTheme.COLOR_UTILITY_CHEVRON_BUTTON),
-                    DesignFont = DordarioLabel.HELVETICA_NEUE_BOLD,
+                    DesignFont = CasioLabel.HELVETICA_NEUE_BOLD,
                     FontAttributes = FontAttributes.Italic | FontAttributes.Bold,
                     FontSize = 19,
                     HorizontalTextAlignment = TextAlignment.Center, 
@@ -278,7 +278,7 @@ namespace EDIFICE
                 };
                 Children.Add(Caption);
 
-                DisclosureIcon = new DordarioImage()
+                DisclosureIcon = new CasioImage()
                 {
                     WidthRequest = IconSize.Width,
                     HeightRequest = IconSize.Height,

@@ -1,7 +1,7 @@
 using System;
 using AdobeAnalytics;
-using DORDARIO_Lib;
-using DORDARIO_UI_Kit;
+using CASIO_Lib;
+using CASIO_UI_Kit;
 using EDIFICE.Resx;
 using Xamarin.Forms;
 
@@ -21,7 +21,7 @@ namespace EDIFICE
         /// </summary>
         bool IsConnected => mWatchProvider.GetWatch() is ConnectingWatch;
         CaptionView mAlarmCaptionView;
-        DordarioCompoundControl mAlarmButton;
+        CasioCompoundControl mAlarmButton;
 
         public HomeUtilityCardQXMD5(IWatchProvider watchProvider)
             : base()
@@ -41,7 +41,7 @@ namespace EDIFICE
             // to receive taps.
             Elements.Add(new CardItemElement { View = mAlarmCaptionView, IsBehindWatch = true });
 
-            mAlarmButton = new DordarioCompoundControl { AutomationId = "ATButton_Alarm", BackgroundColor = Color.Transparent};
+            mAlarmButton = new CasioCompoundControl { AutomationId = "ATButton_Alarm", BackgroundColor = Color.Transparent};
             mAlarmButton.Clicked += MAlarmCaptionView_Clicked;
             Elements.Add(new CardItemElement { View = mAlarmButton, IsBehindWatch = false });
         }
@@ -67,9 +67,9 @@ namespace EDIFICE
             double w = CardNavigation.WatchView.BODY_WIDTH;
             double h = CardNavigation.WatchView.BODY_HEIGHT;
 
-            double activeH = parentHeight - DordarioViewConstants.STATUS_BAR_HEIGHT;
+            double activeH = parentHeight - CasioViewConstants.STATUS_BAR_HEIGHT;
             // Watch body centre sits at 48% of the height below the status bar.
-            double bodyCenterY = DordarioViewConstants.STATUS_BAR_HEIGHT + activeH * 0.48;
+            double bodyCenterY = CasioViewConstants.STATUS_BAR_HEIGHT + activeH * 0.48;
 
             // Horizontally the watch is centred at 15% of the width, so most of it lies left of
             // the alarm row.
@@ -94,7 +94,7 @@ namespace EDIFICE
             if (isPageTransition)
             {
 
-                CardNavigation.WatchView.ChangeDordarioMenuMode(WatchView.WatchMode.DordarioMenu_UtilityTop);
+                CardNavigation.WatchView.ChangeCasioMenuMode(WatchView.WatchMode.CasioMenu_UtilityTop);
             }
             // Re-evaluated every time the card appears, because connection state can change while
             // the card is hidden.
@@ -126,14 +126,14 @@ namespace EDIFICE
                 }, 0, 1);
                 AddPageCardAnimation(anim);
 
-                CardNavigation.WatchView.Prepare4Transition(WatchView.WatchMode.DordarioMenu_UtilityTop);
+                CardNavigation.WatchView.Prepare4Transition(WatchView.WatchMode.CasioMenu_UtilityTop);
                 // The watch menu fade takes the first 400 ms of the page-show animation, e.g.
                 // 400/700 of the progress range.
-                var animDordarioMenu = new CardAnimation(0, 400.0 / PageShowAnimDuration, o => {
+                var animCasioMenu = new CardAnimation(0, 400.0 / PageShowAnimDuration, o => {
 
-                    CardNavigation.WatchView.FadeDordarioMenuMode(WatchView.WatchMode.DordarioMenu_UtilityTop, o);
+                    CardNavigation.WatchView.FadeCasioMenuMode(WatchView.WatchMode.CasioMenu_UtilityTop, o);
                 }, 0, 1);
-                AddPageCardAnimation(animDordarioMenu);
+                AddPageCardAnimation(animCasioMenu);
             }
             else
             {
@@ -159,7 +159,7 @@ namespace EDIFICE
 
                 // Applies the menu mode directly so the watch ends in the utility menu after the
                 // fade.
-                CardNavigation.WatchView.ChangeDordarioMenuMode(WatchView.WatchMode.DordarioMenu_UtilityTop);
+                CardNavigation.WatchView.ChangeCasioMenuMode(WatchView.WatchMode.CasioMenu_UtilityTop);
             }
         }
 
@@ -172,20 +172,20 @@ namespace EDIFICE
             HomeUtilityCardQXMD5 mOwner;
             double mWidth;
 
-            internal DordarioGradientView BackgroundView { get; private set; }
+            internal CasioGradientView BackgroundView { get; private set; }
             internal BoxView BackgroundCoverView { get; private set; }
-            internal DordarioLabel Caption { get; private set; }
-            internal DordarioImage DisclosureIcon { get; private set; }
+            internal CasioLabel Caption { get; private set; }
+            internal CasioImage DisclosureIcon { get; private set; }
 
             public CaptionView(HomeUtilityCardQXMD5 owner)
             {
                 mOwner = owner;
 
-                DordarioTheme theme = App.Model.AppTheme();
+                CasioTheme theme = App.Model.AppTheme();
 
-                BackgroundView = new DordarioGradientView
+                BackgroundView = new CasioGradientView
                 {
-                    GradientDirection = DordarioGradientView.Direction.Horizontal,
+                    GradientDirection = CasioGradientView.Direction.Horizontal,
                     GradientMultiColorMode = true,
                     GradientColors = new Color[] { Color.Transparent, Color.FromHex("#00303239"), Color.FromHex("#FF303239"), Color.FromHex("#FF303239") },
                     GradientPoints = new double[] { 0.0, 0.34, 0.8, 1.0 },
@@ -195,10 +195,10 @@ namespace EDIFICE
                 BackgroundCoverView = new BoxView {BackgroundColor = Color.Black};
                 Children.Add(BackgroundCoverView);
 
-                Caption = new DordarioLabel
+                Caption = new CasioLabel
                 {
                     TextColor = theme.GetTextColor(AppTheme.COLOR_UTILITY_CHEVRON_BUTTON),
-                    DesignFont = DordarioLabel.HELVETICA_NEUE_BOLD,
+                    DesignFont = CasioLabel.HELVETICA_NEUE_BOLD,
                     FontAttributes = FontAttributes.Italic | FontAttributes.Bold,
                     FontSize = 19,
                     HorizontalTextAlignment = TextAlignment.Center,
@@ -206,7 +206,7 @@ namespace EDIFICE
                 };
                 Children.Add(Caption);
 
-                DisclosureIcon = new DordarioImage
+                DisclosureIcon = new CasioImage
                 {
                     WidthRequest = ICON_WIDTH,
                     HeightRequest = ICON_HEIGHT,

@@ -124,7 +124,7 @@ namespace EDIFICE
 
 		private double SCREEN_HEIGHT => App.Model.Navigation.ContentsArea.Height - CasioViewConstants.STATUS_BAR_HEIGHT;
 
-		public HomeWorldtimeCardQXR500(IWatchProvider watchProvider, GarrezoAppPage owner)
+		public HomeWorldtimeCardQXR500(IWatchProvider watchProvider, GshockAppPage owner)
 		{
 			mWatchProvider = watchProvider;
 			TabTitle = EDIFICE.Resx.AppResources.world_time_big;

@@ -1,7 +1,7 @@
 using static EDIFICE.Resx.AppResources;
 using Xamarin.Forms;
-using DORDARIO_Lib;
-using DORDARIO_UI_Kit;
+using CASIO_Lib;
+using CASIO_UI_Kit;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -49,18 +49,18 @@ namespace EDIFICE
         private readonly IWatchProvider mWatchProvider;
         private readonly BLEManager mBLEManager = BLEManager.Instance;
 
-        private DordarioLabel mAdjustedLabel;          //!< 時間調整日付テキスト
+        private CasioLabel mAdjustedLabel;          //!< 時間調整日付テキスト
         private HomeWorldtimeCityInfoViewQXR510 mWtInfoView;      //!< WTCityの情報のView
-        private DordarioImage mWtInfoViewBg;           //!< WTCityの情報のViewの背景View
+        private CasioImage mWtInfoViewBg;           //!< WTCityの情報のViewの背景View
         private HomeWorldtimeCityInfoViewQXR510 mHtInfoView;      //!< HTCityの情報のView
-        private DordarioImage mHtInfoViewBg;           //!< HTCityの情報のViewの背景View
-        private DordarioImageButton mSwapButton;       //!< 裏表時刻の差し替えボタン
-        private DordarioButton mWorldtimeButton;       //!< ワールドタイム画面に遷移するボタン
-        private DordarioButton mSendButton;            //!< 裏表時刻の設定書き込みボタン
-        private DordarioButton mCancelButton;          //!< 裏表時刻の操作キャンセルボタン
-        private DordarioLabel mMessageLabel;           //!< 裏表時刻の案内テキスト
+        private CasioImage mHtInfoViewBg;           //!< HTCityの情報のViewの背景View
+        private CasioImageButton mSwapButton;       //!< 裏表時刻の差し替えボタン
+        private CasioButton mWorldtimeButton;       //!< ワールドタイム画面に遷移するボタン
+        private CasioButton mSendButton;            //!< 裏表時刻の設定書き込みボタン
+        private CasioButton mCancelButton;          //!< 裏表時刻の操作キャンセルボタン
+        private CasioLabel mMessageLabel;           //!< 裏表時刻の案内テキスト
         private BoxView mMaskView;                  //!< 裏表時刻の操作中のマスクView
-        private DordarioImage mCancelView;             //!< 裏表時刻の操作破棄アニメーション用のView
+        private CasioImage mCancelView;             //!< 裏表時刻の操作破棄アニメーション用のView
         private LoadingOverlay mOverlay;            //!< オーバーレイ
 
         private City mWtCityForSwap;                //!< 裏表時刻の設定アニメーション実行開始時点のWorldTimeCity
@@ -87,7 +87,7 @@ namespace EDIFICE
         /// Content height without the status bar; the watch positions are percentages of this
         /// value.
         /// </summary>
-        private double SCREEN_HEIGHT => App.Model.Navigation.ContentsArea.Height - DordarioViewConstants.STATUS_BAR_HEIGHT;
+        private double SCREEN_HEIGHT => App.Model.Navigation.ContentsArea.Height - CasioViewConstants.STATUS_BAR_HEIGHT;
 
         /// <summary>
         /// カードのナビゲーションをセット
@@ -152,7 +152,7 @@ namespace EDIFICE
             });
 
             // 時間調整日付テキスト
-            mAdjustedLabel = new DordarioLabel()
+            mAdjustedLabel = new CasioLabel()
             {
                 AutomationId = "ATLabel_TimeAdjusted",
                 DesignFont = theme.GetDesignFont(AppTheme.FONT_ALPHA_REGULAR),
@@ -166,7 +166,7 @@ namespace EDIFICE
             });
 
             // ワールドタイム情報View（WTCity＋HTCity）
-            mWtInfoViewBg = new DordarioImage()
+            mWtInfoViewBg = new CasioImage()
             {
                 Source = "cmn_timebase_worldtime"
             };
@@ -174,7 +174,7 @@ namespace EDIFICE
             {
                 View = mWtInfoViewBg
             });
-            mHtInfoViewBg = new DordarioImage()
+            mHtInfoViewBg = new CasioImage()
             {
                 Source = "cmn_timebase_hometime",
                 InputTransparent = true,
@@ -198,7 +198,7 @@ namespace EDIFICE
             });
 
             // ワールドタイム画面に遷移するボタン
-            mWorldtimeButton = new DordarioButton()
+            mWorldtimeButton = new CasioButton()
             {
                 AutomationId = "ATImage_Disclosure",
                 BackgroundColor = Color.Transparent
@@ -210,7 +210,7 @@ namespace EDIFICE
             });
 
             // 裏表時刻の設定書き込みボタン
-            mSendButton = new DordarioButton()
+            mSendButton = new CasioButton()
             {
                 AutomationId = "ATButton_Send",
                 Style = SettingsStyle.SettingButtonStyle(),
@@ -227,7 +227,7 @@ namespace EDIFICE
             });
 
             // 裏表時刻の操作キャンセルボタン
-            mCancelButton = new DordarioButton()
+            mCancelButton = new CasioButton()
             {
                 AutomationId = "ATButton_Cancel",
                 BackgroundColor = Color.Transparent,
@@ -246,7 +246,7 @@ namespace EDIFICE
             });
 
             // 裏表時刻の案内テキスト
-            mMessageLabel = new DordarioLabel()
+            mMessageLabel = new CasioLabel()
             {
                 AutomationId = "ATLabel_Guide",
                 HorizontalTextAlignment = TextAlignment.Center,
@@ -261,7 +261,7 @@ namespace EDIFICE
             });
 
             // 裏表時刻の差し替えボタン
-            mSwapButton = new DordarioImageButton()
+            mSwapButton = new CasioImageButton()
             {
                 AutomationId = "ATButton_Swap",
                 Source = "cmn_button_exchange_time",
@@ -275,7 +275,7 @@ namespace EDIFICE
                 View = mSwapButton
             });
 
-            mCancelView = new DordarioImage()
+            mCancelView = new CasioImage()
             {
                 Opacity = 0,
                 IsVisible = false
@@ -306,7 +306,7 @@ namespace EDIFICE
             // Watch centred horizontally, with its centre at 33% of the screen below the status
             // bar; the swap animation moves it to 45%.
             double watchX = (parentWidth - watchWidth) / 2;
-            double watchY = DordarioViewConstants.STATUS_BAR_HEIGHT
+            double watchY = CasioViewConstants.STATUS_BAR_HEIGHT
                           + 0.33d * SCREEN_HEIGHT
                           - watchHeight / 2;
 
@@ -367,13 +367,13 @@ namespace EDIFICE
 
             // 裏表時刻の操作キャンセルボタン
             double cancelButtonX = 15;
-            double cancelButtonY = 0 + DordarioViewConstants.STATUS_BAR_HEIGHT;
+            double cancelButtonY = 0 + CasioViewConstants.STATUS_BAR_HEIGHT;
             var cancelButtonRect = new Rectangle(cancelButtonX, cancelButtonY, AbsoluteLayout.AutoSize, AbsoluteLayout.AutoSize);
             FindElement(mCancelButton).Bounds = cancelButtonRect;
 
             // 裏表時刻の案内テキスト
             double messageLabelX = 15;
-            double messageLabelY = 80 + DordarioViewConstants.STATUS_BAR_HEIGHT;
+            double messageLabelY = 80 + CasioViewConstants.STATUS_BAR_HEIGHT;
             if (App.ScreenType == App.AppScreenType.ScreenType4_3)
             {
                 messageLabelY = messageLabelY - 30;
@@ -422,7 +422,7 @@ namespace EDIFICE
 
             if (isPageTransition)
             {
-                CardNavigation.WatchView.ChangeDordarioMenuMode(WatchView.WatchMode.DordarioMenu_WorldTimeTop);
+                CardNavigation.WatchView.ChangeCasioMenuMode(WatchView.WatchMode.CasioMenu_WorldTimeTop);
             }
         }
 
@@ -550,7 +550,7 @@ namespace EDIFICE
                 mHtInfoViewBg.Opacity = 0;
                 mSwapButton.Opacity = 0;
 
-                CardNavigation.WatchView.Prepare4Transition(WatchView.WatchMode.DordarioMenu_WorldTimeTop);
+                CardNavigation.WatchView.Prepare4Transition(WatchView.WatchMode.CasioMenu_WorldTimeTop);
 
                 var mainAnim = new CardAnimation(0, 1,
                     // アニメーション
@@ -576,7 +576,7 @@ namespace EDIFICE
                             mSwapButton.Opacity = 0;
                         }
 
-                        CardNavigation.WatchView.FadeDordarioMenuMode(WatchView.WatchMode.DordarioMenu_WorldTimeTop, f);
+                        CardNavigation.WatchView.FadeCasioMenuMode(WatchView.WatchMode.CasioMenu_WorldTimeTop, f);
                     },
                     0,
                     1,
@@ -680,7 +680,7 @@ namespace EDIFICE
                     mHtInfoView.Opacity = opacity;
                 }
 
-                CardNavigation.WatchView.ChangeDordarioMenuMode(WatchView.WatchMode.DordarioMenu_WorldTimeTop);
+                CardNavigation.WatchView.ChangeCasioMenuMode(WatchView.WatchMode.CasioMenu_WorldTimeTop);
 
                 // 裏表時刻の操作用アニメーション画像は表示しない
                 mCancelView.IsVisible = false;
@@ -1520,7 +1520,7 @@ namespace EDIFICE
             // Target watch centre moves from 33% to 45% of the screen height; the animated value
             // is the offset from the laid-out position, added to the translation saved before the
             // swap.
-            var watchY = DordarioViewConstants.STATUS_BAR_HEIGHT + 0.45d * SCREEN_HEIGHT - watchView.BODY_HEIGHT / 2;
+            var watchY = CasioViewConstants.STATUS_BAR_HEIGHT + 0.45d * SCREEN_HEIGHT - watchView.BODY_HEIGHT / 2;
             anim.Add(500 / (double)all, 1500 / (double)all, new Animation(y =>
             {
                 watchView.TranslationY = mWatchTransYBeforeSwap + y;

@@ -1,6 +1,6 @@
 using System;
-using DORDARIO_Lib;
-using DORDARIO_UI_Kit;
+using CASIO_Lib;
+using CASIO_UI_Kit;
 using Xamarin.Forms;
 
 namespace EDIFICE
@@ -8,7 +8,7 @@ namespace EDIFICE
     /// <summary>
     ///ホーム時刻およびワールドタイム都市情報表示レイアウト
     /// </summary>
-    class HomeWorldtimeCityInfoViewQXR550 : AbsoluteLayout, IDordarioClockView
+    class HomeWorldtimeCityInfoViewQXR550 : AbsoluteLayout, ICasioClockView
     {
         internal const double HEIGHT = 165; // ビューサイズ高さ
         internal const double INFO_AREA_WIDTH = 148.0; // 都市名・時刻情報の横幅（ビューサイズ全体は 167 x 165dp）
@@ -20,11 +20,11 @@ namespace EDIFICE
         #endregion
 
         internal CardNavigationControl CardNavigation { get; set; }
-        internal DordarioLabel Caption { get; private set; }
-        internal DordarioLabel CityNameLabel { get; private set; }
-        internal DordarioImage DisclosureIcon { get; private set; }
-        internal DordarioDateView DateView { get; private set; }
-        internal DordarioDigitalClockView ClockView { get; private set; }
+        internal CasioLabel Caption { get; private set; }
+        internal CasioLabel CityNameLabel { get; private set; }
+        internal CasioImage DisclosureIcon { get; private set; }
+        internal CasioDateView DateView { get; private set; }
+        internal CasioDigitalClockView ClockView { get; private set; }
         internal BoxView BackgroundView { get; private set; }
         string mLastDate = "";
         /// <summary>
@@ -62,10 +62,10 @@ namespace EDIFICE
             var color = isHometime ? HT_CITY_NAME_COLOR : WT_CITY_NAME_COLOR;
             var caption = isHometime ? Resx.AppResources.home_time_big : Resx.AppResources.world_time_big;
 
-            this.Caption = new DordarioLabel
+            this.Caption = new CasioLabel
             {
                 AutomationId = isHometime ? "ATLabel_HT":"ATLabel_WT",
-                DesignFont = DordarioLabel.HELVETICA_NEUE_BOLD,
+                DesignFont = CasioLabel.HELVETICA_NEUE_BOLD,
                 FontAttributes = FontAttributes.Bold | FontAttributes.Italic,
                 FontSize = 13,
                 TextColor = color,
@@ -73,15 +73,15 @@ namespace EDIFICE
             };
             this.Children.Add(this.Caption);
 
-            this.CityNameLabel = new DordarioLabel
+            this.CityNameLabel = new CasioLabel
             {
                 AutomationId = isHometime ? "ATLabel_HTCity" : "ATLabel_WTCity",
                 HorizontalTextAlignment = TextAlignment.Center, // サブセッティングの類似行タイトルと位置を揃える
                 VerticalTextAlignment = TextAlignment.Start,
-                DesignFont = DordarioLabel.HELVETICA_NEUE_REGULAR,
+                DesignFont = CasioLabel.HELVETICA_NEUE_REGULAR,
                 FontSize = CITY_NAME_TEXT_SIZE,
                 TextColor = color,
-                Ellipsize = DordarioLabel.DordarioLabelTruncate.End,
+                Ellipsize = CasioLabel.CasioLabelTruncate.End,
                 MaxLines = 1,
                 Text = "",
             };
@@ -91,7 +91,7 @@ namespace EDIFICE
             // and is null-checked wherever it is used.
             if (!mIsHometime)
             {
-                DisclosureIcon = new DordarioImage
+                DisclosureIcon = new CasioImage
                 {
                     AutomationId = "ATImage_Disclosure",
                     Source = "cmn_cell_disclosure_indicator",
@@ -101,22 +101,22 @@ namespace EDIFICE
 
 
             // 日付と時刻は AbsoluteLayoutFlags.PositionProportional が使えないので配置は動的に調節する
-            DateView = new DordarioDateView
+            DateView = new CasioDateView
             {
                 AutomationId = isHometime ? "ATLabel_HTDate" : "ATLabel_WTDate",
                 VerticalTextAlignment = TextAlignment.Start,
                 TextColor = Color.White,
-                DesignFont = DordarioLabel.HELVETICA_NEUE_REGULAR,
+                DesignFont = CasioLabel.HELVETICA_NEUE_REGULAR,
                 FontSize = DATE_TEXT_SIZE
             };
 
             Children.Add(DateView);
 
-            ClockView = new DordarioDigitalClockView
+            ClockView = new CasioDigitalClockView
             {
                 AutomationId = isHometime ? "ATLabel_HTClock" : "ATLabel_WTClock",
                 HorizontalOptions = LayoutOptions.CenterAndExpand,
-                DesignFont = DordarioLabel.HELVETICA_NEUE_MEDIUM,
+                DesignFont = CasioLabel.HELVETICA_NEUE_MEDIUM,
                 TextColor = Color.White,
                 FontSize = CLOCK_TEXT_SIZE,
                 IsSecondTimeVisible = false,
@@ -194,7 +194,7 @@ namespace EDIFICE
                 captionRect = new Rectangle(centerLayoutX, 23, width1 + 10.0, lineHeight);
                 Caption.HorizontalTextAlignment = TextAlignment.Start;
 
-                disclosureIconRect = new Rectangle(captionRect.Right, captionRect.Center.Y - (DATE_TEXT_SIZE / 2), disclosureIconWidth, DATE_TEXT_SIZE); // DATE_TEXT_SIZE は DordarioMiscImage の高さがメンバにないので代用
+                disclosureIconRect = new Rectangle(captionRect.Right, captionRect.Center.Y - (DATE_TEXT_SIZE / 2), disclosureIconWidth, DATE_TEXT_SIZE); // DATE_TEXT_SIZE は CasioMiscImage の高さがメンバにないので代用
             }
             else
             {
@@ -279,7 +279,7 @@ namespace EDIFICE
 
         #endregion
 
-        #region IDordarioClockView 実装
+        #region ICasioClockView 実装
 
         /// <summary>
         /// 時刻表示を更新する

@@ -5,7 +5,7 @@ using Xamarin.Forms;
 namespace EDIFICE
 {
     //! ローディング用カバー
-    public class LoadingOverlay : AbsoluteLayout, DORDARIO_UI_Kit.IDordarioOverlay
+    public class LoadingOverlay : AbsoluteLayout, CASIO_UI_Kit.ICasioOverlay
     {
         /// <summary>
         /// Handle names under which the waiting loop and the finishing sequence are committed, so
@@ -45,11 +45,11 @@ namespace EDIFICE
         public string CompletionMessage { get; set; }
 
         // ローディングのアニメイメージ
-        DORDARIO_UI_Kit.DordarioImage[] mImage
-            = new DORDARIO_UI_Kit.DordarioImage[IMAGE_NUM];
+        CASIO_UI_Kit.CasioImage[] mImage
+            = new CASIO_UI_Kit.CasioImage[IMAGE_NUM];
 
         // 処理が存在するナビゲーション
-        DORDARIO_UI_Kit.DordarioNavigationPage mNavigation;
+        CASIO_UI_Kit.CasioNavigationPage mNavigation;
 
         // ロゴ
         View mLogo;
@@ -58,17 +58,17 @@ namespace EDIFICE
         AbsoluteLayout mLoadingLayout;
 
         // アニメーション（波紋）
-        DORDARIO_UI_Kit.DordarioImage mLoadingB;
+        CASIO_UI_Kit.CasioImage mLoadingB;
         // アニメーション（完了マーク）
-        DORDARIO_UI_Kit.DordarioImage mLoadingC;
+        CASIO_UI_Kit.CasioImage mLoadingC;
 
-        DORDARIO_UI_Kit.DordarioLabel mLabelWait;
-        DORDARIO_UI_Kit.DordarioLabel mLabelComplete;
+        CASIO_UI_Kit.CasioLabel mLabelWait;
+        CASIO_UI_Kit.CasioLabel mLabelComplete;
 
         // アニメーション中止フラグ
         bool mAbort = true;
 
-        private static double CONTENTS_AREA_HEIGHT => App.Model.Navigation.ContentsArea.Height - DORDARIO_UI_Kit.DordarioViewConstants.STATUS_BAR_HEIGHT;
+        private static double CONTENTS_AREA_HEIGHT => App.Model.Navigation.ContentsArea.Height - CASIO_UI_Kit.CasioViewConstants.STATUS_BAR_HEIGHT;
 
         public LoadingOverlay ()
         {
@@ -82,11 +82,11 @@ namespace EDIFICE
             // The logo centre sits 44% down the contents area below the status bar. With a 600
             // contents height this is status bar + 264; the ring top is 62.5 above that and the
             // label 92.5 below.
-            var tlogoh = DORDARIO_UI_Kit.DordarioViewConstants.STATUS_BAR_HEIGHT + CONTENTS_AREA_HEIGHT * 0.44;
+            var tlogoh = CASIO_UI_Kit.CasioViewConstants.STATUS_BAR_HEIGHT + CONTENTS_AREA_HEIGHT * 0.44;
             var tloadingh = tlogoh - CIRCLE_HEIGHT / 2.0;
             var _labelh = tlogoh + CIRCLE_HEIGHT / 2.0 + 30;
             // まっててねラベル
-            mLabelWait = new DORDARIO_UI_Kit.DordarioLabel()
+            mLabelWait = new CASIO_UI_Kit.CasioLabel()
             {
                 AutomationId = "ATLabel_Wait",
                 Text = Resx.AppResources.please_wait,
@@ -96,7 +96,7 @@ namespace EDIFICE
             SetLayoutBounds( mLabelWait, new Rectangle( 0.5, _labelh, AbsoluteLayout.AutoSize, AbsoluteLayout.AutoSize ) );
             Children.Add( mLabelWait );
 
-            mLabelComplete = new DORDARIO_UI_Kit.DordarioLabel()
+            mLabelComplete = new CASIO_UI_Kit.CasioLabel()
             {
                 AutomationId = "ATLabel_Complete",
                 FontSize = 13,
@@ -106,7 +106,7 @@ namespace EDIFICE
             Children.Add( mLabelComplete );
             mLabelComplete.Opacity = 0;
 
-            mLogo = new DORDARIO_UI_Kit.DordarioImage()
+            mLogo = new CASIO_UI_Kit.CasioImage()
             {
                 Source = "cmn_figure_logo_connect",
                 Margin = new Thickness( 0, 0, 0, 0 ),
@@ -128,7 +128,7 @@ namespace EDIFICE
                 // Rotation steps by 15 degrees from 15 to 360. The opacity rises from about 0.23
                 // for i=0 to 1.0 for i=23, so the ring shows a fading tail before the first frame
                 // runs.
-                mImage[i] = new DORDARIO_UI_Kit.DordarioImage()
+                mImage[i] = new CASIO_UI_Kit.CasioImage()
                 {
                     Source = "cmn_figure_loading_connect",
                     Rotation = ( 360 / IMAGE_NUM ) * ( i + 1 ), // 0度以外開始
@@ -139,7 +139,7 @@ namespace EDIFICE
                 mLoadingLayout.Children.Add( mImage[i] );
             }
             // 波紋
-            mLoadingB = new DORDARIO_UI_Kit.DordarioImage()
+            mLoadingB = new CASIO_UI_Kit.CasioImage()
             {
                 Source = "cmn_figure_loading_connect_anime",
                 Opacity = 0,
@@ -149,7 +149,7 @@ namespace EDIFICE
             Children.Add( mLoadingB );
 
             // 完了マーク
-            mLoadingC = new DORDARIO_UI_Kit.DordarioImage()
+            mLoadingC = new CASIO_UI_Kit.CasioImage()
             {
                 Source = "cmn_figure_loading_connect_fix",
                 Opacity = 0,
@@ -326,11 +326,11 @@ namespace EDIFICE
         /// <summary>
         /// Returning true makes the overlay cancel when the page is popped.
         /// </summary>
-        bool DORDARIO_UI_Kit.IDordarioOverlay.IsCancelAtPop()
+        bool CASIO_UI_Kit.ICasioOverlay.IsCancelAtPop()
         {
             return true;
         }
-        void DORDARIO_UI_Kit.IDordarioOverlay.OnCancel()
+        void CASIO_UI_Kit.ICasioOverlay.OnCancel()
         {
             // Input blocked in Show is given back before references are dropped.
             if( mNavigation != null )
@@ -343,7 +343,7 @@ namespace EDIFICE
             mParent = null;
             mNavigation = null;
         }
-        void DORDARIO_UI_Kit.IDordarioOverlay.Show( DORDARIO_UI_Kit.DordarioNavigationPage aNavigation, AbsoluteLayout aParent )
+        void CASIO_UI_Kit.ICasioOverlay.Show( CASIO_UI_Kit.CasioNavigationPage aNavigation, AbsoluteLayout aParent )
         {
             mNavigation = aNavigation;
             mParent = aParent;
@@ -360,7 +360,7 @@ namespace EDIFICE
         /// <summary>
         /// Returning true consumes the back button while the cover is shown.
         /// </summary>
-        bool DORDARIO_UI_Kit.IDordarioOverlay.SendBackButtonPressed()
+        bool CASIO_UI_Kit.ICasioOverlay.SendBackButtonPressed()
         {
             return true;
         }

@@ -2,9 +2,9 @@ using System;
 using System.ComponentModel;
 using System.Globalization;
 using AdobeAnalytics;
-using DORDARIO_Lib;
-using DORDARIO_Lib.Native;
-using DORDARIO_UI_Kit;
+using CASIO_Lib;
+using CASIO_Lib.Native;
+using CASIO_UI_Kit;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using EDIFICE.Resx;
@@ -17,7 +17,7 @@ namespace EDIFICE
     /// reminders, either all at once or one by one. Each row keeps a saved state (IsSelectToggled)
     /// and a pending state (IsChangeToggled), and the send button shows only while the two differ.
     /// </summary>
-    internal class SettingsAccountPageQXR500 : GarrezoAppPage
+    internal class SettingsAccountPageQXR500 : GshockAppPage
     {
         //---------------------------------------------------------------------------------
         // メンバ定数
@@ -44,7 +44,7 @@ namespace EDIFICE
         /// <summary>
         /// 送信ボタン.
         /// </summary>
-        private DordarioButton mSendWatchButton;
+        private CasioButton mSendWatchButton;
 
         /// <summary>
         /// ローディングオーバーレイ.
@@ -54,7 +54,7 @@ namespace EDIFICE
         /// <summary>
         /// 説明ラベル.
         /// </summary>
-        private DordarioLabel mLabelDescription;
+        private CasioLabel mLabelDescription;
 
         /// <summary>
         /// アカウント選択Layout.
@@ -64,12 +64,12 @@ namespace EDIFICE
         /// <summary>
         /// アカウント選択一覧.
         /// </summary>
-        private DordarioListView mViewAccountList;
+        private CasioListView mViewAccountList;
 
         /// <summary>
         /// 全てのアカウントスイッチ.
         /// </summary>
-        private DordarioSwitchCompat mAllAccountSwitch;
+        private CasioSwitchCompat mAllAccountSwitch;
 
         /// <summary>
         /// アカウント選択一覧モデル.
@@ -115,10 +115,10 @@ namespace EDIFICE
 
             var projectDependency = DependencyService.Get<IDependencyUtils>();
             double contentWidth = Navigation.ContentsArea.Width;
-            double contentHeight = Navigation.ContentsArea.Height - DordarioViewConstants.STATUS_BAR_HEIGHT;
+            double contentHeight = Navigation.ContentsArea.Height - CasioViewConstants.STATUS_BAR_HEIGHT;
 
             // ---- Accounts list
-            mLabelDescription = new DordarioLabel()
+            mLabelDescription = new CasioLabel()
             {
                 AutomationId = "ATLabel_Description1",
                 LineSpacingExtra = 3,
@@ -126,13 +126,13 @@ namespace EDIFICE
                 Margin = new Thickness(15, 45, 15, 35),
             };
 
-            mAllAccountSwitch = new DordarioSwitchCompat
+            mAllAccountSwitch = new CasioSwitchCompat
             {
                 AutomationId = "ATSwitch_AllAccount",
                 VerticalOptions = LayoutOptions.Center,
                 Margin = new Thickness(5, 0, 15, 0),
-                TrackOnColor = theme.GetBackgroundColor(DordarioSwitch.ThemeKeyTrackOnKey),
-                TrackOffColor = theme.GetBackgroundColor(DordarioSwitch.ThemeKeyTrackOffKey),
+                TrackOnColor = theme.GetBackgroundColor(CasioSwitch.ThemeKeyTrackOnKey),
+                TrackOffColor = theme.GetBackgroundColor(CasioSwitch.ThemeKeyTrackOffKey),
                 TrackImageSource = theme.GetImageString(AppTheme.IMAGE_SWITCH_TRACK),
                 ThumbImageSource = theme.GetImageString(AppTheme.IMAGE_SWITCH_THUMB),
             };
@@ -168,7 +168,7 @@ namespace EDIFICE
                 BackgroundColor = theme.GetBackgroundColor(AppTheme.COLOR_CELL),
                 Children =
                 {
-                    new DordarioLabel
+                    new CasioLabel
                     {
                         AutomationId = "ATLabel_AllAccount",
                         HorizontalOptions = LayoutOptions.FillAndExpand,
@@ -193,13 +193,13 @@ namespace EDIFICE
             dataTemplate.SetBinding(ScheduleTimerAccountCheckedCell.IsToggledProperty, new Binding(nameof(AccountListWithCheck.IsChangeToggled), BindingMode.TwoWay));
             dataTemplate.SetBinding(ScheduleTimerAccountCheckedCell.IsEnabledSwitchProperty, nameof(AccountListWithCheck.IsEnabledSwitch));
 
-            mViewAccountList = new DordarioListView
+            mViewAccountList = new CasioListView
             {
                 AutomationId = "ATList_View",
                 HorizontalOptions = LayoutOptions.FillAndExpand,
                 HasUnevenRows = false,
                 RowHeight = cellheight,
-                SelectionStyle = DordarioListView.SelectionStyleState.None,
+                SelectionStyle = CasioListView.SelectionStyleState.None,
                 ItemTemplate = dataTemplate,
                 BackgroundColor = Color.Transparent,
             };
@@ -208,7 +208,7 @@ namespace EDIFICE
             mViewAccountList.ItemTapped += ViewList_ItemTapped;
             mViewAccountList.ItemSelected += ViewList_ItemSelected;
 
-            mSendWatchButton = new DordarioButton
+            mSendWatchButton = new CasioButton
             {
                 AutomationId = "ATButton_Send",
                 Style = SettingsStyle.SettingButtonStyle(),
@@ -277,13 +277,13 @@ namespace EDIFICE
                 Spacing = 0,
                 Children =
                 {
-                    new DordarioSeparator(),
+                    new CasioSeparator(),
                     allAccountView,
-                    new DordarioSeparator()
+                    new CasioSeparator()
                     {
                         Margin = new Thickness(0, 0, 0, 30),
                     },
-                    new DordarioSeparator(),
+                    new CasioSeparator(),
                     mViewAccountList,
                 }
             };

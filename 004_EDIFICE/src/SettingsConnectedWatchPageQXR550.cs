@@ -1,6 +1,6 @@
 using System;
-using DORDARIO_Lib;
-using DORDARIO_UI_Kit;
+using CASIO_Lib;
+using CASIO_UI_Kit;
 using Xamarin.Forms;
 
 namespace EDIFICE
@@ -15,11 +15,11 @@ namespace EDIFICE
         /// </summary>
         private const WatchConstants.WatchModel WATCH_MODEL = WatchConstants.WatchModel.QXR550;
 
-        private DordarioSettingLineButton lineOperationSound;
-        private DordarioSettingLineButton lineConnectTime;
-        private DordarioSettingLineButton lineSynchroTime;
-        private DordarioSettingLineButton lineAdjustHandset;
-        private DordarioSettingLineButton lineSummerTime;
+        private CasioSettingLineButton lineOperationSound;
+        private CasioSettingLineButton lineConnectTime;
+        private CasioSettingLineButton lineSynchroTime;
+        private CasioSettingLineButton lineAdjustHandset;
+        private CasioSettingLineButton lineSummerTime;
 
         #region 初期化
         /// <summary>
@@ -36,7 +36,7 @@ namespace EDIFICE
         /// The APP buttons do not depend on the connection; ChangeButtonState toggles only the
         /// watch group.
         /// </summary>
-        protected override StackLayout CreateAPPGroupLayout(IDordarioTheme aTheme, IWatch aWatch)
+        protected override StackLayout CreateAPPGroupLayout(ICasioTheme aTheme, IWatch aWatch)
         {
             /* APP */
 
@@ -63,7 +63,7 @@ namespace EDIFICE
                 this.Navigation.Push(showPage, true);
             }
 
-            var groupTitleLabel = new DordarioLabel()
+            var groupTitleLabel = new CasioLabel()
             {
                 AutomationId = "ATLabel_Apprication",
                 Style = SettingsStyle.SettingGroupTitleStyle(),
@@ -86,21 +86,21 @@ namespace EDIFICE
                 Children =
                 {
                     // Top separator
-                    new DordarioSeparator(),
+                    new CasioSeparator(),
 
                     // APP Tutorial
                     tutorialBtn,
-                    new DordarioSeparator { Style = SettingsStyle.SettingLineSeparatorStyle() },
+                    new CasioSeparator { Style = SettingsStyle.SettingLineSeparatorStyle() },
 
                     // APP Phone finder settings
                     phoneFinderBtn,
-                    new DordarioSeparator { Style = SettingsStyle.SettingLineSeparatorStyle() },
+                    new CasioSeparator { Style = SettingsStyle.SettingLineSeparatorStyle() },
 
                     // 自動時刻修正機能の動作確認
                     automaticTimeAdjustmentBtn,
 
                     // Bottom separator
-                    new DordarioSeparator(),
+                    new CasioSeparator(),
                 }
             };
 
@@ -118,7 +118,7 @@ namespace EDIFICE
             return settingApprication;
         }
 
-        protected override StackLayout CreateWatchGroupLayout(IDordarioTheme aTheme, IWatch aWatch)
+        protected override StackLayout CreateWatchGroupLayout(ICasioTheme aTheme, IWatch aWatch)
         {
             /* WATCH */
 
@@ -160,7 +160,7 @@ namespace EDIFICE
             }
 
 
-            var groupTitleLabel = new DordarioLabel()
+            var groupTitleLabel = new CasioLabel()
             {
                 AutomationId = "ATLabel_Watch",
                 Style = SettingsStyle.SettingGroupTitleStyle(),
@@ -189,29 +189,29 @@ namespace EDIFICE
                 Children =
                 {
                     // Top separator
-                    new DordarioSeparator(),
+                    new CasioSeparator(),
 
                     // set the operation sound
                     lineOperationSound,
-                    new DordarioSeparator { Style = SettingsStyle.SettingLineSeparatorStyle() },
+                    new CasioSeparator { Style = SettingsStyle.SettingLineSeparatorStyle() },
 
                     // set the time for connecting
                     lineConnectTime,
-                    new DordarioSeparator { Style = SettingsStyle.SettingLineSeparatorStyle() },
+                    new CasioSeparator { Style = SettingsStyle.SettingLineSeparatorStyle() },
 
                     // 時刻あわせ
                     lineSynchroTime,
-                    new DordarioSeparator { Style = SettingsStyle.SettingLineSeparatorStyle() },
+                    new CasioSeparator { Style = SettingsStyle.SettingLineSeparatorStyle() },
 
                     // 針調整
                     lineAdjustHandset,
-                    new DordarioSeparator { Style = SettingsStyle.SettingLineSeparatorStyle() },
+                    new CasioSeparator { Style = SettingsStyle.SettingLineSeparatorStyle() },
 
                     // 設定のホームサマータイム範囲
                     lineSummerTime,
 
                     // Bottom separator
-                    new DordarioSeparator(),
+                    new CasioSeparator(),
                 }
             };
 

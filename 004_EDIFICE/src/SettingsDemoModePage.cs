@@ -5,7 +5,7 @@ using Xamarin.Forms;
 
 namespace EDIFICE
 {
-    class SettingsDemoModePage : GarrezoAppPage
+    class SettingsDemoModePage : GshockAppPage
     {
         /// <summary>
         /// Makes the permission prompt run once per appearance. It is cleared when a model is

@@ -7,7 +7,7 @@ namespace EDIFICE
     using EDIFICE.Resx;
     using Xamarin.Forms;
 
-    public class SettingsDistanceUnitPage : GarrezoAppPage
+    public class SettingsDistanceUnitPage : GshockAppPage
     {
         private readonly AppSettings.DistanceUnit[] DISTANCE_UNIT_VALUES = { AppSettings.DistanceUnit.Km, AppSettings.DistanceUnit.Mile };
         private readonly string[] DISTANCE_UNIT_CAPTIONS = { AppResources.km, AppResources.mi };

@@ -5,8 +5,8 @@ using System.Globalization;
 
 using Xamarin.Forms;
 
-using DORDARIO_UI_Kit;
-using DORDARIO_Lib;
+using CASIO_UI_Kit;
+using CASIO_Lib;
 
 namespace EDIFICE
 {
@@ -51,16 +51,16 @@ namespace EDIFICE
 		/// </summary>
 		class FooterControl : AbsoluteLayout
 		{
-			public DordarioCompoundControl DeleteButton { get; set; }
+			public CasioCompoundControl DeleteButton { get; set; }
 
 			public FooterControl()
 			{
 				// 初期状態の生成なので、テーマが変更することはないはず。
-				DordarioTheme theme = App.Model.AppTheme();
+				CasioTheme theme = App.Model.AppTheme();
 				double aWidth = App.Model.Navigation.ContentsArea.Width;
 
 				// アイコン用のテキスト
-				var label = new DordarioLabel
+				var label = new CasioLabel
 				{
 					Text = Resx.AppResources.delete,
 					HorizontalTextAlignment = TextAlignment.Center,
@@ -75,7 +75,7 @@ namespace EDIFICE
 				AbsoluteLayout.SetLayoutBounds( label, new Rectangle( 0.5, 0.5, AbsoluteLayout.AutoSize, AbsoluteLayout.AutoSize ) );
 
 				// ボタンにテキストを埋め込む
-				DeleteButton = new DordarioCompoundControl {
+				DeleteButton = new CasioCompoundControl {
 					AutomationId = "ATButton_SW_Edit_FooterCenter",
 				};
 
@@ -108,7 +108,7 @@ namespace EDIFICE
 		/// <summary>
 		/// Lap タイムリストビューのセル
 		/// </summary>
-		class StopwatchDataListCell : DordarioCell
+		class StopwatchDataListCell : CasioCell
 		{
 			//--------------------------------------------
 			// Lap番号
@@ -195,10 +195,10 @@ namespace EDIFICE
 			//------------------------------------------------
 			class ListItemView : AbsoluteLayout
 			{
-				private DordarioLabel mNoLabel;
+				private CasioLabel mNoLabel;
 				private ColoredTimeLabel mLapTimeLabel;
-				private DordarioImage mCheckMark;
-				private DordarioSeparator mSeparator;
+				private CasioImage mCheckMark;
+				private CasioSeparator mSeparator;
 
 				private string mNo = "";
 				internal string No
@@ -253,15 +253,15 @@ namespace EDIFICE
 
 				public ListItemView()
 				{
-					DordarioTheme theme = App.Model.AppTheme();
+					CasioTheme theme = App.Model.AppTheme();
 
 					// ラップ番号
-					mNoLabel = new DordarioLabel
+					mNoLabel = new CasioLabel
 					{
 						DesignFont = theme.GetDesignFont( AppTheme.FONT_ALPHA_REGULAR ),
 						FontSize = IMAGE_VERTICAL_MARGIN,
 						TextColor = theme.GetTextColor( AppTheme.COLOR_CELL_TEXT ),
-						Ellipsize = DordarioLabel.DordarioLabelTruncate.TruncateTail,
+						Ellipsize = CasioLabel.CasioLabelTruncate.TruncateTail,
 						MaxLines = 1,
 					};
 
@@ -274,16 +274,16 @@ namespace EDIFICE
 						TailColor = theme.GetTextColor( AppTheme.COLOR_CELL_TEXT ),
 					};
 
-					mCheckMark = new DordarioImage
+					mCheckMark = new CasioImage
 					{
 						WidthRequest = 22,
 						HeightRequest = 22,
 					};
 
-					mSeparator = new DordarioSeparator
+					mSeparator = new CasioSeparator
 					{
 						HeightRequest = 0.5,
-						BackgroundColor = theme.GetBackgroundColor( DordarioSeparator.ThemeKey ),
+						BackgroundColor = theme.GetBackgroundColor( CasioSeparator.ThemeKey ),
 					};
 
 					HorizontalOptions = LayoutOptions.FillAndExpand;
@@ -369,8 +369,8 @@ namespace EDIFICE
 		/////////////////////////////////////////////////////////////////////////////
 		// Variable
 		/////////////////////////////////////////////////////////////////////////////
-		private List<DordarioEntry> mTargetTimeEntries = new List<DordarioEntry>();
-		private List<DordarioLabel> mTargetTimeSeparators = new List<DordarioLabel>();
+		private List<CasioEntry> mTargetTimeEntries = new List<CasioEntry>();
+		private List<CasioLabel> mTargetTimeSeparators = new List<CasioLabel>();
 
 		// Footer animation
 		private Animation mFooterAnimations = new Animation();
@@ -395,21 +395,21 @@ namespace EDIFICE
 		// View
 		/////////////////////////////////////////////////////////////////////////////
 		// タイトルラベル?
-		private DordarioEntry mTitleEntry;
+		private CasioEntry mTitleEntry;
 
 		// 合計距離
-		private DordarioEntry mDistanceEntry;
+		private CasioEntry mDistanceEntry;
 
 		// リストビュー
-		private DordarioListView mViewList;
+		private CasioListView mViewList;
 
 		// 目標時間 確認ビュー
-		private DordarioLabel mTargetTimeLabel;
+		private CasioLabel mTargetTimeLabel;
 
-		private DordarioEntry mTargetTimeHourEntry;
-		private DordarioEntry mTargetTimeMinuteEntry;
-		private DordarioEntry mTargetTimeSecondEntry;
-		private DordarioEntry mTargetTimeMilliEntry;
+		private CasioEntry mTargetTimeHourEntry;
+		private CasioEntry mTargetTimeMinuteEntry;
+		private CasioEntry mTargetTimeSecondEntry;
+		private CasioEntry mTargetTimeMilliEntry;
 
 		private Layout mTimeLayout;
 
@@ -480,12 +480,12 @@ namespace EDIFICE
 			IDependencyUtils util = DependencyService.Get<IDependencyUtils>();
 
 			// 「タイトル」のラベル
-			IDordarioTheme theme = App.Model.AppTheme();
+			ICasioTheme theme = App.Model.AppTheme();
 
 			// #146923
 			double aContentsWidth = App.Model.Navigation.ContentsArea.Width;
 
-			DordarioLabel titleLabel = new DordarioLabel
+			CasioLabel titleLabel = new CasioLabel
 			{
 				AutomationId = "ATLabel_SW_Edit_Title",
 				HorizontalOptions = LayoutOptions.Start,
@@ -497,25 +497,25 @@ namespace EDIFICE
 				WidthRequest = 100,
 				HorizontalTextAlignment = TextAlignment.Start,
 				TextColor = Color.FromHex( "7fffffff" ),
-				Ellipsize = DordarioLabel.DordarioLabelTruncate.TruncateTail,
+				Ellipsize = CasioLabel.CasioLabelTruncate.TruncateTail,
 				MaxLines = 1,
 			};
 
 
 			// 実際表示するタイトルボックス
-			mTitleEntry = new DordarioEntry
+			mTitleEntry = new CasioEntry
 			{
 				FontSize = 13,
 				WidthRequest = aContentsWidth - LEFT_MARGIN - RIGHT_MARGIN - util.GetMeasureText( titleLabel ) - 30 ,
 				HeightRequest = 45,
-				TextColor = App.Model.AppTheme().GetTextColor( DordarioEntry.ThemeKey ),
+				TextColor = App.Model.AppTheme().GetTextColor( CasioEntry.ThemeKey ),
 				Text = mStopwatchLog.Title,
 				Margin = new Thickness( VERTICAL_MARGIN, 0, VERTICAL_MARGIN, 0 ),
 				HorizontalOptions = LayoutOptions.Start,
 				VerticalOptions = LayoutOptions.CenterAndExpand,
 				HorizontalTextAlignment = TextAlignment.Start,
 				AutomationId = "ATEntry_SW_Edit_Title",
-				VerticalTextAlignment = DordarioEntry.Alignment.Center,
+				VerticalTextAlignment = CasioEntry.Alignment.Center,
 			};
 			AbsoluteLayout title =  CreateEntryLayout( mTitleEntry, 3 );
 
@@ -537,8 +537,8 @@ namespace EDIFICE
 										Constraint.Constant( 45 ) );
 
 
-			DordarioSeparator titleSeparator = new DordarioSeparator() {
-				BackgroundColor = App.Model.AppTheme().GetBackgroundColor( DordarioSeparator.ThemeKey ),
+			CasioSeparator titleSeparator = new CasioSeparator() {
+				BackgroundColor = App.Model.AppTheme().GetBackgroundColor( CasioSeparator.ThemeKey ),
 				HorizontalOptions = LayoutOptions.FillAndExpand,
 				HeightRequest = 0.5,
 				VerticalOptions = LayoutOptions.End,
@@ -557,7 +557,7 @@ namespace EDIFICE
 			titleContainer.Children.Add( titleSeparator );
 
 
-			DordarioLabel distanceLabel = new DordarioLabel
+			CasioLabel distanceLabel = new CasioLabel
 			{
 				AutomationId = "ATLabel_SW_Edit_Distance",
 				HorizontalOptions = LayoutOptions.Start,
@@ -571,13 +571,13 @@ namespace EDIFICE
 				WidthRequest = 100,
 				HorizontalTextAlignment = TextAlignment.Start,
 				TextColor = Color.FromHex( "7fffffff" ),
-				Ellipsize = DordarioLabel.DordarioLabelTruncate.TruncateTail,
+				Ellipsize = CasioLabel.CasioLabelTruncate.TruncateTail,
 				MaxLines = 1,
 			};
 
 
 			//「距離"」の右に表示する実際の入力ボックス
-			mDistanceEntry = new DordarioEntry
+			mDistanceEntry = new CasioEntry
 			{
 				AutomationId = "ATEntry_SW_Edit_Distance",
 				HorizontalOptions = LayoutOptions.Start,
@@ -587,9 +587,9 @@ namespace EDIFICE
 				HeightRequest = 45,
 				Margin = new Thickness( VERTICAL_MARGIN, 0, VERTICAL_MARGIN, 0 ),
 				HorizontalTextAlignment = TextAlignment.Start,
-				VerticalTextAlignment = DordarioEntry.Alignment.Center,
+				VerticalTextAlignment = CasioEntry.Alignment.Center,
 				FontSize = 13,
-				TextColor = App.Model.AppTheme().GetTextColor( DordarioEntry.ThemeKey ),
+				TextColor = App.Model.AppTheme().GetTextColor( CasioEntry.ThemeKey ),
 				Text = mStopwatchLog.Distance.ToString( "F3" ),
 				Keyboard = Keyboard.Numeric,
 				RegexPattern = "^\\d{0,3}[,.]?\\d{0,3}$"
@@ -601,7 +601,7 @@ namespace EDIFICE
 			//「距離」の右の単位表記
 			AppSettings settings = AppSettings.Instance;
 
-			DordarioLabel distanceUnitLabel = new DordarioLabel
+			CasioLabel distanceUnitLabel = new CasioLabel
 			{
 				AutomationId = "ATLabel_SW_Edit_DistanceUnit",
 				HorizontalOptions = LayoutOptions.Start,
@@ -640,8 +640,8 @@ namespace EDIFICE
 										Constraint.Constant( 45+VERTICAL_MARGIN*2 ) );
 
 			//line
-			DordarioSeparator distanceSeparator = new DordarioSeparator() {
-				BackgroundColor = App.Model.AppTheme().GetBackgroundColor( DordarioSeparator.ThemeKey ),
+			CasioSeparator distanceSeparator = new CasioSeparator() {
+				BackgroundColor = App.Model.AppTheme().GetBackgroundColor( CasioSeparator.ThemeKey ),
 				HorizontalOptions = LayoutOptions.FillAndExpand,
 				VerticalOptions = LayoutOptions.End,
 				HeightRequest = 0.5,
@@ -659,7 +659,7 @@ namespace EDIFICE
 			distanceContainer.Children.Add( distanceSeparator );
 
 			//「目標時間」ラベル
-			mTargetTimeLabel = new DordarioLabel
+			mTargetTimeLabel = new CasioLabel
 			{
 				AutomationId = "ATLabel_SW_Edit_TargetTime",
 				Padding = new Thickness( LEFT_MARGIN, 0, 0, 0 ),
@@ -782,10 +782,10 @@ namespace EDIFICE
 		}
 
 		/// <summary>
-		/// DordarioListViewに表示データをセットして返す
+		/// CasioListViewに表示データをセットして返す
 		/// </summary>
 		/// <returns>表示に使うListViewをradio button付きで返す</returns>
-		private DordarioListView MakeLapTimeListView()
+		private CasioListView MakeLapTimeListView()
 		{
 			//2019/07/16 TimeSpan Edit対応に伴う対応
 			DataTemplate dataTemplate = new DataTemplate( typeof( StopwatchDataListCell ) );
@@ -793,14 +793,14 @@ namespace EDIFICE
 			dataTemplate.SetBinding( StopwatchDataListCell.LapTimeProperty, "LapTime" );
 			dataTemplate.SetBinding( StopwatchDataListCell.CheckedProperty, "Checked" );
 
-			DordarioListView viewList = new DordarioListView
+			CasioListView viewList = new CasioListView
 			{
 				AutomationId = "ATListView_SW_Edit",
 				HorizontalOptions = LayoutOptions.FillAndExpand,
 				RowHeight = 42,
 				SeparatorVisibility = SeparatorVisibility.None,
 				ItemTemplate = dataTemplate,
-				SelectionStyle = DordarioListView.SelectionStyleState.None
+				SelectionStyle = CasioListView.SelectionStyleState.None
 			};
 			viewList.ItemsSource = mViewContent;
 			viewList.ItemTapped += DeleteList_ItemTapped;
@@ -816,7 +816,7 @@ namespace EDIFICE
 		/// <param name="aArg"></param>
 		void DeleteList_ItemTapped( object aSender, ItemTappedEventArgs aArg )
 		{
-			// DordarioListViewのセルが選択状態になってしまうのを解除
+			// CasioListViewのセルが選択状態になってしまうのを解除
 			mViewList.SelectedItem = null;
 					
 			// チェックマークをオンオフ
@@ -845,7 +845,7 @@ namespace EDIFICE
 			while( targetTime.Length < 2 ){
 				targetTime = "0" + targetTime;
 			}
-			DordarioEntry targetTimeHourEntry = CreateNumberEntry( "ATEntry_SW_Edit_TargetTimeHour", targetTime );
+			CasioEntry targetTimeHourEntry = CreateNumberEntry( "ATEntry_SW_Edit_TargetTimeHour", targetTime );
 			mTargetTimeHourEntry = targetTimeHourEntry;
 			mTargetTimeEntries.Add( targetTimeHourEntry );
 			AbsoluteLayout targetTimeHourLayout =  CreateEntryLayout( targetTimeHourEntry, 5 );
@@ -856,7 +856,7 @@ namespace EDIFICE
 			while( targetTime.Length < 2 ){
 				targetTime = "0" + targetTime;
 			}
-			DordarioEntry targetTimeMinuteEntry = CreateNumberEntry( "ATEntry_SW_Edit_TargetTimeMinute", targetTime );
+			CasioEntry targetTimeMinuteEntry = CreateNumberEntry( "ATEntry_SW_Edit_TargetTimeMinute", targetTime );
 			mTargetTimeMinuteEntry = targetTimeMinuteEntry;
 			mTargetTimeEntries.Add( targetTimeMinuteEntry );
 			AbsoluteLayout targetTimeMinuteLayout =  CreateEntryLayout( targetTimeMinuteEntry, 5 );
@@ -867,7 +867,7 @@ namespace EDIFICE
 			while( targetTime.Length < 2 ){
 				targetTime = "0" + targetTime;
 			}
-			DordarioEntry targetTimeSecondEntry = CreateNumberEntry( "ATEntry_SW_Edit_TargetTimeSecond", targetTime );
+			CasioEntry targetTimeSecondEntry = CreateNumberEntry( "ATEntry_SW_Edit_TargetTimeSecond", targetTime );
 			mTargetTimeSecondEntry = targetTimeSecondEntry;
 			mTargetTimeEntries.Add( targetTimeSecondEntry );
 			AbsoluteLayout targetTimeSecondLayout =  CreateEntryLayout( targetTimeSecondEntry, 5 );
@@ -879,21 +879,21 @@ namespace EDIFICE
 			while( targetTime.Length < 3 ){
 				targetTime = "0" + targetTime;
 			}
-			DordarioEntry targetTimeMilliEntry = CreateNumberEntry( "ATEntry_SW_Edit_TargetTimeMilli", targetTime );
+			CasioEntry targetTimeMilliEntry = CreateNumberEntry( "ATEntry_SW_Edit_TargetTimeMilli", targetTime );
 			mTargetTimeMilliEntry = targetTimeMilliEntry;
 			mTargetTimeEntries.Add( targetTimeMilliEntry );
 			AbsoluteLayout targetTimeMilliLayout =  CreateEntryLayout( targetTimeMilliEntry, 5 );
 
 
 
-			DordarioLabel colon = CreateNumberLabel( ":", "ATLabel_SW_Edit_Hour" );
+			CasioLabel colon = CreateNumberLabel( ":", "ATLabel_SW_Edit_Hour" );
 			mTargetTimeSeparators.Add( colon  );
-			DordarioLabel longSlash = CreateNumberLabel( "’", "ATLabel_SW_Edit_Minute" );
+			CasioLabel longSlash = CreateNumberLabel( "’", "ATLabel_SW_Edit_Minute" );
 			mTargetTimeSeparators.Add( longSlash );
-			DordarioLabel dot = CreateNumberLabel( ".", "ATLabel_SW_Edit_Second" );
+			CasioLabel dot = CreateNumberLabel( ".", "ATLabel_SW_Edit_Second" );
 			mTargetTimeSeparators.Add( dot );
 
-			DordarioEntry dummy = CreateNumberEntry( "ATEntry_SW_Edit_Dummy", "0" );
+			CasioEntry dummy = CreateNumberEntry( "ATEntry_SW_Edit_Dummy", "0" );
 			IDependencyUtils util = DependencyService.Get<IDependencyUtils>();
 			var entryHeight = util.GetEntryHeight( dummy, 100 );
 			// The target-time row is at least ENTRY_HEIGHT tall, even when the measured entry
@@ -979,11 +979,11 @@ namespace EDIFICE
 		/// <param name="automationId"></param>
 		/// <param name="text"></param>
 		/// <returns></returns>
-		private DordarioEntry CreateNumberEntry( string automationId, string text )
+		private CasioEntry CreateNumberEntry( string automationId, string text )
 		{
-			DordarioEntry entryElement = new DordarioEntry {
+			CasioEntry entryElement = new CasioEntry {
 				FontSize = 26,
-				TextColor = App.Model.AppTheme().GetTextColor( DordarioEntry.ThemeKey ),
+				TextColor = App.Model.AppTheme().GetTextColor( CasioEntry.ThemeKey ),
 				Margin = new Thickness( 0, 0, 0, 0 ),
 				HorizontalOptions = LayoutOptions.FillAndExpand,
 				HorizontalTextAlignment = TextAlignment.Center,
@@ -1006,8 +1006,8 @@ namespace EDIFICE
 		/// <param name="text"></param>
 		/// <param name="automationId"></param>
 		/// <returns></returns>
-		private DordarioLabel CreateNumberLabel( String text, String automationId ){
-			DordarioLabel entryElement = new DordarioLabel {
+		private CasioLabel CreateNumberLabel( String text, String automationId ){
+			CasioLabel entryElement = new CasioLabel {
 				WidthRequest = 16,
 				HorizontalOptions = LayoutOptions.Fill,
 				VerticalOptions = LayoutOptions.Center,
@@ -1024,16 +1024,16 @@ namespace EDIFICE
 		/// </summary>
 		/// <param name="entry"></param>
 		/// <returns></returns>
-		private AbsoluteLayout CreateEntryLayout( DordarioEntry entry, int radius )
+		private AbsoluteLayout CreateEntryLayout( CasioEntry entry, int radius )
 		{
 			// 看板要望 No.39（UI設計変更）対応
-			var area = new DordarioShapeView
+			var area = new CasioShapeView
 			{
 				BackgroundColor = App.Model.AppTheme().GetBackgroundColor( AppTheme.COLOR_STOPWATCH_TIME_ENTRY ),
 				Margin = new Thickness(0,0,0,0),
 				BorderWidth = 0,
 				CornerRadius = radius,
-				Shape = DordarioShapeView.ShapeType.Round
+				Shape = CasioShapeView.ShapeType.Round
 			};
 			var layout = new AbsoluteLayout();
 			layout.Children.Add( area );
@@ -1051,11 +1051,11 @@ namespace EDIFICE
 		/// </summary>
 		/// <param name="sender"></param>
 		/// <returns></returns>
-		private DordarioEntry FindDordarioEntry( Object sender )
+		private CasioEntry FindCasioEntry( Object sender )
 		{
 			// This is a reference comparison, so only the page's own target-time and distance
 			// entries match. Other senders get null and are ignored by the handlers.
-			foreach( DordarioEntry entry in this.mTargetTimeEntries ){
+			foreach( CasioEntry entry in this.mTargetTimeEntries ){
 				if( entry == sender ) return entry;
 			}
 
@@ -1071,7 +1071,7 @@ namespace EDIFICE
 		/// <param name="e"></param>
 		private void OnDistanceEntryUnfocused( object sender, FocusEventArgs e )
 		{
-			DordarioEntry entry = FindDordarioEntry( sender );
+			CasioEntry entry = FindCasioEntry( sender );
 			if( entry == null ) return;
 
 			if( entry.Text.Length == 0 ){
@@ -1087,7 +1087,7 @@ namespace EDIFICE
 		/// <param name="e"></param>
 		private void OnDistanceEntryChanged( object sender, TextChangedEventArgs e )
 		{
-			DordarioEntry entry = FindDordarioEntry( sender );
+			CasioEntry entry = FindCasioEntry( sender );
 			if( entry == null ) return;
 
 			// Dist表示部分で入力したケースを考慮して、入力した値を数字として TryParse する。
@@ -1140,7 +1140,7 @@ namespace EDIFICE
 		/// <param name="e"></param>
 		private void OnNumberEntryUnfocused( object sender, FocusEventArgs e )
 		{
-			DordarioEntry entry = FindDordarioEntry( sender );
+			CasioEntry entry = FindCasioEntry( sender );
 			if( entry == null ) return;
 
 			int time = 0;
@@ -1163,7 +1163,7 @@ namespace EDIFICE
 		/// <param name="e"></param>
 		private void OnNumberEntryChanged( object sender, TextChangedEventArgs e )
 		{
-			DordarioEntry entry = FindDordarioEntry( sender );
+			CasioEntry entry = FindCasioEntry( sender );
 			if( entry == null ) return;
 			
 			int digit = NUMBER_DIGIT_TWO;
@@ -1245,7 +1245,7 @@ namespace EDIFICE
 		/// <param name="digit"></param>
 		/// <param name="entry"></param>
 		/// <returns></returns>
-		private bool CheckNumberEntry( string text, int digit, DordarioEntry entry )
+		private bool CheckNumberEntry( string text, int digit, CasioEntry entry )
 		{
 			// Empty text and the dash placeholders are allowed so the field can be cleared while
 			// typing. The unfocus handler pads empty text back to zeros.
@@ -1320,7 +1320,7 @@ namespace EDIFICE
 		/// </summary>
 		/// <param name="entry"></param>
 		/// <returns></returns>
-		private string PaddingZero( DordarioEntry entry )
+		private string PaddingZero( CasioEntry entry )
 		{
 			var value = 0;
 			var isValidText = false; 
@@ -1353,9 +1353,9 @@ namespace EDIFICE
 		protected void InitNavigationBar()
 		{
 			// 「編集」のタイトルラベル作成
-			var leftBtnLabel = new DordarioLabel {
+			var leftBtnLabel = new CasioLabel {
 				Text = Resx.AppResources.edit,
-				DesignFont = DordarioLabel.HELVETICA_NEUE_LIGHT,
+				DesignFont = CasioLabel.HELVETICA_NEUE_LIGHT,
 				AutomationId = "ATLabel_SW_Edit_NavigationCenter",
 				FontSize = 16,
 				Margin = new Thickness( 0, 0, 15, 0 )
@@ -1363,13 +1363,13 @@ namespace EDIFICE
 			NavigationBar.PushTitleView( leftBtnLabel );
 
 			// 「完了」ボタン用のlayout作製
-			var rightNavButtonLayout = new DordarioCompoundControl {
+			var rightNavButtonLayout = new CasioCompoundControl {
 				AutomationId = "ATButton_SW_Edit_NavigationRight",
 				Margin = new Thickness( 0, 0, LEFT_MARGIN, 0 ),
 				Children = {												// ボタンにラベルを表示
-					new DordarioLabel {
+					new CasioLabel {
 						AutomationId = "ATLabel_SW_Edit_NavigationRight",
-						DesignFont = DordarioLabel.HELVETICA_NEUE_LIGHT,
+						DesignFont = CasioLabel.HELVETICA_NEUE_LIGHT,
 						Text = Resx.AppResources.done,
 						FontSize = IMAGE_VERTICAL_MARGIN,
 						TextColor = Color.White
@@ -1381,13 +1381,13 @@ namespace EDIFICE
 
 			
 			// 「取り消し」ボタン用のlayout作製
-			var leftNavButtonLayout = new DordarioCompoundControl {
+			var leftNavButtonLayout = new CasioCompoundControl {
 				AutomationId = "ATButton_SW_Edit_NavigationLeft",
 				Margin = new Thickness( LEFT_MARGIN, 0, 0, 0 ),
 				Children = {												// ボタンにラベルを表示
-					new DordarioLabel {
+					new CasioLabel {
 						AutomationId = "ATLabel_SW_Edit_NavigationLeft",
-						DesignFont = DordarioLabel.HELVETICA_NEUE_LIGHT,
+						DesignFont = CasioLabel.HELVETICA_NEUE_LIGHT,
 						Text = Resx.AppResources.cancel,
 						FontSize = 13,
 						TextColor = Color.White
@@ -1622,7 +1622,7 @@ namespace EDIFICE
 				aFooter.TranslationY = v * startY;
 			};
 
-			DordarioAnimUtils.AddAnimation( mFooterAnimations, update, aAnimLength, 0, aAnimLength, 1, 0, Easing.CubicOut );
+			CasioAnimUtils.AddAnimation( mFooterAnimations, update, aAnimLength, 0, aAnimLength, 1, 0, Easing.CubicOut );
 
 			mFooterAnimationName = StartAnimation( mFooterAnimations, aAnimLength, null, () =>
 			{
@@ -1678,7 +1678,7 @@ namespace EDIFICE
 				aFooter.TranslationY = v * aFinalYPos;
 			};
 			
-			DordarioAnimUtils.AddAnimation( mFooterAnimations, update, aAnimLength, 0, aAnimLength, 0, 1, Easing.CubicIn );
+			CasioAnimUtils.AddAnimation( mFooterAnimations, update, aAnimLength, 0, aAnimLength, 0, 1, Easing.CubicIn );
 
 			mFooterAnimationName = StartAnimation( mFooterAnimations, aAnimLength, null, () =>
 			{

@@ -3,9 +3,9 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Globalization;
 using System.Windows.Input;
-using DORDARIO_Lib;
-using DORDARIO_UI_Kit;
-using DordarioEventLogger;
+using CASIO_Lib;
+using CASIO_UI_Kit;
+using CasioEventLogger;
 using EDIFICE.Resx;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
@@ -35,10 +35,10 @@ namespace EDIFICE
         private List<TimeSpan> mUpdateData = null;
         private List<LapTimeData> mViewContent;
 
-        private DordarioEntry mTitleEntry;
-        private DordarioEntry mDistanceEntry;
+        private CasioEntry mTitleEntry;
+        private CasioEntry mDistanceEntry;
 
-        private DordarioListView mViewList;
+        private CasioListView mViewList;
 
         private FooterControl mFooterControl;
 
@@ -95,7 +95,7 @@ namespace EDIFICE
             var theme = App.Model.AppTheme();
             var width = App.Model.Navigation.ContentsArea.Width;
 
-            var title = new DordarioLabel()
+            var title = new CasioLabel()
             {
                 AutomationId = "ATLabel_SW_Edit_Title",
                 HorizontalOptions = LayoutOptions.Start,
@@ -107,16 +107,16 @@ namespace EDIFICE
                 WidthRequest = 100,
                 HorizontalTextAlignment = TextAlignment.Start,
                 TextColor = Color.FromHex("7fffffff"),
-                Ellipsize = DordarioLabel.DordarioLabelTruncate.Tail,
+                Ellipsize = CasioLabel.CasioLabelTruncate.Tail,
                 MaxLines = 1
             };
 
-            var titleEntry = new DordarioEntry()
+            var titleEntry = new CasioEntry()
             {
                 FontSize = 13,
                 WidthRequest = width - LEFT_MARGIN - RIGHT_MARGIN - util.GetMeasureText(title) - 30,
                 HeightRequest = 45f,
-                TextColor = App.Model.AppTheme().GetTextColor(DordarioEntry.ThemeKey),
+                TextColor = App.Model.AppTheme().GetTextColor(CasioEntry.ThemeKey),
                 Text = mStopwatchLog.Title,
                 Margin = new Thickness(VERTICAL_MARGIN, 0, VERTICAL_MARGIN, 0),
                 HorizontalOptions = LayoutOptions.Start,
@@ -145,9 +145,9 @@ namespace EDIFICE
                                 Constraint.RelativeToParent(p => p.Width - CONTAINER_HEIGHT - VERTICAL_MARGIN),
                                 Constraint.Constant(45));
 
-            var line = new DordarioSeparator
+            var line = new CasioSeparator
             {
-                BackgroundColor = App.Model.AppTheme().GetBackgroundColor(DordarioSeparator.ThemeKey),
+                BackgroundColor = App.Model.AppTheme().GetBackgroundColor(CasioSeparator.ThemeKey),
                 HorizontalOptions = LayoutOptions.FillAndExpand,
                 HeightRequest = 0.5f,
                 VerticalOptions = LayoutOptions.End,
@@ -164,7 +164,7 @@ namespace EDIFICE
                 Children = { titleLayout, line }
             };
 
-            var distanceLabel = new DordarioLabel()
+            var distanceLabel = new CasioLabel()
             {
                 AutomationId = "ATLabel_SW_Edit_Distance",
                 HorizontalOptions = LayoutOptions.Start,
@@ -177,11 +177,11 @@ namespace EDIFICE
                 WidthRequest = 100,
                 HorizontalTextAlignment = TextAlignment.Start,
                 TextColor = Color.FromHex("7fffffff"),
-                Ellipsize = DordarioLabel.DordarioLabelTruncate.Tail,
+                Ellipsize = CasioLabel.CasioLabelTruncate.Tail,
                 MaxLines = 1
             };
 
-            var distanceEntry = new DordarioEntry()
+            var distanceEntry = new CasioEntry()
             {
                 AutomationId = "ATEntry_SW_Edit_Distance",
                 HorizontalOptions = LayoutOptions.Start,
@@ -191,9 +191,9 @@ namespace EDIFICE
                 Keyboard = Keyboard.Numeric,
                 Margin = new Thickness(VERTICAL_MARGIN, 0, VERTICAL_MARGIN, 0),
                 HorizontalTextAlignment = TextAlignment.Start,
-                VerticalTextAlignment = DordarioEntry.Alignment.Center,
+                VerticalTextAlignment = CasioEntry.Alignment.Center,
                 FontSize = 13,
-                TextColor = App.Model.AppTheme().GetTextColor(DordarioEntry.ThemeKey),
+                TextColor = App.Model.AppTheme().GetTextColor(CasioEntry.ThemeKey),
                 Text = mStopwatchLog.Distance.ToString("F3"),
                 RegexPattern = @"^\d{0,3}[,.]?\d{0,3}$"
             };
@@ -201,12 +201,12 @@ namespace EDIFICE
             var distanceEntryLayout = CreateEntryLayout(distanceEntry, 3);
 
             mDistanceEntry = distanceEntry;
-            // Both handlers check the sender with FindDordarioEntry and ignore any other entry.
+            // Both handlers check the sender with FindCasioEntry and ignore any other entry.
             mDistanceEntry.TextChanged += OnDistanceEntryChanged;
             mDistanceEntry.Unfocused += OnDistanceEntryUnfocused;
 
             var settings = AppSettings.Instance;
-            var distanceUnitLabel = new DordarioLabel()
+            var distanceUnitLabel = new CasioLabel()
             {
                 AutomationId = "ATLabel_SW_Edit_DistanceUnit",
                 HorizontalOptions = LayoutOptions.Start,
@@ -339,7 +339,7 @@ namespace EDIFICE
             return no;
         }
 
-        private DordarioListView MakeLapTimeListView()
+        private CasioListView MakeLapTimeListView()
         {
             var clt = new DataTemplate(typeof(StopwatchDataListCell));
 
@@ -347,7 +347,7 @@ namespace EDIFICE
             clt.SetBinding(StopwatchDataListCell.LapTimeProperty, "LapTime");
             clt.SetBinding(StopwatchDataListCell.CheckedProperty, "Checked");
 
-            var list = new DordarioListView()
+            var list = new CasioListView()
             {
                 AutomationId = "ATListView_SW_Edit",
                 HorizontalOptions = LayoutOptions.FillAndExpand,
@@ -355,7 +355,7 @@ namespace EDIFICE
                 SeparatorVisibility = SeparatorVisibility.None,
                 ItemTemplate = clt,
                 ItemsSource = mViewContent,
-                SelectionStyle = DordarioListView.SelectionStyleState.NonReactive
+                SelectionStyle = CasioListView.SelectionStyleState.NonReactive
             };
 
             list.ItemTapped += DeleteList_ItemTapped;
@@ -380,9 +380,9 @@ namespace EDIFICE
             SendButtonIfNeed();
         }
 
-        private DordarioLabel CreateNumberLabel(string text, string automationId)
+        private CasioLabel CreateNumberLabel(string text, string automationId)
         {
-            var label = new DordarioLabel
+            var label = new CasioLabel
             {
                 HorizontalOptions = LayoutOptions.Fill,
                 VerticalOptions = LayoutOptions.Center,
@@ -396,14 +396,14 @@ namespace EDIFICE
             return label;
         }
 
-        private AbsoluteLayout CreateEntryLayout(DordarioEntry entry, int radius)
+        private AbsoluteLayout CreateEntryLayout(CasioEntry entry, int radius)
         {
-            var shape = new DordarioShapeView()
+            var shape = new CasioShapeView()
             {
                 BackgroundColor = App.Model.AppTheme().GetBackgroundColor(AppTheme.COLOR_STOPWATCH_TIME_ENTRY),
                 Margin = new Thickness(0, 0, 0, 0),
                 BorderWidth = 0,
-                Shape = DordarioShapeView.ShapeType.RoundRect,
+                Shape = CasioShapeView.ShapeType.RoundRect,
                 CornerRadius = radius
             };
 
@@ -419,7 +419,7 @@ namespace EDIFICE
             return entryArea;
         }
 
-        private DordarioEntry FindDordarioEntry(object sender)
+        private CasioEntry FindCasioEntry(object sender)
         {
             if (mDistanceEntry == sender)
             {
@@ -431,7 +431,7 @@ namespace EDIFICE
 
         private void OnDistanceEntryUnfocused(object sender, FocusEventArgs e)
         {
-            var entry = FindDordarioEntry(sender);
+            var entry = FindCasioEntry(sender);
 
             if (entry == null)
             {
@@ -448,7 +448,7 @@ namespace EDIFICE
 
         private void OnDistanceEntryChanged(object sender, TextChangedEventArgs e)
         {
-            var entry = FindDordarioEntry(sender);
+            var entry = FindCasioEntry(sender);
 
             if (entry == null)
             {
@@ -512,7 +512,7 @@ namespace EDIFICE
         /// Empty text and the "--" or "---" placeholders count as valid. Other text must parse as
         /// an integer and be no longer than the given digit count.
         /// </summary>
-        private bool CheckNumberEntry(string text, int digit, DordarioEntry entry)
+        private bool CheckNumberEntry(string text, int digit, CasioEntry entry)
         {
             if (text == null || text.Length == 0)
             {
@@ -576,7 +576,7 @@ namespace EDIFICE
             }
         }
 
-        private string PaddingZero(DordarioEntry entry)
+        private string PaddingZero(CasioEntry entry)
         {
             int value = 0;
             int totalWidth = 2;
@@ -586,25 +586,25 @@ namespace EDIFICE
 
         protected void InitNavigationBar()
         {
-            var label = new DordarioLabel
+            var label = new CasioLabel
             {
                 Text = AppResources.edit,
                 FontSize = 16,
                 AutomationId = "ATLabel_SW_Edit_NavigationCenter",
                 Margin = new Thickness(0, 0, LEFT_MARGIN, 0)
             };
-            label.DesignFont = DordarioLabel.HELVETICA_NEUE_LIGHT;
+            label.DesignFont = CasioLabel.HELVETICA_NEUE_LIGHT;
             NavigationBar.PushTitleView(label);
 
             var rightButton =
-                new DordarioCompoundControl()
+                new CasioCompoundControl()
                 {
                     AutomationId = "ATButton_SW_Edit_NavigationRight",
                     Margin = new Thickness(0, 0, LEFT_MARGIN, 0),
                     Children = {
-                        new DordarioLabel() {
+                        new CasioLabel() {
                             AutomationId = "ATLabel_SW_Edit_NavigationRight",
-                            DesignFont = DordarioLabel.HELVETICA_NEUE_LIGHT,
+                            DesignFont = CasioLabel.HELVETICA_NEUE_LIGHT,
                             Text = AppResources.done,
                             FontSize = IMAGE_VERTICAL_MARGIN,
                             TextColor = Color.White
@@ -615,14 +615,14 @@ namespace EDIFICE
             NavigationBar.PushRightView(rightButton);
 
             var leftButton =
-                new DordarioCompoundControl()
+                new CasioCompoundControl()
                 {
                     AutomationId = "ATButton_SW_Edit_NavigationLeft",
                     Margin = new Thickness(LEFT_MARGIN, 0, 0, 0),
                     Children = {
-                        new DordarioLabel() {
+                        new CasioLabel() {
                             AutomationId = "ATLabel_SW_Edit_NavigationLeft",
-                            DesignFont = DordarioLabel.HELVETICA_NEUE_LIGHT,
+                            DesignFont = CasioLabel.HELVETICA_NEUE_LIGHT,
                             Text = AppResources.cancel,
                             FontSize = 13,
                             TextColor = Color.White
@@ -806,7 +806,7 @@ namespace EDIFICE
                 aFooter.TranslationY = v * startY;
             };
 
-            DordarioAnimUtils.AddAnimation(mFooterAnimations, callback,
+            CasioAnimUtils.AddAnimation(mFooterAnimations, callback,
                                 (double)aAnimLength, 0,
                                 (double)aAnimLength, 1,
                                 0, Easing.CubicOut);
@@ -847,7 +847,7 @@ namespace EDIFICE
                 aFooter.TranslationY = v * aFinalYPos;
             };
 
-            DordarioAnimUtils.AddAnimation(mFooterAnimations, callback,
+            CasioAnimUtils.AddAnimation(mFooterAnimations, callback,
                             (double)aAnimLength, 0,
                             (double)aAnimLength, 0,
                             1, Easing.CubicIn);
@@ -906,15 +906,15 @@ namespace EDIFICE
         /// </summary>
         private class FooterControl : AbsoluteLayout
         {
-            public DordarioCompoundControl DeleteButton { get; set; }
+            public CasioCompoundControl DeleteButton { get; set; }
 
             public FooterControl()
             {
-                DordarioTheme theme = App.Model.AppTheme();
+                CasioTheme theme = App.Model.AppTheme();
 
                 double width = App.Model.Navigation.ContentsArea.Width;
 
-                var title = new DordarioLabel
+                var title = new CasioLabel
                 {
                     Text = AppResources.delete,
                     HorizontalTextAlignment = TextAlignment.Center,
@@ -927,7 +927,7 @@ namespace EDIFICE
                 AbsoluteLayout.SetLayoutFlags(title, AbsoluteLayoutFlags.PositionProportional);
                 AbsoluteLayout.SetLayoutBounds(title, new Rectangle(0.5, 0.5, AutoSize, AutoSize));
 
-                DeleteButton = new DordarioCompoundControl()
+                DeleteButton = new CasioCompoundControl()
                 {
                     AutomationId = "ATButton_SW_Edit_FooterCenter",
                     Children = { title },
@@ -951,7 +951,7 @@ namespace EDIFICE
         /// Cell for one lap. Values are copied into the view when the binding context changes, and
         /// only Checked is pushed live afterwards.
         /// </summary>
-        private class StopwatchDataListCell : DordarioCell
+        private class StopwatchDataListCell : CasioCell
         {
             internal static readonly BindableProperty LapNoProperty =
                 BindableProperty.Create("LapNo", typeof(string), typeof(StopwatchDataListCell), "");
@@ -1017,10 +1017,10 @@ namespace EDIFICE
             private class ListItemView : AbsoluteLayout
             {
 
-                private DordarioLabel mNoLabel;
+                private CasioLabel mNoLabel;
                 private ColoredTimeLabel mLapTimeLabel;
-                private DordarioImage mCheckMark;
-                private DordarioSeparator mSeparator;
+                private CasioImage mCheckMark;
+                private CasioSeparator mSeparator;
 
                 private string mNo = "";
                 private TimeSpan mLapTime;
@@ -1057,12 +1057,12 @@ namespace EDIFICE
                 {
                     var theme = App.Model.AppTheme();
 
-                    mNoLabel = new DordarioLabel()
+                    mNoLabel = new CasioLabel()
                     {
                         DesignFont = theme.GetDesignFont(AppTheme.FONT_ALPHA_REGULAR),
                         FontSize = IMAGE_VERTICAL_MARGIN,
                         TextColor = theme.GetTextColor(AppTheme.COLOR_CELL_TEXT),
-                        Ellipsize = DordarioLabel.DordarioLabelTruncate.Tail,
+                        Ellipsize = CasioLabel.CasioLabelTruncate.Tail,
                         MaxLines = 1
                     };
 
@@ -1074,16 +1074,16 @@ namespace EDIFICE
                         TailColor = theme.GetTextColor(AppTheme.COLOR_CELL_TEXT),
                     };
 
-                    mCheckMark = new DordarioImage()
+                    mCheckMark = new CasioImage()
                     {
                         WidthRequest = 22,
                         HeightRequest = 22,
                     };
 
-                    mSeparator = new DordarioSeparator
+                    mSeparator = new CasioSeparator
                     {
                         HeightRequest = 0.5f,
-                        BackgroundColor = theme.GetBackgroundColor(DordarioSeparator.ThemeKey)
+                        BackgroundColor = theme.GetBackgroundColor(CasioSeparator.ThemeKey)
                     };
 
                     HorizontalOptions = LayoutOptions.FillAndExpand;

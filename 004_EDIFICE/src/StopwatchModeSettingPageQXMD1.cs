@@ -2,8 +2,8 @@ using System;
 using System.Collections.Generic;
 using AdobeAnalytics;
 using EDIFICE.Resx;
-using DORDARIO_Lib;
-using DORDARIO_UI_Kit;
+using CASIO_Lib;
+using CASIO_UI_Kit;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 
@@ -48,65 +48,65 @@ namespace EDIFICE
         private readonly ConnectingWatch mWatch;
         private readonly AppSettings mAppSettings;
 
-        private readonly List<DordarioEntry> mTargetTimeEntries = new List<DordarioEntry>();
-        private readonly List<DordarioLabel> mTargetTimeSeparators = new List<DordarioLabel>();
+        private readonly List<CasioEntry> mTargetTimeEntries = new List<CasioEntry>();
+        private readonly List<CasioLabel> mTargetTimeSeparators = new List<CasioLabel>();
 
         private StopwatchModeSettingPageQXMD1.DisplayMode mDisplayMode = DisplayMode.Initial;
 
         private StopwatchTabButtonsQXMD1 mTabButtons;
         private LoadingOverlay mLoadingOverlay;
-        private readonly DordarioTheme mAppTheme;
+        private readonly CasioTheme mAppTheme;
 
         /// <summary>
         /// Setting sending button.
         /// </summary>
-        private DordarioButton mSendWatchButton;
+        private CasioButton mSendWatchButton;
 
         /// <summary>
         /// STOPWATCH Target Time label
         /// </summary>
-        private DordarioLabel mTargetTimeLabel;
+        private CasioLabel mTargetTimeLabel;
 
         /// <summary>
         /// Entry of target time hours
         /// </summary>
-        private DordarioEntry mTargetTimeHourEntry;
+        private CasioEntry mTargetTimeHourEntry;
 
         /// <summary>
         /// Entry of target time minutes
         /// </summary>
-        private DordarioEntry mTargetTimeMinuteEntry;
+        private CasioEntry mTargetTimeMinuteEntry;
 
         /// <summary>
         /// Entry of target time seconds
         /// </summary>
-        private DordarioEntry mTargetTimeSecondEntry;
+        private CasioEntry mTargetTimeSecondEntry;
 
 
         /// <summary>
         /// Entry of target time milliseconds
         /// </summary>
-        private DordarioEntry mTargetTimeMilliEntry;
+        private CasioEntry mTargetTimeMilliEntry;
 
         /// <summary>
         /// Switch to toggle target time.
         /// </summary>
-        private DordarioSwitch mEnableTargetTimeSwitch;
+        private CasioSwitch mEnableTargetTimeSwitch;
 
         /// <summary>
         /// Switch to toggle beep sound for goal.
         /// </summary>
-        private DordarioSwitch mEnableBeepForGoalSwitch;
+        private CasioSwitch mEnableBeepForGoalSwitch;
 
         /// <summary>
         /// Image of description.
         /// </summary>
-        private DordarioImage mDescImage;
+        private CasioImage mDescImage;
 
         /// <summary>
         /// Label of description.
         /// </summary>
-        private DordarioLabel mDescLabel;
+        private CasioLabel mDescLabel;
 
         /// <summary>
         /// Layout for target time entries.
@@ -172,8 +172,8 @@ namespace EDIFICE
             // The body fills the space below the tabs. The send button overlays the bottom of the
             // screen.
             double bodyAreaHeight = (Navigation.Height
-                                     - DordarioViewConstants.STATUS_BAR_HEIGHT
-                                     - DordarioViewConstants.NAVIGATION_BAR_HEIGHT
+                                     - CasioViewConstants.STATUS_BAR_HEIGHT
+                                     - CasioViewConstants.NAVIGATION_BAR_HEIGHT
                                      - mTabButtons.HeightRequest);
 
             StackLayout body = CreateTabContentLayout(DisplayMode.TargetTime);
@@ -181,7 +181,7 @@ namespace EDIFICE
             AbsoluteLayout.SetLayoutFlags(body, AbsoluteLayoutFlags.WidthProportional);
             AbsoluteLayout.SetLayoutBounds(body, new Rectangle(0, mTabButtons.HeightRequest, 1, bodyAreaHeight));
 
-            mSendWatchButton = new DordarioButton
+            mSendWatchButton = new CasioButton
             {
                 AutomationId = "ATButton_Send",
                 Style = SettingsStyle.SettingButtonStyle(),
@@ -535,7 +535,7 @@ namespace EDIFICE
         /// The sender is matched by reference, so only this page's four time entries are found. Any
         /// other sender gives null and is ignored.
         /// </summary>
-        private DordarioEntry FindDordarioEntry(object sender)
+        private CasioEntry FindCasioEntry(object sender)
         {
             foreach (var entry in mTargetTimeEntries)
             {
@@ -588,7 +588,7 @@ namespace EDIFICE
 
         private void OnNumberEntryChanged(object sender, TextChangedEventArgs e)
         {
-            var entry = FindDordarioEntry(sender);
+            var entry = FindCasioEntry(sender);
             if (entry == null)
             {
                 return;
@@ -649,7 +649,7 @@ namespace EDIFICE
             SendButtonIfNeed();
         }
 
-        private bool CheckNumberEntry(string text, int digit, DordarioEntry entry)
+        private bool CheckNumberEntry(string text, int digit, CasioEntry entry)
         {
             int value = 0;
 
@@ -718,7 +718,7 @@ namespace EDIFICE
 
         private void OnNumberEntryUnfocused(object sender, FocusEventArgs e)
         {
-            var entry = FindDordarioEntry(sender);
+            var entry = FindCasioEntry(sender);
             if (entry == null)
             {
                 return;
@@ -740,7 +740,7 @@ namespace EDIFICE
 
         private void OnNumberEntryFocused(object sender, FocusEventArgs e)
         {
-            var entry = FindDordarioEntry(sender);
+            var entry = FindCasioEntry(sender);
             if (entry == null)
             {
                 return;
@@ -982,7 +982,7 @@ namespace EDIFICE
         /// The text is built from the stored change values, not from the entry text. Example: 7
         /// minutes gives "07", and 50 ms gives "050".
         /// </summary>
-        private String PaddingZero(DordarioEntry entry)
+        private String PaddingZero(CasioEntry entry)
         {
             var value = 0;
             var digit = NUMBER_DIGIT_TWO; // 2 Digit
@@ -1009,12 +1009,12 @@ namespace EDIFICE
             return text.PadLeft(digit, '0');
         }
 
-        private DordarioEntry CreateNumberEntry(String automationId)
+        private CasioEntry CreateNumberEntry(String automationId)
         {
-            var entry = new DordarioEntry
+            var entry = new CasioEntry
             {
                 FontSize = 26,
-                TextColor = App.Model.AppTheme().GetTextColor(DordarioEntry.ThemeKey),
+                TextColor = App.Model.AppTheme().GetTextColor(CasioEntry.ThemeKey),
                 Margin = new Thickness(0, 0, 0, 0),
                 HorizontalOptions = LayoutOptions.FillAndExpand,
                 HorizontalTextAlignment = TextAlignment.Center,
@@ -1030,9 +1030,9 @@ namespace EDIFICE
             return entry;
         }
 
-        private DordarioLabel CreateNumberLabel(String text, String automationId)
+        private CasioLabel CreateNumberLabel(String text, String automationId)
         {
-            var label = new DordarioLabel
+            var label = new CasioLabel
             {
                 WidthRequest = 16,
                 Text = text,
@@ -1045,14 +1045,14 @@ namespace EDIFICE
             return label;
         }
 
-        private AbsoluteLayout CreateNumberLayout(DordarioEntry entry)
+        private AbsoluteLayout CreateNumberLayout(CasioEntry entry)
         {
-            var shape = new DordarioShapeView
+            var shape = new CasioShapeView
             {
                 BackgroundColor = mAppTheme.GetBackgroundColor(AppTheme.COLOR_STOPWATCH_TIME_ENTRY),
                 BorderWidth = 0,
                 CornerRadius = 5.0f, Margin = new Thickness(0, 0, 0, 0),
-                Shape = DordarioShapeView.ShapeType.RoundRect,
+                Shape = CasioShapeView.ShapeType.RoundRect,
             };
 
             var layout = new AbsoluteLayout();
@@ -1108,11 +1108,11 @@ namespace EDIFICE
             body.Orientation = StackOrientation.Vertical;
             body.HorizontalOptions = LayoutOptions.FillAndExpand;
 
-            var separator = new DordarioSeparator {BackgroundColor = mAppTheme.GetBackgroundColor(DordarioSeparator.ThemeKey)};
+            var separator = new CasioSeparator {BackgroundColor = mAppTheme.GetBackgroundColor(CasioSeparator.ThemeKey)};
             body.Children.Add(separator);
 
             // Target Time label
-            var targetTimeLabel = new DordarioLabel
+            var targetTimeLabel = new CasioLabel
             {
                 AutomationId = "ATLabel_TargetTime",
                 HorizontalOptions = LayoutOptions.FillAndExpand,
@@ -1125,13 +1125,13 @@ namespace EDIFICE
             mTargetTimeLabel = targetTimeLabel;
 
             // Target switch
-            var targetTimeSwitch = new DordarioSwitch
+            var targetTimeSwitch = new CasioSwitch
             {
                 AutomationId = "ATSwitch_TargetTime",
                 VerticalOptions = LayoutOptions.Center,
                 Margin = new Thickness(LEFT_MARGIN, 0, RIGHT_MARGIN, 0),
-                TrackOnColor = mAppTheme.GetBackgroundColor(DordarioSwitch.ThemeKeyTrackOnKey),
-                TrackOffColor = mAppTheme.GetBackgroundColor(DordarioSwitch.ThemeKeyTrackOffKey),
+                TrackOnColor = mAppTheme.GetBackgroundColor(CasioSwitch.ThemeKeyTrackOnKey),
+                TrackOffColor = mAppTheme.GetBackgroundColor(CasioSwitch.ThemeKeyTrackOffKey),
                 IsToggled = false,
             };
             targetTimeSwitch.Toggled += OnTargetTimeSwitchToggled;
@@ -1188,9 +1188,9 @@ namespace EDIFICE
             var sepTimeSecondMilli = CreateNumberLabel(".", "ATLabel_SecondMilli_Separator");
             mTargetTimeSeparators.Add(sepTimeSecondMilli);
 
-            var separator2 = new DordarioSeparator
+            var separator2 = new CasioSeparator
             {
-                BackgroundColor = mAppTheme.GetBackgroundColor(DordarioSeparator.ThemeKey),
+                BackgroundColor = mAppTheme.GetBackgroundColor(CasioSeparator.ThemeKey),
                 HorizontalOptions = LayoutOptions.FillAndExpand,
                 VerticalOptions = LayoutOptions.End,
             };
@@ -1289,13 +1289,13 @@ namespace EDIFICE
             mTimeLayout = targetTimeRelativeLayout;
 
             // Beep for goal switch
-            var beepForGoalSwitch = new DordarioSwitch
+            var beepForGoalSwitch = new CasioSwitch
             {
                 AutomationId = "ATSwitch_BeepForGoal",
                 VerticalOptions = LayoutOptions.Center,
                 Margin = new Thickness(LEFT_MARGIN, 0, RIGHT_MARGIN, 0),
-                TrackOnColor = mAppTheme.GetBackgroundColor(DordarioSwitch.ThemeKeyTrackOnKey),
-                TrackOffColor = mAppTheme.GetBackgroundColor(DordarioSwitch.ThemeKeyTrackOffKey),
+                TrackOnColor = mAppTheme.GetBackgroundColor(CasioSwitch.ThemeKeyTrackOnKey),
+                TrackOffColor = mAppTheme.GetBackgroundColor(CasioSwitch.ThemeKeyTrackOffKey),
                 IsToggled = false,
             };
 
@@ -1312,7 +1312,7 @@ namespace EDIFICE
                 Children =
                 {
                     // Beep for goal label
-                    new DordarioLabel
+                    new CasioLabel
                     {
                         AutomationId = "ATLabel_BeepForGoal",
                         HorizontalOptions = LayoutOptions.FillAndExpand,
@@ -1328,7 +1328,7 @@ namespace EDIFICE
             body.Children.Add(targetTimeSwitchLayout);
 
             // Image
-            var image = new DordarioImage
+            var image = new CasioImage
             {
                 AutomationId = "ATImage_Desc",
                 Margin = new Thickness(0, IMAGE_VERTICAL_UPPER_MARGIN, 0, IMAGE_VERTICAL_LOWER_MARGIN),
@@ -1339,7 +1339,7 @@ namespace EDIFICE
             mDescImage = image;
 
             // Description label
-            var label = new DordarioLabel
+            var label = new CasioLabel
             {
                 AutomationId = "ATLabel_Desc",
                 HorizontalOptions = LayoutOptions.FillAndExpand,

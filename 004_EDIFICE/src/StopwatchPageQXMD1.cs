@@ -4,9 +4,9 @@ using System.Globalization;
 using System.Text;
 
 using Xamarin.Forms;
-using static DORDARIO_UI_Kit.DordarioStopwatchGraphView;
-using DORDARIO_UI_Kit;
-using DORDARIO_Lib;
+using static CASIO_UI_Kit.CasioStopwatchGraphView;
+using CASIO_UI_Kit;
+using CASIO_Lib;
 using EDIFICE;
 using EDIFICE.Resx;
 using static EDIFICE.AppSettings;
@@ -29,20 +29,20 @@ namespace EDIFICE
         private IWatch mWatch;
         private StopwatchLog mStopwatchLog;
 
-        private DordarioCompoundControl mTabTargetTimeButton;
-        private DordarioLabel mTabTargetTimeLabel;
-        private DordarioImage mImageTabSeparatorRight;
+        private CasioCompoundControl mTabTargetTimeButton;
+        private CasioLabel mTabTargetTimeLabel;
+        private CasioImage mImageTabSeparatorRight;
 
-        private DordarioCompoundControl mTabFastTestLapButton;
-        private DordarioLabel mTabFastTestLapLabel;
-        private DordarioImage mImageTabSeparatorLeft;
+        private CasioCompoundControl mTabFastTestLapButton;
+        private CasioLabel mTabFastTestLapLabel;
+        private CasioImage mImageTabSeparatorLeft;
 
-        private DordarioCompoundControl mRightNavigationButton;
+        private CasioCompoundControl mRightNavigationButton;
         private NavigationTitle mNavigationTitle;
 
         private ColoredTimeLabel mTargetTimeLabel;
         private InfoView mInfoView;
-        private DordarioStopwatchGraphView mStopwatchGraphView;
+        private CasioStopwatchGraphView mStopwatchGraphView;
 
         private FooterControl mFooterControl;
 
@@ -159,7 +159,7 @@ namespace EDIFICE
             {
                 // タブ: FASTEST LAP.
                 {
-                    mTabFastTestLapLabel = new DordarioLabel()
+                    mTabFastTestLapLabel = new CasioLabel()
                     {
                         AutomationId = "ATLabel_TabFastTestLap",
                         Text = AppResources.fastest_lap,
@@ -168,7 +168,7 @@ namespace EDIFICE
                     AbsoluteLayout.SetLayoutFlags(mTabFastTestLapLabel, AbsoluteLayoutFlags.PositionProportional);
                     AbsoluteLayout.SetLayoutBounds(mTabFastTestLapLabel, new Rectangle(0.5, 0.5, AbsoluteLayout.AutoSize, AbsoluteLayout.AutoSize));
 
-                    mTabFastTestLapButton = new DordarioCompoundControl()
+                    mTabFastTestLapButton = new CasioCompoundControl()
                     {
                         AutomationId = "ATCompoundControl_TabFastTestLap",
                         Children =
@@ -186,7 +186,7 @@ namespace EDIFICE
 
                 // タブ: TARGET TIME.
                 {
-                    mTabTargetTimeLabel = new DordarioLabel()
+                    mTabTargetTimeLabel = new CasioLabel()
                     {
                         AutomationId = "ATLabel_TabTargetTime",
                         Text = AppResources.target_time,
@@ -195,7 +195,7 @@ namespace EDIFICE
                     AbsoluteLayout.SetLayoutFlags(mTabTargetTimeLabel, AbsoluteLayoutFlags.PositionProportional);
                     AbsoluteLayout.SetLayoutBounds(mTabTargetTimeLabel, new Rectangle(0.5, 0.5, AbsoluteLayout.AutoSize, AbsoluteLayout.AutoSize));
 
-                    mTabTargetTimeButton = new DordarioCompoundControl()
+                    mTabTargetTimeButton = new CasioCompoundControl()
                     {
                         AutomationId = "ATCompoundControl_TargetTimeLap",
                         Children =
@@ -221,7 +221,7 @@ namespace EDIFICE
                 }
 
                 // FASTEST LAP選択中の三角アイコン
-                mImageTabSeparatorLeft = new DordarioImage()
+                mImageTabSeparatorLeft = new CasioImage()
                 {
                     Source = "qx_md1_sw_tab_fastest",
                 };
@@ -232,7 +232,7 @@ namespace EDIFICE
                 AbsoluteLayout.SetLayoutBounds(mImageTabSeparatorLeft, new Rectangle(halfWidth - 10, 0, 40, 31));
 
                 // TARGET TIME選択中の三角アイコン
-                mImageTabSeparatorRight = new DordarioImage()
+                mImageTabSeparatorRight = new CasioImage()
                 {
                     Source = "qx_md1_sw_tab_target",
                 };
@@ -241,15 +241,15 @@ namespace EDIFICE
             }
 
             // フォントの高さを取得.
-            var timeLabel = new DordarioLabel()
+            var timeLabel = new CasioLabel()
             {
-                DesignFont = DordarioLabel.HELVETICA_NEUE_MEDIUM,
+                DesignFont = CasioLabel.HELVETICA_NEUE_MEDIUM,
                 FontSize = 25, // カタログデータ参照.
             };
             // These font metrics are measured for the 25-point time label and are not used further
             // in this method.
             var fontHeight = d.GetHeight2(timeLabel, -1);
-            var fontDescent = d.GetFontMetricsDescent(DordarioLabel.HELVETICA_NEUE_MEDIUM, 25);
+            var fontDescent = d.GetFontMetricsDescent(CasioLabel.HELVETICA_NEUE_MEDIUM, 25);
 
             var favX = 15d;
 
@@ -262,7 +262,7 @@ namespace EDIFICE
             // 目標値時間.
             mTargetTimeLabel = new ColoredTimeLabel()
             {
-                DesignFont = DordarioLabel.HELVETICA_NEUE_MEDIUM,
+                DesignFont = CasioLabel.HELVETICA_NEUE_MEDIUM,
                 FontSize = 25,
                 HeadColor = Color.FromRgb(54, 57, 63),
                 TailColor = Color.White
@@ -285,12 +285,12 @@ namespace EDIFICE
             y += infoPanelHeight;
 
             // Stopwatch Graph.
-            var tableHeight = height - y - DordarioViewConstants.STATUS_BAR_HEIGHT - DordarioViewConstants.NAVIGATION_BAR_HEIGHT;
-            mStopwatchGraphView = new DordarioStopwatchGraphView(true)
+            var tableHeight = height - y - CasioViewConstants.STATUS_BAR_HEIGHT - CasioViewConstants.NAVIGATION_BAR_HEIGHT;
+            mStopwatchGraphView = new CasioStopwatchGraphView(true)
             {
                 WidthRequest = width,
                 HeightRequest = tableHeight,
-                TimeDisplayType = DordarioStopwatchGraphView.StopwatchTimeDisplayType.SplitTime
+                TimeDisplayType = CasioStopwatchGraphView.StopwatchTimeDisplayType.SplitTime
             };
             AbsoluteLayout.SetLayoutFlags(mStopwatchGraphView, AbsoluteLayoutFlags.WidthProportional);
             AbsoluteLayout.SetLayoutBounds(mStopwatchGraphView, new Rectangle(0, y, 1, tableHeight));
@@ -425,16 +425,16 @@ namespace EDIFICE
 
             if (mRightNavigationButton == null)
             {
-                mRightNavigationButton = new DordarioCompoundControl()
+                mRightNavigationButton = new CasioCompoundControl()
                 {
                     AutomationId = "ATButton_NavigationRight",
                     Margin = new Thickness(0, 0, 15, 0),
                     Children =
                     {
-                        new DordarioLabel()
+                        new CasioLabel()
                         {
                             AutomationId = "ATLabel_NavigationRight",
-                            DesignFont = DordarioLabel.HELVETICA_NEUE_LIGHT,
+                            DesignFont = CasioLabel.HELVETICA_NEUE_LIGHT,
                             FontSize = 17,
                             Text = AppResources.edit_a,
                             TextColor = Color.White,
@@ -473,11 +473,11 @@ namespace EDIFICE
 
                 {
                     mTabFastTestLapLabel.TextColor = Color.White;
-                    mTabFastTestLapLabel.DesignFont = DordarioLabel.HELVETICA_NEUE_BOLD;
+                    mTabFastTestLapLabel.DesignFont = CasioLabel.HELVETICA_NEUE_BOLD;
                     mTabFastTestLapLabel.FontSize = 13;
 
                     mTabTargetTimeLabel.TextColor = Color.FromRgb(171, 171, 171);
-                    mTabTargetTimeLabel.DesignFont = DordarioLabel.HELVETICA_NEUE_REGULAR;
+                    mTabTargetTimeLabel.DesignFont = CasioLabel.HELVETICA_NEUE_REGULAR;
                     mTabTargetTimeLabel.FontSize = 12;
                 }
 
@@ -493,11 +493,11 @@ namespace EDIFICE
 
                 {
                     mTabTargetTimeLabel.TextColor = Color.White;
-                    mTabTargetTimeLabel.DesignFont = DordarioLabel.HELVETICA_NEUE_BOLD;
+                    mTabTargetTimeLabel.DesignFont = CasioLabel.HELVETICA_NEUE_BOLD;
                     mTabTargetTimeLabel.FontSize = 13;
 
                     mTabFastTestLapLabel.TextColor = Color.FromRgb(171, 171, 171);
-                    mTabFastTestLapLabel.DesignFont = DordarioLabel.HELVETICA_NEUE_REGULAR;
+                    mTabFastTestLapLabel.DesignFont = CasioLabel.HELVETICA_NEUE_REGULAR;
                     mTabFastTestLapLabel.FontSize = 12;
                 }
 
@@ -741,7 +741,7 @@ namespace EDIFICE
                 aFooter.TranslationY = v * startY;
             };
 
-            DordarioAnimUtils.AddAnimation(mFooterAnimations, fade, aAnimLength, 0, aAnimLength, 1, 0, Easing.CubicOut);
+            CasioAnimUtils.AddAnimation(mFooterAnimations, fade, aAnimLength, 0, aAnimLength, 1, 0, Easing.CubicOut);
 
             mFooterAnimationName = StartAnimation(mFooterAnimations, aAnimLength, null, () =>
             {
@@ -788,7 +788,7 @@ namespace EDIFICE
 
             // The same Animation object is reused for both directions. Any earlier one is aborted
             // just before, and this adds the new child to it.
-            DordarioAnimUtils.AddAnimation(mFooterAnimations, fade, aAnimLength, 0, aAnimLength, 0, 1, Easing.CubicIn);
+            CasioAnimUtils.AddAnimation(mFooterAnimations, fade, aAnimLength, 0, aAnimLength, 0, 1, Easing.CubicIn);
 
             mFooterAnimationName = StartAnimation(mFooterAnimations, aAnimLength, null, () =>
             {
@@ -816,12 +816,12 @@ namespace EDIFICE
         /// </summary>
         private class FooterControl : AbsoluteLayout
         {
-            public DordarioCompoundControl SplitButton { get; set; }
-            public DordarioCompoundControl AllDataButton { get; set; }
-            public DordarioCompoundControl CsvButton { get; set; }
+            public CasioCompoundControl SplitButton { get; set; }
+            public CasioCompoundControl AllDataButton { get; set; }
+            public CasioCompoundControl CsvButton { get; set; }
 
-            private DordarioImage mSplitOnImage;
-            private DordarioImage mSplitOffImage;
+            private CasioImage mSplitOnImage;
+            private CasioImage mSplitOffImage;
 
             private bool mIsSplit = false;
             public bool IsSplit
@@ -843,18 +843,18 @@ namespace EDIFICE
 
             public FooterControl(bool isDemoMode)
             {
-                DordarioTheme theme = App.Model.AppTheme();
+                CasioTheme theme = App.Model.AppTheme();
 
-                mSplitOnImage = new DordarioImage()
+                mSplitOnImage = new CasioImage()
                 {
                     Source = "qx_md1_sw_btn_spliton",
                 };
-                mSplitOffImage = new DordarioImage()
+                mSplitOffImage = new CasioImage()
                 {
                     Source = "qx_md1_sw_btn_splitoff",
                 };
 
-                SplitButton = new DordarioCompoundControl()
+                SplitButton = new CasioCompoundControl()
                 {
                     AutomationId = "ATButton_FooterLeft",
 
@@ -869,13 +869,13 @@ namespace EDIFICE
                 };
                 Children.Add(SplitButton);
 
-                AllDataButton = new DordarioCompoundControl()
+                AllDataButton = new CasioCompoundControl()
                 {
                     AutomationId = "ATButton_FooterCenter",
 
                     Children =
                     {
-                        new DordarioImage()
+                        new CasioImage()
                         {
                             Source = "qx_md1_sw_btn_alldata",
                         },
@@ -885,13 +885,13 @@ namespace EDIFICE
                 };
                 Children.Add(AllDataButton);
 
-                CsvButton = new DordarioCompoundControl()
+                CsvButton = new CasioCompoundControl()
                 {
                     AutomationId = "ATButton_FooterRight",
 
                     Children =
                     {
-                        new DordarioImage()
+                        new CasioImage()
                         {
                             Source = isDemoMode ? "qx_md1_sw_btn_csv_demo" : "qx_md1_sw_btn_csv",
                         },
@@ -950,9 +950,9 @@ namespace EDIFICE
             public string Title { get; set; }
             public DateTime DateTime { get; set; } = DateTime.Now;
 
-            private DordarioLabel mTitle;
-            private DordarioLabel mDate;
-            private DordarioLabel mTime;
+            private CasioLabel mTitle;
+            private CasioLabel mDate;
+            private CasioLabel mTime;
             private AbsoluteLayout mDateTimeLayout;
 
             public NavigationTitle()
@@ -962,14 +962,14 @@ namespace EDIFICE
 
                 // Title.
                 {
-                    mTitle = new DordarioLabel()
+                    mTitle = new CasioLabel()
                     {
                         AutomationId = "ATNavigationLabel_Title",
-                        DesignFont = DordarioLabel.TITLE,
+                        DesignFont = CasioLabel.TITLE,
                         FontSize = 16,
                         TextColor = Color.White,
                         Margin = new Thickness(TITLE_LEFT_MARGIN, 0, TITLE_RIGHT_MARGIN, 0),
-                        Ellipsize = DordarioLabel.DordarioLabelTruncate.End,
+                        Ellipsize = CasioLabel.CasioLabelTruncate.End,
                     };
 
                     this.Children.Add(mTitle);
@@ -980,19 +980,19 @@ namespace EDIFICE
 
                 mDateTimeLayout = new AbsoluteLayout();
 
-                mDate = new DordarioLabel()
+                mDate = new CasioLabel()
                 {
                     AutomationId = "ATNavigationLabel_TitleDate",
-                    DesignFont = DordarioLabel.HELVETICA_NEUE_REGULAR,
+                    DesignFont = CasioLabel.HELVETICA_NEUE_REGULAR,
                     FontSize = 10,
                     TextColor = Color.White
                 };
                 mDateTimeLayout.Children.Add(mDate);
 
-                mTime = new DordarioLabel()
+                mTime = new CasioLabel()
                 {
                     AutomationId = "ATNavigationLabel_TitleTime",
-                    DesignFont = DordarioLabel.HELVETICA_NEUE_REGULAR,
+                    DesignFont = CasioLabel.HELVETICA_NEUE_REGULAR,
                     FontSize = 10,
                     TextColor = Color.White
                 };
@@ -1039,18 +1039,18 @@ namespace EDIFICE
             public int Lap { get; set; } = 0;
             public TimeSpan Time { get; set; } = new TimeSpan(0);
 
-            private DordarioLabel mTotalLabel;
+            private CasioLabel mTotalLabel;
 
-            private DordarioLabel mLapTitleLabel;
-            private DordarioLabel mLapValueLabel;
+            private CasioLabel mLapTitleLabel;
+            private CasioLabel mLapValueLabel;
 
-            private DordarioLabel mTimeTitleLabel;
-            private DordarioLabel mTimeValueLabel;
+            private CasioLabel mTimeTitleLabel;
+            private CasioLabel mTimeValueLabel;
 
-            private DordarioLabel mDistanceTitleLabel;
-            private DordarioLabel mDistanceValueLabel;
+            private CasioLabel mDistanceTitleLabel;
+            private CasioLabel mDistanceValueLabel;
 
-            private DordarioImage mSeparatorImage;
+            private CasioImage mSeparatorImage;
 
             private double mWidth;
             private double mHeight;
@@ -1060,82 +1060,82 @@ namespace EDIFICE
 
             public InfoView()
             {
-                DordarioTheme theme = App.Model.AppTheme();
+                CasioTheme theme = App.Model.AppTheme();
 
                 // Total
-                mTotalLabel = new DordarioLabel()
+                mTotalLabel = new CasioLabel()
                 {
                     AutomationId = "ATLabel_InfoPanelTotal",
                     FontSize = 8,
-                    DesignFont = DordarioLabel.HELVETICA_NEUE_REGULAR,
+                    DesignFont = CasioLabel.HELVETICA_NEUE_REGULAR,
                     TextColor = TEXT_COLOR_TITLE,
                     Text = AppResources.total,
                 };
                 Children.Add(mTotalLabel);
 
                 // Lap
-                mLapTitleLabel = new DordarioLabel()
+                mLapTitleLabel = new CasioLabel()
                 {
                     AutomationId = "ATLabel_InfoPanelLapTitle",
                     FontSize = 9,
-                    DesignFont = DordarioLabel.HELVETICA_NEUE_BOLD,
+                    DesignFont = CasioLabel.HELVETICA_NEUE_BOLD,
                     TextColor = TEXT_COLOR_VALUE,
                     Text = AppResources.lap,
                 };
                 Children.Add(mLapTitleLabel);
 
-                mLapValueLabel = new DordarioLabel()
+                mLapValueLabel = new CasioLabel()
                 {
                     AutomationId = "ATLabel_InfoPanelLapValue",
                     FontSize = 12,
-                    DesignFont = DordarioLabel.HELVETICA_NEUE_BOLD,
+                    DesignFont = CasioLabel.HELVETICA_NEUE_BOLD,
                     TextColor = TEXT_COLOR_VALUE
                 };
                 Children.Add(mLapValueLabel);
 
                 // Time
-                mTimeTitleLabel = new DordarioLabel()
+                mTimeTitleLabel = new CasioLabel()
                 {
                     AutomationId = "ATLabel_InfoPanelTimeTitle",
                     FontSize = 8,
-                    DesignFont = DordarioLabel.HELVETICA_NEUE_REGULAR,
+                    DesignFont = CasioLabel.HELVETICA_NEUE_REGULAR,
                     TextColor = TEXT_COLOR_TITLE,
                     Text = AppResources.time,
                 };
                 Children.Add(mTimeTitleLabel);
 
-                mTimeValueLabel = new DordarioLabel()
+                mTimeValueLabel = new CasioLabel()
                 {
                     AutomationId = "ATLabel_InfoPanelTimeValue",
                     FontSize = 10,
-                    DesignFont = DordarioLabel.HELVETICA_NEUE_BOLD,
+                    DesignFont = CasioLabel.HELVETICA_NEUE_BOLD,
                     TextColor = TEXT_COLOR_VALUE
                 };
                 Children.Add(mTimeValueLabel);
 
                 // Distance
-                mDistanceTitleLabel = new DordarioLabel()
+                mDistanceTitleLabel = new CasioLabel()
                 {
                     AutomationId = "ATLabel_InfoPanelDistanceTitle",
                     FontSize = 8,
-                    DesignFont = DordarioLabel.HELVETICA_NEUE_REGULAR,
+                    DesignFont = CasioLabel.HELVETICA_NEUE_REGULAR,
                     TextColor = TEXT_COLOR_TITLE,
                     Text = AppResources.distance,
                 };
                 Children.Add(mDistanceTitleLabel);
 
-                mDistanceValueLabel = new DordarioLabel()
+                mDistanceValueLabel = new CasioLabel()
                 {
                     AutomationId = "ATLabel_InfoPanelDistanceValue",
                     FontSize = 10,
-                    DesignFont = DordarioLabel.HELVETICA_NEUE_BOLD,
+                    DesignFont = CasioLabel.HELVETICA_NEUE_BOLD,
                     TextColor = TEXT_COLOR_VALUE
                 };
                 Children.Add(mDistanceValueLabel);
 
                 // Separator
                 // スラッシュ文字がアルファベットのカーニング設定に入ってない模様.
-                mSeparatorImage = new DordarioImage()
+                mSeparatorImage = new CasioImage()
                 {
                     AutomationId = "ATImage_InfoPanelSeparator",
                     Source = "qx_md1_sw_slash",

@@ -3,8 +3,8 @@ using System.Text;
 using System.Globalization;
 using System.Collections.Generic;
 using Xamarin.Forms;
-using DORDARIO_UI_Kit;
-using DORDARIO_Lib;
+using CASIO_UI_Kit;
+using CASIO_Lib;
 
 namespace EDIFICE
 {
@@ -21,15 +21,15 @@ namespace EDIFICE
 		// 変数
 		private IWatch mWatch;
 		private AppSettings.StopwatchLog mStopwatchLog;
-		private DordarioCompoundControl mRightNavigationButton;
+		private CasioCompoundControl mRightNavigationButton;
 		private NavigationTitle mNavigationTitle;
 		private ColoredTimeLabel mTargetTimeLabel;
 		private InfoView mInfoView;
 		private Animation mFooterAnimations = new Xamarin.Forms.Animation();
-		private DordarioStopwatchGraphView mStopwatchGraphView;
+		private CasioStopwatchGraphView mStopwatchGraphView;
 		private FooterControl mFooterControl;
-		private static DordarioStopwatchGraphView.StopwatchGraphDisplayType
-			mCurrentDisplayType = DordarioStopwatchGraphView.StopwatchGraphDisplayType.SPLIT;
+		private static CasioStopwatchGraphView.StopwatchGraphDisplayType
+			mCurrentDisplayType = CasioStopwatchGraphView.StopwatchGraphDisplayType.SPLIT;
 		private string mFooterAnimationName;
         private bool mFooterVisible;
         // プロパティ
@@ -74,7 +74,7 @@ namespace EDIFICE
 			mNavigationTitle.DateTime = StopwatchLogDateTime();
 			mNavigationTitle.UpdateContent();
 			// グラフ表示切り替え
-			mStopwatchGraphView.DisplayType =  DordarioStopwatchGraphView.StopwatchGraphDisplayType.SPLIT;
+			mStopwatchGraphView.DisplayType =  CasioStopwatchGraphView.StopwatchGraphDisplayType.SPLIT;
 			// データ更新
 			UpdateData();
         }
@@ -108,26 +108,26 @@ namespace EDIFICE
 			IDependencyUtils utils = DependencyService.Get<IDependencyUtils>();
 
 			// テーマを取得
-			IDordarioTheme theme = App.Model.AppTheme();
+			ICasioTheme theme = App.Model.AppTheme();
 			// ナビゲーションバーの下の領域の幅と高さ
 			double contentsAreaWidth = App.Model.Navigation.ContentsArea.Width;
 			double contentsAreaHeight = App.Model.Navigation.ContentsArea.Height;
 			// ----ターゲットタイム----
 			double targetY = 0;
 			// テキスト高さ取得
-			DordarioLabel measureTargetLabel = new DordarioLabel {
-				DesignFont = DordarioLabel.HELVETICA_NEUE_MEDIUM, FontSize = 25
+			CasioLabel measureTargetLabel = new CasioLabel {
+				DesignFont = CasioLabel.HELVETICA_NEUE_MEDIUM, FontSize = 25
 			};
 			double targetTimeHeight = utils.GetHeight2(measureTargetLabel , -1);
 			// ディセントを取得
 			double targetTimeDescent = utils.GetFontMetricsDescent(
-				DordarioLabel.HELVETICA_NEUE_MEDIUM, 25);
+				CasioLabel.HELVETICA_NEUE_MEDIUM, 25);
 			// インフォビューの高さを取得
 			double infoViewHeight = 23;
 			// ラベルを作成
 			double tagertTimeY = targetY + 16;
 			mTargetTimeLabel = new ColoredTimeLabel() {
-				DesignFont = DordarioLabel.HELVETICA_NEUE_MEDIUM, FontSize = 25,
+				DesignFont = CasioLabel.HELVETICA_NEUE_MEDIUM, FontSize = 25,
 				HeadColor = Color.FromRgb(54, 57, 63), TailColor = Color.White
 			};
 			AbsoluteLayout.SetLayoutFlags(mTargetTimeLabel, AbsoluteLayoutFlags.None);
@@ -146,10 +146,10 @@ namespace EDIFICE
 			// and navigation bar heights. The footer overlaps the bottom of the graph instead of
 			// taking space from it.
 			double remainHeight = contentsAreaHeight - targetY -
-				DordarioViewConstants.STATUS_BAR_HEIGHT - DordarioViewConstants.NAVIGATION_BAR_HEIGHT;
-			mStopwatchGraphView = new DordarioStopwatchGraphView(true)
+				CasioViewConstants.STATUS_BAR_HEIGHT - CasioViewConstants.NAVIGATION_BAR_HEIGHT;
+			mStopwatchGraphView = new CasioStopwatchGraphView(true)
 			{
-				TimeDisplayType = DordarioStopwatchGraphView.StopwatchTimeDisplayType.LAP_ONLY,
+				TimeDisplayType = CasioStopwatchGraphView.StopwatchTimeDisplayType.LAP_ONLY,
 				WidthRequest = contentsAreaWidth,
 				HeightRequest = remainHeight
 			};
@@ -203,8 +203,8 @@ namespace EDIFICE
 			// IsSplit was toggled just above, so the graph follows the new state. SPLIT shows
 			// cumulative times and LAP_ONLY shows lap times only.
 			mStopwatchGraphView.TimeDisplayType = mFooterControl.IsSplit ?
-				DordarioStopwatchGraphView.StopwatchTimeDisplayType.SPLIT :
-				DordarioStopwatchGraphView.StopwatchTimeDisplayType.LAP_ONLY;
+				CasioStopwatchGraphView.StopwatchTimeDisplayType.SPLIT :
+				CasioStopwatchGraphView.StopwatchTimeDisplayType.LAP_ONLY;
 		}
 
 		/// <summary>
@@ -268,15 +268,15 @@ namespace EDIFICE
 			if (mRightNavigationButton == null)
 			{
 				// 編集ボタン作成
-				mRightNavigationButton = new DordarioCompoundControl()
+				mRightNavigationButton = new CasioCompoundControl()
 				{
 					AutomationId = "ATButton_NavigationRight",
 					Margin = new Thickness(0, 0, 15, 0),
 					Children =
 					{
-						new DordarioLabel {
+						new CasioLabel {
 							AutomationId = "ATLabel_NavigationRight",
-							DesignFont = DordarioLabel.HELVETICA_NEUE_LIGHT,
+							DesignFont = CasioLabel.HELVETICA_NEUE_LIGHT,
 							Text = EDIFICE.Resx.AppResources.edit_a,
 							FontSize = 17,
 							TextColor = Color.White
@@ -341,7 +341,7 @@ namespace EDIFICE
 				}
 			}
 			// データ作成
-			mStopwatchGraphView.Data = new DordarioStopwatchGraphView.StopwatchGraphData() {
+			mStopwatchGraphView.Data = new CasioStopwatchGraphView.StopwatchGraphData() {
 				TargetTime = (int)targetTime.TotalMilliseconds,
 				Distance = (long)(dictance * 1000),
 				SplitTimeList = splitTimeList
@@ -401,7 +401,7 @@ namespace EDIFICE
 			}
 			// グラフの表示タイプに合わせターゲットまたは、ラップのスプリットの値にする
 			mTargetTimeLabel.Time = ( mCurrentDisplayType ==
-									 DordarioStopwatchGraphView.StopwatchGraphDisplayType.SPLIT) ?
+									 CasioStopwatchGraphView.StopwatchGraphDisplayType.SPLIT) ?
 				new TimeSpan(time) : mStopwatchLog.TargetTime;
 		}
 
@@ -573,7 +573,7 @@ namespace EDIFICE
                 aFooter.TranslationY = v * startY;
             };
             // アニメーションを作成する
-			DordarioAnimUtils.AddAnimation(mFooterAnimations, ShowFooterCallback,
+			CasioAnimUtils.AddAnimation(mFooterAnimations, ShowFooterCallback,
                                   aAnimLength,
                                   0, aAnimLength,
                                   1,               // 表示
@@ -635,7 +635,7 @@ namespace EDIFICE
                 aFooter.TranslationY = v * aFinalYPos;
             };
             // アニメーションを作成する
-			DordarioAnimUtils.AddAnimation(mFooterAnimations, HideFooterCallback,
+			CasioAnimUtils.AddAnimation(mFooterAnimations, HideFooterCallback,
                                   aAnimLength,
                                   0, aAnimLength,
                                         0,               // 表示
@@ -669,9 +669,9 @@ namespace EDIFICE
 
 			// 変数定義
 			// スプリットボタンが On 状態の画像
-			private DordarioImage mSplitOnImage;
+			private CasioImage mSplitOnImage;
 			// スプリットボタンが Off 状態の画像
-			private DordarioImage mSplitOffImage;
+			private CasioImage mSplitOffImage;
 			// スプリットボタンの On Off の状態
 			private bool mIsSplit;
 
@@ -679,15 +679,15 @@ namespace EDIFICE
 			/// <summary>
 			/// スプリットボタン
 			/// </summary>
-			public DordarioCompoundControl SplitButton { get; set; }
+			public CasioCompoundControl SplitButton { get; set; }
 			/// <summary>
 			/// 全体タイムボタン
 			/// </summary>
-			public DordarioCompoundControl AllDataButton { get; set; }
+			public CasioCompoundControl AllDataButton { get; set; }
 			/// <summary>
 			/// CSV共有ボタン
 			/// </summary>
-			public DordarioCompoundControl CsvButton { get; set; }
+			public CasioCompoundControl CsvButton { get; set; }
 			/// <summary>
 			/// スプリットボタンがonかどうかの設定とゲット
 			/// </summary>
@@ -713,17 +713,17 @@ namespace EDIFICE
 			public FooterControl(bool isDemoMode)
 			{
 				// テーマを取得
-				DordarioTheme theme = App.Model.AppTheme();
+				CasioTheme theme = App.Model.AppTheme();
 
 				// スプリットボタンの画像を作成
-				mSplitOnImage = new DordarioImage {
+				mSplitOnImage = new CasioImage {
 					Source = "qx_md1_sw_btn_spliton"
 				};
-				mSplitOffImage = new DordarioImage {
+				mSplitOffImage = new CasioImage {
 					Source = "qx_md1_sw_btn_splitoff"
 				};
 				// スプリットボタンを作成
-				SplitButton=new DordarioCompoundControl()
+				SplitButton=new CasioCompoundControl()
 				{
 					AutomationId = "ATButton_FooterLeft",
 					Children = {mSplitOnImage,mSplitOffImage},
@@ -734,12 +734,12 @@ namespace EDIFICE
 				};
 				Children.Add(SplitButton);
 				// 全体タイムボタンを作成
-				AllDataButton = new DordarioCompoundControl()
+				AllDataButton = new CasioCompoundControl()
 				{
 					AutomationId = "ATButton_FooterCenter",
 					Children =
 					{
-						new DordarioImage {
+						new CasioImage {
 							Source = "qx_md1_sw_btn_alldata"
 						}
 					},
@@ -748,12 +748,12 @@ namespace EDIFICE
 				};
 				Children.Add(AllDataButton);
 				// CSV共有ボタンを作成
-				CsvButton = new DordarioCompoundControl()
+				CsvButton = new CasioCompoundControl()
 				{
 					AutomationId = "ATButton_FooterRight",
 					Children =
 					{
-						new DordarioImage {
+						new CasioImage {
 							Source = (isDemoMode) ? "qx_md1_sw_btn_csv_demo"
 													: "qx_md1_sw_btn_csv"
 						}
@@ -816,11 +816,11 @@ namespace EDIFICE
 			internal const double TITLE_RIGHT_MARGIN = 45.0; // タイトルビュー右マージン
 															 // 変数定義
 															 // タイトルラベル
-			private DordarioLabel mTitle;
+			private CasioLabel mTitle;
 			// 日付ラベル
-			private DordarioLabel mDate;
+			private CasioLabel mDate;
 			// 時刻ラベル
-			private DordarioLabel mTime;
+			private CasioLabel mTime;
 			// 日時レイアウト
 			private AbsoluteLayout mDateTimeLayout;
 
@@ -844,16 +844,16 @@ namespace EDIFICE
 					DependencyService.Get<IDependencyUtils>();
 
 				// テーマを取得
-				DordarioTheme theme = App.Model.AppTheme();
+				CasioTheme theme = App.Model.AppTheme();
 				// ナビゲーションタイトルを作成する
-				mTitle = new DordarioLabel
+				mTitle = new CasioLabel
 				{
 					AutomationId = "ATNavigationLabel_Title",
-					DesignFont = DordarioLabel.TITLE,
+					DesignFont = CasioLabel.TITLE,
 					FontSize = 16,
 					TextColor = Color.White,
 					// 表示できるような幅がない時は..表示
-					Ellipsize = DordarioLabel.DordarioLabelTruncate.LabelEllipsizeEnd
+					Ellipsize = CasioLabel.CasioLabelTruncate.LabelEllipsizeEnd
 				};
 				Children.Add(mTitle);
 				// レイアウト値を設定
@@ -863,19 +863,19 @@ namespace EDIFICE
 				// 日時レイアウト作成
 				mDateTimeLayout = new AbsoluteLayout();
 				// 日付作成
-				mDate = new DordarioLabel
+				mDate = new CasioLabel
 				{
 					AutomationId = "ATNavigationLabel_TitleDate",
-					DesignFont = DordarioLabel.HELVETICA_NEUE_REGULAR,
+					DesignFont = CasioLabel.HELVETICA_NEUE_REGULAR,
 					FontSize = 10,
 					TextColor = Color.White,
 				};
 				mDateTimeLayout.Children.Add(mDate);
 				// 時刻に変更
-				mTime = new DordarioLabel
+				mTime = new CasioLabel
 				{
 					AutomationId = "ATNavigationLabel_TitleTime",
-					DesignFont = DordarioLabel.HELVETICA_NEUE_REGULAR,
+					DesignFont = CasioLabel.HELVETICA_NEUE_REGULAR,
 					FontSize = 10,
 					TextColor = Color.White,
 				};
@@ -930,21 +930,21 @@ namespace EDIFICE
 
 			// 変数定義
 			// Totalタイトルラベル
-			private DordarioLabel mTotalLabel;
+			private CasioLabel mTotalLabel;
 			// Lapタイトルラベル
-			private DordarioLabel mLapTitleLabel;
+			private CasioLabel mLapTitleLabel;
 			// Lap値ラベル
-			private DordarioLabel mLapValueLabel;
+			private CasioLabel mLapValueLabel;
 			// Timeタイトルラベル
-			private DordarioLabel mTimeTitleLabel;
+			private CasioLabel mTimeTitleLabel;
 			// Time値ラベル
-			private DordarioLabel mTimeValueLabel;
+			private CasioLabel mTimeValueLabel;
 			// Distanceタイトルラベル
-			private DordarioLabel mDistanceTitleLabel;
+			private CasioLabel mDistanceTitleLabel;
 			// Distance値ラベル
-			private DordarioLabel mDistanceValueLabel;
+			private CasioLabel mDistanceValueLabel;
 			// スラッシュイメージ
-			private DordarioImage mSeparatorImage;
+			private CasioImage mSeparatorImage;
 			// 幅
 			private double mWidth;
 			// 高さ
@@ -974,72 +974,72 @@ namespace EDIFICE
 			public InfoView()
 			{
 				// テーマを取得
-				DordarioTheme theme = App.Model.AppTheme();
+				CasioTheme theme = App.Model.AppTheme();
 				// ---ラップ-----
 				// ラップタイトルラベル
-				mTotalLabel = new DordarioLabel() {
+				mTotalLabel = new CasioLabel() {
 					AutomationId = "ATLabel_InfoPanelTotal",
 					FontSize = 8,
-					DesignFont = DordarioLabel.HELVETICA_NEUE_REGULAR,
+					DesignFont = CasioLabel.HELVETICA_NEUE_REGULAR,
 					TextColor = TEXT_COLOR_TITLE,
 					Text = EDIFICE.Resx.AppResources.total
 				};
 				Children.Add(mTotalLabel);
 				// ラップタイトルラベル
-				mLapTitleLabel = new DordarioLabel() {
+				mLapTitleLabel = new CasioLabel() {
 					AutomationId = "ATLabel_InfoPanelLapTitle",
 					FontSize = 9,
-					DesignFont = DordarioLabel.HELVETICA_NEUE_BOLD,
+					DesignFont = CasioLabel.HELVETICA_NEUE_BOLD,
 					TextColor = TEXT_COLOR_VALUE,
 					Text = EDIFICE.Resx.AppResources.lap
 				};
 				Children.Add(mLapTitleLabel);
 				// ラップ値ラベル
-				mLapValueLabel = new DordarioLabel() {
+				mLapValueLabel = new CasioLabel() {
 					AutomationId = "ATLabel_InfoPanelLapValue",
 					FontSize = 12,
-					DesignFont = DordarioLabel.HELVETICA_NEUE_BOLD,
+					DesignFont = CasioLabel.HELVETICA_NEUE_BOLD,
 					TextColor = TEXT_COLOR_VALUE
 				};
 				Children.Add(mLapValueLabel);
 				// -----タイム-----
 				// タイムタイトルラベル
-				mTimeTitleLabel = new DordarioLabel() {
+				mTimeTitleLabel = new CasioLabel() {
 					AutomationId = "ATLabel_InfoPanelTimeTitle",
 					FontSize = 8,
-					DesignFont = DordarioLabel.HELVETICA_NEUE_REGULAR,
+					DesignFont = CasioLabel.HELVETICA_NEUE_REGULAR,
 					TextColor = TEXT_COLOR_TITLE,
 					Text = EDIFICE.Resx.AppResources.time
 				};
 				Children.Add(mTimeTitleLabel);
 				// タイム値ラベル
-				mTimeValueLabel = new DordarioLabel() {
+				mTimeValueLabel = new CasioLabel() {
 					AutomationId = "ATLabel_InfoPanelTimeValue",
 					FontSize = 10,
-					DesignFont = DordarioLabel.HELVETICA_NEUE_BOLD,
+					DesignFont = CasioLabel.HELVETICA_NEUE_BOLD,
 					TextColor = TEXT_COLOR_VALUE
 				};
 				Children.Add(mTimeValueLabel);
 				// ----距離----
 				// 距離タイトルラベル
-				mDistanceTitleLabel = new DordarioLabel() {
+				mDistanceTitleLabel = new CasioLabel() {
 					AutomationId = "ATLabel_InfoPanelDistanceTitle",
 					FontSize = 8,
-					DesignFont = DordarioLabel.HELVETICA_NEUE_REGULAR,
+					DesignFont = CasioLabel.HELVETICA_NEUE_REGULAR,
 					TextColor = TEXT_COLOR_TITLE,
 					Text = EDIFICE.Resx.AppResources.distance
 				};
 				Children.Add(mDistanceTitleLabel);
 				// 距離値ラベル
-				mDistanceValueLabel = new DordarioLabel() {
+				mDistanceValueLabel = new CasioLabel() {
 					AutomationId = "ATLabel_InfoPanelDistanceValue",
 					FontSize = 10,
-					DesignFont = DordarioLabel.HELVETICA_NEUE_BOLD,
+					DesignFont = CasioLabel.HELVETICA_NEUE_BOLD,
 					TextColor = TEXT_COLOR_VALUE
 				};
 				Children.Add(mDistanceValueLabel);
 				// スラッシュ
-				mSeparatorImage = new DordarioImage() {
+				mSeparatorImage = new CasioImage() {
 					AutomationId = "ATImage_InfoPanelSeparator",
 					Source = "qx_md1_sw_slash",
 					WidthRequest = 12,

@@ -1,7 +1,7 @@
 using System;
 using Xamarin.Forms;
-using DORDARIO_UI_Kit;
-using DORDARIO_Lib;
+using CASIO_UI_Kit;
+using CASIO_Lib;
 using EDIFICE.Resx;
 using System.Globalization;
 using System.Linq;
@@ -16,7 +16,7 @@ namespace EDIFICE
         /// One alarm row. Call LayoutContent once after construction, then UpdateData whenever the
         /// properties change.
         /// </summary>
-        private class AlarmButton : DordarioCompoundControl
+        private class AlarmButton : CasioCompoundControl
         {
             // Properties for setting
             public int AlarmNumber {get; set;}
@@ -32,11 +32,11 @@ namespace EDIFICE
             private double mWidth;
             private double mHeight;
             private double mDescriptionWidth;
-            private DordarioLabel Switch {get; set;}
-            private DordarioLabel Caption {get; set;}
-            private DordarioImage DisclosureIcon {get; set;}
-            private DordarioLabel Description {get; set;}
-            private DordarioLabel Information {get; set;}
+            private CasioLabel Switch {get; set;}
+            private CasioLabel Caption {get; set;}
+            private CasioImage DisclosureIcon {get; set;}
+            private CasioLabel Description {get; set;}
+            private CasioLabel Information {get; set;}
 
             private bool mAlarmSwitch { get; set;} = true;
             private CountDownAlarmSetType mSetType {get; set;} = CountDownAlarmSetType.Interval;
@@ -119,30 +119,30 @@ namespace EDIFICE
 
             public AlarmButton()
             {
-                DordarioTheme theme = App.Model.AppTheme();
+                CasioTheme theme = App.Model.AppTheme();
                 BackgroundColor = theme.GetBackgroundColor(AppTheme.COLOR_CELL);
 
-                Switch = new DordarioLabel
+                Switch = new CasioLabel
                 {
                     TextColor = Color.FromRgb(52, 113, 234),
-                    DesignFont = DordarioLabel.HELVETICA_NEUE_BOLD,
+                    DesignFont = CasioLabel.HELVETICA_NEUE_BOLD,
                     FontAttributes = FontAttributes.Italic,
                     FontSize = 19.0,
                     Text = ""
                 };
                 Children.Add(Switch);
 
-                Caption = new DordarioLabel
+                Caption = new CasioLabel
                 {
                     TextColor = Color.FromRgb(52, 113, 234),
-                    DesignFont = DordarioLabel.HELVETICA_NEUE_MEDIUM,
+                    DesignFont = CasioLabel.HELVETICA_NEUE_MEDIUM,
                     FontSize = 15.0,
                     HorizontalTextAlignment = TextAlignment.End,
                     Text = "Caption"
                 };
                 Children.Add(Caption);
 
-                DisclosureIcon = new DordarioImage
+                DisclosureIcon = new CasioImage
                 {
                     WidthRequest = 10.0,
                     HeightRequest = 15.0,
@@ -150,19 +150,19 @@ namespace EDIFICE
                 };
                 Children.Add(DisclosureIcon);
 
-                Description = new DordarioLabel
+                Description = new CasioLabel
                 {
                     TextColor = Color.White,
-                    DesignFont = DordarioLabel.HELVETICA_NEUE_BOLD,
+                    DesignFont = CasioLabel.HELVETICA_NEUE_BOLD,
                     FontSize = 25.0,
                     Text = "18:00"
                 };
                 Children.Add(Description);
 
-                Information = new DordarioLabel
+                Information = new CasioLabel
                 {
                     TextColor = Color.White,
-                    DesignFont = DordarioLabel.HELVETICA_NEUE_REGULAR,
+                    DesignFont = CasioLabel.HELVETICA_NEUE_REGULAR,
                     FontSize = 11.0,
                     Text = "Information"
                 };
@@ -369,13 +369,13 @@ namespace EDIFICE
         /// The time signal row. Its caption is positioned once in LayoutContent, while the on/off
         /// label is placed again on each UpdateData, because its text width changes.
         /// </summary>
-        private class SignalButton : DordarioCompoundControl
+        private class SignalButton : CasioCompoundControl
         {
             private double mWidth;
             private double mHeight;
-            private DordarioLabel Switch {get; set;}
-            private DordarioLabel Caption {get; set;}
-            private DordarioImage DisclosureIcon {get; set;}
+            private CasioLabel Switch {get; set;}
+            private CasioLabel Caption {get; set;}
+            private CasioImage DisclosureIcon {get; set;}
 
             public string CaptionText
             {
@@ -405,30 +405,30 @@ namespace EDIFICE
 
             public SignalButton()
             {
-                DordarioTheme theme = App.Model.AppTheme();
+                CasioTheme theme = App.Model.AppTheme();
                 BackgroundColor = theme.GetBackgroundColor(AppTheme.COLOR_CELL);
 
-                Switch = new DordarioLabel
+                Switch = new CasioLabel
                 {
                     TextColor = Color.FromRgb(52, 113, 234),
-                    DesignFont = DordarioLabel.HELVETICA_NEUE_BOLD,
+                    DesignFont = CasioLabel.HELVETICA_NEUE_BOLD,
                     FontAttributes = FontAttributes.Italic,
                     FontSize = 19.0,
                     Text = ""
                 };
                 Children.Add(Switch);
 
-                Caption = new DordarioLabel
+                Caption = new CasioLabel
                 {
                     TextColor = Color.FromRgb(52, 113, 234),
-                    DesignFont = DordarioLabel.HELVETICA_NEUE_MEDIUM,
+                    DesignFont = CasioLabel.HELVETICA_NEUE_MEDIUM,
                     FontSize = 15.0,
                     HorizontalTextAlignment = TextAlignment.End,
                     Text = ""
                 };
                 Children.Add(Caption);
 
-                DisclosureIcon = new DordarioImage
+                DisclosureIcon = new CasioImage
                 {
                     WidthRequest = 10.0,
                     HeightRequest = 15.0,
@@ -533,7 +533,7 @@ namespace EDIFICE
             {
                 return;
             }
-            mWatch = DORDARIO_Lib.BLEManager.Instance.ConnectingWatch;
+            mWatch = CASIO_Lib.BLEManager.Instance.ConnectingWatch;
             InitLayout();
 
         }
@@ -712,7 +712,7 @@ namespace EDIFICE
         /* Setup Alarm Layout */
         private void InitLayout()
         {
-            IDordarioTheme theme = App.Model.AppTheme();
+            ICasioTheme theme = App.Model.AppTheme();
 
             StackLayout stackLayout = new StackLayout
             {
@@ -734,13 +734,13 @@ namespace EDIFICE
                 };
                 mAlarmButton[i].Clicked += MAlarmButtonInfoView_Clicked;
                 mAlarmButton[i].LayoutContent(App.Model.Navigation.ContentsArea.Width, mAlarmButton[i].HeightRequest);
-                stackLayout.Children.Add(mAlarmButton[i] as DordarioCompoundControl);
+                stackLayout.Children.Add(mAlarmButton[i] as CasioCompoundControl);
 
-                DordarioSeparator sep = new DordarioSeparator();
+                CasioSeparator sep = new CasioSeparator();
                 stackLayout.Children.Add(sep);
             }
 
-            DordarioSeparator separator = new DordarioSeparator{
+            CasioSeparator separator = new CasioSeparator{
                 Margin = new Thickness(0, 15, 0, 0)
             };
             stackLayout.Children.Add(separator);
@@ -756,9 +756,9 @@ namespace EDIFICE
             };
             mSigButton.Clicked += MSignalButtonInfoView_Clicked;
             mSigButton.LayoutContent(App.Model.Navigation.ContentsArea.Width, mSigButton.HeightRequest);
-            stackLayout.Children.Add(mSigButton as DordarioCompoundControl);
+            stackLayout.Children.Add(mSigButton as CasioCompoundControl);
 
-            DordarioSeparator separator2 = new DordarioSeparator();
+            CasioSeparator separator2 = new CasioSeparator();
             stackLayout.Children.Add(separator2);
 
             ScrollView scrollView = new ScrollView
@@ -778,17 +778,17 @@ namespace EDIFICE
         /// Returns a 43-point setting row made of a label, the given switch label and an indicator
         /// image. The inner stack fills the whole button through proportional bounds.
         /// </summary>
-        public static DordarioSettingLineButton CreateLineButton(string aText,DordarioLabel aLabelSwitch,string aAutoMationID)
+        public static CasioSettingLineButton CreateLineButton(string aText,CasioLabel aLabelSwitch,string aAutoMationID)
         {
-            DordarioTheme theme = App.Model.AppTheme();
+            CasioTheme theme = App.Model.AppTheme();
 
-            DordarioLabel label = new DordarioLabel
+            CasioLabel label = new CasioLabel
             {
                 AutomationId = "ATLabel_" + aAutoMationID,
                 Text = aText,
                 HorizontalOptions = LayoutOptions.FillAndExpand,
                 VerticalOptions = LayoutOptions.Center,
-                DesignFont = DordarioLabel.HIRA_KAKU_PRO_N_W6,
+                DesignFont = CasioLabel.HIRA_KAKU_PRO_N_W6,
                 FontSize = 18.0,
                 TextColor = Color.FromRgb(52, 113, 234)
             };
@@ -800,7 +800,7 @@ namespace EDIFICE
             };
             l_layout.Children.Add(label);
             l_layout.Children.Add(aLabelSwitch);
-            l_layout.Children.Add(new DordarioImage
+            l_layout.Children.Add(new CasioImage
             {
                 VerticalOptions = LayoutOptions.Center,
                 Source = theme.GetImageString(AppTheme.IMAGE_SETTING_INDICATOR)
@@ -810,7 +810,7 @@ namespace EDIFICE
             AbsoluteLayout.SetLayoutFlags(layout,AbsoluteLayoutFlags.All);
             AbsoluteLayout.SetLayoutBounds(layout, new Rectangle(0,0,1,1));
 
-            DordarioSettingLineButton retButton = new DordarioSettingLineButton
+            CasioSettingLineButton retButton = new CasioSettingLineButton
             {
                 AutomationId = "ATButton_" + aAutoMationID,
                 HorizontalOptions = LayoutOptions.FillAndExpand,

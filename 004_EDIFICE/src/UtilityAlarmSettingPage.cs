@@ -8,7 +8,7 @@ using EDIFICE.Resx;
 using AdobeAnalytics;
 
 // Lib
-using DORDARIO_UI_Kit;
+using CASIO_UI_Kit;
 
 using System.Timers;
 using System.Globalization;
@@ -21,9 +21,9 @@ namespace EDIFICE
     public class UtilityAlarmSettingPage : GshockAppPage, IRadioGroupObserver
     {
         #region Constructor
-        public UtilityAlarmSettingPage(DORDARIO_Lib.WatchSettingForCountDownAlarmData aCountDownAlarmData, 
-                                       DORDARIO_Lib.WatchCountDownAlarmNameData aCountDownAlarmNameData,
-                                       Action<DORDARIO_Lib.WatchSettingForCountDownAlarmData, DORDARIO_Lib.WatchCountDownAlarmNameData> aAlarmResultCallback) : base()
+        public UtilityAlarmSettingPage(CASIO_Lib.WatchSettingForCountDownAlarmData aCountDownAlarmData, 
+                                       CASIO_Lib.WatchCountDownAlarmNameData aCountDownAlarmNameData,
+                                       Action<CASIO_Lib.WatchSettingForCountDownAlarmData, CASIO_Lib.WatchCountDownAlarmNameData> aAlarmResultCallback) : base()
         {
             Title = AppResources.alarm_a + " " + aCountDownAlarmData.CountDownAlarmNo.ToString(CULTUREINFO_US);
             mCountDownAlarmData = aCountDownAlarmData;
@@ -88,29 +88,29 @@ namespace EDIFICE
         /// <summary>
         /// 接続先の腕時計
         /// </summary>
-        private DORDARIO_Lib.ConnectingWatch mWatch = null;
+        private CASIO_Lib.ConnectingWatch mWatch = null;
 
         /// <summary>
         /// カウントダウンアラーム情報
         /// </summary>
-        private DORDARIO_Lib.WatchSettingForCountDownAlarmData mCountDownAlarmData = null;
+        private CASIO_Lib.WatchSettingForCountDownAlarmData mCountDownAlarmData = null;
 
         /// <summary>
         /// カウントダウンアラーム名情報
         /// </summary>
-        private DORDARIO_Lib.WatchCountDownAlarmNameData mCountDownAlarmNameData = null;
+        private CASIO_Lib.WatchCountDownAlarmNameData mCountDownAlarmNameData = null;
 
         /// <summary>
         /// カウントダウンアラーム名情報コールバック
         /// </summary>
-        private Action<DORDARIO_Lib.WatchSettingForCountDownAlarmData, DORDARIO_Lib.WatchCountDownAlarmNameData> mCountDownAlarmResultCallback = null;
+        private Action<CASIO_Lib.WatchSettingForCountDownAlarmData, CASIO_Lib.WatchCountDownAlarmNameData> mCountDownAlarmResultCallback = null;
         #endregion
 
         #region View-Parts
         /// <summary>
         /// 送信ボタン
         /// </summary>
-        private DordarioButton mSendWatchButton = null;
+        private CasioButton mSendWatchButton = null;
 
         /// <summary>
         /// ローディングページ
@@ -120,37 +120,37 @@ namespace EDIFICE
         /// <summary>
         /// Switchラベル
         /// </summary>
-        private DordarioLabel mSwitchLabel = null;
+        private CasioLabel mSwitchLabel = null;
 
         /// <summary>
         /// スイッチ
         /// </summary>
-        private DordarioSwitch mAlarmSwitch = null;
+        private CasioSwitch mAlarmSwitch = null;
 
         /// <summary>
         /// アラーム名ラベル
         /// </summary>
-        private DordarioLabel mTitleLabel = null;
+        private CasioLabel mTitleLabel = null;
 
         /// <summary>
         /// アラーム名エントリ
         /// </summary>
-        private DordarioKeyboardEntry mTitleEntry = null;
+        private CasioKeyboardEntry mTitleEntry = null;
                 
         /// <summary>
         /// 日時表示ラベル
         /// </summary>
-        private DordarioLabel mTimeLabel = null;
+        private CasioLabel mTimeLabel = null;
 
         /// <summary>
         /// 時間詳細表示
         /// </summary>
-        private DordarioLabel mTimeDetail = null;
+        private CasioLabel mTimeDetail = null;
 
         /// <summary>
         /// Tab
         /// </summary>
-        private DordarioCheckboxContainer[] mTab = new DordarioCheckboxContainer[TAB_NUM];
+        private CasioCheckboxContainer[] mTab = new CasioCheckboxContainer[TAB_NUM];
 
         /// <summary>
         /// Tab文字列
@@ -187,21 +187,21 @@ namespace EDIFICE
             // OnAppearingFinished then returns to the home page.
             if (App.Model.IsConnected)
             {
-                mWatch = DORDARIO_Lib.BLEManager.Instance.ConnectingWatch;
+                mWatch = CASIO_Lib.BLEManager.Instance.ConnectingWatch;
             }
             else
             {
                 return;
             }
 
-            IDordarioTheme activeTheme = App.Model.AppTheme();
+            ICasioTheme activeTheme = App.Model.AppTheme();
 
             // Running vertical offset in points: the switch row is placed at 35, and each later
             // block is stacked below the one before it.
             double layoutY = 35;
 
             // スイッチラベルの作成
-            mSwitchLabel = new DordarioLabel()
+            mSwitchLabel = new CasioLabel()
             {
                 AutomationId = "ATLabel_Switch",
                 Text = AppResources.on_off_settings,
@@ -210,13 +210,13 @@ namespace EDIFICE
             };
 
             // スイッチの作成
-            mAlarmSwitch = new DordarioSwitch()
+            mAlarmSwitch = new CasioSwitch()
             {
                 AutomationId = "ATSwitch_State",
                 VerticalOptions = LayoutOptions.Center,
                 Margin = new Thickness(0, 0, 15, 0),
-                TrackOnColor = activeTheme.GetBackgroundColor(DordarioSwitch.ThemeKeyTrackOnKey),
-                TrackOffColor = activeTheme.GetBackgroundColor(DordarioSwitch.ThemeKeyTrackOffKey),
+                TrackOnColor = activeTheme.GetBackgroundColor(CasioSwitch.ThemeKeyTrackOnKey),
+                TrackOffColor = activeTheme.GetBackgroundColor(CasioSwitch.ThemeKeyTrackOffKey),
             };
             mAlarmSwitch.Toggled += (s, a) =>
             {
@@ -233,7 +233,7 @@ namespace EDIFICE
             // スイッチエリアの作成
             var layoutSwitch = new StackLayout()
             {
-                BackgroundColor = activeTheme.GetBackgroundColor(DordarioSettingLineButton.ThemeKey),
+                BackgroundColor = activeTheme.GetBackgroundColor(CasioSettingLineButton.ThemeKey),
                 HeightRequest = 45,
                 Orientation = StackOrientation.Horizontal,
                 VerticalOptions = LayoutOptions.Center,
@@ -261,7 +261,7 @@ namespace EDIFICE
             layoutY = layoutY + 55;
 
             // タイトルのラベル("Title")
-            mTitleLabel = new DordarioLabel
+            mTitleLabel = new CasioLabel
             {
                 AutomationId = "ATLabel_Title",
                 TextColor = Color.FromRgb(0x99, 0x99, 0x99),
@@ -274,7 +274,7 @@ namespace EDIFICE
             // 右側の作成
             double editX = App.Model.Navigation.ContentsArea.Width - 15 - 120 - 15;
 
-            var shape = new DordarioShapeView()
+            var shape = new CasioShapeView()
             {
                 BackgroundColor = activeTheme.GetBackgroundColor(AppTheme.COLOR_UTILITY_ALARM_NAME),
                 BorderWidth = 0,
@@ -290,7 +290,7 @@ namespace EDIFICE
             AbsoluteLayout.SetLayoutFlags(mTitleEntry, AbsoluteLayoutFlags.YProportional);
             AbsoluteLayout.SetLayoutBounds(mTitleEntry, new Rectangle(135, 0.5d, editX, AbsoluteLayout.AutoSize));
 
-            var keyboard = new DordarioKeyboardView();
+            var keyboard = new CasioKeyboardView();
             AbsoluteLayout.SetLayoutBounds(keyboard, new Rectangle(0, 0, AbsoluteLayout.AutoSize, AbsoluteLayout.AutoSize));
             // The shared keyboard view follows whichever entry is currently active. It is added
             // last to backgroundLayout so that it draws on top of everything else.
@@ -302,7 +302,7 @@ namespace EDIFICE
             // タイトルエリアの作成
             var layoutTitle = new AbsoluteLayout()
             {
-                BackgroundColor = activeTheme.GetBackgroundColor(DordarioSettingLineButton.ThemeKey),
+                BackgroundColor = activeTheme.GetBackgroundColor(CasioSettingLineButton.ThemeKey),
                 HeightRequest = 43,
                 HorizontalOptions = LayoutOptions.FillAndExpand,
                 Children =
@@ -314,7 +314,7 @@ namespace EDIFICE
             };
 
             // 日時ラベル("Schedule")
-            mTimeLabel = new DordarioLabel
+            mTimeLabel = new CasioLabel
             {
                 AutomationId = "ATLabel_Time",
                 TextColor = Color.FromRgb(0x99, 0x99, 0x99),
@@ -323,7 +323,7 @@ namespace EDIFICE
             };
 
             // 時間詳細ラベル
-            mTimeDetail = new DordarioLabel()
+            mTimeDetail = new CasioLabel()
             {
                 AutomationId = "ATLabel_TimeDetail",
                 VerticalOptions = LayoutOptions.Center,
@@ -338,7 +338,7 @@ namespace EDIFICE
             // デイリーエリア
             var layoutTime = new StackLayout()
             {
-                BackgroundColor = activeTheme.GetBackgroundColor(DordarioSettingLineButton.ThemeKey),
+                BackgroundColor = activeTheme.GetBackgroundColor(CasioSettingLineButton.ThemeKey),
                 HeightRequest = 43,
                 Orientation = StackOrientation.Horizontal,
                 VerticalOptions = LayoutOptions.Center,
@@ -366,7 +366,7 @@ namespace EDIFICE
             // 設定エリア
             var layoutSettingLabel = new StackLayout()
             {
-                BackgroundColor = activeTheme.GetBackgroundColor(DordarioSettingLineButton.ThemeKey),
+                BackgroundColor = activeTheme.GetBackgroundColor(CasioSettingLineButton.ThemeKey),
                 Spacing = 0,
                 Orientation = StackOrientation.Vertical,
                 VerticalOptions = LayoutOptions.FillAndExpand,
@@ -374,7 +374,7 @@ namespace EDIFICE
                 Children =
                 {
                     layoutTitle,
-                    new DordarioSeparator() { Style = SettingsStyle.SettingLineSeparatorStyle()},
+                    new CasioSeparator() { Style = SettingsStyle.SettingLineSeparatorStyle()},
                     layoutTime
                 }
             };
@@ -386,20 +386,20 @@ namespace EDIFICE
             layoutY = layoutY + 87 - 1;
 
             // 送信ボタンの作成
-            mSendWatchButton = new DordarioButton()
+            mSendWatchButton = new CasioButton()
             {
                 AutomationId = "ATButton_Setting",
                 Style = SettingsStyle.SettingButtonStyle(),
                 BackgroundColor = activeTheme.GetBackgroundColor(AppTheme.COLOR_SEND_WATCH),
                 Source = ImageOfSendWatch(activeTheme, mWatch.WatchModel),
                 FontSize = 14,
-                NonJapaneseFontFamily = (mIsNonJapaneseFontFamily) ? DordarioLabel.DordarioLabelFontFamily.RobotoRegular : DordarioLabel.DordarioLabelFontFamily.Default, // RobotoRegular
+                NonJapaneseFontFamily = (mIsNonJapaneseFontFamily) ? CasioLabel.CasioLabelFontFamily.RobotoRegular : CasioLabel.CasioLabelFontFamily.Default, // RobotoRegular
                 TextColor = activeTheme.GetTextColor(AppTheme.COLOR_SEND_WATCH),
                 Text = AppResources.send_setting_to_watch,
             };
             mSendWatchButton.Clicked +=  async (s, a) =>
             {
-                if (mSelectAlarmInfo.CountDownAlarmSetType == DORDARIO_Lib.CountDownAlarmSetType.ScheduleAlarm && mSelectAlarmInfo.IsCountDownAlarmOn)
+                if (mSelectAlarmInfo.CountDownAlarmSetType == CASIO_Lib.CountDownAlarmSetType.ScheduleAlarm && mSelectAlarmInfo.IsCountDownAlarmOn)
                 {
                     // When the watch is not yet known this falls back to the phone's local clock,
                     // so the past-date check then uses phone time rather than the watch's
@@ -501,13 +501,13 @@ namespace EDIFICE
             var tabWidth = App.Model.Navigation.ContentsArea.Width / 3.0;
             for (int i = 0; i < TAB_NUM; ++i)
             {
-                var label = new DordarioLabel()
+                var label = new CasioLabel()
                 {
                     AutomationId = "ATLabel_Tab",
                     TextColor = Color.FromRgb(0x99, 0x99, 0x99),
                     FontSize = 14,
                     Text = TAB_STRING[i],
-                    DesignFont = DordarioLabel.HELVETICA_NEUE_REGULAR
+                    DesignFont = CasioLabel.HELVETICA_NEUE_REGULAR
                 };
                 AbsoluteLayout.SetLayoutFlags(label, AbsoluteLayoutFlags.PositionProportional);
                 AbsoluteLayout.SetLayoutBounds(label, new Rectangle(0.5, 0.5, AbsoluteLayout.AutoSize, AbsoluteLayout.AutoSize));
@@ -519,7 +519,7 @@ namespace EDIFICE
                 AbsoluteLayout.SetLayoutFlags(tab, AbsoluteLayoutFlags.None);
                 AbsoluteLayout.SetLayoutBounds(tab, new Rectangle(0, 0, tabWidth, 1.0F));
 
-                mTab[i] = new DordarioCheckboxContainer
+                mTab[i] = new CasioCheckboxContainer
                 {
                     AutomationId = "ATCheckbox_Tab" + i,
                     BackgroundColor = Color.FromRgb(0x20, 0x20, 0x20),
@@ -552,7 +552,7 @@ namespace EDIFICE
             // minute change, so repeat and date values from a schedule are kept.
             layoutOneTime.Initialze((aStartHour, aStartMinute, aIsEveryYear, aIsEveryMonth, aIsEveryDay) =>
             {
-                mSelectAlarmInfo.CountDownAlarmSetType = DORDARIO_Lib.CountDownAlarmSetType.OneTimeAlarm;
+                mSelectAlarmInfo.CountDownAlarmSetType = CASIO_Lib.CountDownAlarmSetType.OneTimeAlarm;
                 mSelectAlarmInfo.StartHour = aStartHour;
                 mSelectAlarmInfo.StartMinute = aStartMinute;
 
@@ -571,7 +571,7 @@ namespace EDIFICE
             // survive switching back and forth between tabs.
             layoutDaily.Initialze((aStartHour, aStartMinute, aIsEveryYear, aIsEveryMonth, aIsEveryDay) =>
             {
-                mSelectAlarmInfo.CountDownAlarmSetType = DORDARIO_Lib.CountDownAlarmSetType.DailyAlarm;
+                mSelectAlarmInfo.CountDownAlarmSetType = CASIO_Lib.CountDownAlarmSetType.DailyAlarm;
                 mSelectAlarmInfo.StartHour = aStartHour;
                 mSelectAlarmInfo.StartMinute = aStartMinute;
 
@@ -588,7 +588,7 @@ namespace EDIFICE
             var layoutSchedule = new UtilityAlarmScheduleViewQXSH5();
             layoutSchedule.Initialze((aStartYear, aStartMonth, aStartDay, aStartHour, aStartMinute, aIsEveryYear, aIsEveryMonth, aIsEveryDay, aIsPicker) =>
             {
-                mSelectAlarmInfo.CountDownAlarmSetType = DORDARIO_Lib.CountDownAlarmSetType.ScheduleAlarm;
+                mSelectAlarmInfo.CountDownAlarmSetType = CASIO_Lib.CountDownAlarmSetType.ScheduleAlarm;
                 // A value of 0 or less means the picker supplied no value for that field, so the
                 // stored value is kept.
                 if (aStartYear > 0)
@@ -604,7 +604,7 @@ namespace EDIFICE
                     // The day is clamped to the last valid day for the stored year and month. The
                     // month is assigned first, so this uses the new month, and a day of 31 becomes
                     // 30 in April.
-                    int maxDay = DordarioTimePickerView3.MaxDay(mSelectAlarmInfo.StartYear, mSelectAlarmInfo.StartMonth, !aIsEveryYear, !aIsEveryMonth);
+                    int maxDay = CasioTimePickerView3.MaxDay(mSelectAlarmInfo.StartYear, mSelectAlarmInfo.StartMonth, !aIsEveryYear, !aIsEveryMonth);
                     aStartDay = Math.Min(maxDay, aStartDay);
                     mSelectAlarmInfo.StartDay = aStartDay;
                 }
@@ -671,9 +671,9 @@ namespace EDIFICE
         /// Builds the alarm-name entry, limited to MAX_ALARMNAME_LENGTH characters, that stores its
         /// text in mSelectAlarmInfo.
         /// </summary>
-        private DordarioKeyboardEntry CreateEntry(IDordarioTheme aTheme)
+        private CasioKeyboardEntry CreateEntry(ICasioTheme aTheme)
         {
-            DordarioKeyboardEntry entry = new DordarioKeyboardEntry()
+            CasioKeyboardEntry entry = new CasioKeyboardEntry()
             {
                 AutomationId = "ATEntry_Title",
                 VerticalOptions = LayoutOptions.Center,
@@ -715,7 +715,7 @@ namespace EDIFICE
         /// </summary>
         private void SwitchTab(int aIndex)
         {
-            IDordarioTheme activeTheme = App.Model.AppTheme();
+            ICasioTheme activeTheme = App.Model.AppTheme();
 
             // The selected underline uses the title-field width formula, not the per-tab width
             // used when the tabs are built.
@@ -726,7 +726,7 @@ namespace EDIFICE
             for (int i = 0; i < TAB_NUM; ++i)
             {
                 var tab = mTab[i].Children[0] as BoxView;
-                var label = mTab[i].Children[1] as DordarioLabel;
+                var label = mTab[i].Children[1] as CasioLabel;
 
                 if (aIndex == i)
                 {
@@ -781,15 +781,15 @@ namespace EDIFICE
         {
             switch (mSelectAlarmInfo.CountDownAlarmSetType)
             {
-                case DORDARIO_Lib.CountDownAlarmSetType.OneTimeAlarm:
+                case CASIO_Lib.CountDownAlarmSetType.OneTimeAlarm:
                     mTimeDetail.Text = CreateTimeString(mSelectAlarmInfo.StartHour, mSelectAlarmInfo.StartMinute);
                     break;
 
-                case DORDARIO_Lib.CountDownAlarmSetType.DailyAlarm:
+                case CASIO_Lib.CountDownAlarmSetType.DailyAlarm:
                     mTimeDetail.Text = AppResources.daily_a + ", " + CreateTimeString(mSelectAlarmInfo.StartHour, mSelectAlarmInfo.StartMinute);
                     break;
 
-                case DORDARIO_Lib.CountDownAlarmSetType.ScheduleAlarm:
+                case CASIO_Lib.CountDownAlarmSetType.ScheduleAlarm:
                     mTimeDetail.Text = CreateDateTimeString(mSelectAlarmInfo.StartYear,
                                                             mSelectAlarmInfo.StartMonth,
                                                             mSelectAlarmInfo.StartDay,
@@ -813,17 +813,17 @@ namespace EDIFICE
 
             switch (mSelectAlarmInfo.CountDownAlarmSetType)
             {
-                case DORDARIO_Lib.CountDownAlarmSetType.OneTimeAlarm:
+                case CASIO_Lib.CountDownAlarmSetType.OneTimeAlarm:
                     var onePage = tabPage as UtilityAlarmSettingPage.UtilityAlarmOneTimeViewQXSH5;
                     onePage.UpdateSchedule(mSelectAlarmInfo.StartHour, mSelectAlarmInfo.StartMinute);
                     break;
 
-                case DORDARIO_Lib.CountDownAlarmSetType.DailyAlarm:
+                case CASIO_Lib.CountDownAlarmSetType.DailyAlarm:
                     var dayPage = tabPage as UtilityAlarmSettingPage.UtilityAlarmDailyViewQXSH5;
                     dayPage.UpdateSchedule(mSelectAlarmInfo.StartHour, mSelectAlarmInfo.StartMinute);
                     break;
 
-                case DORDARIO_Lib.CountDownAlarmSetType.ScheduleAlarm:
+                case CASIO_Lib.CountDownAlarmSetType.ScheduleAlarm:
                     var schPage = tabPage as UtilityAlarmSettingPage.UtilityAlarmScheduleViewQXSH5;
                     schPage.UpdateSchedule(mSelectAlarmInfo.StartYear,
                                            mSelectAlarmInfo.StartMonth,
@@ -841,19 +841,19 @@ namespace EDIFICE
         /// The index order must match TAB_STRING and mTabPage. Out-of-range values fall back to
         /// OneTimeAlarm.
         /// </summary>
-        private DORDARIO_Lib.CountDownAlarmSetType IndexToSetType(int aIndex)
+        private CASIO_Lib.CountDownAlarmSetType IndexToSetType(int aIndex)
         {
-            DORDARIO_Lib.CountDownAlarmSetType type = DORDARIO_Lib.CountDownAlarmSetType.OneTimeAlarm;
+            CASIO_Lib.CountDownAlarmSetType type = CASIO_Lib.CountDownAlarmSetType.OneTimeAlarm;
             switch (aIndex)
             {
                 case 0:
-                    type = DORDARIO_Lib.CountDownAlarmSetType.OneTimeAlarm;
+                    type = CASIO_Lib.CountDownAlarmSetType.OneTimeAlarm;
                     break;
                 case 1:
-                    type = DORDARIO_Lib.CountDownAlarmSetType.DailyAlarm;
+                    type = CASIO_Lib.CountDownAlarmSetType.DailyAlarm;
                     break;
                 case 2:
-                    type = DORDARIO_Lib.CountDownAlarmSetType.ScheduleAlarm;
+                    type = CASIO_Lib.CountDownAlarmSetType.ScheduleAlarm;
                     break;
             }
             return type;
@@ -863,18 +863,18 @@ namespace EDIFICE
         /// Inverse of IndexToSetType. An unknown type returns -1, which would cause an index error
         /// when used with mTabPage.
         /// </summary>
-        private int SetTypeToIndex(DORDARIO_Lib.CountDownAlarmSetType aSetType)
+        private int SetTypeToIndex(CASIO_Lib.CountDownAlarmSetType aSetType)
         {
             int index = -1;
-            if (aSetType == DORDARIO_Lib.CountDownAlarmSetType.OneTimeAlarm)
+            if (aSetType == CASIO_Lib.CountDownAlarmSetType.OneTimeAlarm)
             {
                 index = 0;
             }
-            else if (aSetType == DORDARIO_Lib.CountDownAlarmSetType.DailyAlarm)
+            else if (aSetType == CASIO_Lib.CountDownAlarmSetType.DailyAlarm)
             {
                 index = 1;
             }
-            else if (aSetType == DORDARIO_Lib.CountDownAlarmSetType.ScheduleAlarm)
+            else if (aSetType == CASIO_Lib.CountDownAlarmSetType.ScheduleAlarm)
             {
                 index = 2;
             }
@@ -915,34 +915,34 @@ namespace EDIFICE
             // Both bits are set before either read is issued, so each response clears its own bit
             // and all data is present only when the value reaches 0.
             mReadCharacteristicFlags = (ReadCountDownAlarmNameFlag | ReadCountDownAlarmSettingFlag);
-            mWatch.ReadCharacteristic(DORDARIO_Lib.WatchConstants.GattTarget.CountDownAlarmNameData, idx);
-            mWatch.ReadCharacteristic(DORDARIO_Lib.WatchConstants.GattTarget.CountDownAlarmSettingData, idx);
+            mWatch.ReadCharacteristic(CASIO_Lib.WatchConstants.GattTarget.CountDownAlarmNameData, idx);
+            mWatch.ReadCharacteristic(CASIO_Lib.WatchConstants.GattTarget.CountDownAlarmSettingData, idx);
         }
 
         /// <summary>
         /// Handles both the initial read and the read-back after a write. mWriteFlag decides which
         /// alert is shown once both reads have finished.
         /// </summary>
-        private async void Watch_OnUpdatedResponse(object sender, DORDARIO_Lib.UpdatedResponseEventArgs e)
+        private async void Watch_OnUpdatedResponse(object sender, CASIO_Lib.UpdatedResponseEventArgs e)
         {
-            if ((e.Target != DORDARIO_Lib.WatchConstants.GattTarget.CountDownAlarmNameData) &&
-                (e.Target != DORDARIO_Lib.WatchConstants.GattTarget.CountDownAlarmSettingData))
+            if ((e.Target != CASIO_Lib.WatchConstants.GattTarget.CountDownAlarmNameData) &&
+                (e.Target != CASIO_Lib.WatchConstants.GattTarget.CountDownAlarmSettingData))
             {
                 return;
             }
             bool isAnimationOn = false;
 
             // 結果が成功した場合
-            if (e.Result == DORDARIO_Lib.WatchConstants.GattResult.Success)
+            if (e.Result == CASIO_Lib.WatchConstants.GattResult.Success)
             {
-                if (e.Target == DORDARIO_Lib.WatchConstants.GattTarget.CountDownAlarmNameData)
+                if (e.Target == CASIO_Lib.WatchConstants.GattTarget.CountDownAlarmNameData)
                 {
-                    mCountDownAlarmNameData = new DORDARIO_Lib.WatchCountDownAlarmNameData(e.Value);
+                    mCountDownAlarmNameData = new CASIO_Lib.WatchCountDownAlarmNameData(e.Value);
                     mReadCharacteristicFlags &= ~ReadCountDownAlarmNameFlag;
                 }
-                else if (e.Target == DORDARIO_Lib.WatchConstants.GattTarget.CountDownAlarmSettingData)
+                else if (e.Target == CASIO_Lib.WatchConstants.GattTarget.CountDownAlarmSettingData)
                 {
-                    mCountDownAlarmData = new DORDARIO_Lib.WatchSettingForCountDownAlarmData(e.Value);
+                    mCountDownAlarmData = new CASIO_Lib.WatchSettingForCountDownAlarmData(e.Value);
                     mReadCharacteristicFlags &= ~ReadCountDownAlarmSettingFlag;
                 }
 
@@ -1032,23 +1032,23 @@ namespace EDIFICE
         /// <summary>
         /// アラーム情報書き込み後の応答ハンドラ
         /// </summary>
-        private void Watch_OnWriteResponse(object sender, DORDARIO_Lib.WriteResponseEventArgs e)
+        private void Watch_OnWriteResponse(object sender, CASIO_Lib.WriteResponseEventArgs e)
         {
             // Responses for other characteristics on the same watch are ignored.
-            if ((e.Target != DORDARIO_Lib.WatchConstants.GattTarget.CountDownAlarmNameData) &&
-                (e.Target != DORDARIO_Lib.WatchConstants.GattTarget.CountDownAlarmSettingData))
+            if ((e.Target != CASIO_Lib.WatchConstants.GattTarget.CountDownAlarmNameData) &&
+                (e.Target != CASIO_Lib.WatchConstants.GattTarget.CountDownAlarmSettingData))
             {
                 return;
             }
 
             // 結果が成功した場合
-            if (e.Result == DORDARIO_Lib.WatchConstants.GattResult.Success)
+            if (e.Result == CASIO_Lib.WatchConstants.GattResult.Success)
             {
-                if (e.Target == DORDARIO_Lib.WatchConstants.GattTarget.CountDownAlarmNameData)
+                if (e.Target == CASIO_Lib.WatchConstants.GattTarget.CountDownAlarmNameData)
                 {
                     mReadCharacteristicFlags &= ~ReadCountDownAlarmNameFlag;
                 }
-                else if (e.Target == DORDARIO_Lib.WatchConstants.GattTarget.CountDownAlarmSettingData)
+                else if (e.Target == CASIO_Lib.WatchConstants.GattTarget.CountDownAlarmSettingData)
                 {
                     mReadCharacteristicFlags &= ~ReadCountDownAlarmSettingFlag;
                 }
@@ -1067,8 +1067,8 @@ namespace EDIFICE
                     // カウントダウンアラーム情報を読み込む
                     int idx = mCountDownAlarmData.CountDownAlarmNo;
                     mReadCharacteristicFlags = (ReadCountDownAlarmNameFlag | ReadCountDownAlarmSettingFlag);
-                    mWatch.ReadCharacteristic(DORDARIO_Lib.WatchConstants.GattTarget.CountDownAlarmNameData, idx);
-                    mWatch.ReadCharacteristic(DORDARIO_Lib.WatchConstants.GattTarget.CountDownAlarmSettingData, idx);
+                    mWatch.ReadCharacteristic(CASIO_Lib.WatchConstants.GattTarget.CountDownAlarmNameData, idx);
+                    mWatch.ReadCharacteristic(CASIO_Lib.WatchConstants.GattTarget.CountDownAlarmSettingData, idx);
                 }
 
                 //Send Analytics.
@@ -1132,11 +1132,11 @@ namespace EDIFICE
         }
 
 
-        private string SetLabelText(DORDARIO_Lib.AlarmInfo aAlarmInfo)
+        private string SetLabelText(CASIO_Lib.AlarmInfo aAlarmInfo)
         {
             string setString = AppResources.off_b;
 
-            if (aAlarmInfo.AlarmCondition == DORDARIO_Lib.AlarmCondition.EveryDay)
+            if (aAlarmInfo.AlarmCondition == CASIO_Lib.AlarmCondition.EveryDay)
             {
                 setString = AppResources.daily_a;
             }
@@ -1156,13 +1156,13 @@ namespace EDIFICE
         /// <summary>
         /// スイッチの状態をアラーム状態に変換する
         /// </summary>
-        public DORDARIO_Lib.AlarmCondition ConvertSwitchToAlarmCondition(bool aSwitchState)
+        public CASIO_Lib.AlarmCondition ConvertSwitchToAlarmCondition(bool aSwitchState)
         {
-            DORDARIO_Lib.AlarmCondition alarmCondition = DORDARIO_Lib.AlarmCondition.Off;
+            CASIO_Lib.AlarmCondition alarmCondition = CASIO_Lib.AlarmCondition.Off;
 
             if (aSwitchState)
             {
-                alarmCondition = DORDARIO_Lib.AlarmCondition.EveryDay;
+                alarmCondition = CASIO_Lib.AlarmCondition.EveryDay;
             }
 
             return alarmCondition;
@@ -1173,7 +1173,7 @@ namespace EDIFICE
         /// </summary>
         /// <param name="aSendWatchButton">Send watch button.</param>
         /// <param name="aAnimFlag">If set to <c>true</c> a animation flag.</param>
-        public void ShowButtonAnimation(DordarioButton aSendWatchButton, bool aAnimFlag)
+        public void ShowButtonAnimation(CasioButton aSendWatchButton, bool aAnimFlag)
         {
             // Does nothing until the first read completes, so changes made while the page is being
             // filled in do not animate the button.
@@ -1304,7 +1304,7 @@ namespace EDIFICE
             /// <summary>
             /// ピッカー
             /// </summary>
-            private DordarioTimePickerView mPickerView;
+            private CasioTimePickerView mPickerView;
             #endregion
 
             #region Constructor
@@ -1315,17 +1315,17 @@ namespace EDIFICE
             #region InitializeObject
             public void Initialze(Action<int, int, bool, bool, bool> aAlarmSelectCallback)
             {
-                DordarioTheme theme = App.Model.AppTheme();
+                CasioTheme theme = App.Model.AppTheme();
 
                 // タップされたときのコールバック取得
                 mAlarmSelectCallback = aAlarmSelectCallback;
 
-                mPickerView = new DordarioTimePickerView()
+                mPickerView = new CasioTimePickerView()
                 {
                     AutomationId = "ATPicker_DailyTime",
                     VerticalOptions = LayoutOptions.Center,
                     HorizontalOptions = LayoutOptions.CenterAndExpand,
-                    DesignFont = DordarioLabel.HELVETICA_NEUE_MEDIUM,
+                    DesignFont = CasioLabel.HELVETICA_NEUE_MEDIUM,
                     FontSize = 22.0,
                     NumberColor = theme.GetTextColor(AppTheme.COLOR_CELL_TEXT)
                 };
@@ -1333,7 +1333,7 @@ namespace EDIFICE
 
                 mPickerView.PropertyChanged += (sender, e) =>
                 {
-                    if (e.PropertyName == DordarioTimePickerView.TimeProperty.PropertyName)
+                    if (e.PropertyName == CasioTimePickerView.TimeProperty.PropertyName)
                     {
                         if (mPickerView != null)
                         {
@@ -1373,7 +1373,7 @@ namespace EDIFICE
             /// <summary>
             /// ピッカー
             /// </summary>
-            private DordarioTimePickerView mPickerView;
+            private CasioTimePickerView mPickerView;
             #endregion
 
             #region Constructor
@@ -1384,17 +1384,17 @@ namespace EDIFICE
             #region InitializeObject
             public void Initialze(Action<int, int, bool, bool, bool> aAlarmSelectCallback)
             {
-                DordarioTheme theme = App.Model.AppTheme();
+                CasioTheme theme = App.Model.AppTheme();
 
                 // タップされたときのコールバック取得
                 mAlarmSelectCallback = aAlarmSelectCallback;
 
-                mPickerView = new DordarioTimePickerView()
+                mPickerView = new CasioTimePickerView()
                 {
                     AutomationId = "ATPicker_DailyTime",
                     VerticalOptions = LayoutOptions.Center,
                     HorizontalOptions = LayoutOptions.CenterAndExpand,
-                    DesignFont = DordarioLabel.HELVETICA_NEUE_MEDIUM,
+                    DesignFont = CasioLabel.HELVETICA_NEUE_MEDIUM,
                     FontSize = 22.0,
                     NumberColor = theme.GetTextColor(AppTheme.COLOR_CELL_TEXT)
                 };
@@ -1402,7 +1402,7 @@ namespace EDIFICE
 
                 mPickerView.PropertyChanged += (sender, e) =>
                 {
-                    if (e.PropertyName == DordarioTimePickerView.TimeProperty.PropertyName)
+                    if (e.PropertyName == CasioTimePickerView.TimeProperty.PropertyName)
                     {
                         if (mPickerView != null)
                         {
@@ -1439,7 +1439,7 @@ namespace EDIFICE
             /// <summary>
             /// ボタンの状態
             /// </summary>
-            private DordarioCheckboxContainer[] mButtonSchedule = new DordarioCheckboxContainer[BUTTON_NUM];
+            private CasioCheckboxContainer[] mButtonSchedule = new CasioCheckboxContainer[BUTTON_NUM];
 
             /// <summary>
             /// ボタンの枠線
@@ -1534,7 +1534,7 @@ namespace EDIFICE
             /// <summary>
             /// ピッカー
             /// </summary>
-            private DordarioTimePickerView3 mPickerView;
+            private CasioTimePickerView3 mPickerView;
 
             /// <summary>
             /// Set while UpdateSchedule writes to the picker, so the picker's change events are not
@@ -1557,21 +1557,21 @@ namespace EDIFICE
 
             public void Initialze(Action<int, int, int, int, int, bool, bool, bool, bool> aAlarmSelectCallback)
             {
-                DordarioTheme theme = App.Model.AppTheme();
+                CasioTheme theme = App.Model.AppTheme();
 
                 // タップされたときのコールバック取得
                 mAlarmSelectCallback = aAlarmSelectCallback;
 
                 for (int i = 0; i < BUTTON_NUM; ++i)
                 {
-                    var label = new DordarioLabel()
+                    var label = new CasioLabel()
                     {
                         AutomationId = "ATLabel_Button",
                         TextColor = Color.White,
                         BackgroundColor = Color.Transparent,
                         FontSize = 11,
                         Text = BUTTON_STRING[i],
-                        DesignFont = DordarioLabel.HELVETICA_NEUE_REGULAR,
+                        DesignFont = CasioLabel.HELVETICA_NEUE_REGULAR,
                         HorizontalTextAlignment = TextAlignment.Center,
                         VerticalTextAlignment = TextAlignment.Center,
                         Margin = new Thickness(1, 1, 1, 1),
@@ -1607,7 +1607,7 @@ namespace EDIFICE
                     AbsoluteLayout.SetLayoutFlags(lineRight, AbsoluteLayoutFlags.YProportional | AbsoluteLayoutFlags.WidthProportional);
                     AbsoluteLayout.SetLayoutBounds(lineRight, new Rectangle(0d, 0, 1, 1));
 
-                    mButtonSchedule[i] = new DordarioCheckboxContainer
+                    mButtonSchedule[i] = new CasioCheckboxContainer
                     {
                         AutomationId = "ATCheckbox_Button" + i,
                         StateMode = CheckBoxMode.CheckBox,
@@ -1626,12 +1626,12 @@ namespace EDIFICE
                     Children.Add(mButtonSchedule[i]);
                 }
 
-                mPickerView = new DordarioTimePickerView3()
+                mPickerView = new CasioTimePickerView3()
                 {
                     AutomationId = "ATPicker_ScheduleTime",
                     VerticalOptions = LayoutOptions.Center,
                     HorizontalOptions = LayoutOptions.CenterAndExpand,
-                    DesignFont = DordarioLabel.HELVETICA_NEUE_MEDIUM,
+                    DesignFont = CasioLabel.HELVETICA_NEUE_MEDIUM,
                     FontSize = 22.0,
                     NumberColor = theme.GetTextColor(AppTheme.COLOR_CELL_TEXT)
                 };
@@ -1639,7 +1639,7 @@ namespace EDIFICE
                 {
                     if (mUpdatePicker == false)
                     {
-                        if (e.PropertyName == DordarioTimePickerView3.TimeProperty.PropertyName)
+                        if (e.PropertyName == CasioTimePickerView3.TimeProperty.PropertyName)
                         {
                             if (mPickerView != null)
                             {
@@ -1681,7 +1681,7 @@ namespace EDIFICE
                             // the repeat flags inverted.
                             if (mIsEveryDay == false)
                             {
-                                var maxDay = DordarioTimePickerView3.MaxDay(mPickerView.StartYear, mPickerView.StartMonth, !mIsEveryYear, !mIsEveryMonth);
+                                var maxDay = CasioTimePickerView3.MaxDay(mPickerView.StartYear, mPickerView.StartMonth, !mIsEveryYear, !mIsEveryMonth);
                                 startDay = Math.Min(maxDay, startDay);
                             }
 
@@ -1729,7 +1729,7 @@ namespace EDIFICE
 
             private void UpdateScheduleButton(int aIndex, bool aIsChecked)
             {
-                IDordarioTheme theme = App.Model.AppTheme();
+                ICasioTheme theme = App.Model.AppTheme();
                 // The guard stays set for the whole restyle, including the IsChecked assignment
                 // that would otherwise raise OnChangeButtonState.
                 mUpdateCheckBox = true;
@@ -1774,7 +1774,7 @@ namespace EDIFICE
         public class CountDownAlarmData
         {
             public int CountDownAlarmNo { get; set; }
-            public DORDARIO_Lib.CountDownAlarmSetType CountDownAlarmSetType { get; set; }
+            public CASIO_Lib.CountDownAlarmSetType CountDownAlarmSetType { get; set; }
             public bool IsCountDownAlarmOn { get; set; }
             public bool IsRepeatEveryDay { get; set; }
             public bool IsRepeatEveryMonth { get; set; }
@@ -1787,7 +1787,7 @@ namespace EDIFICE
             public int StartYear { get; set; }
             public string CountDownAlarmName { get; set; }
 
-            public CountDownAlarmData(DORDARIO_Lib.WatchSettingForCountDownAlarmData aCountDownAlarmData, DORDARIO_Lib.WatchCountDownAlarmNameData aCountDownAlarmNameData)
+            public CountDownAlarmData(CASIO_Lib.WatchSettingForCountDownAlarmData aCountDownAlarmData, CASIO_Lib.WatchCountDownAlarmNameData aCountDownAlarmNameData)
             {
                 this.CountDownAlarmNo = aCountDownAlarmData.CountDownAlarmNo;
                 this.CountDownAlarmSetType = aCountDownAlarmData.CountDownAlarmSetType;
@@ -1826,7 +1826,7 @@ namespace EDIFICE
             /// Copies every editable field back, but not CountDownAlarmNo, so the target slot of
             /// the library object does not change.
             /// </summary>
-            public void UpdateCountDownAlarmData(ref DORDARIO_Lib.WatchSettingForCountDownAlarmData aCountDownAlarmData)
+            public void UpdateCountDownAlarmData(ref CASIO_Lib.WatchSettingForCountDownAlarmData aCountDownAlarmData)
             {
                 aCountDownAlarmData.CountDownAlarmSetType = this.CountDownAlarmSetType;
                 aCountDownAlarmData.IsCountDownAlarmOn = this.IsCountDownAlarmOn;
@@ -1841,7 +1841,7 @@ namespace EDIFICE
                 aCountDownAlarmData.StartYear = this.StartYear;
             }
 
-            public void UpdateCountDownAlarmNameData(ref DORDARIO_Lib.WatchCountDownAlarmNameData aCountDownAlarmNameData)
+            public void UpdateCountDownAlarmNameData(ref CASIO_Lib.WatchCountDownAlarmNameData aCountDownAlarmNameData)
             {
                 aCountDownAlarmNameData.CountDownAlarmName = this.CountDownAlarmName;
             }

@@ -1,10 +1,10 @@
-using DORDARIO_Lib;
-using DORDARIO_UI_Kit;
+using CASIO_Lib;
+using CASIO_UI_Kit;
 using EDIFICE.Resx;
 using System;
 using System.Globalization;
 using Xamarin.Forms;
-using static DORDARIO_Lib.WatchConstants;
+using static CASIO_Lib.WatchConstants;
 
 namespace EDIFICE
 {
@@ -27,9 +27,9 @@ namespace EDIFICE
         private WatchSettingForTMRData mTMRData = null;
         private Action<WatchSettingForTMRData> mTimerResultCallback = null;
 
-        private DordarioLabel mTimeLabel;
-        private DordarioTimePickerView2 mPickerView;
-        private DordarioButton mSendWatchButton;
+        private CasioLabel mTimeLabel;
+        private CasioTimePickerView2 mPickerView;
+        private CasioButton mSendWatchButton;
         private LoadingOverlay mLoadingOverlay;
         private bool mAnimFlag;
         private bool mAnimState;
@@ -71,15 +71,15 @@ namespace EDIFICE
                 return;
             }
 
-            IDordarioTheme theme = App.Model.AppTheme();
+            ICasioTheme theme = App.Model.AppTheme();
 
             // View for Timer setting
-            mTimeLabel = new DordarioLabel
+            mTimeLabel = new CasioLabel
             {
                 AutomationId = "ATLabel_Time",
                 TextColor = theme.GetTextColor(AppTheme.COLOR_CELL_TEXT),
                 FontSize = 18,
-                DesignFont = DordarioLabel.HELVETICA_NEUE_REGULAR
+                DesignFont = CasioLabel.HELVETICA_NEUE_REGULAR
             };
 
             AbsoluteLayout.SetLayoutFlags(mTimeLabel, AbsoluteLayoutFlags.YProportional);
@@ -93,18 +93,18 @@ namespace EDIFICE
                 Children = { mTimeLabel }
             };
 
-            mPickerView = new DordarioTimePickerView2
+            mPickerView = new CasioTimePickerView2
             {
                 AutomationId = "ATPicker_Time",
                 VerticalOptions = LayoutOptions.Center,
                 HorizontalOptions = LayoutOptions.CenterAndExpand,
-                DesignFont = DordarioLabel.HELVETICA_NEUE_MEDIUM,
+                DesignFont = CasioLabel.HELVETICA_NEUE_MEDIUM,
                 FontSize = 22,
                 NumberColor = theme.GetTextColor(AppTheme.COLOR_CELL_TEXT),
             };
             mPickerView.PropertyChanged += (sender, e) =>
             {
-                if (e.PropertyName == DordarioTimePickerView.TimeProperty.PropertyName)
+                if (e.PropertyName == CasioTimePickerView.TimeProperty.PropertyName)
                 {
                     // Picker components are converted to unsigned values for the watch data
                     // fields.
@@ -128,9 +128,9 @@ namespace EDIFICE
                 Children =
                 {
                     new BoxView(){ Style = SettingsStyle.SettingGroupNoTitleStyle() },
-                    new DordarioSeparator(),
+                    new CasioSeparator(),
                     titleLayout,
-                    new DordarioSeparator(),
+                    new CasioSeparator(),
                     mPickerView,
                     new BoxView
                         {
@@ -139,13 +139,13 @@ namespace EDIFICE
                         },
 
                     //description
-                    new DordarioLabel
+                    new CasioLabel
                     {
                         AutomationId = "ATLabel_Description",
                         Margin = new Thickness(15, 0, 15, 0),
                         HorizontalTextAlignment = TextAlignment.Center,
                         VerticalTextAlignment = TextAlignment.Center,
-                        NonJapaneseFontFamily = mIsNonJapaneseFontFamily ? DordarioLabel.DordarioLabelFontFamily.ProFont : DordarioLabel.DordarioLabelFontFamily.HelveticaNeue, 
+                        NonJapaneseFontFamily = mIsNonJapaneseFontFamily ? CasioLabel.CasioLabelFontFamily.ProFont : CasioLabel.CasioLabelFontFamily.HelveticaNeue, 
                         FontSize = 12,
                         LineSpacingExtra = 3,
                         TextColor = theme.GetTextColor(AppTheme.COLOR_CELL_TEXT),
@@ -169,13 +169,13 @@ namespace EDIFICE
             AbsoluteLayout.SetLayoutBounds(pickerScrollview, new Rectangle(0, 0, 1, App.Model.Navigation.ContentsArea.Height - 44 - TopMarginForPlatform()));
 
             // Send Watch Button
-            mSendWatchButton = new DordarioButton
+            mSendWatchButton = new CasioButton
             {
                 AutomationId = "ATButton_Setting",
                 Style = SettingsStyle.SettingButtonStyle(),
                 BackgroundColor = theme.GetBackgroundColor(AppTheme.COLOR_SEND_WATCH),
                 Source = ImageOfSendWatch(theme, mWatch.WatchModel),
-                NonJapaneseFontFamily = mIsNonJapaneseFontFamily ? DordarioLabel.DordarioLabelFontFamily.ProFont : DordarioLabel.DordarioLabelFontFamily.HelveticaNeue,
+                NonJapaneseFontFamily = mIsNonJapaneseFontFamily ? CasioLabel.CasioLabelFontFamily.ProFont : CasioLabel.CasioLabelFontFamily.HelveticaNeue,
                 FontSize = 14,
                 TextColor = theme.GetTextColor(AppTheme.COLOR_SEND_WATCH),
                 Text = AppResources.send_setting_to_watch
@@ -404,7 +404,7 @@ namespace EDIFICE
             }
         }
 
-        public void ShowButtonAnimationFromPicker(DordarioButton aSendWatchButton, bool aAnimFlag )
+        public void ShowButtonAnimationFromPicker(CasioButton aSendWatchButton, bool aAnimFlag )
         {
             if (aAnimFlag == false)
             {

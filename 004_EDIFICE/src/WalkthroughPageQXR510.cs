@@ -1,5 +1,5 @@
-using DORDARIO_Lib;
-using DORDARIO_UI_Kit;
+using CASIO_Lib;
+using CASIO_UI_Kit;
 using EDIFICE.Resx;
 using Xamarin.Forms;
 
@@ -87,8 +87,8 @@ namespace EDIFICE
             {
                 // Title top: status bar plus navigation bar plus a 30-unit gap, which keeps the
                 // title below the bar.
-                double vDefaultHFieldSize = DordarioViewConstants.STATUS_BAR_HEIGHT + DordarioViewConstants.NAVIGATION_BAR_HEIGHT + 30;
-                DordarioImage vCardBackground = new DordarioImage
+                double vDefaultHFieldSize = CasioViewConstants.STATUS_BAR_HEIGHT + CasioViewConstants.NAVIGATION_BAR_HEIGHT + 30;
+                CasioImage vCardBackground = new CasioImage
                 {
                     Source = "qx_r510_walkthrough_bg_01"
                 };
@@ -99,13 +99,13 @@ namespace EDIFICE
                 // Centres the scaled artwork vertically, then shifts it down by the status bar
                 // height and up by 12. If the artwork is taller than the card, the difference is
                 // negative and the image starts above the centred position.
-                double vWalkthroughY = DordarioViewConstants.STATUS_BAR_HEIGHT + ((aHeight - vImageFitHeight) / 2) - 12;
+                double vWalkthroughY = CasioViewConstants.STATUS_BAR_HEIGHT + ((aHeight - vImageFitHeight) / 2) - 12;
                 AbsoluteLayout.SetLayoutFlags(vCardBackground, AbsoluteLayoutFlags.None);
                 AbsoluteLayout.SetLayoutBounds(vCardBackground, new Rectangle(0, vWalkthroughY, aWidth, vImageFitHeight));
 
                 // Added after the artwork, so this full-card layer is drawn over it and before the
                 // text image.
-                DordarioImage vCardTextBackground = new DordarioImage
+                CasioImage vCardTextBackground = new CasioImage
                 {
                     Source = "qx_r500_walkthrough_bg_01_black",
                     Aspect = Aspect.Fill
@@ -115,7 +115,7 @@ namespace EDIFICE
                 AbsoluteLayout.SetLayoutBounds(vCardTextBackground, new Rectangle(0, 0, 1, 1));
 
                 // Uses the same bounds as the artwork so the text overlay lines up with it.
-                DordarioImage vCardBackgroundWihtText = new DordarioImage
+                CasioImage vCardBackgroundWihtText = new CasioImage
                 {
                     Source = "qx_r500_walkthrough_bg_01_text"
                 };
@@ -123,12 +123,12 @@ namespace EDIFICE
                 AbsoluteLayout.SetLayoutFlags(vCardBackgroundWihtText, AbsoluteLayoutFlags.None);
                 AbsoluteLayout.SetLayoutBounds(vCardBackgroundWihtText, new Rectangle(0, vWalkthroughY, aWidth, vImageFitHeight));
 
-                DordarioLabel vTitleLabel = new DordarioLabel
+                CasioLabel vTitleLabel = new CasioLabel
                 {
                     Text = AppResources.expand_your_watch_en,
                     AutomationId = "ATLabel_Title",
                     HorizontalTextAlignment = TextAlignment.Center,
-                    DesignFont = DordarioLabel.HELVETICA_NEUE_MEDIUM,
+                    DesignFont = CasioLabel.HELVETICA_NEUE_MEDIUM,
                     FontSize = 20,
                     TextColor = Color.White,
                     FontAttributes = FontAttributes.Bold
@@ -137,11 +137,11 @@ namespace EDIFICE
                 AbsoluteLayout.SetLayoutFlags(vTitleLabel, AbsoluteLayoutFlags.WidthProportional);
                 AbsoluteLayout.SetLayoutBounds(vTitleLabel, new Rectangle(0, vDefaultHFieldSize, 1, AbsoluteLayout.AutoSize));
 
-                DordarioLabel vDescriptionLabel = new DordarioLabel
+                CasioLabel vDescriptionLabel = new CasioLabel
                 {
                     Text = AppResources.have_fun_using_the_watch_with_a_variety_of_functions,
                     AutomationId = "ATLabel_Description",
-                    DesignFont = DordarioLabel.HIRA_KAKU_PRO_N_W6,
+                    DesignFont = CasioLabel.HIRA_KAKU_PRO_N_W6,
                     FontSize = 12,
                     LineSpacingExtra = 6,
                     TextColor = Color.White,
@@ -216,11 +216,11 @@ namespace EDIFICE
 
             public void LayoutContent(double aWidth, double aHeight)
             {
-                double vDefaultHFieldSize = DordarioViewConstants.STATUS_BAR_HEIGHT + DordarioViewConstants.NAVIGATION_BAR_HEIGHT + 30;
+                double vDefaultHFieldSize = CasioViewConstants.STATUS_BAR_HEIGHT + CasioViewConstants.NAVIGATION_BAR_HEIGHT + 30;
 
                 // The order is reversed from the first card: the full-card layer is added first,
                 // so the artwork is drawn on top of it.
-                DordarioImage vCardTextBackground = new DordarioImage
+                CasioImage vCardTextBackground = new CasioImage
                 {
                     Source = "qx_r500_walkthrough_bg_02_black",
                     Aspect = Aspect.Fill
@@ -229,23 +229,23 @@ namespace EDIFICE
                 AbsoluteLayout.SetLayoutFlags(vCardTextBackground, AbsoluteLayoutFlags.All);
                 AbsoluteLayout.SetLayoutBounds(vCardTextBackground, new Rectangle(0, 0, 1, 1));
 
-                DordarioImage vCardBackground = new DordarioImage
+                CasioImage vCardBackground = new CasioImage
                 {
                     Source = "qx_r510_walkthrough_bg_02"
                 };
                 Children.Add(vCardBackground);
                 // Same fit as the first card: 320x470 artwork scaled to the card width.
                 double vImageFitHeight = 470 * aWidth / 320;
-                double vWalkthroughY = DordarioViewConstants.STATUS_BAR_HEIGHT + ((aHeight - vImageFitHeight) / 2) - 12;
+                double vWalkthroughY = CasioViewConstants.STATUS_BAR_HEIGHT + ((aHeight - vImageFitHeight) / 2) - 12;
                 AbsoluteLayout.SetLayoutFlags(vCardBackground, AbsoluteLayoutFlags.None);
                 AbsoluteLayout.SetLayoutBounds(vCardBackground, new Rectangle(0, vWalkthroughY, aWidth, vImageFitHeight)); 
 
-                DordarioLabel vTitleLabel = new DordarioLabel
+                CasioLabel vTitleLabel = new CasioLabel
                 {
                     Text = AppResources.schedule_timer_1_en,
                     AutomationId = "ATLabel_Title",
                     HorizontalTextAlignment = TextAlignment.Center,
-                    DesignFont = DordarioLabel.HELVETICA_NEUE_MEDIUM,
+                    DesignFont = CasioLabel.HELVETICA_NEUE_MEDIUM,
                     FontSize = 20,
                     TextColor = Color.White,
                     FontAttributes = FontAttributes.Bold
@@ -254,7 +254,7 @@ namespace EDIFICE
                 AbsoluteLayout.SetLayoutFlags(vTitleLabel, AbsoluteLayoutFlags.WidthProportional);
                 AbsoluteLayout.SetLayoutBounds(vTitleLabel, new Rectangle(0, vDefaultHFieldSize, 1, AbsoluteLayout.AutoSize));
 
-                DordarioLabel vDescriptionLabel = new DordarioLabel
+                CasioLabel vDescriptionLabel = new CasioLabel
                 {
                     Text = AppResources.display_os_calendar_information_in_the_watch,
                     AutomationId = "ATLabel_Description",
@@ -263,7 +263,7 @@ namespace EDIFICE
                     LineSpacingExtra = 6,
                     TextColor = Color.White,
                     HorizontalTextAlignment = TextAlignment.Center,
-                    DesignFont = DordarioLabel.HIRA_KAKU_PRO_N_W6
+                    DesignFont = CasioLabel.HIRA_KAKU_PRO_N_W6
                 };
                 Children.Add(vDescriptionLabel);
                 double vDescBottomPosY = aHeight * 0.5 + 180;

@@ -3,9 +3,9 @@ using System.Collections.Generic;
 
 using Xamarin.Forms;
 
-using DORDARIO_Lib;
+using CASIO_Lib;
 
-using DORDARIO_UI_Kit;
+using CASIO_UI_Kit;
 
 namespace EDIFICE
 {
@@ -332,8 +332,8 @@ namespace EDIFICE
 
             switch (mCurrentWatchMode)
             {
-                case WatchMode.DordarioMenu:
-                    mWatchBody = new DordarioImage
+                case WatchMode.CasioMenu:
+                    mWatchBody = new CasioImage
                     {
                         Source = GetImageSource(mParts_Body_Bg),
                         Opacity = mParts_Body_Bg.Opacity
@@ -342,10 +342,10 @@ namespace EDIFICE
                     // used in every face-showing mode.
                     CreateParts_simple(mParts_Face_BaseLayer);
                     AddChildrenOrigin(mParts_Body_Bg, mWatchBody);
-                    InitWatch_forDordarioMenu();
+                    InitWatch_forCasioMenu();
                     break;
                 case WatchMode.AdjustHand:
-                    mWatchBody = new DordarioImage
+                    mWatchBody = new CasioImage
                     {
                         Source = GetImageSource(mParts_Body_Bg),
                         Opacity = 0.5
@@ -355,7 +355,7 @@ namespace EDIFICE
                     InitWatch_forAdjustHand();
                     break;
                 case WatchMode.GuideCategory:
-                    mWatchBody = new DordarioImage
+                    mWatchBody = new CasioImage
                     {
                         Source = GetImageSource(mParts_Body_Guide)
                     };
@@ -363,7 +363,7 @@ namespace EDIFICE
                     InitWatch_forGuideCategory();
                     break;
                 case WatchMode.BtOnGuidance:
-                    mWatchBody = new DordarioImage
+                    mWatchBody = new CasioImage
                     {
                         Source = GetImageSource(mParts_Body_Bg),
                         Opacity = mParts_Body_Bg.Opacity
@@ -375,7 +375,7 @@ namespace EDIFICE
                 // Modes without their own builder draw the guide body plus any button overlays
                 // listed for the mode.
                 default:
-                    mWatchBody = new DordarioImage
+                    mWatchBody = new CasioImage
                     {
                         Source = GetImageSource(mParts_Body_Guide)
                     };
@@ -429,11 +429,11 @@ namespace EDIFICE
             return mWeekAngles[aDayOfWeek];
         }
 
-        internal override void ChangeDordarioMenuMode(WatchMode aWatchMode)
+        internal override void ChangeCasioMenuMode(WatchMode aWatchMode)
         {
             // Only a view built for the menu owns the menu hand sets, so any other view ignores
             // this call.
-            if (mCurrentWatchMode != WatchMode.DordarioMenu)
+            if (mCurrentWatchMode != WatchMode.CasioMenu)
                 return;
 
             Log.Debug("", "WatchViewQXMD5.ChangeDordarioMenuMode({0})", aWatchMode);
@@ -467,7 +467,7 @@ namespace EDIFICE
             if (mWatchModeFrom != aDisplayModeFrom || mWatchModeTo != aDisplayModeTo)
             {
                 mWatchModeFrom = aDisplayModeFrom;
-                mImageFrom = new Dictionary<int, DordarioImage>();
+                mImageFrom = new Dictionary<int, CasioImage>();
 
                 // Default as the source means no previous mode, so the source map stays empty and
                 // everything in the target fades in.
@@ -483,7 +483,7 @@ namespace EDIFICE
                 }
 
                 mWatchModeTo = aDisplayModeTo;
-                mImageTo = new Dictionary<int, DordarioImage>();
+                mImageTo = new Dictionary<int, CasioImage>();
 
                 if (mModeChangeListMap.TryGetValue(aDisplayModeTo, out var listTo))
                 {
@@ -503,7 +503,7 @@ namespace EDIFICE
                 }
             }
 
-            // Both maps are non-null only after a fade has started; ChangeDordarioMenuMode clears
+            // Both maps are non-null only after a fade has started; ChangeCasioMenuMode clears
             // them to null, which turns this step off until the next mode pair.
             if (mImageFrom != null && mImageTo != null)
             {
@@ -609,51 +609,51 @@ namespace EDIFICE
         /// Builds the menu face; layers are created bottom to top, so the creation order is the
         /// drawing order.
         /// </summary>
-        protected override void InitWatch_forDordarioMenu()
+        protected override void InitWatch_forCasioMenu()
         {
             // The date wheel, dial, hour markers, function window, 24-hour window, function hand
             // and home 24-hour hand are created once and shared by all four menu screens.
-            var DateWheel = CreateParts(WatchMode.DordarioMenu, mFace_DateWheel);
-            CreatePartsFromList(WatchMode.DordarioMenu, mFace_MojibanLayer);
-            CreateParts(WatchMode.DordarioMenu, mFace_TokijiLayer);
-            CreateParts(WatchMode.DordarioMenu, mFace_FuncBaseLayer);
+            var DateWheel = CreateParts(WatchMode.CasioMenu, mFace_DateWheel);
+            CreatePartsFromList(WatchMode.CasioMenu, mFace_MojibanLayer);
+            CreateParts(WatchMode.CasioMenu, mFace_TokijiLayer);
+            CreateParts(WatchMode.CasioMenu, mFace_FuncBaseLayer);
             // Parts that change colour per screen are created once per menu screen so each screen
             // can show its own variant.
-            CreatePartsAndSetModChgLst(WatchMode.DordarioMenu_GuideTop, mFace_WTBaseLayer);
-            CreatePartsAndSetModChgLst(WatchMode.DordarioMenu_StopWatchTop, mFace_WTBaseLayer);
-            CreatePartsAndSetModChgLst(WatchMode.DordarioMenu_WorldTimeTop, mFace_WTBaseLayer);
-            CreatePartsAndSetModChgLst(WatchMode.DordarioMenu_UtilityTop, mFace_WTBaseLayer);
-            CreateParts(WatchMode.DordarioMenu, mFace_24hBaseLayer);
-            var WorldTimeAP00 = CreatePartsAndSetModChgLst(WatchMode.DordarioMenu_GuideTop, mHand_WorldTimeAP);
-            var WorldTimeAP01 = CreatePartsAndSetModChgLst(WatchMode.DordarioMenu_StopWatchTop, mHand_WorldTimeAP);
-            var WorldTimeAP02 = CreatePartsAndSetModChgLst(WatchMode.DordarioMenu_WorldTimeTop, mHand_WorldTimeAP);
-            var WorldTimeAP03 = CreatePartsAndSetModChgLst(WatchMode.DordarioMenu_UtilityTop, mHand_WorldTimeAP);
-            var FunctionHand = CreateParts(WatchMode.DordarioMenu, mHand_Function);
-            var WorldTimeHour120 = CreatePartsAndSetModChgLst(WatchMode.DordarioMenu_GuideTop, mHand_WorldTimeHour12);
-            var WorldTimeHour121 = CreatePartsAndSetModChgLst(WatchMode.DordarioMenu_StopWatchTop, mHand_WorldTimeHour12);
-            var WorldTimeHour122 = CreatePartsAndSetModChgLst(WatchMode.DordarioMenu_WorldTimeTop, mHand_WorldTimeHour12);
-            var WorldTimeHour123 = CreatePartsAndSetModChgLst(WatchMode.DordarioMenu_UtilityTop, mHand_WorldTimeHour12);
-            var WorldTimeMinute0 = CreatePartsAndSetModChgLst(WatchMode.DordarioMenu_GuideTop, mHand_WorldTimeMinute);
-            var WorldTimeMinute1 = CreatePartsAndSetModChgLst(WatchMode.DordarioMenu_StopWatchTop, mHand_WorldTimeMinute);
-            var WorldTimeMinute2 = CreatePartsAndSetModChgLst(WatchMode.DordarioMenu_WorldTimeTop, mHand_WorldTimeMinute);
-            var WorldTimeMinute3 = CreatePartsAndSetModChgLst(WatchMode.DordarioMenu_UtilityTop, mHand_WorldTimeMinute);
-            var HomeTimeHour24 = CreateParts(WatchMode.DordarioMenu, mHand_HomeTimeHour24);
-            var HomeTimeHour120 = CreatePartsAndSetModChgLst(WatchMode.DordarioMenu_GuideTop, mHand_HomeTimeHour12);
-            var HomeTimeHour121 = CreatePartsAndSetModChgLst(WatchMode.DordarioMenu_StopWatchTop, mHand_HomeTimeHour12);
-            var HomeTimeHour122 = CreatePartsAndSetModChgLst(WatchMode.DordarioMenu_WorldTimeTop, mHand_HomeTimeHour12);
-            var HomeTimeHour123 = CreatePartsAndSetModChgLst(WatchMode.DordarioMenu_UtilityTop, mHand_HomeTimeHour12);
-            var HomeTimeMinute0 = CreatePartsAndSetModChgLst(WatchMode.DordarioMenu_GuideTop, mHand_HomeTimeMinute);
-            var HomeTimeMinute1 = CreatePartsAndSetModChgLst(WatchMode.DordarioMenu_StopWatchTop, mHand_HomeTimeMinute);
-            var HomeTimeMinute2 = CreatePartsAndSetModChgLst(WatchMode.DordarioMenu_WorldTimeTop, mHand_HomeTimeMinute);
-            var HomeTimeMinute3 = CreatePartsAndSetModChgLst(WatchMode.DordarioMenu_UtilityTop, mHand_HomeTimeMinute);
-            var HomeTimeSecond0 = CreatePartsAndSetModChgLst(WatchMode.DordarioMenu_GuideTop, mHand_HomeTimeSecond);
-            var HomeTimeSecond1 = CreatePartsAndSetModChgLst(WatchMode.DordarioMenu_StopWatchTop, mHand_HomeTimeSecond);
-            var HomeTimeSecond2 = CreatePartsAndSetModChgLst(WatchMode.DordarioMenu_WorldTimeTop, mHand_HomeTimeSecond);
-            var HomeTimeSecond3 = CreatePartsAndSetModChgLst(WatchMode.DordarioMenu_UtilityTop, mHand_HomeTimeSecond);
+            CreatePartsAndSetModChgLst(WatchMode.CasioMenu_GuideTop, mFace_WTBaseLayer);
+            CreatePartsAndSetModChgLst(WatchMode.CasioMenu_StopWatchTop, mFace_WTBaseLayer);
+            CreatePartsAndSetModChgLst(WatchMode.CasioMenu_WorldTimeTop, mFace_WTBaseLayer);
+            CreatePartsAndSetModChgLst(WatchMode.CasioMenu_UtilityTop, mFace_WTBaseLayer);
+            CreateParts(WatchMode.CasioMenu, mFace_24hBaseLayer);
+            var WorldTimeAP00 = CreatePartsAndSetModChgLst(WatchMode.CasioMenu_GuideTop, mHand_WorldTimeAP);
+            var WorldTimeAP01 = CreatePartsAndSetModChgLst(WatchMode.CasioMenu_StopWatchTop, mHand_WorldTimeAP);
+            var WorldTimeAP02 = CreatePartsAndSetModChgLst(WatchMode.CasioMenu_WorldTimeTop, mHand_WorldTimeAP);
+            var WorldTimeAP03 = CreatePartsAndSetModChgLst(WatchMode.CasioMenu_UtilityTop, mHand_WorldTimeAP);
+            var FunctionHand = CreateParts(WatchMode.CasioMenu, mHand_Function);
+            var WorldTimeHour120 = CreatePartsAndSetModChgLst(WatchMode.CasioMenu_GuideTop, mHand_WorldTimeHour12);
+            var WorldTimeHour121 = CreatePartsAndSetModChgLst(WatchMode.CasioMenu_StopWatchTop, mHand_WorldTimeHour12);
+            var WorldTimeHour122 = CreatePartsAndSetModChgLst(WatchMode.CasioMenu_WorldTimeTop, mHand_WorldTimeHour12);
+            var WorldTimeHour123 = CreatePartsAndSetModChgLst(WatchMode.CasioMenu_UtilityTop, mHand_WorldTimeHour12);
+            var WorldTimeMinute0 = CreatePartsAndSetModChgLst(WatchMode.CasioMenu_GuideTop, mHand_WorldTimeMinute);
+            var WorldTimeMinute1 = CreatePartsAndSetModChgLst(WatchMode.CasioMenu_StopWatchTop, mHand_WorldTimeMinute);
+            var WorldTimeMinute2 = CreatePartsAndSetModChgLst(WatchMode.CasioMenu_WorldTimeTop, mHand_WorldTimeMinute);
+            var WorldTimeMinute3 = CreatePartsAndSetModChgLst(WatchMode.CasioMenu_UtilityTop, mHand_WorldTimeMinute);
+            var HomeTimeHour24 = CreateParts(WatchMode.CasioMenu, mHand_HomeTimeHour24);
+            var HomeTimeHour120 = CreatePartsAndSetModChgLst(WatchMode.CasioMenu_GuideTop, mHand_HomeTimeHour12);
+            var HomeTimeHour121 = CreatePartsAndSetModChgLst(WatchMode.CasioMenu_StopWatchTop, mHand_HomeTimeHour12);
+            var HomeTimeHour122 = CreatePartsAndSetModChgLst(WatchMode.CasioMenu_WorldTimeTop, mHand_HomeTimeHour12);
+            var HomeTimeHour123 = CreatePartsAndSetModChgLst(WatchMode.CasioMenu_UtilityTop, mHand_HomeTimeHour12);
+            var HomeTimeMinute0 = CreatePartsAndSetModChgLst(WatchMode.CasioMenu_GuideTop, mHand_HomeTimeMinute);
+            var HomeTimeMinute1 = CreatePartsAndSetModChgLst(WatchMode.CasioMenu_StopWatchTop, mHand_HomeTimeMinute);
+            var HomeTimeMinute2 = CreatePartsAndSetModChgLst(WatchMode.CasioMenu_WorldTimeTop, mHand_HomeTimeMinute);
+            var HomeTimeMinute3 = CreatePartsAndSetModChgLst(WatchMode.CasioMenu_UtilityTop, mHand_HomeTimeMinute);
+            var HomeTimeSecond0 = CreatePartsAndSetModChgLst(WatchMode.CasioMenu_GuideTop, mHand_HomeTimeSecond);
+            var HomeTimeSecond1 = CreatePartsAndSetModChgLst(WatchMode.CasioMenu_StopWatchTop, mHand_HomeTimeSecond);
+            var HomeTimeSecond2 = CreatePartsAndSetModChgLst(WatchMode.CasioMenu_WorldTimeTop, mHand_HomeTimeSecond);
+            var HomeTimeSecond3 = CreatePartsAndSetModChgLst(WatchMode.CasioMenu_UtilityTop, mHand_HomeTimeSecond);
 
             // Each menu screen gets a full hand map; shared views appear in every map, so turning
             // one of them turns it on all screens.
-            var Guide_Menu = new Dictionary<HandType, DordarioImage>
+            var Guide_Menu = new Dictionary<HandType, CasioImage>
             {
                 { HandType.DateWheel, DateWheel },
                 { HandType.WorldTimeAP, WorldTimeAP00 },
@@ -665,8 +665,8 @@ namespace EDIFICE
                 { HandType.HomeTimeMinite, HomeTimeMinute0 },
                 { HandType.SecondHand, HomeTimeSecond0 },
             };
-            mModeChangeHandSetMap.Add(WatchMode.DordarioMenu_GuideTop, Guide_Menu);
-            var StopWatch_Menu = new Dictionary<HandType, DordarioImage>
+            mModeChangeHandSetMap.Add(WatchMode.CasioMenu_GuideTop, Guide_Menu);
+            var StopWatch_Menu = new Dictionary<HandType, CasioImage>
             {
                 { HandType.DateWheel, DateWheel },
                 { HandType.WorldTimeAP, WorldTimeAP01 },
@@ -678,8 +678,8 @@ namespace EDIFICE
                 { HandType.HomeTimeMinite, HomeTimeMinute1 },
                 { HandType.SecondHand, HomeTimeSecond1 },
             };
-            mModeChangeHandSetMap.Add(WatchMode.DordarioMenu_StopWatchTop, StopWatch_Menu);
-            var WorldTime_Menu = new Dictionary<HandType, DordarioImage>
+            mModeChangeHandSetMap.Add(WatchMode.CasioMenu_StopWatchTop, StopWatch_Menu);
+            var WorldTime_Menu = new Dictionary<HandType, CasioImage>
             {
                 { HandType.DateWheel, DateWheel },
                 { HandType.WorldTimeAP, WorldTimeAP02 },
@@ -691,11 +691,11 @@ namespace EDIFICE
                 { HandType.HomeTimeMinite, HomeTimeMinute2 },
                 { HandType.SecondHand, HomeTimeSecond2 },
             };
-            mModeChangeHandSetMap.Add(WatchMode.DordarioMenu_WorldTimeTop, WorldTime_Menu);
+            mModeChangeHandSetMap.Add(WatchMode.CasioMenu_WorldTimeTop, WorldTime_Menu);
             // Only the world-time screen parks the function hand at its own angle; since that view
             // is shared, this also moves the hand on the other menu screens until the next update.
             ChangeImageAngle(WorldTime_Menu, HandType.FunctionHand, FuncHandAngles.WT_ANGLE);
-            var Utility_Menu = new Dictionary<HandType, DordarioImage>
+            var Utility_Menu = new Dictionary<HandType, CasioImage>
             {
                 { HandType.DateWheel, DateWheel },
                 { HandType.WorldTimeAP, WorldTimeAP03 },
@@ -707,7 +707,7 @@ namespace EDIFICE
                 { HandType.HomeTimeMinite, HomeTimeMinute3 },
                 { HandType.SecondHand, HomeTimeSecond3 },
             };
-            mModeChangeHandSetMap.Add(WatchMode.DordarioMenu_UtilityTop, Utility_Menu);
+            mModeChangeHandSetMap.Add(WatchMode.CasioMenu_UtilityTop, Utility_Menu);
         }
 
         /// <summary>
@@ -800,7 +800,7 @@ namespace EDIFICE
 
             // Maps each hand type to its view for the select step; every adjust-step map must hold
             // all nine hand types, or ChangeAdjustHandMode would find nothing to turn.
-            var AdjustHand_0 = new Dictionary<HandType, DordarioImage>
+            var AdjustHand_0 = new Dictionary<HandType, CasioImage>
             {
                 { HandType.DateWheel, AH00 },
                 { HandType.WorldTimeAP, AH06 },
@@ -813,7 +813,7 @@ namespace EDIFICE
                 { HandType.SecondHand, AH30 }
             };
             mModeChangeHandSetMap.Add(WatchMode.AdjustHand_Select, AdjustHand_0);
-            var AdjustHand_1 = new Dictionary<HandType, DordarioImage>
+            var AdjustHand_1 = new Dictionary<HandType, CasioImage>
             {
                 { HandType.DateWheel, AH01 },
                 { HandType.WorldTimeAP, AH07 },
@@ -826,7 +826,7 @@ namespace EDIFICE
                 { HandType.SecondHand, AH31 }
             };
             mModeChangeHandSetMap.Add(WatchMode.AdjustHand_Execute_Hand1_2_6, AdjustHand_1);
-            var AdjustHand_2 = new Dictionary<HandType, DordarioImage>
+            var AdjustHand_2 = new Dictionary<HandType, CasioImage>
             {
                 { HandType.DateWheel, AH02 },
                 { HandType.WorldTimeAP, AH08 },
@@ -839,7 +839,7 @@ namespace EDIFICE
                 { HandType.SecondHand, AH32 }
             };
             mModeChangeHandSetMap.Add(WatchMode.AdjustHand_Execute_Hand3_4_5, AdjustHand_2);
-            var AdjustHand_3 = new Dictionary<HandType, DordarioImage>
+            var AdjustHand_3 = new Dictionary<HandType, CasioImage>
             {
                 { HandType.DateWheel, AH03 },
                 { HandType.WorldTimeAP, AH09 },
@@ -852,7 +852,7 @@ namespace EDIFICE
                 { HandType.SecondHand, AH33 }
             };
             mModeChangeHandSetMap.Add(WatchMode.AdjustHand_Execute_Hand7, AdjustHand_3);
-            var AdjustHand_4 = new Dictionary<HandType, DordarioImage>
+            var AdjustHand_4 = new Dictionary<HandType, CasioImage>
             {
                 { HandType.DateWheel, AH04 },
                 { HandType.WorldTimeAP, AH0A },
@@ -865,7 +865,7 @@ namespace EDIFICE
                 { HandType.SecondHand, AH34 }
             };
             mModeChangeHandSetMap.Add(WatchMode.AdjustHand_Execute_Hand8, AdjustHand_4);
-            var AdjustHand_5 = new Dictionary<HandType, DordarioImage>
+            var AdjustHand_5 = new Dictionary<HandType, CasioImage>
             {
                 { HandType.DateWheel, AH05 },
                 { HandType.WorldTimeAP, AH0B },
@@ -906,7 +906,7 @@ namespace EDIFICE
             var HomeTimeHour12 = CreateParts(WatchMode.BtOnGuidance, mHand_HomeTimeHour12);
             var HomeTimeMinute = CreateParts(WatchMode.BtOnGuidance, mHand_HomeTimeMinute);
             var HomeTimeSecond = CreateParts(WatchMode.BtOnGuidance, mHand_HomeTimeSecond);
-            var BT_Guide = new Dictionary<HandType, DordarioImage>
+            var BT_Guide = new Dictionary<HandType, CasioImage>
             {
                 { HandType.DateWheel, DateWheel },
                 { HandType.WorldTimeAP, WorldTimeAP },
@@ -968,7 +968,7 @@ namespace EDIFICE
             }
         }
 
-        private void AdJustHandsHomeTime(Dictionary<HandType, DordarioImage> aHandSet, HandAngles aAngles)
+        private void AdJustHandsHomeTime(Dictionary<HandType, CasioImage> aHandSet, HandAngles aAngles)
         {
             ChangeImageAngle(aHandSet, HandType.HomeTimeHour24, aAngles.Hour24Angle);
             ChangeImageAngle(aHandSet, HandType.HomeTimeHour, aAngles.Hour12Angle);
@@ -988,7 +988,7 @@ namespace EDIFICE
             }
         }
 
-        private void AdJustHandsWorldTime(Dictionary<HandType, DordarioImage> aHandSet, HandAngles aAngles)
+        private void AdJustHandsWorldTime(Dictionary<HandType, CasioImage> aHandSet, HandAngles aAngles)
         {
             // The world-time AP hand is driven by the 24-hour angle.
             ChangeImageAngle(aHandSet, HandType.WorldTimeAP, aAngles.Hour24Angle);
@@ -1004,25 +1004,25 @@ namespace EDIFICE
         {
             switch (aWatchMode)
             {
-                case WatchMode.DordarioMenu:
+                case WatchMode.CasioMenu:
                     // In the menu only the world-time top screen uses blue world-time parts; the
                     // other menu screens fall back to nothing for these layers, so they are absent
                     // from their mode lists.
-                    mFace_WTBaseLayer.Add(WatchMode.DordarioMenu_WorldTimeTop, mParts_Face_WTBase_Blue);
-                    mHand_WorldTimeAP.Add(WatchMode.DordarioMenu_WorldTimeTop, mParts_Hand_WorldTimeAP_Blue);
-                    mHand_WorldTimeHour12.Add(WatchMode.DordarioMenu_WorldTimeTop, mParts_Hand_WorldTimeHour12_Blue);
-                    mHand_WorldTimeMinute.Add(WatchMode.DordarioMenu_WorldTimeTop, mParts_Hand_WorldTimeMinute_Blue);
+                    mFace_WTBaseLayer.Add(WatchMode.CasioMenu_WorldTimeTop, mParts_Face_WTBase_Blue);
+                    mHand_WorldTimeAP.Add(WatchMode.CasioMenu_WorldTimeTop, mParts_Hand_WorldTimeAP_Blue);
+                    mHand_WorldTimeHour12.Add(WatchMode.CasioMenu_WorldTimeTop, mParts_Hand_WorldTimeHour12_Blue);
+                    mHand_WorldTimeMinute.Add(WatchMode.CasioMenu_WorldTimeTop, mParts_Hand_WorldTimeMinute_Blue);
                     // The utility menu screen gets no white home-time hands, so those hands are
                     // missing from its hand set in the menu.
-                    mHand_HomeTimeHour12.Add(WatchMode.DordarioMenu_GuideTop, mParts_Hand_HomeTimeHour12_White);
-                    mHand_HomeTimeHour12.Add(WatchMode.DordarioMenu_StopWatchTop, mParts_Hand_HomeTimeHour12_White);
-                    mHand_HomeTimeHour12.Add(WatchMode.DordarioMenu_WorldTimeTop, mParts_Hand_HomeTimeHour12_White);
-                    mHand_HomeTimeMinute.Add(WatchMode.DordarioMenu_GuideTop, mParts_Hand_HomeTimeMinute_White);
-                    mHand_HomeTimeMinute.Add(WatchMode.DordarioMenu_StopWatchTop, mParts_Hand_HomeTimeMinute_White);
-                    mHand_HomeTimeMinute.Add(WatchMode.DordarioMenu_WorldTimeTop, mParts_Hand_HomeTimeMinute_White);
-                    mHand_HomeTimeSecond.Add(WatchMode.DordarioMenu_GuideTop, mParts_Hand_HomeTimeSecond_White);
-                    mHand_HomeTimeSecond.Add(WatchMode.DordarioMenu_StopWatchTop, mParts_Hand_HomeTimeSecond_White);
-                    mHand_HomeTimeSecond.Add(WatchMode.DordarioMenu_WorldTimeTop, mParts_Hand_HomeTimeSecond_White);
+                    mHand_HomeTimeHour12.Add(WatchMode.CasioMenu_GuideTop, mParts_Hand_HomeTimeHour12_White);
+                    mHand_HomeTimeHour12.Add(WatchMode.CasioMenu_StopWatchTop, mParts_Hand_HomeTimeHour12_White);
+                    mHand_HomeTimeHour12.Add(WatchMode.CasioMenu_WorldTimeTop, mParts_Hand_HomeTimeHour12_White);
+                    mHand_HomeTimeMinute.Add(WatchMode.CasioMenu_GuideTop, mParts_Hand_HomeTimeMinute_White);
+                    mHand_HomeTimeMinute.Add(WatchMode.CasioMenu_StopWatchTop, mParts_Hand_HomeTimeMinute_White);
+                    mHand_HomeTimeMinute.Add(WatchMode.CasioMenu_WorldTimeTop, mParts_Hand_HomeTimeMinute_White);
+                    mHand_HomeTimeSecond.Add(WatchMode.CasioMenu_GuideTop, mParts_Hand_HomeTimeSecond_White);
+                    mHand_HomeTimeSecond.Add(WatchMode.CasioMenu_StopWatchTop, mParts_Hand_HomeTimeSecond_White);
+                    mHand_HomeTimeSecond.Add(WatchMode.CasioMenu_WorldTimeTop, mParts_Hand_HomeTimeSecond_White);
                     break;
                 case WatchMode.BtOnGuidance:
                     mHand_HomeTimeHour12.Add(WatchMode.BtOnGuidance, mParts_Hand_HomeTimeHour12_White);

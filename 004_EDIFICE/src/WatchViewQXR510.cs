@@ -3,13 +3,13 @@ namespace EDIFICE
 using System;
 using System.Collections.Generic;
 
-using DORDARIO_Lib;
-using DORDARIO_UI_Kit;
+using CASIO_Lib;
+using CASIO_UI_Kit;
 
 using Xamarin.Essentials;
 using Xamarin.Forms;
 
-using HandType = DORDARIO_Lib.HandType;
+using HandType = CASIO_Lib.HandType;
 
 class WatchViewQXR510 : WatchView
 {
@@ -82,7 +82,7 @@ class WatchViewQXR510 : WatchView
         set
         {
             // The setter redraws only on a real change. The mark starts hidden in
-            // InitWatch_forDordarioMenu, which matches the initial false.
+            // InitWatch_forCasioMenu, which matches the initial false.
             if (mIsConnected != value)
             {
                 mIsConnected = value;
@@ -104,20 +104,20 @@ class WatchViewQXR510 : WatchView
 
         switch (mCurrentWatchMode)
         {
-            case WatchMode.DordarioMenu:
-                this.mWatchBody = new DordarioImage()
+            case WatchMode.CasioMenu:
+                this.mWatchBody = new CasioImage()
                 {
                     Source  = GetImageSource(mParts_Body_Bg),
                     Opacity = mParts_Body_Bg.Opacity,
                 };
                 CreateParts_simple(mParts_Face_BaseLayer);
                 AddChildrenOrigin(mParts_Body_Bg, mWatchBody);
-                InitWatch_forDordarioMenu();
+                InitWatch_forCasioMenu();
                 break;
             // The hand-adjust screen always dims the body to 0.5, whatever opacity the body part
             // declares.
             case WatchMode.AdjustHand:
-                this.mWatchBody = new DordarioImage()
+                this.mWatchBody = new CasioImage()
                 {
                     Source  = GetImageSource(mParts_Body_Bg),
                     Opacity = 0.5,
@@ -128,7 +128,7 @@ class WatchViewQXR510 : WatchView
                 break;
             // Guide screens use the guide body image and have no face base layer.
             case WatchMode.GuideCategory:
-                this.mWatchBody = new DordarioImage()
+                this.mWatchBody = new CasioImage()
                 {
                     Source  = GetImageSource(mParts_Body_Guide),
                     Opacity = mParts_Body_Guide.Opacity,
@@ -137,7 +137,7 @@ class WatchViewQXR510 : WatchView
                 InitWatch_forGuideCategory();
                 break;
             case WatchMode.BtOnGuidance:
-                this.mWatchBody = new DordarioImage()
+                this.mWatchBody = new CasioImage()
                 {
                     Source  = GetImageSource(mParts_Body_Bg),
                     Opacity = mParts_Body_Bg.Opacity,
@@ -147,7 +147,7 @@ class WatchViewQXR510 : WatchView
                 InitWatch_forBluetoothOn();
                 break;
             default:
-                this.mWatchBody = new DordarioImage()
+                this.mWatchBody = new CasioImage()
                 {
                     Source  = GetImageSource(mParts_Body_Guide),
                     Opacity = mParts_Body_Guide.Opacity,
@@ -250,7 +250,7 @@ class WatchViewQXR510 : WatchView
         Log.Debug("", "WatchViewQXR510.AdjustWorldCity() : Dst={0}", aCity.CityTimeInfo.Dst);
         PartAndView lPartAndView;
         // The DST mark of the world-time screen follows the world city only.
-        if (mModeDSTMarkMap.TryGetValue(WatchMode.DordarioMenu_WorldTimeTop, out lPartAndView))
+        if (mModeDSTMarkMap.TryGetValue(WatchMode.CasioMenu_WorldTimeTop, out lPartAndView))
         {
             ChangeAlternativeImage(lPartAndView, aCity.CityTimeInfo.Dst);
         }
@@ -265,7 +265,7 @@ class WatchViewQXR510 : WatchView
         {
             // All other screens' DST marks follow the home city; the world-time screen is left to
             // AdjustWorldCity.
-            if (lModeDstMark.Key != WatchMode.DordarioMenu_WorldTimeTop)
+            if (lModeDstMark.Key != WatchMode.CasioMenu_WorldTimeTop)
             {
                 ChangeAlternativeImage(lModeDstMark.Value, lDst);
             }
@@ -298,10 +298,10 @@ class WatchViewQXR510 : WatchView
     } /// Prepare4Transition
     
     #region change watch display mode
-    override internal void ChangeDordarioMenuMode(WatchMode aWatchMode)
+    override internal void ChangeCasioMenuMode(WatchMode aWatchMode)
     {
         // This only applies to a view built for the menu; other views ignore menu mode changes.
-        if (mCurrentWatchMode != WatchMode.DordarioMenu) { return; }
+        if (mCurrentWatchMode != WatchMode.CasioMenu) { return; }
         Log.Debug("", "WatchViewQXR510.ChangeDordarioMenuMode({0})", aWatchMode);
         mCurrentWatchDisplayMode = aWatchMode;
         ChangePartsVisibleProperty(aWatchMode);
@@ -314,7 +314,7 @@ class WatchViewQXR510 : WatchView
         mImageTo?.Clear();
         mImageTo = null;
         InitDigitArrayIndex(aWatchMode);
-    } /// ChangeDordarioMenuMode
+    } /// ChangeCasioMenuMode
 
     override internal void ChangeAdjustHandMode(WatchMode aWatchMode)
     {
@@ -367,87 +367,87 @@ class WatchViewQXR510 : WatchView
     /// Each menu screen gets its own copy of the LCD and hand parts, registered under its mode, so
     /// a mode switch can show one set and hide the rest.
     /// </summary>
-    override protected void InitWatch_forDordarioMenu()
+    override protected void InitWatch_forCasioMenu()
     {
         //---- Modechange設定が無いものはそのまま貼る。
-        CreateParts(WatchMode.DordarioMenu, mFace_MojibanLayer);
+        CreateParts(WatchMode.CasioMenu, mFace_MojibanLayer);
 
         // 一時時計モードなどの初めの構造 - LCD部
-        CreatePartsAndSetModChgLst(WatchMode.DordarioMenu_GuideTop, mFace_LCD_Base);
-        CreatePartsAndSetModChgLst(WatchMode.DordarioMenu_StopWatchTop, mFace_LCD_Base);
-        CreatePartsAndSetModChgLst(WatchMode.DordarioMenu_WorldTimeTop, mFace_LCD_Base);
-        CreatePartsAndSetModChgLst(WatchMode.DordarioMenu_UtilityTop, mFace_LCD_Base);
+        CreatePartsAndSetModChgLst(WatchMode.CasioMenu_GuideTop, mFace_LCD_Base);
+        CreatePartsAndSetModChgLst(WatchMode.CasioMenu_StopWatchTop, mFace_LCD_Base);
+        CreatePartsAndSetModChgLst(WatchMode.CasioMenu_WorldTimeTop, mFace_LCD_Base);
+        CreatePartsAndSetModChgLst(WatchMode.CasioMenu_UtilityTop, mFace_LCD_Base);
 
         // 一時時計モードなどの初めの構造 - LCD部映像(_ManyParts)
-        CreatePartsFromListAndSetModChgLst(WatchMode.DordarioMenu_GuideTop, mFace_LCD_Parts);
-        CreatePartsFromListAndSetModChgLst(WatchMode.DordarioMenu_StopWatchTop, mFace_LCD_Parts);
-        CreatePartsFromListAndSetModChgLst(WatchMode.DordarioMenu_WorldTimeTop, mFace_LCD_Parts);
-        CreatePartsFromListAndSetModChgLst(WatchMode.DordarioMenu_UtilityTop, mFace_LCD_Parts);
+        CreatePartsFromListAndSetModChgLst(WatchMode.CasioMenu_GuideTop, mFace_LCD_Parts);
+        CreatePartsFromListAndSetModChgLst(WatchMode.CasioMenu_StopWatchTop, mFace_LCD_Parts);
+        CreatePartsFromListAndSetModChgLst(WatchMode.CasioMenu_WorldTimeTop, mFace_LCD_Parts);
+        CreatePartsFromListAndSetModChgLst(WatchMode.CasioMenu_UtilityTop, mFace_LCD_Parts);
 
-        CreatePartsFromListAndSetModChgLst(WatchMode.DordarioMenu_GuideTop, mFace_LCD_Digital);
-        CreatePartsFromListAndSetModChgLst(WatchMode.DordarioMenu_StopWatchTop, mFace_LCD_Digital);
-        CreatePartsFromListAndSetModChgLst(WatchMode.DordarioMenu_WorldTimeTop, mFace_LCD_Digital);
-        CreatePartsFromListAndSetModChgLst(WatchMode.DordarioMenu_UtilityTop, mFace_LCD_Digital);
+        CreatePartsFromListAndSetModChgLst(WatchMode.CasioMenu_GuideTop, mFace_LCD_Digital);
+        CreatePartsFromListAndSetModChgLst(WatchMode.CasioMenu_StopWatchTop, mFace_LCD_Digital);
+        CreatePartsFromListAndSetModChgLst(WatchMode.CasioMenu_WorldTimeTop, mFace_LCD_Digital);
+        CreatePartsFromListAndSetModChgLst(WatchMode.CasioMenu_UtilityTop, mFace_LCD_Digital);
 
-        CreateParts(WatchMode.DordarioMenu, mFace_FuncBaseLayer);
-        CreateParts(WatchMode.DordarioMenu, mFace_TokijiLayer);
+        CreateParts(WatchMode.CasioMenu, mFace_FuncBaseLayer);
+        CreateParts(WatchMode.CasioMenu, mFace_TokijiLayer);
 
         // 機能針、ホーム都市針
-        DordarioImage lFuncHandGuide      = CreatePartsAndSetModChgLst(WatchMode.DordarioMenu_GuideTop, mHand_Function);
-        DordarioImage lFuncHandStopWatch  = CreatePartsAndSetModChgLst(WatchMode.DordarioMenu_StopWatchTop, mHand_Function);
-        DordarioImage lFuncHandWorldTime  = CreatePartsAndSetModChgLst(WatchMode.DordarioMenu_WorldTimeTop, mHand_Function);
-        DordarioImage lFuncHandUtility    = CreatePartsAndSetModChgLst(WatchMode.DordarioMenu_UtilityTop, mHand_Function);
+        CasioImage lFuncHandGuide      = CreatePartsAndSetModChgLst(WatchMode.CasioMenu_GuideTop, mHand_Function);
+        CasioImage lFuncHandStopWatch  = CreatePartsAndSetModChgLst(WatchMode.CasioMenu_StopWatchTop, mHand_Function);
+        CasioImage lFuncHandWorldTime  = CreatePartsAndSetModChgLst(WatchMode.CasioMenu_WorldTimeTop, mHand_Function);
+        CasioImage lFuncHandUtility    = CreatePartsAndSetModChgLst(WatchMode.CasioMenu_UtilityTop, mHand_Function);
 
-        DordarioImage lHomeTimeH12_Guide     = CreatePartsAndSetModChgLst(WatchMode.DordarioMenu_GuideTop, mHand_HomeTimeHour12);
-        DordarioImage lHomeTimeH12_StopWatch = CreatePartsAndSetModChgLst(WatchMode.DordarioMenu_StopWatchTop, mHand_HomeTimeHour12);
-        DordarioImage lHomeTimeH12_WorldTime = CreatePartsAndSetModChgLst(WatchMode.DordarioMenu_WorldTimeTop, mHand_HomeTimeHour12);
-        DordarioImage lHomeTimeH12_Utility   = CreatePartsAndSetModChgLst(WatchMode.DordarioMenu_UtilityTop, mHand_HomeTimeHour12);
+        CasioImage lHomeTimeH12_Guide     = CreatePartsAndSetModChgLst(WatchMode.CasioMenu_GuideTop, mHand_HomeTimeHour12);
+        CasioImage lHomeTimeH12_StopWatch = CreatePartsAndSetModChgLst(WatchMode.CasioMenu_StopWatchTop, mHand_HomeTimeHour12);
+        CasioImage lHomeTimeH12_WorldTime = CreatePartsAndSetModChgLst(WatchMode.CasioMenu_WorldTimeTop, mHand_HomeTimeHour12);
+        CasioImage lHomeTimeH12_Utility   = CreatePartsAndSetModChgLst(WatchMode.CasioMenu_UtilityTop, mHand_HomeTimeHour12);
 
-        DordarioImage lHomeTimeM_Guide     = CreatePartsAndSetModChgLst(WatchMode.DordarioMenu_GuideTop, mHand_HomeTimeMinute);
-        DordarioImage lHomeTimeM_StopWatch = CreatePartsAndSetModChgLst(WatchMode.DordarioMenu_StopWatchTop, mHand_HomeTimeMinute);
-        DordarioImage lHomeTimeM_WorldTime = CreatePartsAndSetModChgLst(WatchMode.DordarioMenu_WorldTimeTop, mHand_HomeTimeMinute);
-        DordarioImage lHomeTimeM_Utility   = CreatePartsAndSetModChgLst(WatchMode.DordarioMenu_UtilityTop, mHand_HomeTimeMinute);
+        CasioImage lHomeTimeM_Guide     = CreatePartsAndSetModChgLst(WatchMode.CasioMenu_GuideTop, mHand_HomeTimeMinute);
+        CasioImage lHomeTimeM_StopWatch = CreatePartsAndSetModChgLst(WatchMode.CasioMenu_StopWatchTop, mHand_HomeTimeMinute);
+        CasioImage lHomeTimeM_WorldTime = CreatePartsAndSetModChgLst(WatchMode.CasioMenu_WorldTimeTop, mHand_HomeTimeMinute);
+        CasioImage lHomeTimeM_Utility   = CreatePartsAndSetModChgLst(WatchMode.CasioMenu_UtilityTop, mHand_HomeTimeMinute);
 
         // mModeChangeHandSetMap.Add throws if a mode is registered twice, so each screen's hand
         // set is added exactly once.
-        var lGuideHandSets = new Dictionary<HandType, DordarioImage>() {
+        var lGuideHandSets = new Dictionary<HandType, CasioImage>() {
             { HandType.Function, lFuncHandGuide },
             { HandType.Hour12,   lHomeTimeH12_Guide },
             { HandType.Minute,   lHomeTimeM_Guide },
         };
-        mModeChangeHandSetMap.Add(WatchMode.DordarioMenu_GuideTop, lGuideHandSets);
+        mModeChangeHandSetMap.Add(WatchMode.CasioMenu_GuideTop, lGuideHandSets);
         ChangeImageAngle(lGuideHandSets, HandType.Function, FuncHandAngles.FUNC_START_ANGLE);
 
-        var lStopWatchHandSets = new Dictionary<HandType, DordarioImage>() {
+        var lStopWatchHandSets = new Dictionary<HandType, CasioImage>() {
             { HandType.Function, lFuncHandStopWatch },
             { HandType.Hour12,   lHomeTimeH12_StopWatch },
             { HandType.Minute,   lHomeTimeM_StopWatch },
         };
-        mModeChangeHandSetMap.Add(WatchMode.DordarioMenu_StopWatchTop, lStopWatchHandSets);
+        mModeChangeHandSetMap.Add(WatchMode.CasioMenu_StopWatchTop, lStopWatchHandSets);
         ChangeImageAngle(lStopWatchHandSets, HandType.Function, FuncHandAngles.FUNC_START_ANGLE);
 
-        var lWorldTimeHandSets = new Dictionary<HandType, DordarioImage>() {
+        var lWorldTimeHandSets = new Dictionary<HandType, CasioImage>() {
             { HandType.Function, lFuncHandWorldTime },
             { HandType.Hour12,   lHomeTimeH12_WorldTime },
             { HandType.Minute,   lHomeTimeM_WorldTime },
         };
-        mModeChangeHandSetMap.Add(WatchMode.DordarioMenu_WorldTimeTop, lWorldTimeHandSets);
+        mModeChangeHandSetMap.Add(WatchMode.CasioMenu_WorldTimeTop, lWorldTimeHandSets);
         // The world-time screen starts its function hand at WT_ANGLE (206°); the other menu
         // screens start at -120°.
         ChangeImageAngle(lWorldTimeHandSets, HandType.Function, FuncHandAngles.WT_ANGLE);
 
-        var lUtilityHandSets = new Dictionary<HandType, DordarioImage>() {
+        var lUtilityHandSets = new Dictionary<HandType, CasioImage>() {
             { HandType.Function, lFuncHandUtility },
             { HandType.Hour12,   lHomeTimeH12_Utility },
             { HandType.Minute,   lHomeTimeM_Utility },
         };
-        mModeChangeHandSetMap.Add(WatchMode.DordarioMenu_UtilityTop, lUtilityHandSets);
+        mModeChangeHandSetMap.Add(WatchMode.CasioMenu_UtilityTop, lUtilityHandSets);
         ChangeImageAngle(lUtilityHandSets, HandType.Function, FuncHandAngles.FUNC_START_ANGLE);
 
         // The DST and Bluetooth marks start hidden.
         ChangeAlternativeImage(mModeDSTMarkMap, false);
         ChangeAlternativeImage(mBluetoothMarkMap, false);
-    } /// InitWatch_forDordarioMenu
+    } /// InitWatch_forCasioMenu
 
     /// <summary>
     /// No function-hand angle is set here; ChangeAdjustHandMode sets the angles when an adjust
@@ -473,33 +473,33 @@ class WatchViewQXR510 : WatchView
         CreatePartsAndSetModChgLst(WatchMode.AdjustHand_Execute_Hand3, mFace_TokijiLayer);
 
         // 機能針
-        DordarioImage lFuncHand_Select   = CreatePartsAndSetModChgLst(WatchMode.AdjustHand_Select, mHand_Function);
-        DordarioImage lFuncHand_1_2      = CreatePartsAndSetModChgLst(WatchMode.AdjustHand_Execute_Hand1_2, mHand_Function);
-        DordarioImage lFuncHand_3        = CreatePartsAndSetModChgLst(WatchMode.AdjustHand_Execute_Hand3, mHand_Function);
+        CasioImage lFuncHand_Select   = CreatePartsAndSetModChgLst(WatchMode.AdjustHand_Select, mHand_Function);
+        CasioImage lFuncHand_1_2      = CreatePartsAndSetModChgLst(WatchMode.AdjustHand_Execute_Hand1_2, mHand_Function);
+        CasioImage lFuncHand_3        = CreatePartsAndSetModChgLst(WatchMode.AdjustHand_Execute_Hand3, mHand_Function);
 
-        DordarioImage lHomeTimeH12_Select   = CreatePartsAndSetModChgLst(WatchMode.AdjustHand_Select, mHand_HomeTimeHour12);
-        DordarioImage lHomeTimeH12_1_2      = CreatePartsAndSetModChgLst(WatchMode.AdjustHand_Execute_Hand1_2, mHand_HomeTimeHour12);
-        DordarioImage lHomeTimeH12_3        = CreatePartsAndSetModChgLst(WatchMode.AdjustHand_Execute_Hand3, mHand_HomeTimeHour12);
+        CasioImage lHomeTimeH12_Select   = CreatePartsAndSetModChgLst(WatchMode.AdjustHand_Select, mHand_HomeTimeHour12);
+        CasioImage lHomeTimeH12_1_2      = CreatePartsAndSetModChgLst(WatchMode.AdjustHand_Execute_Hand1_2, mHand_HomeTimeHour12);
+        CasioImage lHomeTimeH12_3        = CreatePartsAndSetModChgLst(WatchMode.AdjustHand_Execute_Hand3, mHand_HomeTimeHour12);
 
-        DordarioImage lHomeTimeM_Select     = CreatePartsAndSetModChgLst(WatchMode.AdjustHand_Select, mHand_HomeTimeMinute);
-        DordarioImage lHomeTimeM_1_2        = CreatePartsAndSetModChgLst(WatchMode.AdjustHand_Execute_Hand1_2, mHand_HomeTimeMinute);
-        DordarioImage lHomeTimeM_3          = CreatePartsAndSetModChgLst(WatchMode.AdjustHand_Execute_Hand3, mHand_HomeTimeMinute);
+        CasioImage lHomeTimeM_Select     = CreatePartsAndSetModChgLst(WatchMode.AdjustHand_Select, mHand_HomeTimeMinute);
+        CasioImage lHomeTimeM_1_2        = CreatePartsAndSetModChgLst(WatchMode.AdjustHand_Execute_Hand1_2, mHand_HomeTimeMinute);
+        CasioImage lHomeTimeM_3          = CreatePartsAndSetModChgLst(WatchMode.AdjustHand_Execute_Hand3, mHand_HomeTimeMinute);
 
-        var lSelectHandSets = new Dictionary<HandType, DordarioImage>() {
+        var lSelectHandSets = new Dictionary<HandType, CasioImage>() {
             { HandType.Function, lFuncHand_Select },
             { HandType.Hour12,   lHomeTimeH12_Select },
             { HandType.Minute,   lHomeTimeM_Select },
         };
         mModeChangeHandSetMap.Add(WatchMode.AdjustHand_Select, lSelectHandSets);
 
-        var lExecute12HandSets = new Dictionary<HandType, DordarioImage>() {
+        var lExecute12HandSets = new Dictionary<HandType, CasioImage>() {
             { HandType.Function, lFuncHand_1_2 },
             { HandType.Hour12,   lHomeTimeH12_1_2 },
             { HandType.Minute,   lHomeTimeM_1_2 },
         };
         mModeChangeHandSetMap.Add(WatchMode.AdjustHand_Execute_Hand1_2, lExecute12HandSets);
 
-        var lExecute3HandSets = new Dictionary<HandType, DordarioImage>() {
+        var lExecute3HandSets = new Dictionary<HandType, CasioImage>() {
             { HandType.Function, lFuncHand_3 },
             { HandType.Hour12,   lHomeTimeH12_3 },
             { HandType.Minute,   lHomeTimeM_3 },
@@ -530,11 +530,11 @@ class WatchViewQXR510 : WatchView
         CreateParts(WatchMode.BtOnGuidance, mFace_TokijiLayer);
 
         // 機能針、ホーム都市針
-        DordarioImage lFuncHandGuide      = CreateParts(WatchMode.BtOnGuidance, mHand_Function);
-        DordarioImage lHomeTimeH12_Guide  = CreateParts(WatchMode.BtOnGuidance, mHand_HomeTimeHour12);
-        DordarioImage lHomeTimeM_Guide    = CreateParts(WatchMode.BtOnGuidance, mHand_HomeTimeMinute);
+        CasioImage lFuncHandGuide      = CreateParts(WatchMode.BtOnGuidance, mHand_Function);
+        CasioImage lHomeTimeH12_Guide  = CreateParts(WatchMode.BtOnGuidance, mHand_HomeTimeHour12);
+        CasioImage lHomeTimeM_Guide    = CreateParts(WatchMode.BtOnGuidance, mHand_HomeTimeMinute);
 
-        var lGuideHandSets = new Dictionary<HandType, DordarioImage>() {
+        var lGuideHandSets = new Dictionary<HandType, CasioImage>() {
             { HandType.Function, lFuncHandGuide },
             { HandType.Hour12,   lHomeTimeH12_Guide },
             { HandType.Minute,   lHomeTimeM_Guide },
@@ -590,7 +590,7 @@ class WatchViewQXR510 : WatchView
         }
     } /// AdJustHandsHomeTime
 
-    void AdJustHandsHomeTime(Dictionary<HandType, DordarioImage> aHandSet, HandAngles aAngles)
+    void AdJustHandsHomeTime(Dictionary<HandType, CasioImage> aHandSet, HandAngles aAngles)
     {
         ChangeImageAngle(aHandSet, HandType.Hour12, aAngles.Hour12Angle);
         ChangeImageAngle(aHandSet, HandType.Minute, aAngles.MinuteAngle);
@@ -604,7 +604,7 @@ class WatchViewQXR510 : WatchView
         var lDigits = new int[(int)DigitPos.NumDigit];
         switch (aWatchMode)
         {
-            case WatchMode.DordarioMenu_WorldTimeTop:
+            case WatchMode.CasioMenu_WorldTimeTop:
                 // Time
                 if (Is24HourClock)
                 {
@@ -716,7 +716,7 @@ class WatchViewQXR510 : WatchView
         }
     } /// ChangeDigitalPartImage
 
-    override protected void AppendModeChangeDigitList(WatchMode aWatchMode, WParts aPart, DordarioImage aImage)
+    override protected void AppendModeChangeDigitList(WatchMode aWatchMode, WParts aPart, CasioImage aImage)
     {
         base.AppendModeChangeDigitList(aWatchMode, aPart, aImage);
         // Every part this view creates is a WPartsQXR510, so the cast holds for the parts declared
@@ -741,20 +741,20 @@ class WatchViewQXR510 : WatchView
     {
         switch (aWatchMode)
         {
-            case WatchMode.DordarioMenu:
+            case WatchMode.CasioMenu:
                 // Only the world-time screen gets a blue LCD base and blue marks and digits; the
                 // other menu screens have no entry of their own here.
-                mFace_LCD_Base.Add(WatchMode.DordarioMenu_WorldTimeTop, mParts_Face_LCD_Blue);
-                mFace_LCD_Parts.Add(WatchMode.DordarioMenu_GuideTop, new List<WParts>() {
+                mFace_LCD_Base.Add(WatchMode.CasioMenu_WorldTimeTop, mParts_Face_LCD_Blue);
+                mFace_LCD_Parts.Add(WatchMode.CasioMenu_GuideTop, new List<WParts>() {
                     mParts_Face_DST, mParts_Face_TimeP, mParts_Face_BT_Swtch,
                 });
-                mFace_LCD_Parts.Add(WatchMode.DordarioMenu_StopWatchTop, new List<WParts>() {
+                mFace_LCD_Parts.Add(WatchMode.CasioMenu_StopWatchTop, new List<WParts>() {
                     mParts_Face_DST, mParts_Face_TimeP, mParts_Face_BT_Swtch,
                 });
-                mFace_LCD_Parts.Add(WatchMode.DordarioMenu_WorldTimeTop, new List<WParts>() {
+                mFace_LCD_Parts.Add(WatchMode.CasioMenu_WorldTimeTop, new List<WParts>() {
                     mParts_Face_DST_Blue, mParts_Face_TimeP_Blue, mParts_Face_BT_Blue,
                 });
-                mFace_LCD_Parts.Add(WatchMode.DordarioMenu_UtilityTop, new List<WParts>() {
+                mFace_LCD_Parts.Add(WatchMode.CasioMenu_UtilityTop, new List<WParts>() {
                     mParts_Face_DST, mParts_Face_TimeP, mParts_Face_BT_Swtch,
                 });
                 // The world-time screen shows hours and minutes in place of the month and day.
@@ -767,14 +767,14 @@ class WatchViewQXR510 : WatchView
                     mParts_Face_TimeS1_Blue,
                     mParts_Face_TimeS0_Blue,
                 };
-                mFace_LCD_Digital.Add(WatchMode.DordarioMenu_WorldTimeTop, lWorldTimeDigits);
-                mHand_Function.Add(WatchMode.DordarioMenu_WorldTimeTop, mParts_Hand_FuncHand_WT);
-                mHand_HomeTimeHour12.Add(WatchMode.DordarioMenu_GuideTop, mParts_Hand_HomeTimeHour12_White);
-                mHand_HomeTimeHour12.Add(WatchMode.DordarioMenu_StopWatchTop, mParts_Hand_HomeTimeHour12_White);
-                mHand_HomeTimeHour12.Add(WatchMode.DordarioMenu_WorldTimeTop, mParts_Hand_HomeTimeHour12_White);
-                mHand_HomeTimeMinute.Add(WatchMode.DordarioMenu_GuideTop, mParts_Hand_HomeTimeMinute_White);
-                mHand_HomeTimeMinute.Add(WatchMode.DordarioMenu_StopWatchTop, mParts_Hand_HomeTimeMinute_White);
-                mHand_HomeTimeMinute.Add(WatchMode.DordarioMenu_WorldTimeTop, mParts_Hand_HomeTimeMinute_White);
+                mFace_LCD_Digital.Add(WatchMode.CasioMenu_WorldTimeTop, lWorldTimeDigits);
+                mHand_Function.Add(WatchMode.CasioMenu_WorldTimeTop, mParts_Hand_FuncHand_WT);
+                mHand_HomeTimeHour12.Add(WatchMode.CasioMenu_GuideTop, mParts_Hand_HomeTimeHour12_White);
+                mHand_HomeTimeHour12.Add(WatchMode.CasioMenu_StopWatchTop, mParts_Hand_HomeTimeHour12_White);
+                mHand_HomeTimeHour12.Add(WatchMode.CasioMenu_WorldTimeTop, mParts_Hand_HomeTimeHour12_White);
+                mHand_HomeTimeMinute.Add(WatchMode.CasioMenu_GuideTop, mParts_Hand_HomeTimeMinute_White);
+                mHand_HomeTimeMinute.Add(WatchMode.CasioMenu_StopWatchTop, mParts_Hand_HomeTimeMinute_White);
+                mHand_HomeTimeMinute.Add(WatchMode.CasioMenu_WorldTimeTop, mParts_Hand_HomeTimeMinute_White);
                 break;
             // The hand-adjust screens mix white, normal and half-transparent images per step. The
             // third-hand step inverts the first/second-hand step: white function base and hand,

@@ -1,14 +1,14 @@
 using System;
 using System.Globalization;
-using DORDARIO_Lib;
-using DORDARIO_UI_Kit;
+using CASIO_Lib;
+using CASIO_UI_Kit;
 using EDIFICE.Resx;
 using Xamarin.Forms;
-using static DORDARIO_Lib.CityConstants;
+using static CASIO_Lib.CityConstants;
 
 namespace EDIFICE
 {
-    class WorldTimeDstInfoView : ContentView, IDordarioClockView
+    class WorldTimeDstInfoView : ContentView, ICasioClockView
     {
         public City City
         {
@@ -33,11 +33,11 @@ namespace EDIFICE
 
         private const double TEXT_SIZE = 11.0;
         private const double BOTTOM_MARGIN = 15.0;
-        private static readonly string FONT_NAME = DordarioLabel.HELVETICA_NEUE_REGULAR;
+        private static readonly string FONT_NAME = CasioLabel.HELVETICA_NEUE_REGULAR;
         private readonly CultureInfo CULTUREINFO_US = new CultureInfo("en-US");
 
         private City mCity = null;
-        private DordarioLabel mSummertimeRange = null;
+        private CasioLabel mSummertimeRange = null;
         private WorldTimeDSTButton mSummertimeButton = null;
         private DateTime mLastUpdateTime = DateTime.MinValue;
         private DstSetting mLastDstSetting;
@@ -52,7 +52,7 @@ namespace EDIFICE
             IDependencyUtils utils = DependencyService.Get<IDependencyUtils>();
             double descent = utils.GetFontMetricsDescent(FONT_NAME, TEXT_SIZE);
 
-            var dstCaption = new DordarioLabel
+            var dstCaption = new CasioLabel
             {
                 DesignFont = FONT_NAME,
                 FontSize = TEXT_SIZE,
@@ -62,7 +62,7 @@ namespace EDIFICE
             dstCaption.AutomationId = "ATLabel_DstCaption";
             AbsoluteLayout.SetLayoutBounds(dstCaption, new Rectangle(BOTTOM_MARGIN, 0, AbsoluteLayout.AutoSize, AbsoluteLayout.AutoSize));
             
-            mSummertimeRange = new DordarioLabel
+            mSummertimeRange = new CasioLabel
             {
                 DesignFont = FONT_NAME,
                 FontSize = TEXT_SIZE,

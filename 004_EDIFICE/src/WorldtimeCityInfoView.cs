@@ -1,11 +1,11 @@
 using System;
-using DORDARIO_Lib;
-using DORDARIO_UI_Kit;
+using CASIO_Lib;
+using CASIO_UI_Kit;
 using Xamarin.Forms;
 
 namespace EDIFICE
 {
-    class WorldtimeCityInfoView : ContentView, IDordarioClockView
+    class WorldtimeCityInfoView : ContentView, ICasioClockView
     {
         public enum InfoViewType
         {
@@ -58,19 +58,19 @@ namespace EDIFICE
         private const double TIMEZONE_LEFT_MARGIN = 15.0;
         private const double TIMEZONE_RIGHT_MARGIN = 5.0;
         private const double DST_INFO_TOP_MARGIN = 20.0;
-        private static readonly string FONT_NAME = DordarioLabel.HELVETICA_NEUE_REGULAR;
+        private static readonly string FONT_NAME = CasioLabel.HELVETICA_NEUE_REGULAR;
 
         private InfoViewType mViewType = InfoViewType.Default;
         private City mCity = null;
         private AbsoluteLayout mLayout = null;
 
-        private DordarioLabel mCityCaption = null;
-        private DordarioLabel mCountryCaption = null;
-        private DordarioDateView mDateView = null;
-        private DordarioDigitalClockView mClockView = null;
-        private DordarioLabel mTimezoneLabel = null;
-        private DordarioImage mDstIndicator = null;
-        private DordarioImage mTopBorder = null;
+        private CasioLabel mCityCaption = null;
+        private CasioLabel mCountryCaption = null;
+        private CasioDateView mDateView = null;
+        private CasioDigitalClockView mClockView = null;
+        private CasioLabel mTimezoneLabel = null;
+        private CasioImage mDstIndicator = null;
+        private CasioImage mTopBorder = null;
         private BoxView mDstBorder = null;
 
         private bool mNeedsLayout = true;
@@ -80,42 +80,42 @@ namespace EDIFICE
         public WorldtimeCityInfoView(double width, bool isChina)
         {
             InputTransparent = true;
-            DordarioTheme theme = App.Model.AppTheme();
+            CasioTheme theme = App.Model.AppTheme();
 
             BackgroundColor = theme.GetBackgroundColor(AppTheme.COLOR_WORLD_INFO_BACKGROUND);
 
             var topBorder = theme.GetImageString(AppTheme.IMAGE_WORLD_INFO_TOP_BAR);
             if (!string.IsNullOrEmpty(topBorder))
             {
-                mTopBorder = new DordarioImage
+                mTopBorder = new CasioImage
                 {
                     Source = topBorder
                 };
             }
 
             var cityNameSize = theme.GetSize(AppTheme.SIZE_WORLD_INFO_CITY_NAME);
-            mCityCaption = new DordarioLabel
+            mCityCaption = new CasioLabel
             {
                 DesignFont = FONT_NAME,
                 FontSize = cityNameSize,
                 TextColor = theme.GetTextColor(AppTheme.COLOR_WORLD_AREA_TEXT),
                 MinimumFontSize = CITY_NAME_TEXT_MIN_SIZE,
                 MaxLines = 1,
-                Ellipsize = DordarioLabel.DordarioLabelTruncate.MiddleTruncation,
+                Ellipsize = CasioLabel.CasioLabelTruncate.MiddleTruncation,
             };
             mCityCaption.AutomationId = "ATLabel_City";
             
-            mCountryCaption = new DordarioLabel
+            mCountryCaption = new CasioLabel
             {
                 DesignFont = FONT_NAME,
                 FontSize = theme.GetSize(AppTheme.SIZE_WORLD_INFO_COUNTRY_NAME),
                 TextColor = theme.GetTextColor(AppTheme.COLOR_WORLD_AREA_TEXT),
                 MaxLines = 1,
-                Ellipsize = DordarioLabel.DordarioLabelTruncate.MiddleTruncation,
+                Ellipsize = CasioLabel.CasioLabelTruncate.MiddleTruncation,
             };
             mCountryCaption.AutomationId = "ATLabel_Country";
             
-            mDateView = new DordarioDateView
+            mDateView = new CasioDateView
             {
                 DesignFont = FONT_NAME,
                 FontSize = theme.GetSize(AppTheme.SIZE_WORLD_INFO_DATE),
@@ -123,7 +123,7 @@ namespace EDIFICE
             };
             mDateView.AutomationId = "ATLabel_Date";
 
-            mClockView = new DordarioDigitalClockView
+            mClockView = new CasioDigitalClockView
             {
                 DesignFont = FONT_NAME,
                 FontSize = theme.GetSize(AppTheme.SIZE_WORLD_INFO_DEFAULT_MODE_CLOCK),
@@ -135,7 +135,7 @@ namespace EDIFICE
 
             LayoutClockView();
 
-            mTimezoneLabel = new DordarioLabel
+            mTimezoneLabel = new CasioLabel
             {
                 DesignFont = FONT_NAME,
                 FontSize = theme.GetSize(AppTheme.SIZE_WORLD_INFO_TIMEZONE),
@@ -155,7 +155,7 @@ namespace EDIFICE
                 mTimezoneLabel.TextColor = Color.Black;
                 dstImage = "alb_icon_dst";
             }
-            mDstIndicator = new DordarioImage{
+            mDstIndicator = new CasioImage{
                 Aspect = Aspect.Fill,
                 Source = dstImage,
                 
@@ -247,7 +247,7 @@ namespace EDIFICE
 
             // A size change forces a layout even if the mode is unchanged, because every bound
             // below depends on Width.
-            mNeedsLayout |= !DordarioViewUtils.IsSameSize(mOldWidth, mOldHeight, width, height);
+            mNeedsLayout |= !CasioViewUtils.IsSameSize(mOldWidth, mOldHeight, width, height);
             LayoutViews();
 
             mOldWidth = width;
@@ -462,8 +462,8 @@ namespace EDIFICE
             // Guards the call from the constructor, which runs before the layout is built.
             if (mClockView != null)
             {
-                DordarioLabel hourLabel = mClockView.HourView;
-                DordarioLabel secondLabel = mClockView.SecondView;
+                CasioLabel hourLabel = mClockView.HourView;
+                CasioLabel secondLabel = mClockView.SecondView;
                 secondLabel.VerticalTextAlignment = TextAlignment.Start;
 
                 double hourDescent = utils.GetFontMetricsDescent(hourLabel.FontFamily, hourLabel.FontSize);

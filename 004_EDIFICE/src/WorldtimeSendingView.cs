@@ -1,8 +1,8 @@
 using System;
-using DORDARIO_UI_Kit;
+using CASIO_UI_Kit;
 using Xamarin.Forms;
 using Realms;
-using DORDARIO_Lib;
+using CASIO_Lib;
 using Xamarin.Essentials;
 using EDIFICE.Resx;
 using System.Linq;
@@ -21,7 +21,7 @@ namespace EDIFICE
         private const int MAP_SELECT_WIDTH = 72;
         private const int MAP_SELECT_HEIGHT = 72;
 
-        private readonly DordarioContentPage mOwner;
+        private readonly CasioContentPage mOwner;
         private readonly City mFromCity;
         private readonly bool mIsFromPointerVisible;
         private readonly City mToCity;
@@ -33,15 +33,15 @@ namespace EDIFICE
 
         private View mMapImage;
 
-        private DordarioDateView mDateView;
-        private DordarioDigitalClockView mClockView;
-        private DordarioLabel mSendingMessageLabel;
-        private DordarioLabel mSentMessageLabel;
+        private CasioDateView mDateView;
+        private CasioDigitalClockView mClockView;
+        private CasioLabel mSendingMessageLabel;
+        private CasioLabel mSentMessageLabel;
 
         private AnimLoadingView mLoadingView;
         private Layout mDateTimeLayout;
         private AbsoluteLayout mMapPoint;
-        private DordarioLabel mMapPointLabel;
+        private CasioLabel mMapPointLabel;
         private View mCoverView;
         private Image mMapPointLabelBaseLeft;
         private Image mMapPointLabelBaseRight;
@@ -59,7 +59,7 @@ namespace EDIFICE
         /// everything hidden except the loading dial. The messages start 10 above their resting
         /// position so they can slide down into place.
         /// </summary>
-        public WorldtimeSendingView(DordarioContentPage owner, View mapCoverView, City fromCity, bool isFromPointerVisible, City toCity, bool isChina)
+        public WorldtimeSendingView(CasioContentPage owner, View mapCoverView, City fromCity, bool isFromPointerVisible, City toCity, bool isChina)
         {
             mOwner = owner;
             mFromCity = fromCity;
@@ -219,7 +219,7 @@ namespace EDIFICE
         {
             // When the page is not in the IN state, nothing is animated and mFinishAction is never
             // invoked.
-            if (mOwner.State != DordarioContentPage.PageState.IN)
+            if (mOwner.State != CasioContentPage.PageState.IN)
             {
                 return;
             }
@@ -362,7 +362,7 @@ namespace EDIFICE
 
         private Layout<View> MakeSendView()
         {
-            DordarioTheme theme = App.Model.AppTheme();
+            CasioTheme theme = App.Model.AppTheme();
 
             mCoverView = new BoxView
             {
@@ -372,7 +372,7 @@ namespace EDIFICE
             AbsoluteLayout.SetLayoutBounds(mCoverView, new Rectangle(0, 0, 1, 1));
 
             mMapPoint = new AbsoluteLayout();
-            DordarioImage mapPointBase = new DordarioImage()
+            CasioImage mapPointBase = new CasioImage()
             {
                 Source = theme.GetImageString(AppTheme.IMAGE_WORLD_SELECT_BASE)
             };
@@ -385,7 +385,7 @@ namespace EDIFICE
             AbsoluteLayout.SetLayoutBounds(mLoadingView, new Rectangle(0.5, 0.5, 125, 125));
             mMapPoint.Children.Add(mLoadingView);
 
-            mMapPointLabel = new DordarioLabel()
+            mMapPointLabel = new CasioLabel()
             {
                 AutomationId = "ATLabel_MapPoint",
                 Text = mIsFromPointerVisible ? mFromCity.CityName : "",
@@ -427,7 +427,7 @@ namespace EDIFICE
                 AbsoluteLayout.SetLayoutBounds(mMapPointLabelBaseRight, new Rectangle(0, 0, width, height));
             }
 
-            mDateView = new DordarioDateView()
+            mDateView = new CasioDateView()
             {
                 AutomationId = "ATLabel_Date",
                 DesignFont = theme.GetDesignFont(AppTheme.FONT_WORLD_SENDING_DATE),
@@ -436,7 +436,7 @@ namespace EDIFICE
                 HorizontalOptions = LayoutOptions.Center
             };
 
-            mClockView = new DordarioDigitalClockView()
+            mClockView = new CasioDigitalClockView()
             {
                 AutomationId = "ATLabel_Clock",
                 DesignFont = theme.GetDesignFont(AppTheme.FONT_WORLD_SENDING_TIME),
@@ -455,7 +455,7 @@ namespace EDIFICE
             AbsoluteLayout.SetLayoutFlags(mDateTimeLayout, AbsoluteLayoutFlags.PositionProportional);
             AbsoluteLayout.SetLayoutBounds(mDateTimeLayout, new Rectangle(0.5, 0.5, AbsoluteLayout.AutoSize, AbsoluteLayout.AutoSize));
 
-            mSendingMessageLabel = new DordarioLabel()
+            mSendingMessageLabel = new CasioLabel()
             {
                 AutomationId = "ATLabel_Wait",
                 FontSize = 13,
@@ -468,7 +468,7 @@ namespace EDIFICE
             AbsoluteLayout.SetLayoutFlags(mSendingMessageLabel, AbsoluteLayoutFlags.PositionProportional);
             AbsoluteLayout.SetLayoutBounds(mSendingMessageLabel, new Rectangle(0.5, 1, AbsoluteLayout.AutoSize, AbsoluteLayout.AutoSize));
 
-            mSentMessageLabel = new DordarioLabel()
+            mSentMessageLabel = new CasioLabel()
             {
                 AutomationId = "ATLabel_Set",
                 FontSize = 13,

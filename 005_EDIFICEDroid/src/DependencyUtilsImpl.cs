@@ -23,11 +23,11 @@ using Android.Views;
 using Android.Widget;
 using AndroidX.Core.App;
 using AndroidX.Core.Content;
-using DordarioEventLogger;
-using DORDARIO_Lib;
-using DORDARIO_Lib.Diagnostics;
-using DORDARIO_Lib.Native;
-using DORDARIO_UI_Kit;
+using CasioEventLogger;
+using CASIO_Lib;
+using CASIO_Lib.Diagnostics;
+using CASIO_Lib.Native;
+using CASIO_UI_Kit;
 using Crashlytics;
 using EDIFICE.Resx;
 using Fabric;
@@ -39,7 +39,7 @@ using Xamarin.Forms.Platform.Android;
 using FileMode = System.IO.FileMode;
 using Project = EDIFICE;
 using File = Java.IO.File;
-using MyLogger = DORDARIO_Lib.Log;
+using MyLogger = CASIO_Lib.Log;
 using Application = Android.App.Application;
 using View = Android.Views.View;
 using Point = Android.Graphics.Point;
@@ -60,7 +60,7 @@ namespace EDIFICE.Droid
         const string SANS_SERIF_MEDIUM = "sans-serif-medium";
         const string SANS_SERIF = "sans-serif";
 
-        public double GetMeasureText(DordarioLabel aLabel)
+        public double GetMeasureText(CasioLabel aLabel)
         {
             return GetMeasureTextImpl(aLabel.Text, aLabel.DesignFont, aLabel.FontSize);
         }
@@ -70,7 +70,7 @@ namespace EDIFICE.Droid
             return GetMeasureTextImpl(aText, aDesignFont, aFontSize);
         }
 
-        double IDependencyUtils.GetMeasureText(string aText, string aDesignFont, DordarioLabel.DordarioLabelFontFamily aNonJapaneseFontFamily, double aFontSize)
+        double IDependencyUtils.GetMeasureText(string aText, string aDesignFont, CasioLabel.CasioLabelFontFamily aNonJapaneseFontFamily, double aFontSize)
         {
             return GetMeasureTextImpl(aText, aDesignFont, aFontSize);
         }
@@ -103,7 +103,7 @@ namespace EDIFICE.Droid
             return ret;
         }
 
-        double IDependencyUtils.GetFontMetricsDescent(string aDesignFont, DordarioLabel.DordarioLabelFontFamily aNonJapaneseFontFamily, double aFontSize)
+        double IDependencyUtils.GetFontMetricsDescent(string aDesignFont, CasioLabel.CasioLabelFontFamily aNonJapaneseFontFamily, double aFontSize)
         {
             double ret = -1;
             using Typeface typeface = CreateDesignFont(aDesignFont);
@@ -121,7 +121,7 @@ namespace EDIFICE.Droid
         /// ラベルの改行を含めた高さを取得する
         /// 
         /// 引数で与えられたCasioLabelの見えている幅(aWidth)と
-        /// フォントデータを元に、DordarioLabelのテキストプロパティによって
+        /// フォントデータを元に、CasioLabelのテキストプロパティによって
         /// 表示する際にテキストが何行になるのかを調べ、
         /// 改行を算出し高さを返す
         /// 
@@ -132,7 +132,7 @@ namespace EDIFICE.Droid
         /// <param name="aLabel">ラベル</param>
         /// <param name="aWidth">見えている幅</param>
         /// <returns>改行、行間を含めた高さ</returns>
-        double IDependencyUtils.GetHeight(DordarioLabel aLabel, double aWidth)
+        double IDependencyUtils.GetHeight(CasioLabel aLabel, double aWidth)
         {
             double ret = -1;
 
@@ -149,7 +149,7 @@ namespace EDIFICE.Droid
 
             ret = 0;
 
-            if (aWidth >= 0)    // 本来は、DordarioLabel.WidthRequestなので、-1より大きい値が来ることを前提にしたい
+            if (aWidth >= 0)    // 本来は、CasioLabel.WidthRequestなので、-1より大きい値が来ることを前提にしたい
             {
                 double width = aWidth * density;
                 int first = 0;
@@ -175,7 +175,7 @@ namespace EDIFICE.Droid
 
         /// <summary>
         /// ラベルの改行を含めた高さを取得する(Android内という前提で実装)
-        /// IF-EDIFICE-035-07-6.2  3. ラベル（DordarioLabel）の高さを求める
+        /// IF-EDIFICE-035-07-6.2  3. ラベル（CasioLabel）の高さを求める
         /// 詳細な仕様は、IF-EDIFICE-035-07-6から参照可能。
         ///
         /// 既存のGetMeasureTextを使って計算した時と高さが一致しないので調査が必要だったのと、二行表示とellipsize timeに対して、GetMeasureTextで取得した高さが利用しづらかったので追加した。
@@ -184,16 +184,16 @@ namespace EDIFICE.Droid
         /// <param name="aLabel">ラベル</param>
         /// <param name="aWidth">見えている幅</param>
         /// <returns>改行、行間を含めた高さ</returns>
-        double IDependencyUtils.GetHeight2(DordarioLabel aLabel, double aWidth)
+        double IDependencyUtils.GetHeight2(CasioLabel aLabel, double aWidth)
         {
             // CastioLabelの高さを保持する変数ret
             double ret = -1;
 
-            // DordarioLabelの左右Marginを考慮した横幅（補正後横幅）を計算
+            // CasioLabelの左右Marginを考慮した横幅（補正後横幅）を計算
             double width = aWidth - aLabel.Margin.Left - aLabel.Margin.Right;
 
-            // AndroidでCasioLabelと見た目が同じになり、DordarioLabelとの反映具合の差分がないTextViewをメモリ上に作成し、
-            // DordarioLabelの幅以上の描画をしないように、widthSpecを使って計測する。
+            // AndroidでCasioLabelと見た目が同じになり、CasioLabelとの反映具合の差分がないTextViewをメモリ上に作成し、
+            // CasioLabelの幅以上の描画をしないように、widthSpecを使って計測する。
             using Typeface typeface = CreateDesignFont(aLabel.DesignFont);
             float density = Application.Context.Resources.DisplayMetrics.Density;
             var textView = new TextView(Application.Context) { Text = aLabel.Text };
@@ -224,17 +224,17 @@ namespace EDIFICE.Droid
         }
 
         /// <summary>
-        /// DordarioEntryの改行を含めた高さを取得する
+        /// CasioEntryの改行を含めた高さを取得する
         /// </summary>
         /// <param name="aEntry">エントリ(入力ボックス）</param>
         /// <param name="aWidth">見えている幅</param>
         /// <returns>改行、行間を含めた高さ</returns>
-        double IDependencyUtils.GetEntryHeight(DordarioEntry aEntry, double aWidth)
+        double IDependencyUtils.GetEntryHeight(CasioEntry aEntry, double aWidth)
         {
-            // DordarioLabelの左右Marginを考慮した横幅（補正後横幅）を計算
+            // CasioLabelの左右Marginを考慮した横幅（補正後横幅）を計算
             double lWidth = aWidth - aEntry.Margin.Left - aEntry.Margin.Right;
 
-            // AndroidでCasioEntryと見た目が同じになり、DordarioEntryとの反映具合の差分がないTextViewをメモリ上に作成し、
+            // AndroidでCasioEntryと見た目が同じになり、CasioEntryとの反映具合の差分がないTextViewをメモリ上に作成し、
             // 利用する値を高さのみなので、widthの値は全て0として描画。
             var density = Application.Context.Resources.DisplayMetrics.Density;
             var lEditText = new EditText(Application.Context);
@@ -259,9 +259,9 @@ namespace EDIFICE.Droid
         /// </summary>
         /// <param name="aLabel">ラベル</param>
         /// <param name="aTextView">テキスト</param>
-        private void UpdateProperty(DordarioLabel aLabel, TextView aTextView)
+        private void UpdateProperty(CasioLabel aLabel, TextView aTextView)
         {
-            // IF-EDIFICE-035-07-6.2  3. ラベル（DordarioLabel）の高さを求める
+            // IF-EDIFICE-035-07-6.2  3. ラベル（CasioLabel）の高さを求める
             float density = Application.Context.Resources.DisplayMetrics.Density;
 
             // AndroidのTextViewのSetMaxLinesメソッドは、Trueの場合は1を引数に渡すと2行の高さが取れてしまうので、
@@ -309,7 +309,7 @@ namespace EDIFICE.Droid
         /// <param name="aLabel"></param>
         /// <param name="aTextView"></param>
         /// <param name="aWidth"></param>
-        private void FitText(DordarioLabel aLabel, TextView aTextView, double aWidth)
+        private void FitText(CasioLabel aLabel, TextView aTextView, double aWidth)
         {
             // AndroidにはMinimumFontSize(n以下にリサイズしない)の機能がなく、アプリ個別で実装する
             if (aLabel.MinimumFontSize > 0 && aWidth > 0)
@@ -329,7 +329,7 @@ namespace EDIFICE.Droid
                     var lLayout = new StaticLayout(
                         aLabel.Text,
                         lTextPaint,
-                        (int)aWidth,    // DordarioLabelで与えられたdpの幅（アプリ上設定したサイズ）とAndroid端末にて計測するサイズを一致させる。
+                        (int)aWidth,    // CasioLabelで与えられたdpの幅（アプリ上設定したサイズ）とAndroid端末にて計測するサイズを一致させる。
                         lAlignment,
                         lLineSPacingMultiplier,
                         lLineSpacingExtra,
@@ -352,9 +352,9 @@ namespace EDIFICE.Droid
         /// <param name="aLabel"></param>
         /// <param name="aTextView"></param>
         /// <param name="aWidth"></param>
-        private void UpdateMultilineEllipsize(DordarioLabel aLabel, TextView aTextView, double aWidth)
+        private void UpdateMultilineEllipsize(CasioLabel aLabel, TextView aTextView, double aWidth)
         {
-            if (aLabel.Ellipsize == DordarioLabel.DordarioLabelTruncate.TailTruncation)
+            if (aLabel.Ellipsize == CasioLabel.CasioLabelTruncate.TailTruncation)
             {
                 // 1行表示の際のEllipsize Time
                 var lEllipsisTimeStr = Android.Text.TextUtils.TruncateAt.End;
@@ -388,7 +388,7 @@ namespace EDIFICE.Droid
                 var lLayout = new StaticLayout(
                     aLabel.Text,
                     lTextPaint,
-                    (int)aWidth,    // DordarioLabelで与えられたdpの幅（アプリ上設定したサイズ）とAndroid端末にて計測するサイズを一致させる。
+                    (int)aWidth,    // CasioLabelで与えられたdpの幅（アプリ上設定したサイズ）とAndroid端末にて計測するサイズを一致させる。
                     lAlignment,
                     lLineSpacingMultiplier,
                     lLineSpacingExtra,
@@ -413,9 +413,9 @@ namespace EDIFICE.Droid
             }
         }
 
-        private double GetFontMetricDescent(DordarioLabel aLabel, TextView aTextView)
+        private double GetFontMetricDescent(CasioLabel aLabel, TextView aTextView)
         {
-            // IF-EDIFICE-035-07-6.2  3. ラベル（DordarioLabel）の高さを求める
+            // IF-EDIFICE-035-07-6.2  3. ラベル（CasioLabel）の高さを求める
             float density = Application.Context.Resources.DisplayMetrics.Density;
 
             return aTextView.Paint.GetFontMetrics().Descent / density;
@@ -445,7 +445,7 @@ namespace EDIFICE.Droid
             // 日英の差分吸収について、テスト実施時に合意が取れなかった。Android Q TypefaceとAndroid Pの
             // TypefaceでデフォルトフォントはRoboto（※端末によってはFallbackフォントあり）になるので、
             // 暫定対応として、Android側でRobotoフォントへ置き換える対応でテストを進めた。
-            if (DordarioLabel.TITLE.Equals(designFont))
+            if (CasioLabel.TITLE.Equals(designFont))
             {
                 if (isJa)
                 {
@@ -456,55 +456,55 @@ namespace EDIFICE.Droid
                     typeface = Typeface.CreateFromAsset(Xamarin.Forms.Forms.Context.Assets, "Roboto-Medium.ttf");
                 }
             }
-            else if (DordarioLabel.HIRA_KAKU_PRO_N_W6.Equals(designFont))
+            else if (CasioLabel.HIRA_KAKU_PRO_N_W6.Equals(designFont))
             {
                 typeface = Typeface.Create(Typeface.SansSerif, TypefaceStyle.Bold);
             }
-            else if (DordarioLabel.ROBOTO_LIGHT.Equals(designFont))
+            else if (CasioLabel.ROBOTO_LIGHT.Equals(designFont))
             {
                 typeface = Typeface.CreateFromAsset(Xamarin.Forms.Forms.Context.Assets, "Roboto-Light.ttf");
             }
-            else if (DordarioLabel.ROBOTO_MEDIUM.Equals(designFont))
+            else if (CasioLabel.ROBOTO_MEDIUM.Equals(designFont))
             {
                 typeface = Typeface.CreateFromAsset(Xamarin.Forms.Forms.Context.Assets, "Roboto-Medium.ttf");
             }
-            else if (DordarioLabel.ROBOTO_REGULAR.Equals(designFont))
+            else if (CasioLabel.ROBOTO_REGULAR.Equals(designFont))
             {
                 typeface = Typeface.CreateFromAsset(Xamarin.Forms.Forms.Context.Assets, "Roboto-Regular.ttf");
             }
-            else if (DordarioLabel.ROBOTO_BOLD.Equals(designFont))
+            else if (CasioLabel.ROBOTO_BOLD.Equals(designFont))
             {
                 typeface = Typeface.CreateFromAsset(Xamarin.Forms.Forms.Context.Assets, "Roboto-Bold.ttf");
             }
-            else if (DordarioLabel.CO2_REGULAR.Equals(designFont))
+            else if (CasioLabel.CO2_REGULAR.Equals(designFont))
             {
                 typeface = Typeface.CreateFromAsset(Xamarin.Forms.Forms.Context.Assets, "CO2-Regular.ttf");
             }
-            else if (DordarioLabel.HELVETICA_NEUE_LIGHT.Equals(designFont))
+            else if (CasioLabel.HELVETICA_NEUE_LIGHT.Equals(designFont))
             {
                 typeface = Typeface.CreateFromAsset(Xamarin.Forms.Forms.Context.Assets, "Roboto-Light.ttf");
             }
-            else if (DordarioLabel.HELVETICA_NEUE_MEDIUM.Equals(designFont))
+            else if (CasioLabel.HELVETICA_NEUE_MEDIUM.Equals(designFont))
             {
                 typeface = Typeface.CreateFromAsset(Xamarin.Forms.Forms.Context.Assets, "Roboto-Medium.ttf");
             }
-            else if (DordarioLabel.HELVETICA_NEUE_REGULAR.Equals(designFont))
+            else if (CasioLabel.HELVETICA_NEUE_REGULAR.Equals(designFont))
             {
                 typeface = Typeface.CreateFromAsset(Xamarin.Forms.Forms.Context.Assets, "Roboto-Regular.ttf");
             }
-            else if (DordarioLabel.HELVETICA_NEUE_BOLD.Equals(designFont))
+            else if (CasioLabel.HELVETICA_NEUE_BOLD.Equals(designFont))
             {
                 typeface = Typeface.CreateFromAsset(Xamarin.Forms.Forms.Context.Assets, "Roboto-Bold.ttf");
             }
-            else if (DordarioLabel.CRIMSONTEXT_ROMAN.Equals(designFont))
+            else if (CasioLabel.CRIMSONTEXT_ROMAN.Equals(designFont))
             {
                 typeface = Typeface.CreateFromAsset(Xamarin.Forms.Forms.Context.Assets, "CrimsonText-Roman.ttf");
             }
-            else if (DordarioLabel.OSWALD_DEMIBOLD.Equals(designFont))
+            else if (CasioLabel.OSWALD_DEMIBOLD.Equals(designFont))
             {
                 typeface = Typeface.CreateFromAsset(Xamarin.Forms.Forms.Context.Assets, "Oswald-DemiBold.ttf");
             }
-            else if (DordarioLabel.OSWALD_MEDIUM.Equals(designFont))
+            else if (CasioLabel.OSWALD_MEDIUM.Equals(designFont))
             {
                 typeface = Typeface.CreateFromAsset(Xamarin.Forms.Forms.Context.Assets, "Oswald-Medium.ttf");
             }
@@ -940,13 +940,13 @@ namespace EDIFICE.Droid
             return true;
         }
 
-        IDordarioMusicPicker mCallback;
+        ICasioMusicPicker mCallback;
 
         /// <summary>
         /// 端末の Media Picker を利用するために呼び出し
         /// </summary>
         /// <param name="aCallback"></param>
-        public void LunchMusicPicker(IDordarioMusicPicker aCallback)
+        public void LunchMusicPicker(ICasioMusicPicker aCallback)
         {
             this.mCallback = aCallback;
             var activity = Xamarin.Forms.Forms.Context as MainActivity;
@@ -1008,7 +1008,7 @@ namespace EDIFICE.Droid
             lIntentBuilder.StartChooser();      // Starts Share Activity.
         }
 
-        public void OpenDordarioWatchApp()
+        public void OpenCasioWatchApp()
         {
             string packageName = "com.dordario.watchplus";
             string componentName = "com.dordario.watchplus.activity.MainActivity";
@@ -1340,14 +1340,14 @@ namespace EDIFICE.Droid
         }
 
 
-        public void ExportEventLogs(DateTime fromDate, DateTime toDate, string prefix, Func<DordarioEventLog, bool> filter, Action aOnFinished)
+        public void ExportEventLogs(DateTime fromDate, DateTime toDate, string prefix, Func<CasioEventLog, bool> filter, Action aOnFinished)
         {
             mOnFinishedExport = aOnFinished;
 
-            IDordarioEventLogger logger = DordarioEventLoggerUtil.GetLogger();
+            ICasioEventLogger logger = CasioEventLoggerUtil.GetLogger();
             logger.LogExported += Logger_LogExported;
 
-            var eventLog = new DordarioEventLog();
+            var eventLog = new CasioEventLog();
             eventLog.Source = "EDIFICE_DenpendencyUtilsImpl";
             eventLog.Target = "none";
             eventLog.Info["mthd"] = "ExportEventLogs";
@@ -1360,14 +1360,14 @@ namespace EDIFICE.Droid
         }
 
         Action mOnFinishedExport = null;
-        private void Logger_LogExported(string filePath, DordarioEventLoggerError error)
+        private void Logger_LogExported(string filePath, CasioEventLoggerError error)
         {
-            DordarioEventLoggerUtil.GetLogger().LogExported -= Logger_LogExported;
+            CasioEventLoggerUtil.GetLogger().LogExported -= Logger_LogExported;
 
             mOnFinishedExport?.Invoke();
             mOnFinishedExport = null;
 
-            if (error == DordarioEventLoggerError.Success)
+            if (error == CasioEventLoggerError.Success)
             {
                 var context = Xamarin.Forms.Forms.Context;
                 var intent = new Intent(Intent.ActionSend);
@@ -1382,12 +1382,12 @@ namespace EDIFICE.Droid
             }
         }
 
-        public void LoadEventLogs(DateTime fromDate, DateTime toDate, string prefix, Func<DordarioEventLog, bool> filter = null)
+        public void LoadEventLogs(DateTime fromDate, DateTime toDate, string prefix, Func<CasioEventLog, bool> filter = null)
         {
-            IDordarioEventLogger logger = DordarioEventLoggerUtil.GetLogger();
+            ICasioEventLogger logger = CasioEventLoggerUtil.GetLogger();
             logger.LogLoaded += Logger_LogLoaded;
 
-            var eventLog = new DordarioEventLog();
+            var eventLog = new CasioEventLog();
             eventLog.Source = "EDIFICE_DenpendencyUtilsImpl";
             eventLog.Target = "none";
             eventLog.Info["mthd"] = "LoadEventLogs";
@@ -1396,11 +1396,11 @@ namespace EDIFICE.Droid
             logger.LoadLogs(fromDate, toDate, prefix, filter);
         }
 
-        private void Logger_LogLoaded(string log, DordarioEventLoggerError error)
+        private void Logger_LogLoaded(string log, CasioEventLoggerError error)
         {
-            DordarioEventLoggerUtil.GetLogger().LogLoaded -= Logger_LogLoaded;
+            CasioEventLoggerUtil.GetLogger().LogLoaded -= Logger_LogLoaded;
 
-            if (error == DordarioEventLoggerError.Success)
+            if (error == CasioEventLoggerError.Success)
             {
                 var intent = new Intent(Intent.ActionSend);
                 intent.SetType("text/plain");

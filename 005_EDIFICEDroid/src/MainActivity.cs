@@ -8,10 +8,10 @@ using Android.Content.PM;
 using Android.OS;
 using Android.Runtime;
 using Android.Views;
-using DordarioEventLogger.Droid;
-using DORDARIO_Lib;
-using DORDARIO_Lib.Droid;
-using DORDARIO_UI_Kit.Droid;
+using CasioEventLogger.Droid;
+using CASIO_Lib;
+using CASIO_Lib.Droid;
+using CASIO_UI_Kit.Droid;
 using Com.Adobe.Mobile;
 using EDIFICE.Managers.AutoTest;
 using EDIFICE.Resx;
@@ -30,13 +30,13 @@ namespace EDIFICE.Droid
 		LaunchMode = Android.Content.PM.LaunchMode.SingleTask,
 	    ScreenOrientation = ScreenOrientation.Portrait
     )]
-    public class MainActivity : FormsAppCompatActivity, DordarioApplicationActivity.IBundleHolder
+    public class MainActivity : FormsAppCompatActivity, CasioApplicationActivity.IBundleHolder
     {
 		#region field
 
 		private readonly AndroidLog mLog = new AndroidLog();
 
-		private DordarioApplicationActivity mDordarioApplication;
+		private CasioApplicationActivity mCasioApplication;
 		private App mApp;
 		private Action mRequestPermissionsResultCallback;
 		private Action<Result, Intent> mResultCallback;
@@ -152,7 +152,7 @@ namespace EDIFICE.Droid
 				spIntent.AddFlags(ActivityFlags.NoAnimation);
 				StartActivity(spIntent);
 				this.Finish();
-				// Returning here leaves mApp and mDordarioApplication null, which OnDestroy checks
+				// Returning here leaves mApp and mCasioApplication null, which OnDestroy checks
 				// for.
 				return;
 			}
@@ -169,8 +169,8 @@ namespace EDIFICE.Droid
 
             mLastBundle = bundle;
 
-            mDordarioApplication = new DordarioApplicationActivity(this);
-			mDordarioApplication.BundleHolder = this;
+            mCasioApplication = new CasioApplicationActivity(this);
+			mCasioApplication.BundleHolder = this;
 
             // 実演モード用
 			if (!App.Model.IsDemoMode)
@@ -217,10 +217,10 @@ namespace EDIFICE.Droid
 		{
 			mLog.Debug("MainActivity", "OnDestroy()");
 
-			if (mDordarioApplication != null)
+			if (mCasioApplication != null)
 			{
-				mDordarioApplication.Destroy();
-				mDordarioApplication = null;
+				mCasioApplication.Destroy();
+				mCasioApplication = null;
 			}
             if (mApp != null)
             {
@@ -456,7 +456,7 @@ namespace EDIFICE.Droid
 
 				string[] permissions;
 				//各画面でパーミッションを保持するように処理を統一するためにここで簡易的に制御
-				if (DORDARIO_Lib.AppSettings.Instance.IsShowAccessFineLocationPermission == true)
+				if (CASIO_Lib.AppSettings.Instance.IsShowAccessFineLocationPermission == true)
 				{
 					permissions = new string[] {
 						Android.Manifest.Permission.WriteExternalStorage,
@@ -469,7 +469,7 @@ namespace EDIFICE.Droid
 						Android.Manifest.Permission.AccessFineLocation,
 					 };
 				}
-                DORDARIO_Lib.AppSettings.Instance.IsShowAccessFineLocationPermission = true;
+                CASIO_Lib.AppSettings.Instance.IsShowAccessFineLocationPermission = true;
 
                 //全てのパーミッションが許可かチェック
                 foreach (var permission in permissions)

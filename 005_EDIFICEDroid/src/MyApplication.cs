@@ -14,11 +14,11 @@ using System.Collections.Generic;
 using Xamarin.Forms;
 using Xamarin.Forms.Internals;
 using Xamarin.Forms.Platform.Android;
-using DORDARIO_Lib;
-using DORDARIO_UI_Kit;
-using DordarioEventLogger;
+using CASIO_Lib;
+using CASIO_UI_Kit;
+using CasioEventLogger;
 using Android.Net;
-using DORDARIO_Lib.Droid;
+using CASIO_Lib.Droid;
 using Java.Util.Concurrent;
 using System.Diagnostics;
 using AndroidApp = Android.App.Application;
@@ -42,7 +42,7 @@ namespace EDIFICE.Droid
 
         internal readonly AndroidLibrary DroidLibrary = new AndroidLibrary();
         private readonly AndroidLog mLog = new AndroidLog();
-        private readonly DordarioEventLog mEventLog4LifeCycle = new DordarioEventLog() { Source = "OS", Target = "MyApplication", Level = DordarioEventLogLevel.Info };
+        private readonly CasioEventLog mEventLog4LifeCycle = new CasioEventLog() { Source = "OS", Target = "MyApplication", Level = CasioEventLogLevel.Info };
 
         private AndroidBLEManager mBLEManager;
         private City mUTCCity;
@@ -170,11 +170,11 @@ namespace EDIFICE.Droid
             // The marker line opens a process run in the event log. OnTerminate writes the
             // matching closing marker.
             mEventLog4LifeCycle.Info["LifeCycle"] = "==V====V====V====V====V==";
-            DordarioEventLoggerUtil.GetLogger().AddEventLog(mEventLog4LifeCycle);
+            CasioEventLoggerUtil.GetLogger().AddEventLog(mEventLog4LifeCycle);
 
             mEventLog4LifeCycle.Info.Clear();
             mEventLog4LifeCycle.Info["LifeCycle"] = nameof(OnCreate);
-            DordarioEventLoggerUtil.GetLogger().AddEventLog(mEventLog4LifeCycle);
+            CasioEventLoggerUtil.GetLogger().AddEventLog(mEventLog4LifeCycle);
 
             ViewUtils.Init(ApplicationContext);
             CountVisibleActivities = 0;
@@ -185,13 +185,13 @@ namespace EDIFICE.Droid
 
             PowerManager powerManager = PowerManager.FromContext(this);
             ActivityManager activityManager = GetSystemService(ActivityService) as ActivityManager;
-            var eventLog = new DordarioEventLog() { Source = nameof(MyApplication), Target = "none", Level = DordarioEventLogLevel.Info };
+            var eventLog = new CasioEventLog() { Source = nameof(MyApplication), Target = "none", Level = CasioEventLogLevel.Info };
             // 診断情報
             foreach (var value in DependencyService.Get<IDependencyUtils>().GetDiagnosticText().Split('\n'))
             {
                 eventLog.Info.Clear();
                 eventLog.Info["Diag"] = value;
-                DordarioEventLoggerUtil.GetLogger().AddEventLog(eventLog);
+                CasioEventLoggerUtil.GetLogger().AddEventLog(eventLog);
             }
 
             bool isNormalLibraryInit = true;
@@ -236,7 +236,7 @@ namespace EDIFICE.Droid
 
             mEventLog4LifeCycle.Info.Clear();
             mEventLog4LifeCycle.Info["LifeCycle"] = nameof(OnTerminate);
-            DordarioEventLoggerUtil.GetLogger().AddEventLog(mEventLog4LifeCycle);
+            CasioEventLoggerUtil.GetLogger().AddEventLog(mEventLog4LifeCycle);
 
             UnregisterSystemEventReceiver();
             UnregisterNetworkCallback();
@@ -248,7 +248,7 @@ namespace EDIFICE.Droid
 
             mEventLog4LifeCycle.Info.Clear();
             mEventLog4LifeCycle.Info["LifeCycle"] = "==^====^====^====^====^==";
-            DordarioEventLoggerUtil.GetLogger().AddEventLog(mEventLog4LifeCycle);
+            CasioEventLoggerUtil.GetLogger().AddEventLog(mEventLog4LifeCycle);
         }
 
         public void LibraryInit()
@@ -345,16 +345,16 @@ namespace EDIFICE.Droid
         {
             // ExceptionObject may not be an Exception, and then ex is null.
             var ex = e.ExceptionObject as Exception;
-            DORDARIO_Lib.Log.Debug(nameof(MyApplication), $"HandleExceptions() Name={ex.GetType().Name}");
+            CASIO_Lib.Log.Debug(nameof(MyApplication), $"HandleExceptions() Name={ex.GetType().Name}");
 
-            var eventLog = new DordarioEventLog() { Source = nameof(MyApplication), Target = "none", Level = DordarioEventLogLevel.Error };
+            var eventLog = new CasioEventLog() { Source = nameof(MyApplication), Target = "none", Level = CasioEventLogLevel.Error };
             // The null fallbacks keep the dictionary values non-null, because GetType().Name never
             // returns null while Message and StackTrace can.
             eventLog.Info["HandleExceptions"] = ex.GetType().Name ?? "";
             eventLog.Info["Message"] = ex.Message ?? "";
             eventLog.Info["StackTrace"] = ex.StackTrace ?? "";
 
-            DordarioEventLoggerUtil.GetLogger().AddEventLog(eventLog);
+            CasioEventLoggerUtil.GetLogger().AddEventLog(eventLog);
         }
 
         #endregion
@@ -428,7 +428,7 @@ namespace EDIFICE.Droid
                 int buttonHeight = ViewUtils.DpToPixels(25);
                 // The offset is the status bar plus the navigation bar plus 5, in dp, cut to a
                 // whole dp before it is turned into pixels.
-                int btnTopFromBottom = ViewUtils.DpToPixels((int)(DordarioViewConstants.STATUS_BAR_HEIGHT + DordarioViewConstants.NAVIGATION_BAR_HEIGHT + 5d));
+                int btnTopFromBottom = ViewUtils.DpToPixels((int)(CasioViewConstants.STATUS_BAR_HEIGHT + CasioViewConstants.NAVIGATION_BAR_HEIGHT + 5d));
 
                 mDemoEscapeButton = new LinearLayout(ApplicationContext);
                 mDemoEscapeButton.ContentDescription = "ATButton_Unset";
@@ -531,7 +531,7 @@ namespace EDIFICE.Droid
             mEventLog4LifeCycle.Info.Clear();
             mEventLog4LifeCycle.Info["Activity"] = activity.ComponentName.ClassName;
             mEventLog4LifeCycle.Info["LifeCycle"] = nameof(OnActivityCreated);
-            DordarioEventLoggerUtil.GetLogger().AddEventLog(mEventLog4LifeCycle);
+            CasioEventLoggerUtil.GetLogger().AddEventLog(mEventLog4LifeCycle);
 
             if (IsFlightLogActivity(activity))
             {
@@ -552,7 +552,7 @@ namespace EDIFICE.Droid
             mEventLog4LifeCycle.Info.Clear();
             mEventLog4LifeCycle.Info["Activity"] = activity.ComponentName.ClassName;
             mEventLog4LifeCycle.Info["LifeCycle"] = nameof(OnActivityDestroyed);
-            DordarioEventLoggerUtil.GetLogger().AddEventLog(mEventLog4LifeCycle);
+            CasioEventLoggerUtil.GetLogger().AddEventLog(mEventLog4LifeCycle);
 
             // When the main screen is destroyed, Forms is set up again, demo mode is left, event
             // subscribers are dropped and any extra screens are closed. This way no leftover
@@ -663,7 +663,7 @@ namespace EDIFICE.Droid
 
             mEventLog4LifeCycle.Info.Clear();
             mEventLog4LifeCycle.Info["LifeCycle"] = nameof(OnLowMemory);
-            DordarioEventLoggerUtil.GetLogger().AddEventLog(mEventLog4LifeCycle);
+            CasioEventLoggerUtil.GetLogger().AddEventLog(mEventLog4LifeCycle);
 
             base.OnLowMemory();
         }
@@ -685,7 +685,7 @@ namespace EDIFICE.Droid
             mEventLog4LifeCycle.Info["Importance"] = $"{myMemoryState.Importance}";
             mEventLog4LifeCycle.Info["Lru"] = $"{myMemoryState.Lru}";
             mEventLog4LifeCycle.Info["ImportanceReasonCode"] = $"{myMemoryState.ImportanceReasonCode}";
-            DordarioEventLoggerUtil.GetLogger().AddEventLog(mEventLog4LifeCycle);
+            CasioEventLoggerUtil.GetLogger().AddEventLog(mEventLog4LifeCycle);
 
             base.OnTrimMemory(level);
         }
@@ -733,9 +733,9 @@ namespace EDIFICE.Droid
                 // A null active network counts as disconnected and is logged at Warn level.
                 var isConnected = activeNetwork?.IsConnected ?? false;
 
-                var eventLog = new DordarioEventLog() { Source = "ConnectivityManager", Target = $"MyNetworkReceiver", Level = isConnected ? DordarioEventLogLevel.Info : DordarioEventLogLevel.Warn };
+                var eventLog = new CasioEventLog() { Source = "ConnectivityManager", Target = $"MyNetworkReceiver", Level = isConnected ? CasioEventLogLevel.Info : CasioEventLogLevel.Warn };
                 eventLog.Info["InternetValidated"] = $"{isConnected}";
-                DordarioEventLoggerUtil.GetLogger().AddEventLog(eventLog);
+                CasioEventLoggerUtil.GetLogger().AddEventLog(eventLog);
             }
         }
         #endregion
@@ -758,7 +758,7 @@ namespace EDIFICE.Droid
             {
                 var connectivityManager = (AndroidApp.Context.GetSystemService(ConnectivityService)) as ConnectivityManager;
 
-                var eventLog = new DordarioEventLog() { Source = "ConnectivityManager", Target = $"MyNetworkCallback", Level = DordarioEventLogLevel.Info };
+                var eventLog = new CasioEventLog() { Source = "ConnectivityManager", Target = $"MyNetworkCallback", Level = CasioEventLogLevel.Info };
                 eventLog.Info["method"] = method;
                 eventLog.Info["network"] = network?.ToString();
 
@@ -774,7 +774,7 @@ namespace EDIFICE.Droid
                         }
                     }
                 }
-                DordarioEventLoggerUtil.GetLogger().AddEventLog(eventLog);
+                CasioEventLoggerUtil.GetLogger().AddEventLog(eventLog);
 
                 var connectedNetworks = new List<Network>();
                 // Whether the internet is reachable is judged across all networks, not just the
@@ -798,10 +798,10 @@ namespace EDIFICE.Droid
                 bool isInternetValidated = connectedNetworks.Count > 0;
 
                 // The same log object is reused, so Info is cleared before the summary entry.
-                eventLog.Level = isInternetValidated ? DordarioEventLogLevel.Info : DordarioEventLogLevel.Warn;
+                eventLog.Level = isInternetValidated ? CasioEventLogLevel.Info : CasioEventLogLevel.Warn;
                 eventLog.Info.Clear();
                 eventLog.Info["InternetValidated"] = $"{isInternetValidated}";
-                DordarioEventLoggerUtil.GetLogger().AddEventLog(eventLog);
+                CasioEventLoggerUtil.GetLogger().AddEventLog(eventLog);
             }
         }
         #endregion
@@ -812,7 +812,7 @@ namespace EDIFICE.Droid
         {
             public override void OnReceive(Context context, Intent intent)
             {
-                var eventLog = new DordarioEventLog() { Source = "OS", Target = $"SystemEventReceiver", Level = DordarioEventLogLevel.Info
+                var eventLog = new CasioEventLog() { Source = "OS", Target = $"SystemEventReceiver", Level = CasioEventLogLevel.Info
                 };
                 PowerManager powerManager = PowerManager.FromContext(context);
                 // Other actions add no key of their own, but the interactive state is logged for
@@ -834,7 +834,7 @@ namespace EDIFICE.Droid
                         break;
                 }
                 eventLog.Info["IsInteractive"] = $"{powerManager.IsInteractive}";
-                DordarioEventLoggerUtil.GetLogger().AddEventLog(eventLog);
+                CasioEventLoggerUtil.GetLogger().AddEventLog(eventLog);
             }
         }
         #endregion
@@ -842,7 +842,7 @@ namespace EDIFICE.Droid
         #region MyVmViolationListener
         public class MyVmViolationListener : Java.Lang.Object, StrictMode.IOnVmViolationListener
         {
-            private DordarioEventLog mEventLog = new DordarioEventLog() { Source = "OS", Target = "MyApplication", Level = DordarioEventLogLevel.Error };
+            private CasioEventLog mEventLog = new CasioEventLog() { Source = "OS", Target = "MyApplication", Level = CasioEventLogLevel.Error };
 
             public void OnVmViolation(Android.OS.Strictmode.Violation v)
             {
@@ -852,7 +852,7 @@ namespace EDIFICE.Droid
                 mEventLog.Info["Method"] = nameof(OnVmViolation);
                 mEventLog.Info["Message"] = v.Message;
                 mEventLog.Info["StackTrace"] = v.StackTrace;
-                DordarioEventLoggerUtil.GetLogger().AddEventLog(mEventLog);
+                CasioEventLoggerUtil.GetLogger().AddEventLog(mEventLog);
 
                 Android.Util.Log.Error(nameof(MyApplication), v, nameof(OnVmViolation));
             }

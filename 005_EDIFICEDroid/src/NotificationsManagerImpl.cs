@@ -1,7 +1,7 @@
 using Android;
 using Android.Accounts;
-using DORDARIO_Lib;
-using DORDARIO_Lib.Native;
+using CASIO_Lib;
+using CASIO_Lib.Native;
 
 namespace EDIFICE.Droid
 {
