@@ -47,7 +47,7 @@ namespace AdobeAnalytics
         }
 
         // STATEの記録
-        public void TrackState(AdobeTrackState state, Dictionary<string, string> customContext)
+        public void TrackState(AdobeTrackState state, Dictionary<string, string> customContext = null)
         {
             if (mAdobeAnalytics == null)
                 return;
@@ -216,6 +216,190 @@ namespace AdobeAnalytics
                     stateString = "ガイド\u3000アラーム";
                     break;
 
+                case AdobeTrackState.ACTIVATE_ID_39:
+                    stateString = "ACTIVATE_ID_39";
+                    break;
+
+                case AdobeTrackState.ACTIVATE_ID_40:
+                    stateString = "ACTIVATE_ID_40";
+                    break;
+
+                case AdobeTrackState.A_ST_HOME_TIMEBASE_CHANGED:
+                    stateString = "A_ST_HOME_TIMEBASE_CHANGED";
+                    break;
+
+                case AdobeTrackState.A_ST_WORLD_TIME_TOP:
+                    stateString = "A_ST_WORLD_TIME_TOP";
+                    break;
+
+                case AdobeTrackState.AdobeTrackStateUtilityScheduleTimerSetting:
+                    stateString = "AdobeTrackStateUtilityScheduleTimerSetting";
+                    break;
+
+                case AdobeTrackState.AppCacSetComp:
+                    stateString = "AppCacSetComp";
+                    break;
+
+                case AdobeTrackState.AppReady:
+                    stateString = "AppReady";
+                    break;
+
+                case AdobeTrackState.BLEHTWTSwap:
+                    stateString = "BLEHTWTSwap";
+                    break;
+
+                case AdobeTrackState.BLE_Complete_Setting:
+                    stateString = "BLE_Complete_Setting";
+                    break;
+
+                case AdobeTrackState.CONTENT_ACCESS:
+                    stateString = "CONTENT_ACCESS";
+                    break;
+
+                case AdobeTrackState.DisplayPrivacyNotice:
+                    stateString = "DisplayPrivacyNotice";
+                    break;
+
+                case AdobeTrackState.DistanceSettingg:
+                    stateString = "DistanceSettingg";
+                    break;
+
+                case AdobeTrackState.EditCompleted_ConfirmationDialogBox:
+                    stateString = "EditCompleted_ConfirmationDialogBox";
+                    break;
+
+                case AdobeTrackState.GUIDE_TOP:
+                    stateString = "GUIDE_TOP";
+                    break;
+
+                case AdobeTrackState.HOME_GUIDE:
+                    stateString = "HOME_GUIDE";
+                    break;
+
+                case AdobeTrackState.HOME_UTILITY_SCHEDULETIMER:
+                    stateString = "HOME_UTILITY_SCHEDULETIMER";
+                    break;
+
+                case AdobeTrackState.HomeCityWorldCityUpdateChanged:
+                    stateString = "HomeCityWorldCityUpdateChanged";
+                    break;
+
+                case AdobeTrackState.HomeStopWatch:
+                    stateString = "HomeStopWatch";
+                    break;
+
+                case AdobeTrackState.IdentifyConnectDevice:
+                    stateString = "IdentifyConnectDevice";
+                    break;
+
+                case AdobeTrackState.Ios_222:
+                    stateString = "Ios_222";
+                    break;
+
+                case AdobeTrackState.NotificationAppPairEnd:
+                    stateString = "NotificationAppPairEnd";
+                    break;
+
+                case AdobeTrackState.OpeningEvidenceGuide:
+                    stateString = "OpeningEvidenceGuide";
+                    break;
+
+                case AdobeTrackState.SEND_WORLDTIME_CONFIRM:
+                    stateString = "SEND_WORLDTIME_CONFIRM";
+                    break;
+
+                case AdobeTrackState.SETTINGS_SCHEDULE:
+                    stateString = "SETTINGS_SCHEDULE";
+                    break;
+
+                case AdobeTrackState.STATE_WATCHSELECTMODEL_TODO:
+                    stateString = "STATE_WATCHSELECTMODEL_TODO";
+                    break;
+
+                case AdobeTrackState.ScheduleTimerAccountSetting:
+                    stateString = "ScheduleTimerAccountSetting";
+                    break;
+
+                case AdobeTrackState.ScheduleTimerCalendarSetting:
+                    stateString = "ScheduleTimerCalendarSetting";
+                    break;
+
+                case AdobeTrackState.ScheduleTimerChangeOnOff:
+                    stateString = "ScheduleTimerChangeOnOff";
+                    break;
+
+                case AdobeTrackState.Set_Watch_A_Timer:
+                    stateString = "Set_Watch_A_Timer";
+                    break;
+
+                case AdobeTrackState.StateHomeGuidancePopUp:
+                    stateString = "StateHomeGuidancePopUp";
+                    break;
+
+                case AdobeTrackState.StopWatchSendSetting:
+                    stateString = "StopWatchSendSetting";
+                    break;
+
+                case AdobeTrackState.StopWatchTop:
+                    stateString = "StopWatchTop";
+                    break;
+
+                case AdobeTrackState.Stopwatch:
+                    stateString = "Stopwatch";
+                    break;
+
+                case AdobeTrackState.stopWatch:
+                    stateString = "stopWatch";
+                    break;
+
+                case AdobeTrackState.SuccessSendingWatchSettings:
+                    stateString = "SuccessSendingWatchSettings";
+                    break;
+
+                case AdobeTrackState.TutorialBluetoothCheck:
+                    stateString = "TutorialBluetoothCheck";
+                    break;
+
+                case AdobeTrackState.ViewWorldtimeSend:
+                    stateString = "ViewWorldtimeSend";
+                    break;
+
+                case AdobeTrackState.Walkthrough:
+                    stateString = "Walkthrough";
+                    break;
+
+                case AdobeTrackState.WalkthroughChargingWatch:
+                    stateString = "WalkthroughChargingWatch";
+                    break;
+
+                case AdobeTrackState.WatchConnection:
+                    stateString = "WatchConnection";
+                    break;
+
+                case AdobeTrackState.WorldTime:
+                    stateString = "WorldTime";
+                    break;
+
+                case AdobeTrackState.WorldTimeConfirm:
+                    stateString = "WorldTimeConfirm";
+                    break;
+
+                case AdobeTrackState.guideConnect:
+                    stateString = "guideConnect";
+                    break;
+
+                case AdobeTrackState.guideSchedule:
+                    stateString = "guideSchedule";
+                    break;
+
+                case AdobeTrackState.home:
+                    stateString = "home";
+                    break;
+
+                case AdobeTrackState.sr_edf_guide:
+                    stateString = "sr_edf_guide";
+                    break;
+
                 // Falls through with stateString still null; see above.
                 default:
                     break;
@@ -366,7 +550,7 @@ namespace AdobeAnalytics
         }
 
         // 通信開始
-        public void ActionStartBLECommunication(string modelName, ReasonOfConnection connection)
+        public void ActionStartBLECommunication(string modelName, ReasonOfConnection connection, string eventName = "event108")
         {
             if (mAdobeAnalytics == null)
                 return;
@@ -379,14 +563,14 @@ namespace AdobeAnalytics
             //モデルナンバー
             context.Add("model_name", modelName);
             //イベント
-            context.Add("&&events", "event108");
+            context.Add("&&events", eventName);
 
             // 記録
             mAdobeAnalytics.TrackAction(AdobeConstants.ACTION_START_BLE_COMMUNICATION, context);
         }
 
         // 通信終了
-        public void ActionSuccessBLECommunication(Dictionary<string, string> context)
+        public void ActionSuccessBLECommunication(Dictionary<string, string> context = null, string eventName = "event118")
         {
             if (mAdobeAnalytics == null)
                 return;
@@ -405,7 +589,7 @@ namespace AdobeAnalytics
                 }
             }
             // event
-            details.Add("&&events", "event118");
+            details.Add("&&events", eventName);
 
             // 記録
             mAdobeAnalytics.TrackAction(AdobeConstants.ACTION_SUCCESS_BLE_COMMUNICATION, details);
@@ -876,6 +1060,84 @@ namespace AdobeAnalytics
             mAdobeAnalytics.TrackState(AdobeConstants.STATE_SPEEDMETER, null);
         }
 
+        // 時刻ずれ確認の応答
+        public void ActionTimeMayDiffer(bool syncNow)
+        {
+            if (mAdobeAnalytics == null)
+                return;
+
+            //{sync_now: {今すぐ合わせる}}
+            Dictionary<string, string> context = new Dictionary<string, string>();
+            context.Add("sync_now", syncNow.ToString());
+
+            // 記録
+            mAdobeAnalytics.TrackAction(AdobeConstants.ACTION_TIME_MAY_DIFFER, context);
+        }
+
+        // 24時間ごとの時刻修正完了
+        public void ActionBLETimeCorrectComplete24H(Skdtmr skdtmr, int accounts, int schedules)
+        {
+            if (mAdobeAnalytics == null)
+                return;
+
+            //{skdtmr: {スケジュールタイマー設定};accounts: {アカウント数};schedules: {予定数}}
+            Dictionary<string, string> context = new Dictionary<string, string>();
+            context.Add("skdtmr", skdtmr.ToString());
+            context.Add("accounts", accounts.ToString());
+            context.Add("schedules", schedules.ToString());
+
+            // 記録
+            mAdobeAnalytics.TrackAction(AdobeConstants.ACTION_BLE_TIME_CORRECT_COMPLETE_24H, context);
+        }
+
+        // Webガイドの表示
+        public void ActionShowWebGuide()
+        {
+            if (mAdobeAnalytics == null)
+                return;
+
+            // 記録
+            mAdobeAnalytics.TrackAction(AdobeConstants.ACTION_SHOW_WEB_GUIDE, new Dictionary<string, string>());
+        }
+
+        // カレンダーアカウントの連携
+        public void ActionLinkAccounts(int accounts)
+        {
+            if (mAdobeAnalytics == null)
+                return;
+
+            //{accounts: {アカウント数}}
+            Dictionary<string, string> context = new Dictionary<string, string>();
+            context.Add("accounts", accounts.ToString());
+
+            // 記録
+            mAdobeAnalytics.TrackAction(AdobeConstants.ACTION_LINK_ACCOUNTS, context);
+        }
+
+        // カレンダー同期開始
+        public void ActionStartSyncCalendar()
+        {
+            if (mAdobeAnalytics == null)
+                return;
+
+            // 記録
+            mAdobeAnalytics.TrackAction(AdobeConstants.ACTION_START_SYNC_CALENDAR, new Dictionary<string, string>());
+        }
+
+        // カレンダー連携の許可
+        public void ActionAuthorizeLinkCalendar(bool authorized)
+        {
+            if (mAdobeAnalytics == null)
+                return;
+
+            //{authorized: {許可}}
+            Dictionary<string, string> context = new Dictionary<string, string>();
+            context.Add("authorized", authorized.ToString());
+
+            // 記録
+            mAdobeAnalytics.TrackAction(AdobeConstants.ACTION_AUTHORIZE_LINK_CALENDAR, context);
+        }
+
         public PrivacyStatus GetPrivactState()
         {
             // Unlike the tracking methods, this does not check for a missing native
@@ -925,6 +1187,18 @@ namespace AdobeAnalytics
                     break;
                 case KindOfConnection.Stopwatch:
                     connect = "ストップウォッチ再接続";
+                    break;
+                case KindOfConnection.CONFIRMED:
+                    connect = "CONFIRMED";
+                    break;
+                case KindOfConnection.NEW:
+                    connect = "NEW";
+                    break;
+                case KindOfConnection.AST:
+                    connect = "AST";
+                    break;
+                case KindOfConnection.RETURN:
+                    connect = "RETURN";
                     break;
                 // Unknown shares the default branch, so a value added to the enum later is
                 // reported as unknown until a case is written for it.
@@ -1013,6 +1287,57 @@ namespace AdobeAnalytics
                     break;
                 case ReasonOfConnection.ModeCustomizeSetting:
                     reasonOfConnection = "モードカスタマイズ設定";
+                    break;
+                case ReasonOfConnection.HTWTSwap:
+                    reasonOfConnection = "HTWTSwap";
+                    break;
+                case ReasonOfConnection.HOME_WT:
+                    reasonOfConnection = "HOME_WT";
+                    break;
+                case ReasonOfConnection.WorldtimeSetting:
+                    reasonOfConnection = "WorldtimeSetting";
+                    break;
+                case ReasonOfConnection.CHANGE_SETTING:
+                    reasonOfConnection = "CHANGE_SETTING";
+                    break;
+                case ReasonOfConnection.SendWorldtime:
+                    reasonOfConnection = "SendWorldtime";
+                    break;
+                case ReasonOfConnection.ManualConnection:
+                    reasonOfConnection = "ManualConnection";
+                    break;
+                case ReasonOfConnection.SendWatchSettingToDevice:
+                    reasonOfConnection = "SendWatchSettingToDevice";
+                    break;
+                case ReasonOfConnection.SettingDetail:
+                    reasonOfConnection = "SettingDetail";
+                    break;
+                case ReasonOfConnection.Setting:
+                    reasonOfConnection = "Setting";
+                    break;
+                case ReasonOfConnection.Others:
+                    reasonOfConnection = "Others";
+                    break;
+                case ReasonOfConnection.SendSetting:
+                    reasonOfConnection = "SendSetting";
+                    break;
+                case ReasonOfConnection.EditSchedule:
+                    reasonOfConnection = "EditSchedule";
+                    break;
+                case ReasonOfConnection.StopwatchEvent:
+                    reasonOfConnection = "StopwatchEvent";
+                    break;
+                case ReasonOfConnection.Ble_setting_timer:
+                    reasonOfConnection = "Ble_setting_timer";
+                    break;
+                case ReasonOfConnection.setting_data:
+                    reasonOfConnection = "setting_data";
+                    break;
+                case ReasonOfConnection.RequestSettings:
+                    reasonOfConnection = "RequestSettings";
+                    break;
+                case ReasonOfConnection.UtilityACTWrite:
+                    reasonOfConnection = "UtilityACTWrite";
                     break;
             }
             return reasonOfConnection;

@@ -113,6 +113,12 @@ namespace AdobeAnalytics
         public readonly static string ACTION_ALL_DATA = "ALL DATA";
         public readonly static string ACTION_STOPWATCH_MODE = "STOPWATCH MODE";
         public readonly static string ACTION_SPEEDMETER = "SPEEDMETER";
+        public readonly static string ACTION_TIME_MAY_DIFFER = "TimeMayDiffer";
+        public readonly static string ACTION_BLE_TIME_CORRECT_COMPLETE_24H = "BLETimeCorrectComplete24H";
+        public readonly static string ACTION_SHOW_WEB_GUIDE = "ShowWebGuide";
+        public readonly static string ACTION_LINK_ACCOUNTS = "LinkAccounts";
+        public readonly static string ACTION_START_SYNC_CALENDAR = "StartSyncCalendar";
+        public readonly static string ACTION_AUTHORIZE_LINK_CALENDAR = "AuthorizeLinkCalendar";
     }
 
     /// <summary>
@@ -163,7 +169,53 @@ namespace AdobeAnalytics
         GuideDataRecall,
         GuideTimer,
         GuideWorldTime,
-        GuideAlarm
+        GuideAlarm,
+        ACTIVATE_ID_39,
+        ACTIVATE_ID_40,
+        A_ST_HOME_TIMEBASE_CHANGED,
+        A_ST_WORLD_TIME_TOP,
+        AdobeTrackStateUtilityScheduleTimerSetting,
+        AppCacSetComp,
+        AppReady,
+        BLEHTWTSwap,
+        BLE_Complete_Setting,
+        CONTENT_ACCESS,
+        DisplayPrivacyNotice,
+        DistanceSettingg,
+        EditCompleted_ConfirmationDialogBox,
+        GUIDE_TOP,
+        HOME_GUIDE,
+        HOME_UTILITY_SCHEDULETIMER,
+        HomeCityWorldCityUpdateChanged,
+        HomeStopWatch,
+        IdentifyConnectDevice,
+        Ios_222,
+        NotificationAppPairEnd,
+        OpeningEvidenceGuide,
+        SEND_WORLDTIME_CONFIRM,
+        SETTINGS_SCHEDULE,
+        STATE_WATCHSELECTMODEL_TODO,
+        ScheduleTimerAccountSetting,
+        ScheduleTimerCalendarSetting,
+        ScheduleTimerChangeOnOff,
+        Set_Watch_A_Timer,
+        StateHomeGuidancePopUp,
+        StopWatchSendSetting,
+        StopWatchTop,
+        Stopwatch,
+        stopWatch,
+        SuccessSendingWatchSettings,
+        TutorialBluetoothCheck,
+        ViewWorldtimeSend,
+        Walkthrough,
+        WalkthroughChargingWatch,
+        WatchConnection,
+        WorldTime,
+        WorldTimeConfirm,
+        guideConnect,
+        guideSchedule,
+        home,
+        sr_edf_guide,
     };
 
     /// <summary>
@@ -195,6 +247,23 @@ namespace AdobeAnalytics
         STWTargetLastTimeSetting,
         CorrectSensor,
         ModeCustomizeSetting,
+        HTWTSwap,
+        HOME_WT,
+        WorldtimeSetting,
+        CHANGE_SETTING,
+        SendWorldtime,
+        ManualConnection,
+        SendWatchSettingToDevice,
+        SettingDetail,
+        Setting,
+        Others,
+        SendSetting,
+        EditSchedule,
+        StopwatchEvent,
+        Ble_setting_timer,
+        setting_data,
+        RequestSettings,
+        UtilityACTWrite,
     };
     /// <summary>
     /// Unknown is 0, so a default KindOfConnection reads as Unknown.
@@ -211,6 +280,10 @@ namespace AdobeAnalytics
         LocationPoint,      // 現在地ポイント
         LocationIndicator,  // 位置情報インジケータ
         MissionLog,         // ミッションログ取得
+        CONFIRMED,
+        NEW,
+        AST,
+        RETURN,
     }
 
     /// <summary>
@@ -253,6 +326,16 @@ namespace AdobeAnalytics
         /// 位置情報
         /// </summary>
         public LocationInfoState LocationInfo;
+
+        /// <summary>
+        /// No permission granted.
+        /// </summary>
+        public static readonly ApplicationAuthority AUTHORITY_OFF = new ApplicationAuthority
+        {
+            Notification = false,
+            Photos = false,
+            LocationInfo = LocationInfoState.Never,
+        };
     };
 
     /// <summary>
@@ -301,4 +384,22 @@ namespace AdobeAnalytics
         public int TargetSteps;
         public bool IsActiveMapView;
     };
+
+    /// <summary>
+    /// Keys of the custom context sent with an action.
+    /// </summary>
+    public static class AdobeParameterKey
+    {
+        public const string timer_set_time = "timer_set_time";
+    }
+
+    /// <summary>
+    /// Schedule timer setting of the watch reported with the 24-hour time correction.
+    /// </summary>
+    public enum Skdtmr
+    {
+        NONE,
+        ON,
+        OFF,
+    }
 }

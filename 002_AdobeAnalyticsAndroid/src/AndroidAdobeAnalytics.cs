@@ -16,6 +16,8 @@ using Android.Widget;
 using Com.Adobe.Mobile;
 using AdobeAnalytics.Native;
 
+[assembly: Xamarin.Forms.Dependency(typeof(AdobeAnalytics.Android.AndroidAdobeAnalytics))]
+
 namespace AdobeAnalytics.Android
 {
     /// <summary>

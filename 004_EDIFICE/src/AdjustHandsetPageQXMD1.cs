@@ -13,7 +13,7 @@ namespace EDIFICE
 		/// </summary>
 		private readonly HandTuple[] mHandTable = 
         {
-            new HandTuple(AppResources.hands_1_2, HandType.Hour,  WatchView.WatchMode.AdjustHand_Execute_Hand1_2),
+            new HandTuple(AppResources.hands_1_2, HandType.Hour12,  WatchView.WatchMode.AdjustHand_Execute_Hand1_2),
             new HandTuple(AppResources.hands_1_2, HandType.Minute,WatchView.WatchMode.AdjustHand_Execute_Hand1_2),
             new HandTuple("",                     HandType.HourN, WatchView.WatchMode.AdjustHand_Execute_Hand3),
             new HandTuple("",                     HandType.MinN,  WatchView.WatchMode.AdjustHand_Execute_Hand4)

@@ -24,14 +24,14 @@ namespace EDIFICE
         readonly HandTuple[] mHandTable =
         {
             new HandTuple(EDIFICE.Resx.AppResources.hands_1_2_6, HandType.SecondHand, WatchView.WatchMode.AdjustHand_Execute_Hand1_2_6),
-            new HandTuple(EDIFICE.Resx.AppResources.hands_1_2_6, HandType.MinuteHand, WatchView.WatchMode.AdjustHand_Execute_Hand1_2_6),
-            new HandTuple(EDIFICE.Resx.AppResources.hands_3_4_5, HandType.Hour24Hand, WatchView.WatchMode.AdjustHand_Execute_Hand3_4_5),
-            new HandTuple(EDIFICE.Resx.AppResources.hands_3_4_5, HandType.HourHand, WatchView.WatchMode.AdjustHand_Execute_Hand3_4_5),
+            new HandTuple(EDIFICE.Resx.AppResources.hands_1_2_6, HandType.HomeTimeMinute, WatchView.WatchMode.AdjustHand_Execute_Hand1_2_6),
+            new HandTuple(EDIFICE.Resx.AppResources.hands_3_4_5, HandType.HomeTimeHour24, WatchView.WatchMode.AdjustHand_Execute_Hand3_4_5),
+            new HandTuple(EDIFICE.Resx.AppResources.hands_3_4_5, HandType.HomeTimeHour, WatchView.WatchMode.AdjustHand_Execute_Hand3_4_5),
             new HandTuple(EDIFICE.Resx.AppResources.hands_3_4_5, HandType.SubSecondHand, WatchView.WatchMode.AdjustHand_Execute_Hand3_4_5),
             new HandTuple(EDIFICE.Resx.AppResources.hands_1_2_6, HandType.SubDialHand, WatchView.WatchMode.AdjustHand_Execute_Hand1_2_6),
-            new HandTuple(""                                   , HandType.Unnecessary , WatchView.WatchMode.AdjustHand_Execute_Hand7),
-            new HandTuple(EDIFICE.Resx.AppResources.hands_8_9, HandType.DateHand, WatchView.WatchMode.AdjustHand_Execute_Hand8),
-            new HandTuple(EDIFICE.Resx.AppResources.hands_8_9, HandType.MonthHand, WatchView.WatchMode.AdjustHand_Execute_Hand9)
+            new HandTuple(""                                   , HandType.None , WatchView.WatchMode.AdjustHand_Execute_Hand7),
+            new HandTuple(EDIFICE.Resx.AppResources.hands_8_9, HandType.DateWheel, WatchView.WatchMode.AdjustHand_Execute_Hand8),
+            new HandTuple(EDIFICE.Resx.AppResources.hands_8_9, HandType.Calendar, WatchView.WatchMode.AdjustHand_Execute_Hand9)
         };
 
         public AdjustHandsetPageQXMD5() { }
@@ -48,7 +48,7 @@ namespace EDIFICE
             var vTheme = App.Model.AppTheme();
 
             // WatchView
-            mWatchView = WatchView.Create(WatchConstants.WatchModel.EQS_A1200, WatchView.WatchMode.AdjustHand);
+            mWatchView = WatchView.Create(WatchConstants.WatchModel.QXMD5, WatchView.WatchMode.AdjustHand);
             AbsoluteLayout.SetLayoutFlags(mWatchView, AbsoluteLayoutFlags.XProportional);
             // Centres the watch body on aReferenceY; a 300 tall body and a reference of 400 gives
             // y = 250.
@@ -194,7 +194,7 @@ namespace EDIFICE
                 BackgroundColor = vTheme.GetBackgroundColor(AppTheme.COLOR_SEND_WATCH),
                 FontSize = 14,
                 TextColor = vTheme.GetTextColor(AppTheme.COLOR_SEND_WATCH),
-                Source = GshockAppPage.ImageOfSendWatch(vTheme, WatchConstants.WatchModel.EQS_A1200),
+                Source = GshockAppPage.ImageOfSendWatch(vTheme, WatchConstants.WatchModel.QXMD5),
                 Text = EDIFICE.Resx.AppResources.send_setting_to_watch,
                 IsVisible = false
             };

@@ -42,7 +42,7 @@ namespace EDIFICE
             double lTextWidth    = App.Model.Navigation.ContentsArea.Width - 15.0 * 2;
             CasioTheme lTheme    = App.Model.AppTheme();
 
-            mWatchView = WatchView.Create( WatchConstants.WatchModel.qx_n900, WatchView.WatchMode.AdjustHand );
+            mWatchView = WatchView.Create( WatchConstants.WatchModel.QXN900, WatchView.WatchMode.AdjustHand );
             AbsoluteLayout.SetLayoutFlags( mWatchView, AbsoluteLayoutFlags.XProportional );
             // Half the body height is taken so the watch view is centred vertically on
             // aReferenceY.
@@ -217,7 +217,7 @@ namespace EDIFICE
                 Spacing         = 15,
                 BackgroundColor = lTheme.GetBackgroundColor( AppTheme.COLOR_SEND_WATCH ),
                 TextColor       = lTheme.GetTextColor( AppTheme.COLOR_SEND_WATCH ),
-                Source          = GshockAppPage.ImageOfSendWatch( lTheme, WatchConstants.WatchModel.qx_n900 ),
+                Source          = GshockAppPage.ImageOfSendWatch( lTheme, WatchConstants.WatchModel.QXN900 ),
                 IsVisible       = false,
             };
 

@@ -37,7 +37,7 @@ namespace EDIFICE
 
             CasioTheme theme = App.Model.AppTheme();
 
-            mWatchView = WatchView.Create(WatchConstants.WatchModel.QXR_500, WatchView.WatchMode.AdjustHand);
+            mWatchView = WatchView.Create(WatchConstants.WatchModel.QXR500, WatchView.WatchMode.AdjustHand);
             AbsoluteLayout.SetLayoutFlags(mWatchView, AbsoluteLayoutFlags.XProportional);
             // Centres the watch body vertically on aReferenceY; only X is proportional, so this Y
             // is absolute.
@@ -193,7 +193,7 @@ namespace EDIFICE
                 BackgroundColor = theme.GetBackgroundColor(AppTheme.COLOR_SEND_WATCH),
                 FontSize = 14,
                 TextColor = theme.GetTextColor(AppTheme.COLOR_SEND_WATCH),
-                Source = GshockAppPage.ImageOfSendWatch(theme, WatchConstants.WatchModel.QXR_500),
+                Source = GshockAppPage.ImageOfSendWatch(theme, WatchConstants.WatchModel.QXR500),
 
                 Text = Resx.AppResources.send_setting_to_watch,
                 IsVisible = false

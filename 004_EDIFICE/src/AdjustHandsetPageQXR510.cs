@@ -6,7 +6,7 @@ using CasioEventLogger.Model;
 using CASIO_Lib;
 using CASIO_UI_Kit;
 using EDIFICE.Resx;
-using CASIO_Lib.WatchConstants;
+using static CASIO_Lib.WatchConstants;
 
 namespace EDIFICE
 {
@@ -35,7 +35,7 @@ namespace EDIFICE
         /// 対象となる針テーブル
         /// </summary>
         private readonly HandTuple[] mHandTable = new HandTuple[] {
-           new HandTuple(AppResources.hands_1_2,   HandType.Hour,   WatchView.WatchMode.AdjustHand_Execute_Hand1_2),
+           new HandTuple(AppResources.hands_1_2,   HandType.Hour12,   WatchView.WatchMode.AdjustHand_Execute_Hand1_2),
            new HandTuple(AppResources.hands_1_2,   HandType.Minute, WatchView.WatchMode.AdjustHand_Execute_Hand1_2),
            new HandTuple("",                       HandType.Second, WatchView.WatchMode.AdjustHand_Execute_Hand3),
         };

@@ -29,12 +29,12 @@ namespace EDIFICE
         ///   針1～針9に対応するHandTupleのテーブル(針7は使用しない)
         /// </remarks>
         private readonly HandTuple[] mHandTable =
-		{	new HandTuple(AppResources.hands_1_2_6, CASIO_Lib.HandType.HandHours,  WatchView.WatchMode.AdjustHand_Execute_Hand1_2_6),
-			new HandTuple(AppResources.hands_1_2_6, CASIO_Lib.HandType.HandMinutes,WatchView.WatchMode.AdjustHand_Execute_Hand1_2_6),
-			new HandTuple(AppResources.hands_3_4_5, CASIO_Lib.HandType.HandSubHours,  WatchView.WatchMode.AdjustHand_Execute_Hand3_4_5),
-			new HandTuple(AppResources.hands_3_4_5, CASIO_Lib.HandType.HandSubMinutes,WatchView.WatchMode.AdjustHand_Execute_Hand3_4_5),
+		{	new HandTuple(AppResources.hands_1_2_6, CASIO_Lib.HandType.HomeTimeHour12,  WatchView.WatchMode.AdjustHand_Execute_Hand1_2_6),
+			new HandTuple(AppResources.hands_1_2_6, CASIO_Lib.HandType.HomeTimeMinute,WatchView.WatchMode.AdjustHand_Execute_Hand1_2_6),
+			new HandTuple(AppResources.hands_3_4_5, CASIO_Lib.HandType.WorldTimeHour12,  WatchView.WatchMode.AdjustHand_Execute_Hand3_4_5),
+			new HandTuple(AppResources.hands_3_4_5, CASIO_Lib.HandType.WorldTimeMinute,WatchView.WatchMode.AdjustHand_Execute_Hand3_4_5),
 			new HandTuple(AppResources.hands_3_4_5, CASIO_Lib.HandType.HandSubSec,    WatchView.WatchMode.AdjustHand_Execute_Hand3_4_5),
-			new HandTuple(AppResources.hands_1_2_6, CASIO_Lib.HandType.HandSec,    WatchView.WatchMode.AdjustHand_Execute_Hand1_2_6),
+			new HandTuple(AppResources.hands_1_2_6, CASIO_Lib.HandType.HomeTimeSecond,    WatchView.WatchMode.AdjustHand_Execute_Hand1_2_6),
 			new HandTuple("",                       CASIO_Lib.HandType.None,       WatchView.WatchMode.AdjustHand_Execute_Hand7    ),
 			new HandTuple(AppResources.hands_8_9,   CASIO_Lib.HandType.HandMeasure,WatchView.WatchMode.AdjustHand_Execute_Hand8    ),
 			new HandTuple(AppResources.hands_8_9,   CASIO_Lib.HandType.HandProcess,WatchView.WatchMode.AdjustHand_Execute_Hand9    ),

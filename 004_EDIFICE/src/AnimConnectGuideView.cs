@@ -35,14 +35,14 @@ namespace EDIFICE
 		{
 			switch (aWatchModel)
 			{
-				case WatchConstants.WatchModel.EQWA1110:
+				case WatchConstants.WatchModel.QXMD1:
 					return new AnimConnectGuideViewQXMD1();
-				case WatchConstants.WatchModel.EQWA1300:
+				case WatchConstants.WatchModel.QXN900:
 					return new AnimConnectGuideViewQXN900();
-				case WatchConstants.WatchModel.EQWM600:
+				case WatchConstants.WatchModel.QXMD5:
 				case WatchConstants.WatchModel.EQWM61:
 					return new AnimConnectGuideViewQXMD5();
-				case WatchConstants.WatchModel.EQWB500:
+				case WatchConstants.WatchModel.QXR500:
 				case WatchConstants.WatchModel.EQWB51:
 					return new AnimConnectGuideViewQXR500();
 				default:

@@ -250,7 +250,7 @@ namespace EDIFICE
 					// comes, it stays attached and the field keeps the watch.
 					mCurrentTimeStateUpdatedWatch.OnUpdatedResponse += MCurrentTimeStateUpdatedWatch_OnUpdatedResponse;
 					mCurrentTimeStateUpdatedWatch.ReadCharacteristic(
-						WatchConstants.GattTarget.BASIC_DATA);
+						WatchConstants.GattTarget.GATT_TIME_12_24);
 				}
 			}
 		}
@@ -277,7 +277,7 @@ namespace EDIFICE
 		void MCurrentTimeStateUpdatedWatch_OnUpdatedResponse(object sender, UpdatedResponseEventArgs e)
 		{
 			Log.Debug(TAG, string.Format("MCurrentTimeStateUpdatedWatch_OnUpdatedResponse() : e.Result={0}", e.Result));
-			if(e.Target != WatchConstants.GattTarget.BASIC_DATA) {
+			if(e.Target != WatchConstants.GattTarget.GATT_TIME_12_24) {
 				return;
 			}
 			// unregister event

@@ -390,7 +390,7 @@ namespace EDIFICE
             CasioEventLog log = new CasioEventLog();
             log.Source = "AppModel";
             log.Target = "(none)";
-            log.Level = CasioEventLogLevel.DEBUG;
+            log.Level = CasioEventLogLevel.Debug;
             log.Wathes.Add(watchInfo);
 
             log.Info["Method"] = "OnConnectionStateUpdated";
@@ -912,7 +912,7 @@ namespace EDIFICE
         {
             var aaa = AdobeAnalytics.AdobeMobileAnalytics.Instance;
             var isSelectedOptionAdobeAnalytics = mLibrary.PrivacySetting.OptionAdobeAnalytics;
-            aaa.ActionFinishBLEConnection(AdobeAnalytics.KindOfConnection.FIND_ME, isSelectedOptionAdobeAnalytics);
+            aaa.ActionFinishBLEConnection(AdobeAnalytics.KindOfConnection.FindMe, isSelectedOptionAdobeAnalytics);
             await ShowFindMePopup();
         }
 
@@ -921,7 +921,7 @@ namespace EDIFICE
         /// </summary>
         private void Watch_OnUpdatedResponseWithSTW(object sender, UpdatedResponseEventArgs e)
         {
-            if (e.Result == WatchConstants.GattResult.GATT_RESULT_SUCCESS)
+            if (e.Result == WatchConstants.GattResult.Success)
             {
                 var watch = mBLEManager.ConnectingWatch;
                 if (watch != null)
@@ -934,9 +934,9 @@ namespace EDIFICE
                         AppSettings.Instance.SetIsSet24H(watch.Identifier, mBasicData.IsSet24H);
                         AppSettings.Instance.SetIsEnabledAutoLight(watch.Identifier, mBasicData.EnabledAutoLight);
 
-                        watch.ReadCharacteristic(WatchConstants.GattTarget.GATT_STW_TARGET_LAST_TIME);
+                        watch.ReadCharacteristic(WatchConstants.GattTarget.STWSETTING);
                     }
-                    else if (e.Target == WatchConstants.GattTarget.GATT_STW_TARGET_LAST_TIME)
+                    else if (e.Target == WatchConstants.GattTarget.STWSETTING)
                     {
                         WatchSettingForSTWTargetLastTimeData watchData = new WatchSettingForSTWTargetLastTimeData(e.Value);
                         AppSettings.Instance.SetSTWTargetLastTimeSetType(watch.Identifier, watchData.STWTargetLastTimeSetType);
@@ -978,7 +978,7 @@ namespace EDIFICE
         {
             Log.Debug(string.Empty, $"AppModel.Watch_OnUpdatedResponseBasic");
 
-            if (e.Result == WatchConstants.GattResult.GATT_RESULT_SUCCESS)
+            if (e.Result == WatchConstants.GattResult.Success)
             {
                 var watch = mBLEManager.ConnectingWatch;
                 // Only a successful 12/24-hour response removes this handler. A failed response or

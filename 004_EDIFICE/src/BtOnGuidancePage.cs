@@ -29,7 +29,7 @@ namespace EDIFICE
 
         private readonly int CONNECTION_WAIT_TIMER = 10*60*1000; // 10 minutes (not used)
         private readonly BLEManager mBLEManager = BLEManager.Instance;
-        private ConnectionState mConnectionState = ConnectionState.Disconnected;
+        private ConnectionState mConnectionState = ConnectionState.DISCONNECTED;
         private IWatch mDetectWatch = null;
         private DetectWatchPopup mDetectWatchPopup = null;
 
@@ -372,7 +372,7 @@ namespace EDIFICE
         protected override void OnSettingsNavigationClicked()
         {
             var page = new SettingsPage();
-            Navigation.Push(page, Animated: true);
+            Navigation.Push(page, true);
         }
 
         //-----------------------------------------------------------

@@ -8,7 +8,7 @@ namespace EDIFICE
     /// </summary>
     class BtOnGuidancePageQXMD5 : BtOnGuidancePage
     {
-        const WatchConstants.WatchModel WATCH_MODEL = WatchConstants.WatchModel.EQS_A1200;
+        const WatchConstants.WatchModel WATCH_MODEL = WatchConstants.WatchModel.QXMD5;
 
         protected override string ScreenNameForAnalytics => EDIFICE.Resx.ScreenNameResources.sr_bton_guide_new_ + WatchUtils.GetShortModelName(WATCH_MODEL);
         protected override WatchConstants.WatchModel WatchModel => WATCH_MODEL;

@@ -14,7 +14,7 @@ namespace EDIFICE
         /// One constant feeds both the analytics screen name and the WatchModel override, so the
         /// two always agree.
         /// </summary>
-        const WatchConstants.WatchModel WATCH_MODEL = WatchConstants.WatchModel.qx_n900;
+        const WatchConstants.WatchModel WATCH_MODEL = WatchConstants.WatchModel.QXN900;
 
         /// <summary>
         /// The screen name is the shared prefix followed by the short model name.

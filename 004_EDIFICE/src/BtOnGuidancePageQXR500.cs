@@ -6,7 +6,7 @@ namespace EDIFICE
 {
     class BtOnGuidancePageQXR500 : BtOnGuidancePage
     {
-        const WatchConstants.WatchModel WATCH_MODEL = WatchConstants.WatchModel.QXR_500;
+        const WatchConstants.WatchModel WATCH_MODEL = WatchConstants.WatchModel.QXR500;
 
         /// <summary>
         /// Analytics screen name is the shared prefix joined to the short model name, so it differs

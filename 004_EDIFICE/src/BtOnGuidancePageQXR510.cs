@@ -1,6 +1,6 @@
 using System;
 using CASIO_Lib;
-using CASIO_Lib.WatchConstants;
+using static CASIO_Lib.WatchConstants;
 using CasioEventLogger.Model;
 using CasioEventLogger;
 using Xamarin.Forms;

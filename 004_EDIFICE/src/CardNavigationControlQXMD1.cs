@@ -70,7 +70,7 @@ namespace EDIFICE
                 InputTransparent = true,
                 GradientStartColor = Color.FromHex("#3471ef"),
                 GradientEndColor = Color.FromRgba(0, 0, 0, 0),
-                GradientDirection = CasioGradientView.Direction.VERTICAL,
+                GradientDirection = CasioGradientView.Direction.TopToBottom,
 
             };
 

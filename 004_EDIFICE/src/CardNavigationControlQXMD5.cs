@@ -55,7 +55,7 @@ namespace EDIFICE
                 InputTransparent = true,
                 GradientStartColor = Color.FromHex("#3471ef"),
                 GradientEndColor = Color.FromRgba(0, 0, 0, 0),
-                GradientDirection = CasioGradientView.Direction.VERTICAL
+                GradientDirection = CasioGradientView.Direction.TopToBottom
             };
             Children.Add(TabFocusBg);
 

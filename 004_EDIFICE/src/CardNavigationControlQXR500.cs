@@ -48,7 +48,7 @@ namespace EDIFICE
                 InputTransparent = true,
                 GradientStartColor = Color.FromHex("#3471ef"),
                 GradientEndColor = Color.FromRgba(0, 0, 0, 0),
-                GradientDirection = CasioGradientView.Direction.ToTop,
+                GradientDirection = CasioGradientView.Direction.BOTTOM_TO_TOP,
             };
             Children.Add(TabFocusBg);
 

@@ -1,7 +1,6 @@
 using System;
 using CASIO_Lib;
 using CASIO_Lib.Native;
-using CASIO_Lib.Util;
 using CASIO_UI_Kit;
 using Xamarin.Forms;
 using EDIFICE.Resx;
@@ -302,7 +301,7 @@ namespace EDIFICE
 
 			// Both pairing and account-write connections count as a new registration; every other
 			// kind of connection shows the plain connected text.
-			if (aKindOfConnection == KindOfConnection.BeginPairinngAndConnecting || aKindOfConnection == KindOfConnection.SuccessWriteAccount)
+			if (aKindOfConnection == KindOfConnection.FIRSTPAIRING || aKindOfConnection == KindOfConnection.ADDITIONALPAIRING)
             {
                 mLabelComplete.Text = AppResources.registration_was_successful;
             }

@@ -44,7 +44,7 @@ namespace EDIFICE
 
             mFrame = new CasioShapeView()
             {
-                Shape = CasioShapeView.ShapeType.Rect,
+                Shape = CasioShapeView.ShapeType.Rectangle,
                 BorderWidth = 1,
                 BorderRadius = 0.0f,
                 CornerRadius = 0.0f,

@@ -40,7 +40,7 @@ namespace EDIFICE
             CasioTheme lCasioTheme=App.Model.AppTheme();
             mFrame = new CasioShapeView
             {
-                Shape = CasioShapeView.ShapeType.Box,
+                Shape = CasioShapeView.ShapeType.Rectangle,
                 BorderWidth = 1,
                 BorderRadius = 0,
                 CornerRadius = 0,

@@ -124,7 +124,7 @@ namespace EDIFICE
 			// ウォッチ検知ポップアップ上部の枠
 			CasioShapeView mTopBoxFrame = new CasioShapeView()
 			{
-				Shape = CasioShapeView.ShapeType.ROUND,
+				Shape = CasioShapeView.ShapeType.RoundRectangle,
 				BackgroundColor = theme.GetBackgroundColor(AppTheme.COLOR_POPUP),
 				BorderWidth = 0,
 				Corner = new[] { true, true, false, false },
@@ -163,7 +163,7 @@ namespace EDIFICE
 			// ウォッチ検知ポップアップ下部の白枠
 			CasioShapeView mBottomBoxFrame = new CasioShapeView()
 			{
-				Shape = CasioShapeView.ShapeType.ROUND,
+				Shape = CasioShapeView.ShapeType.RoundRectangle,
 				BorderWidth = 0,
 				Corner = new[] { false, false, true, true },
 				CornerRadius = 4,

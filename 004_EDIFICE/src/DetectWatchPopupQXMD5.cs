@@ -8,7 +8,7 @@ namespace EDIFICE
         /// <summary>
         /// Model whose short name the detected-watch popup shows.
         /// </summary>
-        private const WatchModel WATCH_MODEL = WatchModel.MDV_106_1A2;
+        private const WatchModel WATCH_MODEL = WatchModel.QXMD5;
 
         protected override string BrandLogName { get { return "cmn_edifice_title_logo_pop.png"; } }
         protected override string ModelName { get { return WatchUtils.GetShortModelName(WATCH_MODEL); } }

@@ -15,7 +15,7 @@ namespace EDIFICE
         /// Single watch model for this popup. The short model name shown to the user is derived
         /// from it.
         /// </summary>
-        private const WatchModel WATCH_MODEL = WatchModel.QX_1694QW_B3CDR;
+        private const WatchModel WATCH_MODEL = WatchModel.QXN900;
 
         protected override string ModelName { get { return WatchUtils.GetShortModelName(WATCH_MODEL); } }
 

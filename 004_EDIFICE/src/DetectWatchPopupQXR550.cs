@@ -10,7 +10,7 @@ namespace EDIFICE
         /// The popup's model name always comes from this fixed model, through the short-name
         /// lookup.
         /// </summary>
-        private const WatchConstants.WatchModel WATCH_MODEL = WatchConstants.WatchModel.W753;
+        private const WatchConstants.WatchModel WATCH_MODEL = WatchConstants.WatchModel.QXR550;
 
         protected override string ModelName
         {

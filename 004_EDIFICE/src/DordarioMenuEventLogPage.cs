@@ -97,7 +97,7 @@ namespace EDIFICE
             CasioEventLog aEvent = new CasioEventLog();
             aEvent.Source = "DordarioMenuEventLogPage";
             aEvent.Target = "none";
-            aEvent.Level = CasioEventLogLevel.INFO;
+            aEvent.Level = CasioEventLogLevel.Info;
             String diagString = dp.GetDiagnosticText();
 
             // Each line of the diagnostic text is logged as its own event before the export, so

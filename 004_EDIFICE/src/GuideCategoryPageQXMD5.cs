@@ -223,7 +223,7 @@ namespace EDIFICE
             //-----------------------
             // 時計View
             //-----------------------
-            mWatchView = WatchView.Create(WatchConstants.WatchModel.QXMD52, WatchView.WatchMode.GuideCategory);
+            mWatchView = WatchView.Create(WatchConstants.WatchModel.QXMD5, WatchView.WatchMode.GuideCategory);
             // X uses a proportional 0.5, which centres the watch horizontally, while Y, width and
             // height are absolute. The watch is centred on the same centreY as the line drawing,
             // even though the sizes differ.

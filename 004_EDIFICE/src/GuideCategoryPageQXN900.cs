@@ -363,7 +363,7 @@ namespace EDIFICE
             };
 
             // Watchビューの作成
-            mWatchView = WatchView.Create(CASIO_Lib.WatchConstants.WatchModel.EDIFICE_ECBQ100DC_7A, WatchView.WatchMode.GuideCategory);
+            mWatchView = WatchView.Create(CASIO_Lib.WatchConstants.WatchModel.QXN900, WatchView.WatchMode.GuideCategory);
             // X is proportional (0.5 centres the watch horizontally). Y is absolute, computed from
             // WATCH_HEIGHT, so the watch and the line image (LINE_IMAGE_HEIGHT) get different top
             // edges around the same centre.

@@ -31,7 +31,7 @@ namespace EDIFICE
 		private const string WATCH_MODULE = "5618";
 
 		// 機種コード
-		private const WatchConstants.WatchModel WATCH_MODEL = WatchConstants.WatchModel.QXR500BE_1AJR;
+		private const WatchConstants.WatchModel WATCH_MODEL = WatchConstants.WatchModel.QXR500;
 
 		// カテゴリ別の画面一覧
 		private static readonly WatchView.WatchMode[] mWatchModes = new WatchView.WatchMode[] {
@@ -1954,7 +1954,7 @@ namespace EDIFICE
 		// 下部ボタンを押したら確認後にWebサイトを開く
 		private async void OpenSite_Clicked(object aSender, EventArgs aArg)
 		{
-			string caption = (string)AppResources.display_casio_site;
+			string caption = (string)AppResources.display_dordario_site;
 
 			// Cancelling returns before analytics, so only confirmed openings are tracked.
 			bool select_ok = await this.DisplayAlert(null, caption, AppResources.ok, AppResources.cancel);

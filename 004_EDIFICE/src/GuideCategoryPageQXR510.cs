@@ -233,7 +233,7 @@ namespace EDIFICE
 				CasioCheckboxContainer checkBoxContainer = new CasioCheckboxContainer
 				{
 					AutomationId = "ATCheckbox_Cate" + ((int)id).ToString(),
-					StateMode = CheckBoxMode.RadioType,
+					StateMode = CheckBoxMode.RadioButton,
 					RadioGroup = this
 				};
 				checkBoxContainer.Children.Add(cateLabel);
@@ -1989,7 +1989,7 @@ namespace EDIFICE
 		async void OpenSite_Clicked(object aSender, EventArgs aArg)
 		{
 			// The user must confirm before leaving the app. On cancel nothing is logged or opened.
-			var result = await DisplayAlert(null, Resx.AppResources.display_casio_site, Resx.AppResources.ok, Resx.AppResources.cancel);
+			var result = await DisplayAlert(null, Resx.AppResources.display_dordario_site, Resx.AppResources.ok, Resx.AppResources.cancel);
 			if (!result) { return; }
 			// Webサイト表示を通知
 			AdobeMobileAnalytics adobe = AdobeMobileAnalytics.Instance;

@@ -56,7 +56,7 @@ namespace EDIFICE
         };
 
         private const string WATCH_MODULE = "5639";
-        private const WatchConstants.WatchModel WATCH_MODEL = WatchConstants.WatchModel.OCWG1500A;
+        private const WatchConstants.WatchModel WATCH_MODEL = WatchConstants.WatchModel.QXR550;
 
         private const double CATEGORY_BAR_HEIGHT = 31;
         private const int CATEGORY_BAR_COLUMN = 2;
@@ -603,7 +603,7 @@ namespace EDIFICE
 
         private async void OpenSite_Clicked(object aSender, EventArgs aArg)
         {
-            var message = AppResources.display_casio_site;
+            var message = AppResources.display_dordario_site;
             // DisplayAlert returns true only for the accept button. Cancel or dismissal leaves
             // without opening anything.
             var ret = await DisplayAlert(null, message, AppResources.ok, AppResources.cancel);

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 
 using CASIO_UI_Kit;
-using CASIO_Lib.WatchConstants;
+using static CASIO_Lib.WatchConstants;
 using AdobeAnalytics;
 using EDIFICE.Resx;
 
@@ -99,7 +99,7 @@ namespace EDIFICE
             };
 
             // 時計画像の生成
-            mWatchView = WatchView.Create(WatchModel.Qxmd1, WatchView.WatchMode.GuideDetail_ConfirmStopReset);
+            mWatchView = WatchView.Create(WatchModel.QXMD1, WatchView.WatchMode.GuideDetail_ConfirmStopReset);
 
             // 時計画像の表示位置を設定
             var posX = (App.Model.Navigation.ContentsArea.Width - 137);

@@ -13,7 +13,7 @@ namespace EDIFICE
     /// </summary>
     internal class GuideScheduleTimerPageQXR500 : GuideSubPage
     {
-        private const WatchConstants.WatchModel WATCH_MODEL = WatchConstants.WatchModel.QXR500FLS;
+        private const WatchConstants.WatchModel WATCH_MODEL = WatchConstants.WatchModel.QXR500;
         private const double WATCH_WIDTH = 274.0;
         private const double WATCH_HEIGHT = 480.0;
         private const double LINE_IMAGE_WIDTH = 290.0;
@@ -802,7 +802,7 @@ namespace EDIFICE
 
         private async void OpenSite_Clicked(object aSender, EventArgs aArg)
         {
-            var msg = AppResources.display_casio_site;
+            var msg = AppResources.display_dordario_site;
             // The site opens only after the user confirms. Cancel returns without doing anything.
             var answer = await DisplayAlert(null, msg, AppResources.ok, AppResources.cancel);
 

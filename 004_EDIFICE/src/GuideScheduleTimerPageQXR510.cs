@@ -601,7 +601,7 @@ namespace EDIFICE
 
         private async void OpenSite_Clicked(object aSender, EventArgs aArg)
         {
-            string tMessage = Resx.AppResources.display_casio_site;
+            string tMessage = Resx.AppResources.display_dordario_site;
             var tAnswer = await DisplayAlert(null, tMessage, Resx.AppResources.ok, Resx.AppResources.cancel);
             if (!tAnswer)
             {

@@ -94,7 +94,7 @@ namespace EDIFICE
             };
 
             // watch
-            mWatchView = WatchView.Create(WatchConstants.WatchModel.Qx_md5, WatchView.WatchMode.GuideDetail_TargetTime);
+            mWatchView = WatchView.Create(WatchConstants.WatchModel.QXMD5, WatchView.WatchMode.GuideDetail_TargetTime);
             // Despite its name this is the watch's top Y; X is the proportional 0.5 that centers
             // it horizontally.
             var watchX = CalcWatchTopYpos(WatchCenterY, WATCH_HEIGHT);

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using CasioEventLogger;
 using AdobeAnalytics;
 using CASIO_UI_Kit;
-using CASIO_Lib.WatchConstants;
+using static CASIO_Lib.WatchConstants;
 using EDIFICE.Resx;
 
 using Xamarin.Forms;
@@ -112,7 +112,7 @@ namespace EDIFICE
             };
 
             // 時計画像の生成
-            mWatchView = WatchView.Create(WatchModel.Qxmd1, WatchView.WatchMode.GuideDetail_TimeRecept);
+            mWatchView = WatchView.Create(WatchModel.QXMD1, WatchView.WatchMode.GuideDetail_TimeRecept);
 
             // 時計画像の表示位置を設定
             var posY = CalcWatchTopYpos(WatchCenterY, WATCH_HEIGHT);

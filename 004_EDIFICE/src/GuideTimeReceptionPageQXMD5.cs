@@ -100,7 +100,7 @@ namespace EDIFICE
             };
 
             // watch
-            mWatchView = WatchView.Create(WatchConstants.WatchModel.Qx_md5, WatchView.WatchMode.GuideDetail_TimeRecept);
+            mWatchView = WatchView.Create(WatchConstants.WatchModel.QXMD5, WatchView.WatchMode.GuideDetail_TimeRecept);
             // Despite its name this is the watch's top Y; horizontal centering comes from the
             // proportional X of 0.5.
             var watchX = CalcWatchTopYpos(WatchCenterY, WATCH_HEIGHT);

@@ -85,23 +85,23 @@ namespace EDIFICE
         private ICasioTheme mHomePageTheme;
 
         /// <summary>
-        /// Unlisted models fall back to the same page as GWB5600.
+        /// Unlisted models fall back to the same page as QXMD1.
         /// </summary>
         public static HomePage Create(IWatch watch, bool isNewWatch)
         {
             switch (watch.WatchModel)
             {
-                case WatchConstants.WatchModel.GWB5600:
+                case WatchConstants.WatchModel.QXMD1:
                     return new HomePageQXMD1(watch, isNewWatch);
-                case WatchConstants.WatchModel.GW9430:
+                case WatchConstants.WatchModel.QXN900:
                     return new HomePageQXN900(watch, isNewWatch);
-                case WatchConstants.WatchModel.GWF1000:
+                case WatchConstants.WatchModel.QXMD5:
                     return new HomePageQXMD5(watch, isNewWatch);
-                case WatchConstants.WatchModel.GA2100:
+                case WatchConstants.WatchModel.QXR500:
                     return new HomePageQXR500(watch, isNewWatch);
-                case WatchConstants.WatchModel.MRGG2000HM:
+                case WatchConstants.WatchModel.QXR550:
                     return new HomePageQXR550(watch, isNewWatch);
-                case WatchConstants.WatchModel.GST_B400:
+                case WatchConstants.WatchModel.QXR510:
                     return new HomePageQXR510(watch, isNewWatch);
                 default:
                     return new HomePageQXMD1(watch, isNewWatch);
@@ -455,7 +455,7 @@ namespace EDIFICE
                 App.Model.ChangeTheme(Watch.WatchModel);
             }
             SettingsPage settingsPage = new SettingsPage();
-            Navigation.Push(settingsPage, pageView: AppModel.CreateBackgroundView(true));
+            Navigation.Push(settingsPage, background: AppModel.CreateBackgroundView(true));
         }
 
         protected override bool OnBackButtonPressed()
@@ -484,7 +484,7 @@ namespace EDIFICE
             CASIO_Lib.Native.ConnectionState state = e.ConnectionState;
             // NotActive is treated like Disconnected; both tear down the disconnect overlay and go
             // to watch selection.
-            if (state == CASIO_Lib.Native.ConnectionState.Disconnected || state == CASIO_Lib.Native.ConnectionState.NotActive)
+            if (state == CASIO_Lib.Native.ConnectionState.DISCONNECTED || state == CASIO_Lib.Native.ConnectionState.NotActive)
             {
                 if (mDisconnectOverlay != null)
                 {
@@ -610,10 +610,10 @@ namespace EDIFICE
                 else
                 {
                     // #2317 ペアリング解除後にBTON案内が出ないように、theme型式を指定
-                    App.Model.ChangeTheme(WatchConstants.WatchModel.GWB5600);
+                    App.Model.ChangeTheme(WatchConstants.WatchModel.QXMD1);
                     ModelSelectPage modelSelectPage = new ModelSelectPage(true);
                     Navigation.Push(modelSelectPage,
-                           pageView: AppModel.CreateBackgroundView(true), isShowNavigationBar: true);
+                           background: AppModel.CreateBackgroundView(true));
                 }
 
                 Navigation.HideOverlay(mBtOnOverlay);
@@ -703,12 +703,12 @@ namespace EDIFICE
                 SettingsNavigationEnabled = true;
 
                 CasioNavigationBarButton button = NavigationBar.RightButton;
-                button.IsEnabled = (Library.Instance.RunningMode != RunningMode.Demonstration);
+                button.IsEnabled = (Library.Instance.RunningMode != RunningMode.DEMO_MODE);
                 if (App.Model.IsAlwaysConnectWatchModel(Watch.WatchModel))      // レイアウトが違うため、有無を個別に判定
                 {
                     // Only always-connect models create mLeftIndicator, so it is non-null only in
                     // this branch.
-                    mLeftIndicator.IsEnabled = (Library.Instance.RunningMode != RunningMode.Demonstration);
+                    mLeftIndicator.IsEnabled = (Library.Instance.RunningMode != RunningMode.DEMO_MODE);
                 }
             }
         }

@@ -274,7 +274,7 @@ namespace EDIFICE
                             // Skipped if the page is being popped meanwhile; the setting then
                             // stays unset, yet true was already returned, so no further attempt
                             // runs while this page lives.
-                            if (this.State != PageState.OnGoingPopStart)
+                            if (this.State != PageState.DisappearingStartIndex)
                             {
                                 App.Model.IsShouldReturnHomeFromTF = false;
 

@@ -299,11 +299,11 @@ namespace EDIFICE
                         {
                             // The page may have disappeared while the poll was waiting, so the
                             // push is skipped in that case.
-                            if (State != PageState.Disappered)
+                            if (State != PageState.DisappearingIndex)
                             {
                                 App.Model.IsShouldReturnHomeFromTF = false;
                                 WalkthroughPageQXR510 page = new WalkthroughPageQXR510(true);
-                                Navigation.Push(page, AppModel.CreateBackgroundView(isEffect: false), isAnimated: false);
+                                Navigation.Push(page, AppModel.CreateBackgroundView(isEffect: false), animated: false);
 
                                 AppSettings.Instance.ShowWalkThrough(Watch.Identifier, true);
                                 IsUserInteractionEnable = true;

@@ -242,7 +242,7 @@ namespace EDIFICE
                         {
                             // The page may have gone while the loop waited, so it is checked again
                             // on the main thread before pushing.
-                            if (State != PageState.Gone)
+                            if (State != PageState.DisappearingIndex)
                             {
                                 // Walktthoughに先行してFap画面が表示された場合、Walkthrough画面に遷移しない為、フラグをリセットする
                                 App.Model.IsShouldReturnHomeFromTF = false;

@@ -172,7 +172,7 @@ namespace EDIFICE
             };
             // Added first and marked as behind the watch, so every later element is drawn over it.
             Elements.Add(new CardItemElement() { View = mButtonsBaseView, IsBehindWatch = true });
-            mGraph = new CasioStopwatchGraphView(false) { AutomationId = "ATGraph", DisplayType = CasioStopwatchGraphView.StopwatchGraphDisplayType.LapSplit,
+            mGraph = new CasioStopwatchGraphView(false) { AutomationId = "ATGraph", DisplayType = CasioStopwatchGraphView.StopwatchGraphDisplayType.FastestLap,
                 WidthRequest = 190, HeightRequest = 120 };
             // Empty data so the graph can draw before UpdateContents supplies a log.
             mGraph.Data = new CasioStopwatchGraphView.StopwatchGraphData
@@ -495,7 +495,7 @@ namespace EDIFICE
             // バッテリーレベルの反映
             if (!EDIFICE.App.Model.IsConnected)
             {
-                CardNavigation.WatchView.AdjustBatteryLevel(WatchConstants.BatteryLevel.Level_0);
+                CardNavigation.WatchView.AdjustBatteryLevel(WatchConstants.BatteryLevel.Empty);
             }
 
             UpdateContents();
@@ -595,11 +595,11 @@ namespace EDIFICE
                 STWTargetLastTimeSetType type = appSettings.GetSTWTargetLastTimeSetType(watch.Identifier);
                 switch (type)
                 {
-                    case STWTargetLastTimeSetType.FastestLapTime:
+                    case STWTargetLastTimeSetType.FastestLap:
                         mStopwatchModeLabel.Text = AppResources.fastest_lap;
                         mTargetTimeLabel.Time = TimeSpan.Zero;
                         break;
-                    case STWTargetLastTimeSetType.LastLapTime:
+                    case STWTargetLastTimeSetType.LastLap:
                         mStopwatchModeLabel.Text = AppResources.last_lap;
                         mTargetTimeLabel.Time = TimeSpan.Zero;
                         break;
@@ -612,10 +612,10 @@ namespace EDIFICE
                 LayoutStopwatchModeDetailButton();
 
                 var distance = appSettings.GetDistance(watch.Identifier);
-                STWDistanceUnit unit = appSettings.GetDistanceUnit(watch.Identifier);
+                AppSettings.DistanceUnit unit = appSettings.GetDistanceUnit(watch.Identifier);
 
                 string distanceUnit;
-                if (unit == STWDistanceUnit.Km)
+                if (unit == AppSettings.DistanceUnit.Km)
                 {
                     distanceUnit = AppResources.km;
                 }
@@ -646,10 +646,10 @@ namespace EDIFICE
                 var container = FindElement(mStopwatchModeButton2).Bounds.Size;
                 switch (appSettings.GetSTWTargetLastTimeSetType(watch.Identifier))
                 {
-                    case STWTargetLastTimeSetType.FastestLapTime:
+                    case STWTargetLastTimeSetType.FastestLap:
                         stopWatchModeLabelBounds = new Rectangle(new Point(13, 0), container);
                         break;
-                    case STWTargetLastTimeSetType.LastLapTime:
+                    case STWTargetLastTimeSetType.LastLap:
                         stopWatchModeLabelBounds = new Rectangle(new Point(13, 0), container);
                         break;
                     case STWTargetLastTimeSetType.TargetTime:
@@ -904,7 +904,7 @@ namespace EDIFICE
                             manager.OnWatchDataTransmitCompleted += Manager_OnWatchDataTransmitCompleted;
 
                             // lap-time/split-time情報をリクエスト
-                            manager.StartWatchDataTransmit(watch.Identifier, WatchData.LapTimeAndSplitTimeData, null);
+                            manager.StartWatchDataTransmit(watch.Identifier, WatchData.StopWatch, null);
                         }
                     }
                     else

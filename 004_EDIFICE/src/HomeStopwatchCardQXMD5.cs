@@ -124,7 +124,7 @@ namespace EDIFICE
             this.mGraph = new CasioStopwatchGraphView(false)
             {
                 AutomationId = "ATGraph",
-             DisplayType = CasioStopwatchGraphView.StopwatchGraphDisplayType.StopwatchGraphIndividual,
+             DisplayType = CasioStopwatchGraphView.StopwatchGraphDisplayType.FastestLap,
              WidthRequest = 190.0,
              HeightRequest = 120.0
 };
@@ -231,7 +231,7 @@ namespace EDIFICE
 
             if (isPageTransition)
             {
-                CardNavigation.WatchView.ChangeCasioMenuMode(CASIO_UI_Kit.WatchView.WatchMode.CasioMenu_StopWatchTop);
+                CardNavigation.WatchView.ChangeCasioMenuMode(EDIFICE.WatchView.WatchMode.CasioMenu_StopWatchTop);
                 // The fade-in is completed immediately when the card returns through a page
                 // transition after the connected animation has already run once.
                 if (mIsConnectedAnimInitialized)
@@ -250,7 +250,7 @@ namespace EDIFICE
             UpdateContents();
             // The page state is tracked only once per card instance, and not when the last
             // connection was offline.
-            if (mIsFirstTime && App.Model.LastKindOfConnection != KindOfConnection.offline)
+            if (mIsFirstTime && App.Model.LastKindOfConnection != KindOfConnection.Demo)
             {
                 // Adobe Analytics
                 var lAnalytics = AdobeMobileAnalytics.Instance;
@@ -355,12 +355,12 @@ namespace EDIFICE
             if (willAppear)
             {
                 var duration = SwipeAnimDuration;
-                CardNavigation.WatchView.Prepare4Transition(CASIO_UI_Kit.WatchView.WatchMode.CasioMenu_StopWatchTop);
+                CardNavigation.WatchView.Prepare4Transition(EDIFICE.WatchView.WatchMode.CasioMenu_StopWatchTop);
                 // CardAnimation takes start and end as fractions of the swipe duration. 400 / 600
                 // makes the icons fade in during the first two thirds of the swipe.
                 var animWatchModeIcons = new CardAnimation(0, (double)(PAGE_SHOW_ANIM_DURATION) / duration, o =>
                 {
-                    CardNavigation.WatchView.FadeCasioMenuMode(CASIO_UI_Kit.WatchView.WatchMode.CasioMenu_StopWatchTop, o);
+                    CardNavigation.WatchView.FadeCasioMenuMode(EDIFICE.WatchView.WatchMode.CasioMenu_StopWatchTop, o);
                 }, 0.0, 1.0);
                 AddPageCardAnimation(animWatchModeIcons);
 
@@ -409,7 +409,7 @@ namespace EDIFICE
             if (willAppear)
             {
                 double allDataIconAlpha = IsConnected ? 1.0 : 0.5;
-                CardNavigation.WatchView.ChangeCasioMenuMode(CASIO_UI_Kit.WatchView.WatchMode.CasioMenu_StopWatchTop);
+                CardNavigation.WatchView.ChangeCasioMenuMode(EDIFICE.WatchView.WatchMode.CasioMenu_StopWatchTop);
                 // Any view left part-faded by an interrupted animation is set to full opacity, and
                 // the list is emptied so a later pass does not reuse it.
                 foreach (View lView in mFadingInViews)
@@ -542,7 +542,7 @@ namespace EDIFICE
                         var lWatch = mWatchProvider.GetWatch() as ConnectingWatch;
                         var lManager = WatchDataManager.Instance;
 						lManager.OnWatchDataTransmitCompleted += Manager_OnWatchDataTransmitCompleted;
-                        lManager.StartWatchDataTransmit(lWatch.Identifier, WatchData.CURRENT_LAP);
+                        lManager.StartWatchDataTransmit(lWatch.Identifier, WatchData.StopWatch);
                     }
                     else
                     {

@@ -159,7 +159,7 @@ namespace EDIFICE
             // Graph
             mGraph = new CasioStopwatchGraphView(false);
             mGraph.AutomationId = "ATGraph";
-            mGraph.DisplayType = CasioStopwatchGraphView.StopwatchGraphDisplayType.Speed;
+            mGraph.DisplayType = CasioStopwatchGraphView.StopwatchGraphDisplayType.FastestLap;
             mGraph.WidthRequest = 190;
             mGraph.HeightRequest = 120;
             {
@@ -441,7 +441,7 @@ namespace EDIFICE
             UpdateContents();
 
             //----- Stopwatch mode of adobe analytics (only if the app starts to connect) -----//
-            if (mIsFirstTime && App.Model.LastKindOfConnection != KindOfConnection.UserSelect)
+            if (mIsFirstTime && App.Model.LastKindOfConnection != KindOfConnection.Demo)
             {
                 AdobeAnalytics.AdobeMobileAnalytics adobeAnalytics = AdobeAnalytics.AdobeMobileAnalytics.Instance;
                 Dictionary<string, string> context = null;

@@ -127,7 +127,7 @@ namespace EDIFICE
 			mGraph = new CasioStopwatchGraphView (false)
 			{
 				AutomationId = "ATGraph",
-				DisplayType = CasioStopwatchGraphView.StopwatchGraphDisplayType.Measure,
+				DisplayType = CasioStopwatchGraphView.StopwatchGraphDisplayType.FastestLap,
 				WidthRequest = 190,
 				HeightRequest = 120
 			};
@@ -254,12 +254,12 @@ namespace EDIFICE
 			}
 
 			if (!App.Model.IsConnected)
-				CardNavigation.WatchView.AdjustBatteryLevel (WatchConstants.BatteryLevel.EMPTY);
+				CardNavigation.WatchView.AdjustBatteryLevel (WatchConstants.BatteryLevel.Empty);
 
 			
 			UpdateContents ();
 
-			if (mIsFirstTime && App.Model.LastKindOfConnection != KindOfConnection.BLUETOOTH_LE)
+			if (mIsFirstTime && App.Model.LastKindOfConnection != KindOfConnection.Demo)
 			{
 				var adobe = Adobe.AdobeMobileAnalytics.Instance;
 				Dictionary<string, string> content_access = null;
@@ -542,7 +542,7 @@ namespace EDIFICE
 
 							var watchDataManager_ = WatchDataManager.Instance;
 							watchDataManager_.OnWatchDataTransmitCompleted += Manager_OnWatchDataTransmitCompleted;
-							watchDataManager_.StartWatchDataTransmit (cWatch.Identifier, WatchData.DataForLapMulti);
+							watchDataManager_.StartWatchDataTransmit (cWatch.Identifier, WatchData.StopWatch);
 						}
 					}
 					else

@@ -151,7 +151,7 @@ namespace EDIFICE
 			mGraph = new CasioStopwatchGraphView(false)
 			{
 				AutomationId = "ATGraph",
-				DisplayType = CasioStopwatchGraphView.StopwatchGraphDisplayType.LapAndTargetTime,
+				DisplayType = CasioStopwatchGraphView.StopwatchGraphDisplayType.TargetTimeLap,
 				WidthRequest = 190,
 				HeightRequest = 120,
 			};
@@ -317,8 +317,8 @@ namespace EDIFICE
 			UpdateContents();
 
 			// Page tracking is sent once per card instance, and it is skipped entirely when the
-			// last connection ended with ConnectionCancelTired.
-			if (mIsFirstTime && (App.Model.LastKindOfConnection != KindOfConnection.ConnectionCancelTired))
+			// last connection ended with Demo.
+			if (mIsFirstTime && (App.Model.LastKindOfConnection != KindOfConnection.Demo))
 			{
 				AdobeMobileAnalytics AdobeTracker = AdobeMobileAnalytics.Instance;
 				Dictionary<string, string> activeDictionary = null;

@@ -121,7 +121,7 @@ namespace EDIFICE
             // グラフ
             mGraph = new CasioStopwatchGraphView(false);
             mGraph.AutomationId = "ATGraph";
-            mGraph.DisplayType = CasioStopwatchGraphView.StopwatchGraphDisplayType.Small;
+            mGraph.DisplayType = CasioStopwatchGraphView.StopwatchGraphDisplayType.FastestLap;
             mGraph.WidthRequest = 190;
             mGraph.HeightRequest = 120;
             mGraph.Data = new CasioStopwatchGraphView.StopwatchGraphData() {
@@ -263,13 +263,13 @@ namespace EDIFICE
 
             // While disconnected, the watch graphic shows a low battery level.
             if (!App.Model.IsConnected) {
-                CardNavigation.WatchView.AdjustBatteryLevel(WatchConstants.BatteryLevel.BatteryLow);
+                CardNavigation.WatchView.AdjustBatteryLevel(WatchConstants.BatteryLevel.Low);
             }
 
             UpdateContents();
 
             // 接続方法がSettingの場合以外
-            if (mIsFirstTime && App.Model.LastKindOfConnection != KindOfConnection.Setting) {
+            if (mIsFirstTime && App.Model.LastKindOfConnection != KindOfConnection.Demo) {
                 var analytics = AdobeAnalytics.AdobeMobileAnalytics.Instance;
                 Dictionary<string, string> screenInfo = null;
                 // The extra keys are sent only on the first appearance, before any connected
@@ -523,7 +523,7 @@ namespace EDIFICE
                         ConnectingWatch watch = mWatchProvider.GetWatch() as ConnectingWatch;
                         var manager = WatchDataManager.Instance;
                         manager.OnWatchDataTransmitCompleted += Manager_OnWatchDataTransmitCompleted;
-                        manager.StartWatchDataTransmit(watch.Identifier, WatchData.StopWatchLogData);
+                        manager.StartWatchDataTransmit(watch.Identifier, WatchData.StopWatch);
                     }
                     else
                     {

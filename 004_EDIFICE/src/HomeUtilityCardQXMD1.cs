@@ -250,7 +250,7 @@ namespace EDIFICE
 
                 BackgroundView = new CasioGradientView()
                 {
-                    GradientDirection = CasioGradientView.Direction.LeftRight,
+                    GradientDirection = CasioGradientView.Direction.Horizontal,
                     GradientMultiColorMode = true,
                     GradientColors = new Color[4]{
                         Color.Transparent,

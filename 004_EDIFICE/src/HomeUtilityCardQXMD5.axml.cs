@@ -53,7 +53,7 @@ namespace EDIFICE
             if (IsConnected)
             {
                 AdobeAnalytics.AdobeMobileAnalytics tracking = AdobeAnalytics.AdobeMobileAnalytics.Instance;
-                tracking.ActionStartAlarmSeting();
+                tracking.ActionStartAlarmSeting(0);
                 var newPage = new UtilityAlarmPage();
                 View aBackgroundView = AppModel.CreateBackgroundView();
                 CardNavigation.Owner.Navigation.Push(newPage, aBackgroundView);

@@ -65,7 +65,7 @@ namespace EDIFICE
                 InputTransparent = true;
                 mBackground = new CasioGradientView()
                 {
-                    GradientDirection = CasioGradientView.Direction.HORIZON,
+                    GradientDirection = CasioGradientView.Direction.Horizontal,
                     GradientMultiColorMode = true,
                     GradientColors = new Color[] { Color.Transparent, Color.FromHex("#00303239"), Color.FromHex("#FF303239"), Color.FromHex("#FF303239") },
                     GradientPoints = new double[] { 0.0, 0.34, 0.8, 1.0 }
@@ -327,7 +327,7 @@ namespace EDIFICE
             {
                 mBackGround = new CasioGradientView()
                 {
-                    GradientDirection = CasioGradientView.Direction.HORIZON,
+                    GradientDirection = CasioGradientView.Direction.Horizontal,
                     GradientMultiColorMode = true,
                     GradientColors = new Color[] { Color.Transparent, Color.FromHex("#00303239"), Color.FromHex("#FF303239"), Color.FromHex("#FF303239") },
                     GradientPoints = new double[] { 0.0, 0.34, 0.8, 1.0 }
@@ -464,8 +464,8 @@ namespace EDIFICE
         /// The card reads two characteristics, alarms first and timer second.
         /// ConnectingWatch_OnUpdatedResponse keys on these same constants.
         /// </summary>
-        private const GattTarget ALARM_TYPE = GattTarget.GATT_TARGET_QXR500_B0_ALARM;
-        private const GattTarget TIMER_TYPE = GattTarget.GATT_TARGET_QXR500_B0_TIMER;
+        private const GattTarget ALARM_TYPE = GattTarget.ALARM;
+        private const GattTarget TIMER_TYPE = GattTarget.TARGET_TIMER_SETTING;
 
         public HomeUtilityCardQXR500(IWatchProvider watchProvider)
         {
@@ -927,7 +927,7 @@ namespace EDIFICE
         private void ConnectingWatch_OnUpdatedResponse(object sender, UpdatedResponseEventArgs e)
         {
             ConnectingWatch cw = mWatchProvider.GetWatch() as ConnectingWatch;
-            if (e.Result != GattResult.GATT_RESULT_SUCCESS) {
+            if (e.Result != GattResult.Success) {
                 return;
             }
             switch (e.Target) {

@@ -17,7 +17,7 @@ namespace EDIFICE
         private const uint PAGE_SHOW_ANIM_DURATION = 300;
         private const uint PAGE_HIDE_ANIM_DURATION = 0;
 
-        private const WatchConstants.GattTarget ALARM_TYPE = WatchConstants.GattTarget.TARGET_ALARM1_SETTING;
+        private const WatchConstants.GattTarget ALARM_TYPE = WatchConstants.GattTarget.ALARM;
         private const WatchConstants.GattTarget TIMER_TYPE = WatchConstants.GattTarget.TARGET_TIMER_SETTING;
 
         private DataRetrievalState mDataRetrievalState = DataRetrievalState.NoData;
@@ -490,7 +490,7 @@ namespace EDIFICE
             ConnectingWatch connectingWatch = mWatchProvider.GetWatch() as ConnectingWatch;
             // A response that is not OK is ignored: the state does not change and no further read
             // is issued.
-            if (e.Result == WatchConstants.GattResult.RESULT_OK)
+            if (e.Result == WatchConstants.GattResult.Success)
             {
                 switch (e.Target)
                 {
@@ -571,15 +571,15 @@ namespace EDIFICE
         /// </summary>
         void UpdateAlarmDescription()
         {
-            mAlarmInfoView1.ValueText = mAlarmInfo1.AlarmCondition == AlarmCondition.ALM_OFF ? Resx.AppResources.off_a : CreateTimeString(mAlarmInfo1.Hour, mAlarmInfo1.Minute);
+            mAlarmInfoView1.ValueText = mAlarmInfo1.AlarmCondition == AlarmCondition.OFF ? Resx.AppResources.off_a : CreateTimeString(mAlarmInfo1.Hour, mAlarmInfo1.Minute);
             mAlarmInfoView1.LayoutDescription(mAlarmInfoView1.Width, mAlarmInfoView1.Height);
-            mAlarmInfoView2.ValueText = mAlarmInfo2.AlarmCondition == AlarmCondition.ALM_OFF ? Resx.AppResources.off_a : CreateTimeString(mAlarmInfo2.Hour, mAlarmInfo2.Minute);
+            mAlarmInfoView2.ValueText = mAlarmInfo2.AlarmCondition == AlarmCondition.OFF ? Resx.AppResources.off_a : CreateTimeString(mAlarmInfo2.Hour, mAlarmInfo2.Minute);
             mAlarmInfoView2.LayoutDescription(mAlarmInfoView2.Width, mAlarmInfoView2.Height);
-            mAlarmInfoView3.ValueText = mAlarmInfo3.AlarmCondition == AlarmCondition.ALM_OFF ? Resx.AppResources.off_a : CreateTimeString(mAlarmInfo3.Hour, mAlarmInfo3.Minute);
+            mAlarmInfoView3.ValueText = mAlarmInfo3.AlarmCondition == AlarmCondition.OFF ? Resx.AppResources.off_a : CreateTimeString(mAlarmInfo3.Hour, mAlarmInfo3.Minute);
             mAlarmInfoView3.LayoutDescription(mAlarmInfoView3.Width, mAlarmInfoView3.Height);
-            mAlarmInfoView4.ValueText = mAlarmInfo4.AlarmCondition == AlarmCondition.ALM_OFF ? Resx.AppResources.off_a : CreateTimeString(mAlarmInfo4.Hour, mAlarmInfo4.Minute);
+            mAlarmInfoView4.ValueText = mAlarmInfo4.AlarmCondition == AlarmCondition.OFF ? Resx.AppResources.off_a : CreateTimeString(mAlarmInfo4.Hour, mAlarmInfo4.Minute);
             mAlarmInfoView4.LayoutDescription(mAlarmInfoView4.Width, mAlarmInfoView4.Height);
-            mAlarmInfoView5.ValueText = mAlarmInfo5.AlarmCondition == AlarmCondition.ALM_OFF ? Resx.AppResources.off_a : CreateTimeString(mAlarmInfo5.Hour, mAlarmInfo5.Minute);
+            mAlarmInfoView5.ValueText = mAlarmInfo5.AlarmCondition == AlarmCondition.OFF ? Resx.AppResources.off_a : CreateTimeString(mAlarmInfo5.Hour, mAlarmInfo5.Minute);
             mAlarmInfoView5.LayoutDescription(mAlarmInfoView5.Width, mAlarmInfoView5.Height);
             // The hourly chime is read from slot 1's Signal flag. No separate signal record is
             // read.

@@ -57,7 +57,7 @@ namespace EDIFICE
 
                 mBackground = new CasioGradientView
                 {
-                    GradientDirection = CasioGradientView.Direction.HORIZONTAL,
+                    GradientDirection = CasioGradientView.Direction.Horizontal,
                     GradientMultiColorMode = true,
                     GradientColors = new Color[] {
                         Color.Transparent,

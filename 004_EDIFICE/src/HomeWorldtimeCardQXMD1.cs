@@ -866,7 +866,7 @@ namespace EDIFICE
         {
             // Only the world-time write response is handled. Other targets leave the handler
             // attached.
-            if ( e.Target == WatchConstants.GattTarget.GattTarget_WorldTime )
+            if ( e.Target == WatchConstants.GattTarget.WT )
             {
                 ConnectingWatch watch = Watch as ConnectingWatch;
                 if ( watch != null )
@@ -1293,14 +1293,14 @@ namespace EDIFICE
                     sec = newSec;
                     // The second hand moves 6 degrees per second. The world hands take raw minute,
                     // hour and second values.
-                    watchView.AdjustHand( HandType.HomeSecond, sec * 6 );
+                    watchView.AdjustHand( HandType.Second, sec * 6 );
 
                     // 世界時刻の針を合わせる
                     DateTime workDate = watch.WTCityTimeInfo.DateTime;
                     watchView.AdjustHand( HandType.WorldMinute, workDate.Minute );
-                    HandType h = watchView.Is24HourClock ? HandType.WorldHour24 : HandType.WorldHour12;
+                    HandType h = watchView.Is24HourClock ? HandType.Hour24 : HandType.AmPm;
                     watchView.AdjustHand( h, workDate.Hour );
-                    watchView.AdjustHand( HandType.WorldSecond, workDate.Second );
+                    watchView.AdjustHand( HandType.HomeSecond, workDate.Second );
 
                     // 世界都市を更新
                     watchView.AdjustWorldCity( watch.WTCity );
@@ -1467,9 +1467,9 @@ namespace EDIFICE
                 double hMinute = ( homeSeconds / 60 ) % 60 * 6;
                 double hHour = ( homeSeconds / 60 / 60 ) % 12 * 30;
 
-                watchView.AdjustHand( HandType.HomeSecond, hms );
-                watchView.AdjustHand( HandType.HomeMinute, hMinute );
-                watchView.AdjustHand( HandType.HomeHour, hHour );
+                watchView.AdjustHand( HandType.Second, hms );
+                watchView.AdjustHand( HandType.Minute, hMinute );
+                watchView.AdjustHand( HandType.Hour12, hHour );
 
                 double worldSeconds = ( wtSeconds + ( wtMovingSeconds * v ) ) % ( 24 * 60 * 60 );
                 // The world hands get whole minutes and hours, not degrees. wHour stays in 0..23,
@@ -1477,9 +1477,9 @@ namespace EDIFICE
                 double wMinute = Math.Floor( ( worldSeconds / 60 ) % 60 );
                 double wHour = Math.Floor( ( worldSeconds / 60 / 60 ) );
                 watchView.AdjustHand( HandType.WorldMinute, wMinute );
-                HandType h = watchView.Is24HourClock ? HandType.WorldHour24 : HandType.WorldHour12;
+                HandType h = watchView.Is24HourClock ? HandType.Hour24 : HandType.AmPm;
                 watchView.AdjustHand( h, wHour );
-                watchView.AdjustHand( HandType.WorldSecond,worldSeconds % 60 );
+                watchView.AdjustHand( HandType.HomeSecond,worldSeconds % 60 );
             }, 0f, 1f, Easing.CubicInOut, () =>
             {
                 // #1708: 反映用のCityに、CountryIDを除く都市情報を上書き保存する。

@@ -331,7 +331,7 @@ namespace EDIFICE
 		    var w = mWatchProvider.GetWatch();
 		    if (!(w is ConnectingWatch))
 		    {
-				CardNavigation.WatchView.AdjustBatteryLevel(WatchConstants.BatteryLevel.BATLV_UNKNOWN);
+				CardNavigation.WatchView.AdjustBatteryLevel(WatchConstants.BatteryLevel.Unknown);
             }
         }
 
@@ -745,7 +745,7 @@ namespace EDIFICE
 		private void Watch_OnWriteResponse(object sender, WriteResponseEventArgs e)
 		{
 			// Ignores responses for other GATT targets. Those leave the subscription in place.
-			if (e.Target == WatchConstants.GattTarget.HTWT_SWAP)
+			if (e.Target == WatchConstants.GattTarget.WT)
 			{
 				var watch = Watch as ConnectingWatch;
 				if (watch != null)
@@ -755,7 +755,7 @@ namespace EDIFICE
                 //
                 if (mOverlay != null)
                 {
-                    bool isSuccess = e.Result == WatchConstants.GattResult.COMPLETE;
+                    bool isSuccess = e.Result == WatchConstants.GattResult.Success;
                     // The finish animation runs only after the overlay has hidden. If the overlay
                     // was already removed by a disappear, it never runs.
                     mOverlay.RequestHide(() =>
@@ -769,7 +769,7 @@ namespace EDIFICE
 
                 // AA：行動ログ
                 var am = AdobeMobileAnalytics.Instance;
-				if (e.Result == WatchConstants.GattResult.COMPLETE)
+				if (e.Result == WatchConstants.GattResult.Success)
 				{
 					var eVars = new Dictionary<string, string>();
 					// watch is dereferenced here even when the earlier cast gave null.
@@ -1097,7 +1097,7 @@ namespace EDIFICE
 					sec = newSec;
 					// Before the sweep starts, the second hand follows the live home second at 6°
 					// per second, and it updates only when the second changes.
-					watchView.AdjustHand(HandType.SECOND, sec * 6);
+					watchView.AdjustHand(HandType.SecondHand, sec * 6);
 				}
 			}));
 			anim.Add(200 / (float)duration, 800 / (float)duration, new Animation((o) =>
@@ -1210,12 +1210,12 @@ namespace EDIFICE
 				// over 24 hours, so it needs no modulo.
 				double htHA = (htSec / 60 / 60) % 12 * 30;
 				double htDA = (htSec / 60 / 60) * 15;
-				watchView.AdjustHand(HandType.SECOND, htSA); // 秒針
-				watchView.AdjustHand(HandType.MINUTE, htMA); // 分針
-				watchView.AdjustHand(HandType.HOUR, htHA); // 時針
-				watchView.AdjustHand(HandType.D, htDA); // Dウィール
+				watchView.AdjustHand(HandType.SecondHand, htSA); // 秒針
+				watchView.AdjustHand(HandType.HomeTimeMinute, htMA); // 分針
+				watchView.AdjustHand(HandType.HomeTimeHour, htHA); // 時針
+				watchView.AdjustHand(HandType.HomeTimeHour24, htDA); // Dウィール
 				double angle = dateWheelStartAngle + dateWheelAngles * v;
-				watchView.AdjustHand(HandType.DATE, angle); // 日付4W
+				watchView.AdjustHand(HandType.DateWheel, angle); // 日付4W
 				double weekAngle = weekStartAngle + weekAngles * v;
 				watchView.AdjustWeek(weekAngle); // ウィークインジケーター
 				double wtSec = (wtSeconds + wtMovingSeconds * v) % (60 * 60 * 24);
@@ -1224,10 +1224,10 @@ namespace EDIFICE
 				double wtMA = Math.Floor(wtSec / 60) % 60 * 6;
 				double wtHA = Math.Floor(wtSec / 60 / 60) % 12 * 30;
 				double wtDA = (wtSec / 60 / 60) * 15;
-				watchView.AdjustHand(HandType.MINUTE_2, wtMA); // 副針(分針2)
-				watchView.AdjustHand(HandType.HOUR_2, wtHA); // 副針(時針2)
-				watchView.AdjustHand(HandType.D_2, wtDA); // 副針(時間Dウィールカムスイッチ開(時針2))
-				watchView.AdjustHand(HandType.SECOND_2, wtSec % 60); // 副針(秒針2)
+				watchView.AdjustHand(HandType.WorldTimeMinute, wtMA); // 副針(分針2)
+				watchView.AdjustHand(HandType.WorldTimeHour, wtHA); // 副針(時針2)
+				watchView.AdjustHand(HandType.WorldTimeAP, wtDA); // 副針(時間Dウィールカムスイッチ開(時針2))
+				watchView.AdjustHand(HandType.WorldTimeSecond, wtSec % 60); // 副針(秒針2)
 			}, 0, 1, Easing.CubicInOut, () =>
 			{
 				// When the sweep ends, the watch picture's cities are set to the swapped pair. The

@@ -332,7 +332,7 @@ namespace EDIFICE
 
 			if (!(mWatchProvider.GetWatch() is ConnectingWatch))
 			{
-				CardNavigation.WatchView.AdjustBatteryLevel(CASIO_Lib.WatchConstants.BatteryLevel.Null);
+				CardNavigation.WatchView.AdjustBatteryLevel(CASIO_Lib.WatchConstants.BatteryLevel.Unknown);
 			}
 		}
 
@@ -723,7 +723,7 @@ namespace EDIFICE
 		{
 			// Only world-city writes count. The handler detaches itself so later writes don't fire
 			// it again.
-			if (e.Target == WatchConstants.GattTarget.WorldCitysCharacteristics)
+			if (e.Target == WatchConstants.GattTarget.WT)
 			{
 				var watch = Watch as ConnectingWatch;
 				if (watch != null)
@@ -896,7 +896,7 @@ namespace EDIFICE
 
 				CardNavigation.StartWatchMoveAnimationTimer();
 			},
-			update: 30);
+			repeat: 30);
 
 		}
 
@@ -1143,10 +1143,10 @@ namespace EDIFICE
 														// Second hand angle is second times 6 degrees.
 														watchView.AdjustHand(HandType.Second, sec * 6.0);
 														var moreLocalTime = watch.WTCityTimeInfo.DateTime;
-														watchView.AdjustHand(HandType.LocalMinute, moreLocalTime.Minute);
-														var hourType = watchView.Is24HourClock ? HandType.LocalHour24 : HandType.LocalHour;
+														watchView.AdjustHand(HandType.HomeTimeMinute, moreLocalTime.Minute);
+														var hourType = watchView.Is24HourClock ? HandType.HomeTimeDigit24 : HandType.HomeTimeDigit12;
 														watchView.AdjustHand(hourType, moreLocalTime.Hour);
-														watchView.AdjustHand(HandType.LocalSecond, moreLocalTime.Second);
+														watchView.AdjustHand(HandType.HomeTimeSecond, moreLocalTime.Second);
 														watchView.AdjustWorldCity(watch.WTCity);
 													}
 												},
@@ -1321,7 +1321,7 @@ namespace EDIFICE
 						var movingHtHourHand = ((movingHt / 60 / 60) % 12) * 30;
 						watchView.AdjustHand(HandType.Second, movingHtSecondHand);
 						watchView.AdjustHand(HandType.Minute, movingHtMinuteHand);
-						watchView.AdjustHand(HandType.Hour, movingHtHourHand);
+						watchView.AdjustHand(HandType.Hour12, movingHtHourHand);
 
 						var movingWt = (WtSeconds + wtMovingSeconds * v) % 86400;
 						// Local hands get whole minutes and hours, not degrees, unlike the main
@@ -1329,10 +1329,10 @@ namespace EDIFICE
 						var movingWtMinuteHand = Math.Floor(movingWt / 60 % 60);
 						var movingWtHourHand = Math.Floor(movingWt / 60 / 60);
 
-						watchView.AdjustHand(HandType.LocalMinute, movingWtMinuteHand);
-						var hourType = watchView.Is24HourClock ? HandType.LocalHour24 : HandType.LocalHour;
+						watchView.AdjustHand(HandType.HomeTimeMinute, movingWtMinuteHand);
+						var hourType = watchView.Is24HourClock ? HandType.HomeTimeDigit24 : HandType.HomeTimeDigit12;
 						watchView.AdjustHand(hourType, movingWtHourHand);
-						watchView.AdjustHand(HandType.LocalSecond, movingWt % 60);
+						watchView.AdjustHand(HandType.HomeTimeSecond, movingWt % 60);
 					},
 					0.0,
 					1.0,
@@ -1387,7 +1387,7 @@ namespace EDIFICE
 				// are reverted.
 				CardNavigation.IsFlickEnable = false;
 			},
-			update: 30);
+			repeat: 30);
 		}
 
 		/// <summary>

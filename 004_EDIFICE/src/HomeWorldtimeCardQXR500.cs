@@ -359,7 +359,7 @@ namespace EDIFICE
 			mMaskView.IsVisible = false;
 			bool isVisible = Watch is ConnectingWatch;
 			mSwapButton.IsVisible = isVisible;
-			if (mIsFirstTime && App.Model.LastKindOfConnection != KindOfConnection.Rebroadcast)
+			if (mIsFirstTime && App.Model.LastKindOfConnection != KindOfConnection.Demo)
 			{
 				AdobeAnalytics.AdobeMobileAnalytics instance = AdobeAnalytics.AdobeMobileAnalytics.Instance;
 				instance.TrackState(AdobeAnalytics.AdobeTrackState.A_ST_WORLD_TIME_TOP);
@@ -745,7 +745,7 @@ namespace EDIFICE
 		{
 			// Only the response to the home/world swap write is handled; other write responses
 			// pass through.
-			if (e.Target == WatchConstants.GattTarget.hwswitch)
+			if (e.Target == WatchConstants.GattTarget.WT)
 			{
 				ConnectingWatch connectingWatch = Watch as ConnectingWatch;
 				if (connectingWatch != null)
@@ -757,7 +757,7 @@ namespace EDIFICE
 				{
 					// The overlay hides first, and the finish animation only starts once it is
 					// gone.
-					bool isSuccess = e.Result == WatchConstants.GattResult.success;
+					bool isSuccess = e.Result == WatchConstants.GattResult.Success;
 					mOverlay.RequestHide(delegate
 					{
 						CardNavigation.Owner.Navigation.HideOverlay(mOverlay);
@@ -766,7 +766,7 @@ namespace EDIFICE
 					}, isSuccess);
 				}
 				AdobeAnalytics.AdobeMobileAnalytics instance = AdobeAnalytics.AdobeMobileAnalytics.Instance;
-				if (e.Result == WatchConstants.GattResult.success)
+				if (e.Result == WatchConstants.GattResult.Success)
 				{
 					// City names are read after the write, so they hold the swapped home and world
 					// cities.
@@ -1113,7 +1113,7 @@ namespace EDIFICE
 				{
 					mWtInfoView.Update(watch.WTCityTimeInfo.DateTime);
 					sec = second;
-					watchView.AdjustHand(HandType.CasioSecond, sec * 6);
+					watchView.AdjustHand(HandType.Second, sec * 6);
 				}
 			}, 0.0, 1.0));
 			animation.Add(200.0 / (double)num, 800.0 / (double)num, new Animation(delegate(double o)
@@ -1212,7 +1212,7 @@ namespace EDIFICE
 			{
 				wtMovingSeconds += 86400;
 			}
-			HandType hourHand = watchView.Is24HourClock ? HandType.CasioWorldHour24 : HandType.CasioWorldHour;
+			HandType hourHand = watchView.Is24HourClock ? HandType.Hour24 : HandType.Hour12World;
 			animation.Add(num2 / (double)num, 4500.0 / (double)num, new Animation(delegate(double v)
 			{
 				// Home hands go from the home time toward the world time; angles are 6 degrees per
@@ -1222,16 +1222,16 @@ namespace EDIFICE
 				double angle = (double)(htSeconds + htSecondHandMoving * v) % 60.0 * 6.0;
 				double angle2 = num6 / 60.0 % 60.0 * 6.0;
 				double angle3 = num6 / 60.0 / 60.0 % 12.0 * 30.0;
-				watchView.AdjustHand(HandType.CasioSecond, angle);
-				watchView.AdjustHand(HandType.CasioMinute, angle2);
-				watchView.AdjustHand(HandType.CasioHour, angle3);
+				watchView.AdjustHand(HandType.Second, angle);
+				watchView.AdjustHand(HandType.MinHome, angle2);
+				watchView.AdjustHand(HandType.Hour12Home, angle3);
 				// World hands go the other way, toward the home time, and get raw seconds, minutes
 				// and hours rather than degrees.
 				double num7 = (double)(wtSeconds + (double)wtMovingSeconds * v) % 86400.0;
 				double num8 = num7 / 60.0 % 60.0;
 				double num9 = num7 / 60.0 / 60.0;
-				watchView.AdjustHand(HandType.CasioWorldSecond, num7 % 60.0);
-				watchView.AdjustHand(HandType.CasioWorldMinute, num8);
+				watchView.AdjustHand(HandType.SecHand, num7 % 60.0);
+				watchView.AdjustHand(HandType.MinWorld, num8);
 				watchView.AdjustHand(hourHand, num9);
 			}, 0.0, 1.0, Easing.CubicInOut, delegate
 			{

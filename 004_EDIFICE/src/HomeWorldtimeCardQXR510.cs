@@ -1,6 +1,7 @@
 using static EDIFICE.Resx.AppResources;
 using Xamarin.Forms;
 using CASIO_Lib;
+using Native = CASIO_Lib.Native;
 using CASIO_UI_Kit;
 using System;
 using System.Collections.Generic;
@@ -444,9 +445,9 @@ namespace EDIFICE
             bool isConnected = Watch is ConnectingWatch;
             mSwapButton.IsVisible = isConnected;
 
-            // Not tracked while the last connection type is WIDEBAND_CHAT.
+            // Not tracked while the last connection type is Demo.
             if (this.mIsFirstTime &&
-                App.Model.LastKindOfConnection != Native.KindOfConnection.WIDEBAND_CHAT)
+                App.Model.LastKindOfConnection != Native.KindOfConnection.Demo)
             {
                 var analytics = AdobeAnalytics.AdobeMobileAnalytics.Instance;
                 analytics.TrackState(AdobeAnalytics.AdobeTrackState.WorldTime, null);
@@ -963,7 +964,7 @@ namespace EDIFICE
         {
             // Only CurrentTime write responses are handled; others leave the subscription in
             // place.
-            if (e.Target == WatchConstants.GattTarget.CurrentTime)
+            if (e.Target == WatchConstants.GattTarget.WT)
             {
                 var watch = Watch as ConnectingWatch;
 
@@ -1619,7 +1620,7 @@ namespace EDIFICE
                 wtMovingSeconds += 86400;
             }
 
-            var hourHand = watchView.Is24HourClock ? HandType.Small24Hour : HandType.SmallHour;
+            var hourHand = watchView.Is24HourClock ? HandType.Hour : HandType.AmPm;
 
             // 差し替え部分
             anim.Add(saveTime / (double)all, 4500 / (double)all, new Animation(v =>
@@ -1637,7 +1638,7 @@ namespace EDIFICE
                 double htHour = (htSecond / 60 / 60 % 12) * 30;
 
                 watchView.AdjustHand(HandType.Minute, htMin);
-                watchView.AdjustHand(HandType.Hour, htHour);
+                watchView.AdjustHand(HandType.Hour12, htHour);
 
                 // WorldCity
                 double wtSecond = (wtSeconds + wtMovingSeconds * v) % 86400;
@@ -1646,8 +1647,8 @@ namespace EDIFICE
                 double wtMin = wtSecond / 60 % 60;
                 double wtHour = wtSecond / 60 / 60;
 
-                watchView.AdjustHand(HandType.SmallSecond, wtSecond % 60);
-                watchView.AdjustHand(HandType.SmallMinute, wtMin);
+                watchView.AdjustHand(HandType.Second1, wtSecond % 60);
+                watchView.AdjustHand(HandType.Minute1, wtMin);
                 watchView.AdjustHand(hourHand, wtHour);
             }, 0, 1, Easing.CubicInOut, () =>
             {

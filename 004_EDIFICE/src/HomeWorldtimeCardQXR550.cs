@@ -612,7 +612,7 @@ namespace EDIFICE
         {
             // Responses for other GATT targets are ignored and the handler stays attached until
             // this target answers.
-            if (e.Target == WatchConstants.GattTarget.Handle_SendHT_WT_Tokyo)
+            if (e.Target == WatchConstants.GattTarget.WT)
             {
                 ConnectingWatch watch = Watch as ConnectingWatch;
                 if (watch != null)
@@ -980,7 +980,7 @@ namespace EDIFICE
                 if (sec != sec_tmp)
                 {
                     sec = sec_tmp;
-                    watchView.AdjustHand(HandType.Second, sec * 6);
+                    watchView.AdjustHand(HandType.HomeTimeSecond, sec * 6);
                 }
             }, 0.0, 1));
 
@@ -1105,13 +1105,13 @@ namespace EDIFICE
                 // 15° per hour, one turn in 24 hours.
                 double htDualTimeHandAngle = htTime / 60 / 60 * 15;
 
-                watchView.AdjustHand(HandType.Second, htSecondHandAngle);
-                watchView.AdjustHand(HandType.Minute, htMinuteHandAngle);
-                watchView.AdjustHand(HandType.Hour, htHourHandAngle);
-                watchView.AdjustHand(HandType.BigCircleI, htDualTimeHandAngle);
+                watchView.AdjustHand(HandType.HomeTimeSecond, htSecondHandAngle);
+                watchView.AdjustHand(HandType.HomeTimeMinute, htMinuteHandAngle);
+                watchView.AdjustHand(HandType.HomeTimeHour12, htHourHandAngle);
+                watchView.AdjustHand(HandType.HomeTimeHour24, htDualTimeHandAngle);
 
                 double dateWheelAngle = dateWheelStartAngle + dateWheelAngles * frame;
-                watchView.AdjustHand(HandType.DateWheel_Neg, dateWheelAngle);
+                watchView.AdjustHand(HandType.Date, dateWheelAngle);
 
                 double weekAngle = weekStartAngle + weekAngles * frame;
                 watchView.AdjustWeek(weekAngle);
@@ -1121,9 +1121,9 @@ namespace EDIFICE
                 double wtHourHandAngle = wtTime / 60 / 60 % 12 * 30;
                 double wtDualTimeHandAngle = wtTime / 60 / 60 * 15;
 
-                watchView.AdjustHand(HandType.MinuteHandII, wtMinuteHandAngle);
-                watchView.AdjustHand(HandType.HourHandII, wtHourHandAngle);
-                watchView.AdjustHand(HandType.SmallCircle, wtDualTimeHandAngle);
+                watchView.AdjustHand(HandType.WorldTimeMinute, wtMinuteHandAngle);
+                watchView.AdjustHand(HandType.WorldTimeHour12, wtHourHandAngle);
+                watchView.AdjustHand(HandType.WorldTimeAP, wtDualTimeHandAngle);
 
             }, 0.0, 1.0, Easing.CubicInOut, finished: () =>
             {

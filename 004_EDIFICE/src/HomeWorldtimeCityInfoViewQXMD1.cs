@@ -80,7 +80,7 @@ namespace EDIFICE
 				TextColor = color,
 				HorizontalTextAlignment = TextAlignment.Center,
 				VerticalTextAlignment = TextAlignment.Start,
-				Ellipsize = CasioLabel.CasioLabelTruncate.Tail,
+				Ellipsize = CasioLabel.CasioLabelTruncate.End,
 				MaxLines = 1
 			};
 			this.CityNameLabel.AutomationId = isHometime ? "ATLabel_HTCity" : "ATLabel_WTCity";

@@ -109,7 +109,7 @@ namespace EDIFICE
                 TextColor = cityNameColor,
                 HorizontalTextAlignment = TextAlignment.Center,
                 VerticalTextAlignment = TextAlignment.Start,
-                Ellipsize = CasioLabel.CasioLabelTruncate.Tail,
+                Ellipsize = CasioLabel.CasioLabelTruncate.End,
                 MaxLines = 1,
                 AutomationId = isHometime ? "ATLabel_HTCity" : "ATLabel_WTCity"
             };

@@ -66,7 +66,7 @@ namespace EDIFICE
                 TextColor = color,
                 HorizontalTextAlignment = TextAlignment.Center,
                 VerticalTextAlignment = TextAlignment.Start,
-                Ellipsize = CasioLabel.CasioLabelTruncate.Tail,
+                Ellipsize = CasioLabel.CasioLabelTruncate.End,
                 MaxLines = 1,
                 AutomationId = isHometime ? "ATLabel_HTCity" : "ATLabel_WTCity",
             };

@@ -103,7 +103,7 @@ namespace EDIFICE
         {
             mBoxFrame = new CasioShapeView()
             {
-                Shape = CasioShapeView.ShapeType.BOX,
+                Shape = CasioShapeView.ShapeType.Rectangle,
                 BorderWidth = 0.5f,
                 Color = Color.FromHex("#3874E7")
             };

@@ -79,7 +79,7 @@ namespace EDIFICE
 			// Optional checkboxes
 			var names = new string[]
 			{
-				AppResources.i_agree_that_casio_uses_my_personal_data_related_to_use_of_this_app_and_connected_watch, // 心地よい開発に使っていいで
+				AppResources.i_agree_that_dordario_uses_my_personal_data_related_to_use_of_this_app_and_connected_watch, // 心地よい開発に使っていいで
 				AppResources.i_agree_to_receive_casios_information_materials_about_casios_products_and_services, // マーケに利用していいで
 			};
 			var isCheckedArr = new bool[]
@@ -340,7 +340,7 @@ namespace EDIFICE
 			// アクセス解析にPrivacyNoticeを送る.
 			var adb = AdobeMobileAnalytics.Instance;
 			PrivactNotice privacynotice = new PrivactNotice();
-			privacynotice.Development = mOptionalCheckboxes[0].IsChecked;
+			privacynotice.Analytics = mOptionalCheckboxes[0].IsChecked;
 			privacynotice.Marketing = mOptionalCheckboxes[1].IsChecked;
 			privacynotice.LocationInfo = true;
 			adb.ActionConfirmPrivacyNotice(privacynotice);
@@ -455,7 +455,7 @@ namespace EDIFICE
 				return;
 			}
 
-			if (State != PageState.Active)
+			if (State != PageState.AppearingIndex)
 			{
 				return;
 			}

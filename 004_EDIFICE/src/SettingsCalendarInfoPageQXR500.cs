@@ -195,7 +195,7 @@ namespace EDIFICE
                         FontSize = 13,
                         TextColor = Color.White,
                         MaxLines = 1,
-                        Ellipsize = CasioLabel.CasioLabelTruncate.Tail
+                        Ellipsize = CasioLabel.CasioLabelTruncate.End
                     };
                     AbsoluteLayout.SetLayoutFlags(label, AbsoluteLayoutFlags.YProportional);
                     // The name starts at fixed x = 138 and is given the width remaining up to a

@@ -16,7 +16,7 @@ namespace EDIFICE
 		/// <summary>
 		/// Model passed to the home-position adjustment page, so that page is built for this watch.
 		/// </summary>
-		private const WatchConstants.WatchModel WATCH_MODEL = WatchConstants.WatchModel.QXMD1B1AA;
+		private const WatchConstants.WatchModel WATCH_MODEL = WatchConstants.WatchModel.QXMD1;
 
 		private CasioSettingLineButton lineWatchShowSettings;
 		private CasioSettingLineButton lineOperationSound;

@@ -228,9 +228,8 @@ namespace EDIFICE
                     // 時計（HOME）のサマータイム設定
                     if (aWatch is ConnectingWatch watch)
                     {
-                        // Summer time can only be set when the home city has a valid
-                        // daylight-saving period.
-                        if (watch.HTCity.DstPeriod.Type == CityConstants.DstPeriodType.INVALID)
+                        // A home city that is always on DST has no summer time to set.
+                        if (watch.HTCity.DstPeriod.Type == CityConstants.DstPeriodType.AlwaysDst)
                         {
                             lineSummerTime.IsEnabled = false;
                         }

@@ -103,7 +103,7 @@ namespace EDIFICE
             lineSynchroTime.Clicked += (s, a) => { Navigation.Push(new SettingsSynchroTimePage(), true, null, null, false); };
 
             lineLight = SettingsConnectedWatchPage.CreateLineButton(EDIFICE.Resx.AppResources.light_settings, "Light");
-            lineLight.Clicked += (s, a) => { Navigation.Push(new SettingsLightPageQXN900(), true, null, null, false); };
+            lineLight.Clicked += (s, a) => { Navigation.Push(new SettingsLightPage(), true, null, null, false); };
 
             linePowerSave = SettingsConnectedWatchPage.CreateLineButton(EDIFICE.Resx.AppResources.power_saving_settings, "PowerSave");
             linePowerSave.Clicked += (s, a) => { Navigation.Push(new SettingsPowerSavesPage(), true, null, null, false); };
@@ -180,8 +180,8 @@ namespace EDIFICE
                     if (aWatch is ConnectingWatch connectingWatch)
                     {
                         // Summer time for the home city can be set only when its DST period type
-                        // is not PROHIBITION.
-                        if (connectingWatch.HTCity.DstPeriod.Type == CityConstants.DstPeriodType.PROHIBITION)
+                        // is not AlwaysDst.
+                        if (connectingWatch.HTCity.DstPeriod.Type == CityConstants.DstPeriodType.AlwaysDst)
                         {
                             lineSummerTime.IsEnabled = false;
                         }

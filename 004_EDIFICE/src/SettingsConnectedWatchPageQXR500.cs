@@ -15,7 +15,7 @@ namespace EDIFICE
         // 定数
         //--------------------------------------------------------------------------------
         //時計機種
-        private const WatchConstants.WatchModel WATCH_MODEL = WatchConstants.WatchModel.EQW_T6000;
+        private const WatchConstants.WatchModel WATCH_MODEL = WatchConstants.WatchModel.QXR500;
 
         //--------------------------------------------------------------------------------
         // インスタンス参照用
@@ -187,7 +187,7 @@ namespace EDIFICE
             lineSynchroTime.Clicked += (s, a) =>
             {
                 //QXR500
-                SettingsSynchroTimePageQXR500 pfSynchroTime = new SettingsSynchroTimePageQXR500();
+                SettingsSynchroTimePage pfSynchroTime = new SettingsSynchroTimePage();
                 Navigation.Push(pfSynchroTime, true);
             };
 
@@ -300,11 +300,9 @@ namespace EDIFICE
                     if (aWatch is ConnectingWatch watch)
                     {
                         //サマータイムは、HomeCityと現在地が同一タイムゾーンの場合には設定できない
-                        if (watch.HTCity.DstPeriod.Type == CityConstants.DstPeriodType.IDENTICAL)
+                        if (watch.HTCity.DstPeriod.Type == CityConstants.DstPeriodType.AlwaysDst)
                         {
-                            // An IDENTICAL DST period type means the home city and the current
-                            // location share a time zone, so there is no separate summer time to
-                            // set.
+                            // A home city that is always on DST has no summer time to set.
                             lineSummerTime.IsEnabled = false;
                         }
                         else

@@ -17,7 +17,7 @@ namespace EDIFICE
 		/// <summary>
 		/// Passed to AdjustHandsetPage.Create so the hand position page is built for this model.
 		/// </summary>
-		private const WatchConstants.WatchModel WATCH_MODEL = WatchConstants.WatchModel.Product_QXR_510;
+		private const WatchConstants.WatchModel WATCH_MODEL = WatchConstants.WatchModel.QXR510;
 
 		/// <summary>
 		/// Lines are kept as fields only where ChangeButtonState toggles them. The tutorial, unit,
@@ -165,7 +165,7 @@ namespace EDIFICE
             this.lineSynchroTime = SettingsConnectedWatchPage.CreateLineButton(Resx.AppResources.time_adjustment, "SynchroTime");
             lineSynchroTime.Clicked += (sender, args) =>
             {
-                var page = new SettingsSynchroTimePageQXR500();
+                var page = new SettingsSynchroTimePage();
                 Navigation.Push(page, true, null, null, false);
             };
 
@@ -269,9 +269,8 @@ namespace EDIFICE
                     // state set above. No DST check is made for it.
                     if(watch != null )
                     {
-                        // The summer time line is kept enabled only when the home time city has a
-                        // DST period. A city with Type_None has no summer time to set.
-                        if(watch.HTCity.DstPeriod.Type == CASIO_Lib.CityConstants.DstPeriodType.Type_None)
+                        // A home city that is always on DST has no summer time to set.
+                        if(watch.HTCity.DstPeriod.Type == CASIO_Lib.CityConstants.DstPeriodType.AlwaysDst)
                         {
                             this.lineSummerTime.IsEnabled = false;
                         }else

@@ -231,7 +231,7 @@ namespace EDIFICE
 
         /// <summary>
         /// Watch buttons are enabled only while connected. Summer time additionally needs a known
-        /// watch and, for a ConnectingWatch, a home-city DST period that is not OutOfPeriod.
+        /// watch and, for a ConnectingWatch, a home-city DST period that is not AlwaysDst.
         /// </summary>
         protected override void ChangeButtonState(Boolean aConnectionStatus, IWatch aWatch)
         {
@@ -271,7 +271,7 @@ namespace EDIFICE
             }
 
             // HTCity and its DstPeriod must be non-null here, otherwise this line throws.
-            if (connectWatch.HTCity.DstPeriod.Type == CityConstants.DstPeriodType.OutOfPeriod)
+            if (connectWatch.HTCity.DstPeriod.Type == CityConstants.DstPeriodType.AlwaysDst)
             {
                 lineSummerTime.IsEnabled = false;
                 return;

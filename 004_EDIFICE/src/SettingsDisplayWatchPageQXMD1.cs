@@ -16,7 +16,7 @@ namespace EDIFICE
     /// </summary>
     public class SettingsDisplayWatchPageQXMD1 : GshockAppPage
     {
-        private const WatchConstants.GattTarget BASIC_TYPE = WatchConstants.GattTarget.WatchSettingBasic;
+        private const WatchConstants.GattTarget BASIC_TYPE = WatchConstants.GattTarget.GATT_TIME_12_24;
         /// <summary>
         /// Index 0 means 12-hour and index 1 means 24-hour. UpdateData and lineDisplayTime_Clicked
         /// both rely on that order.
@@ -94,7 +94,7 @@ namespace EDIFICE
             // Subscribe before the read so the response cannot arrive unobserved.
             // OnDisappearingStarted removes this handler.
             mWatch.OnUpdatedResponse += Watch_OnUpdatedResponse;
-            mWatch.ReadCharacteristic(WatchConstants.GattTarget.WatchSettingBasic);
+            mWatch.ReadCharacteristic(WatchConstants.GattTarget.GATT_TIME_12_24);
         }
 
         /// <summary>
@@ -104,7 +104,7 @@ namespace EDIFICE
         /// </summary>
         private async void Watch_OnUpdatedResponse(object sender, UpdatedResponseEventArgs e)
         {
-            if (e.Target != WatchConstants.GattTarget.WatchSettingBasic)
+            if (e.Target != WatchConstants.GattTarget.GATT_TIME_12_24)
             {
                 return;
             }
@@ -159,7 +159,7 @@ namespace EDIFICE
         /// </summary>
         private void Watch_OnWriteResponse(object sender, WriteResponseEventArgs e)
         {
-            if (e.Target != WatchConstants.GattTarget.WatchSettingBasic)
+            if (e.Target != WatchConstants.GattTarget.GATT_TIME_12_24)
             {
                 return;
             }
@@ -491,7 +491,7 @@ namespace EDIFICE
                 TextColor = aTheme.GetTextColor(AppTheme.COLOR_CELL_SUBTEXT),
                 Style = SettingsStyle.SettingCellStatusStyle(),
                 HorizontalTextAlignment = TextAlignment.End,
-                Ellipsize = CasioLabel.CasioLabelTruncate.TruncateTail
+                Ellipsize = CasioLabel.CasioLabelTruncate.End
             };
             return retLabel;
         }

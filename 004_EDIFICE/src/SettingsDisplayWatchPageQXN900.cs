@@ -6,7 +6,7 @@ namespace EDIFICE
 {
     public class SettingsDisplayWatchPageQXN900 : GshockAppPage
     {
-        private const CASIO_Lib.WatchConstants.GattTarget BASIC_TYPE = CASIO_Lib.WatchConstants.GattTarget.TimeDisplay;
+        private const CASIO_Lib.WatchConstants.GattTarget BASIC_TYPE = CASIO_Lib.WatchConstants.GattTarget.GATT_TIME_12_24;
 
         private CASIO_Lib.ConnectingWatch mWatch;
         private CASIO_Lib.WatchSettingForBasicData mBasicData;
@@ -67,7 +67,7 @@ namespace EDIFICE
                 Navigation.ShowOverlay(mLoadingOverlay);
 
                 mWatch.OnUpdatedResponse += Watch_OnUpdatedResponse;
-                mWatch.ReadCharacteristic(CASIO_Lib.WatchConstants.GattTarget.TimeDisplay);
+                mWatch.ReadCharacteristic(CASIO_Lib.WatchConstants.GattTarget.GATT_TIME_12_24);
             }
             else
             {
@@ -137,7 +137,7 @@ namespace EDIFICE
 
         void Watch_OnWriteResponse(object sender, CASIO_Lib.WriteResponseEventArgs e)
         {
-            if (e.Target != CASIO_Lib.WatchConstants.GattTarget.TimeDisplay) { return; }
+            if (e.Target != CASIO_Lib.WatchConstants.GattTarget.GATT_TIME_12_24) { return; }
 
             // The send button is hidden whether the write succeeds or fails. After a success there
             // is nothing pending, and after a failure the pending values are reset below.
@@ -387,12 +387,12 @@ namespace EDIFICE
             if (action == this.mDateOrderContents[0])
             {   // Month-day order
                 this.labelDateOrder.Text = this.mDateOrderContents[0];
-                this.mChangeDateOrder = CASIO_Lib.DateOrder.MonthDayOrder;
+                this.mChangeDateOrder = CASIO_Lib.DateOrder.MonthDay;
             }
             else if (action == this.mDateOrderContents[1])
             {   // Day-month order
                 this.labelDateOrder.Text = this.mDateOrderContents[1];
-                this.mChangeDateOrder = CASIO_Lib.DateOrder.DayMonthOrder;
+                this.mChangeDateOrder = CASIO_Lib.DateOrder.DayMonth;
             }
 
             if (action != null && action != mCancelCaption)

@@ -19,7 +19,7 @@ namespace EDIFICE
         readonly string[] mWeekLanguageContents = new string[] { AppResources.english, AppResources.spanish, AppResources.french, AppResources.german, AppResources.italian, AppResources.russian };
         readonly string mCancelCaption = AppResources.cancel;
 
-        const WatchConstants.GattTarget BASIC_TYPE = WatchConstants.GattTarget.CharBasicObjectNotify;
+        const WatchConstants.GattTarget BASIC_TYPE = WatchConstants.GattTarget.GATT_TIME_12_24;
 
         ConnectingWatch mWatch = null;
         WatchSettingForBasicData mBasicData = null;

@@ -13,7 +13,7 @@ namespace EDIFICE
 	internal class SettingsLightPage : GshockAppPage
 	{
 		// 設定種別.
-		private const WatchConstants.GattTarget	SETTING_TYPE = WatchConstants.GattTarget.BasicSetting;
+		private const WatchConstants.GattTarget	SETTING_TYPE = WatchConstants.GattTarget.GATT_TIME_12_24;
 		
 		// 選択した値.
 		private bool mSelectSwStatus = false;	
@@ -264,7 +264,7 @@ namespace EDIFICE
 		private async void Watch_OnUpdatedResponse( object sender, UpdatedResponseEventArgs e )
 		{
 			// 取得データが、ライトのものか.
-			if( e.Target != WatchConstants.GattTarget.BasicSetting ){
+			if( e.Target != WatchConstants.GattTarget.GATT_TIME_12_24 ){
 				return;
 			}
 
@@ -315,7 +315,7 @@ namespace EDIFICE
 		private void Watch_OnWriteResponse( object sender, WriteResponseEventArgs e )
 		{
 			// 取得データが、ライトのものか.
-			if( e.Target != WatchConstants.GattTarget.BasicSetting ){
+			if( e.Target != WatchConstants.GattTarget.GATT_TIME_12_24 ){
 				return;
 			}
 			// 送信ボタン非表示.

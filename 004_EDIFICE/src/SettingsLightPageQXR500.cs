@@ -12,7 +12,7 @@ namespace EDIFICE
     /// </summary>
     class SettingsLightPageQXR500: GshockAppPage
     {
-        const WatchConstants.GattTarget SETTING_TYPE = WatchConstants.GattTarget.BasicData;
+        const WatchConstants.GattTarget SETTING_TYPE = WatchConstants.GattTarget.GATT_TIME_12_24;
 
         /// <summary>Screen name for Analytics</summary>
         protected override string ScreenNameForAnalytics => ScreenNameResources.light_settings;

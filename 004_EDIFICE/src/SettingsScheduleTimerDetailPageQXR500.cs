@@ -13,7 +13,7 @@ namespace EDIFICE {
 	internal class SettingsScheduleTimerDetailPageQXR500 : GshockAppPage {
 		
 		// MARK: 스케줄 타이머 설정 대상.
-		private const WatchConstants.GattTarget	SETTING_TYPE				= WatchConstants.GattTarget.SETTING_FOR_BASIC_DATA;	// 스케줄 타이머는 BASIC DATA의 하위 항목임.
+		private const WatchConstants.GattTarget	SETTING_TYPE				= WatchConstants.GattTarget.GATT_TIME_12_24;	// 스케줄 타이머는 BASIC DATA의 하위 항목임.
 		
 		/// <summary>
 		/// Each Select field holds the value last read from or written to the watch, and each
@@ -300,7 +300,7 @@ namespace EDIFICE {
 			}
 			mWatch.OnUpdatedResponse		-= new EventHandler<UpdatedResponseEventArgs>( Watch_OnUpdatedResponse);
 
-			if( e.Result == WatchConstants.GattResult.GATT_SUCCESS) {
+			if( e.Result == WatchConstants.GattResult.Success) {
 				// Both pairs start equal, so the send button stays hidden until the user edits
 				// something.
 				mBasicData					= new WatchSettingForBasicData( e.Value);
@@ -347,7 +347,7 @@ namespace EDIFICE {
 
 			// 팝업에 띄우게 될 내용을 처리함.
 			bool	success						= false;
-			if( e.Result == WatchConstants.GattResult.GATT_SUCCESS) {
+			if( e.Result == WatchConstants.GattResult.Success) {
 				// 기능 버튼 숨기기
 				if( mSettingButtonVisible) {
 					HideSettingButtonAnimation( mSendWatchButton);
@@ -370,7 +370,7 @@ namespace EDIFICE {
 
 			#region Adobe Tracking
 			AdobeMobileAnalytics analytics = AdobeMobileAnalytics.Instance ;
-			if( e.Result == WatchConstants.GattResult.GATT_SUCCESS) {
+			if( e.Result == WatchConstants.GattResult.Success) {
 				analytics.ActionSuccessBLECommunication( null , "event118") ;
 
 				Dictionary<string , string> values = new Dictionary<string , string>() ;

@@ -13,8 +13,8 @@ namespace EDIFICE
     /// </summary>
     internal class SettingsScheduleTimerPageQXR500 : GshockAppPage
     {
-        private const WatchConstants.GattTarget SETTING_TYPE = WatchConstants.GattTarget.WatchSettingForBasicData;
-        private const WatchConstants.GattTarget CHECK_TIME = WatchConstants.GattTarget.CheckTime;
+        private const WatchConstants.GattTarget SETTING_TYPE = WatchConstants.GattTarget.GATT_TIME_12_24;
+        private const WatchConstants.GattTarget CHECK_TIME = WatchConstants.GattTarget.GATT_CLIENT_EVENT_CONFIG;
 
         private readonly System.Globalization.CultureInfo CULTUREINFO_US = new System.Globalization.CultureInfo("en-US");
 
@@ -324,7 +324,7 @@ namespace EDIFICE
             switch (e.Target)
             {
                 case SETTING_TYPE:
-                    if (e.Result == WatchConstants.GattResult.Successful)
+                    if (e.Result == WatchConstants.GattResult.Success)
                     {
                         // The screen state is rebuilt only from a successful read; on failure the
                         // labels keep their previous values.
@@ -351,7 +351,7 @@ namespace EDIFICE
                     }
                     break;
                 case CHECK_TIME:
-                    if (e.Result != WatchConstants.GattResult.Successful)
+                    if (e.Result != WatchConstants.GattResult.Success)
                     {
                         if (mLoadingOverlay != null)
                         {
@@ -425,7 +425,7 @@ namespace EDIFICE
             Log.Debug("", "SettingsScheduleTimerPageQXR500.OnCurrentTimeStateUpdated() e.Start={0}, e.Result={1}",
                 e.Start, e.Result);
 
-            if (e.Result != CurrentTimeStateUpdatedResult.Successful)
+            if (e.Result != CurrentTimeStateUpdatedResult.Success)
             {
                 if (mLoadingOverlay != null)
                 {

@@ -76,7 +76,7 @@ namespace EDIFICE
             oAddStationButton.Clicked += (s, a) =>
             {
                 var page = new SettingsConnectTimePage();
-                Navigation.Push(page, withNavBar: true);
+                Navigation.Push(page);
             };
             #endregion
             #region CasioSettingButton 2
@@ -115,7 +115,7 @@ namespace EDIFICE
                 // Like the first row, this builds a new page per tap and pushes it with the
                 // navigation bar shown.
                 var page = new SettingsSynchroTimePage();
-                Navigation.Push(page, withNavBar: true);
+                Navigation.Push(page);
             };
             #endregion
             #region CasioSettingButton3

@@ -302,7 +302,7 @@ namespace EDIFICE
                 RowHeight = CELL_HEIGHT,
                 SeparatorVisibility = SeparatorVisibility.None,
                 ItemTemplate = cellTemplate,
-                SelectionStyle = CasioListView.SelectionStyleState.NoSelection
+                SelectionStyle = CasioListView.SelectionStyleState.None
             };
         }
 
@@ -370,7 +370,7 @@ namespace EDIFICE
                     BackgroundColor = Color.FromHex("3874e6"),
                     Color = Color.FromHex("3874e6"),
                     Margin = new Thickness(0, 0, 0, 0),
-                    Shape = CasioShapeView.ShapeType.RoundedRectangle
+                    Shape = CasioShapeView.ShapeType.RoundRectangle
                 };
                 AbsoluteLayout.SetLayoutFlags(mLapShapeView, AbsoluteLayoutFlags.None);
                 AbsoluteLayout.SetLayoutBounds(mLapShapeView, new Rectangle(0.0, 0.0, 100, 30));
@@ -411,7 +411,7 @@ namespace EDIFICE
                     BackgroundColor = Color.Transparent,
                     Color = Color.FromHex("3874e6"),
                     Margin = new Thickness(0, 0, 0, 0),
-                    Shape = CasioShapeView.ShapeType.RoundedRectangle
+                    Shape = CasioShapeView.ShapeType.RoundRectangle
                 };
                 AbsoluteLayout.SetLayoutFlags(mTimeShapeView, AbsoluteLayoutFlags.None);
                 AbsoluteLayout.SetLayoutBounds(mTimeShapeView, new Rectangle(0.0, 0.0, 100, 30));

@@ -51,7 +51,7 @@ namespace EDIFICE
                     BackgroundColor = Color.FromHex("3874e6"),
                     Color = Color.FromHex("3874e6"),
                     Margin = new Thickness(0f, 0f, 0f, 0f),
-                    Shape = CasioShapeView.ShapeType.CONTINUOUS_CORNER
+                    Shape = CasioShapeView.ShapeType.RoundRectangle
                 };
                 AbsoluteLayout.SetLayoutFlags(mLapShapeView, AbsoluteLayoutFlags.None);
                 AbsoluteLayout.SetLayoutBounds(mLapShapeView, new Rectangle(0, 0, 100, 30));
@@ -85,7 +85,7 @@ namespace EDIFICE
                     BackgroundColor = Color.Transparent,
                     Color = Color.FromHex("3874e6"),
                     Margin = new Thickness(0f, 0f, 0f, 0f),
-                    Shape = CasioShapeView.ShapeType.CONTINUOUS_CORNER
+                    Shape = CasioShapeView.ShapeType.RoundRectangle
                 };
                 AbsoluteLayout.SetLayoutFlags(mTimeShapeView, AbsoluteLayoutFlags.None);
                 AbsoluteLayout.SetLayoutBounds(mTimeShapeView, new Rectangle(0, 0, 100, 30));
@@ -241,7 +241,7 @@ namespace EDIFICE
                         DesignFont = lTheme.GetDesignFont(AppTheme.FONT_ALPHA_REGULAR),
                         FontSize = 16,
                         TextColor = lTheme.GetTextColor(AppTheme.COLOR_CELL_SUBTEXT),
-                        Ellipsize = CasioLabel.CasioLabelTruncate.END,
+                        Ellipsize = CasioLabel.CasioLabelTruncate.End,
                         MaxLines = 1
                     };
                     mLapTimeLabel = new ColoredTimeLabel()

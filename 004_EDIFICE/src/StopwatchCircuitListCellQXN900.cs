@@ -172,7 +172,7 @@ namespace EDIFICE
                     DesignFont = theme.GetDesignFont(AppTheme.FONT_ALPHA_REGULAR),
                     FontSize = 16.0,
                     TextColor = theme.GetTextColor(AppTheme.COLOR_CELL_TEXT),
-                    Ellipsize = CasioLabel.CasioLabelTruncate.Tail,
+                    Ellipsize = CasioLabel.CasioLabelTruncate.End,
                     MaxLines = 1,
                 };
                 mDetailLabel = new CasioLabel()

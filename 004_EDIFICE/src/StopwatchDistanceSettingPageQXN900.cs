@@ -315,7 +315,7 @@ namespace EDIFICE
 				BackgroundColor = theme.GetBackgroundColor(AppTheme.COLOR_SEND_WATCH),
 				FontSize = 14,
 				TextColor = theme.GetTextColor(AppTheme.COLOR_SEND_WATCH),
-				Source = ImageOfSendWatch(theme, WatchConstants.WatchModel.QX_N900),
+				Source = ImageOfSendWatch(theme, WatchConstants.WatchModel.QXN900),
 				Text = EDIFICE.Resx.AppResources.send_setting_to_watch,
 				IsVisible = false,
 			};
@@ -455,7 +455,7 @@ namespace EDIFICE
 
 			// On success, both the value held on the page and the stored copy are replaced with
 			// what the watch reports, so the send button starts hidden.
-			if (aArg.Result == WatchConstants.GattResult.SUCCESS)
+			if (aArg.Result == WatchConstants.GattResult.Success)
 			{
 				mBLEData = new WatchSettingForSTWTargetLastTimeData(aArg.Value);
 
@@ -505,7 +505,7 @@ namespace EDIFICE
 			}
 
 			var am = AdobeAnalytics.AdobeMobileAnalytics.Instance;
-			if (aArg.Result == WatchConstants.GattResult.SUCCESS)
+			if (aArg.Result == WatchConstants.GattResult.Success)
 			{
 				var contextData = new Dictionary<string, string>();
 				// The reported distance is the value in the payload. After a successful write that
@@ -531,7 +531,7 @@ namespace EDIFICE
 			}
 
 			bool success;
-			if (aArg.Result == WatchConstants.GattResult.SUCCESS)
+			if (aArg.Result == WatchConstants.GattResult.Success)
 			{
 				success = true;
 				mAppSettings.SetDistance(mWatch.Identifier, mCurrentDistance);

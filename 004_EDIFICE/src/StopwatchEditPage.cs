@@ -340,7 +340,7 @@ namespace EDIFICE
                 RowHeight = CELL_HEIGHT,
                 SeparatorVisibility = SeparatorVisibility.None,
                 ItemTemplate = pCell,
-                SelectionStyle = CasioListView.SelectionStyleState.Clear,
+                SelectionStyle = CasioListView.SelectionStyleState.None,
             };
 
             pContent.ItemsSource = mViewContent;

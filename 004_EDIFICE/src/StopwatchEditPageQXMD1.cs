@@ -261,7 +261,7 @@ namespace EDIFICE
 						DesignFont = theme.GetDesignFont( AppTheme.FONT_ALPHA_REGULAR ),
 						FontSize = IMAGE_VERTICAL_MARGIN,
 						TextColor = theme.GetTextColor( AppTheme.COLOR_CELL_TEXT ),
-						Ellipsize = CasioLabel.CasioLabelTruncate.TruncateTail,
+						Ellipsize = CasioLabel.CasioLabelTruncate.End,
 						MaxLines = 1,
 					};
 
@@ -497,7 +497,7 @@ namespace EDIFICE
 				WidthRequest = 100,
 				HorizontalTextAlignment = TextAlignment.Start,
 				TextColor = Color.FromHex( "7fffffff" ),
-				Ellipsize = CasioLabel.CasioLabelTruncate.TruncateTail,
+				Ellipsize = CasioLabel.CasioLabelTruncate.End,
 				MaxLines = 1,
 			};
 
@@ -571,7 +571,7 @@ namespace EDIFICE
 				WidthRequest = 100,
 				HorizontalTextAlignment = TextAlignment.Start,
 				TextColor = Color.FromHex( "7fffffff" ),
-				Ellipsize = CasioLabel.CasioLabelTruncate.TruncateTail,
+				Ellipsize = CasioLabel.CasioLabelTruncate.End,
 				MaxLines = 1,
 			};
 
@@ -1033,7 +1033,7 @@ namespace EDIFICE
 				Margin = new Thickness(0,0,0,0),
 				BorderWidth = 0,
 				CornerRadius = radius,
-				Shape = CasioShapeView.ShapeType.Round
+				Shape = CasioShapeView.ShapeType.RoundRectangle
 			};
 			var layout = new AbsoluteLayout();
 			layout.Children.Add( area );

@@ -107,7 +107,7 @@ namespace EDIFICE
                 WidthRequest = 100,
                 HorizontalTextAlignment = TextAlignment.Start,
                 TextColor = Color.FromHex("7fffffff"),
-                Ellipsize = CasioLabel.CasioLabelTruncate.Tail,
+                Ellipsize = CasioLabel.CasioLabelTruncate.End,
                 MaxLines = 1
             };
 
@@ -177,7 +177,7 @@ namespace EDIFICE
                 WidthRequest = 100,
                 HorizontalTextAlignment = TextAlignment.Start,
                 TextColor = Color.FromHex("7fffffff"),
-                Ellipsize = CasioLabel.CasioLabelTruncate.Tail,
+                Ellipsize = CasioLabel.CasioLabelTruncate.End,
                 MaxLines = 1
             };
 
@@ -355,7 +355,7 @@ namespace EDIFICE
                 SeparatorVisibility = SeparatorVisibility.None,
                 ItemTemplate = clt,
                 ItemsSource = mViewContent,
-                SelectionStyle = CasioListView.SelectionStyleState.NonReactive
+                SelectionStyle = CasioListView.SelectionStyleState.None
             };
 
             list.ItemTapped += DeleteList_ItemTapped;
@@ -403,7 +403,7 @@ namespace EDIFICE
                 BackgroundColor = App.Model.AppTheme().GetBackgroundColor(AppTheme.COLOR_STOPWATCH_TIME_ENTRY),
                 Margin = new Thickness(0, 0, 0, 0),
                 BorderWidth = 0,
-                Shape = CasioShapeView.ShapeType.RoundRect,
+                Shape = CasioShapeView.ShapeType.RoundRectangle,
                 CornerRadius = radius
             };
 
@@ -1062,7 +1062,7 @@ namespace EDIFICE
                         DesignFont = theme.GetDesignFont(AppTheme.FONT_ALPHA_REGULAR),
                         FontSize = IMAGE_VERTICAL_MARGIN,
                         TextColor = theme.GetTextColor(AppTheme.COLOR_CELL_TEXT),
-                        Ellipsize = CasioLabel.CasioLabelTruncate.Tail,
+                        Ellipsize = CasioLabel.CasioLabelTruncate.End,
                         MaxLines = 1
                     };
 

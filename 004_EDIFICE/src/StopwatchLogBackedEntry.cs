@@ -37,7 +37,7 @@ namespace EDIFICE
         {
             //初期化
             mBackground = new CasioShapeView{
-                Shape = CasioShapeView.ShapeType.RECTANGLE,
+                Shape = CasioShapeView.ShapeType.Rectangle,
                 WidthRequest = aEntryWidth,
                 HeightRequest = aEntryHeight,
                 BorderWidth = 0,

@@ -220,7 +220,7 @@ namespace EDIFICE
 				mValidColor = lTheme.GetTextColor( AppTheme.COLOR_CELL_TEXT );
 				mInvalidColor = lTheme.GetTextColor( AppTheme.COLOR_CELL_SUBTEXT );
 
-				mTitleLabel = new CasioLabel { DesignFont = lTheme.GetDesignFont( AppTheme.FONT_HIRA_W6 ), NonJapaneseFontFamily = CasioLabel.CasioLabelFontFamily.SystemDefault, FontSize = 15, Ellipsize = CasioLabel.CasioLabelTruncate.TailTruncation, MaxLines = 1 };
+				mTitleLabel = new CasioLabel { DesignFont = lTheme.GetDesignFont( AppTheme.FONT_HIRA_W6 ), NonJapaneseFontFamily = CasioLabel.CasioLabelFontFamily.Default, FontSize = 15, Ellipsize = CasioLabel.CasioLabelTruncate.End, MaxLines = 1 };
 				mDateLabel = new CasioLabel { DesignFont = lTheme.GetDesignFont( AppTheme.FONT_ALPHA_REGULAR ), FontSize = 14 };
 				mTimeLabel = new CasioLabel { DesignFont = lTheme.GetDesignFont( AppTheme.FONT_ALPHA_REGULAR ), FontSize = 14 };
 				mTotalCaption = new CasioLabel { DesignFont = lTheme.GetDesignFont( AppTheme.FONT_ALPHA_REGULAR ), FontSize = 10, TextColor = lTheme.GetTextColor( AppTheme.COLOR_CELL_SUBTEXT ), Text = EDIFICE.Resx.AppResources.total + " " };

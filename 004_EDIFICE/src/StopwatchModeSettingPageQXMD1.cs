@@ -28,7 +28,7 @@ namespace EDIFICE
 
         private const int TARGET_TIME_SETTING_LIMIT_IN_MILLIS = 30000;
 
-        private const WatchConstants.GattTarget SETTING_TYPE = WatchConstants.GattTarget.STOPWATCH_TARGET_LAST_TIME;
+        private const WatchConstants.GattTarget SETTING_TYPE = WatchConstants.GattTarget.STWSETTING;
 
         public enum DisplayMode
         {
@@ -783,7 +783,7 @@ namespace EDIFICE
             // itself, so this is a one-time read per appearance.
             mWatch.OnUpdatedResponse -= Watch_OnUpdatedResponse;
 
-            if (e.Result == WatchConstants.GattResult.Successful)
+            if (e.Result == WatchConstants.GattResult.Success)
             {
                 mBLEData = new WatchSettingForSTWTargetLastTimeData(e.Value);
 
@@ -882,7 +882,7 @@ namespace EDIFICE
 
             bool writeSuccess = false;
 
-            if (e.Result == WatchConstants.GattResult.Successful)
+            if (e.Result == WatchConstants.GattResult.Success)
             {
                 // mBLEData already holds the values just written by the send handler. Re-reading
                 // them makes the sent settings the new baseline, so later edits are compared
@@ -907,7 +907,7 @@ namespace EDIFICE
             }
 
             var analytics = AdobeMobileAnalytics.Instance;
-            if (e.Result == WatchConstants.GattResult.Successful)
+            if (e.Result == WatchConstants.GattResult.Success)
             {
                 var dict = new Dictionary<string, string>();
                 // The analytics label is taken from the data that was written, not from the
@@ -1052,7 +1052,7 @@ namespace EDIFICE
                 BackgroundColor = mAppTheme.GetBackgroundColor(AppTheme.COLOR_STOPWATCH_TIME_ENTRY),
                 BorderWidth = 0,
                 CornerRadius = 5.0f, Margin = new Thickness(0, 0, 0, 0),
-                Shape = CasioShapeView.ShapeType.RoundRect,
+                Shape = CasioShapeView.ShapeType.RoundRectangle,
             };
 
             var layout = new AbsoluteLayout();

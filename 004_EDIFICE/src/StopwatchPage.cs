@@ -15,13 +15,13 @@ namespace EDIFICE {
 		/// <returns>ストップウォッチ画面のインスタンス</returns>
 		static public StopwatchPage Create(IWatch aWatch, AppSettings.StopwatchLog aStopwatchLog) {
 			// Models that share a layout map to one page class; any unknown model falls back to
-			// the QXMD_1 page instead of failing.
+			// the QXMD1 page instead of failing.
 			switch (aWatch.WatchModel) {
-				case WatchConstants.WatchModel.QXMD_1:  return new StopwatchPageQXMD1(aWatch, aStopwatchLog);
-				case WatchConstants.WatchModel.QXN_900: return new StopwatchPageQXN900(aWatch, aStopwatchLog);
-				case WatchConstants.WatchModel.QXMD_5:
+				case WatchConstants.WatchModel.QXMD1:  return new StopwatchPageQXMD1(aWatch, aStopwatchLog);
+				case WatchConstants.WatchModel.QXN900: return new StopwatchPageQXN900(aWatch, aStopwatchLog);
+				case WatchConstants.WatchModel.QXMD5:
 				case WatchConstants.WatchModel.QXMD_9:  return new StopwatchPageQXMD5(aWatch, aStopwatchLog);
-				case WatchConstants.WatchModel.QXR_500:
+				case WatchConstants.WatchModel.QXR500:
 				case WatchConstants.WatchModel.QXR_501: return new StopwatchPageQXR500(aWatch, aStopwatchLog);
 				default: return new StopwatchPageQXMD1(aWatch, aStopwatchLog);
 			}

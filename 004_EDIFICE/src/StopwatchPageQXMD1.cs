@@ -290,7 +290,7 @@ namespace EDIFICE
             {
                 WidthRequest = width,
                 HeightRequest = tableHeight,
-                TimeDisplayType = CasioStopwatchGraphView.StopwatchTimeDisplayType.SplitTime
+                TimeDisplayType = CasioStopwatchGraphView.StopwatchTimeDisplayType.LAP_ONLY
             };
             AbsoluteLayout.SetLayoutFlags(mStopwatchGraphView, AbsoluteLayoutFlags.WidthProportional);
             AbsoluteLayout.SetLayoutBounds(mStopwatchGraphView, new Rectangle(0, y, 1, tableHeight));
@@ -381,7 +381,7 @@ namespace EDIFICE
 
             // The footer flag and the graph's time mode are switched together: on means Split, and
             // off returns to SplitTime, the mode set in InitLayout.
-            mStopwatchGraphView.TimeDisplayType = mFooterControl.IsSplit ? StopwatchTimeDisplayType.Split : StopwatchTimeDisplayType.SplitTime;
+            mStopwatchGraphView.TimeDisplayType = mFooterControl.IsSplit ? StopwatchTimeDisplayType.SPLIT : StopwatchTimeDisplayType.LAP_ONLY;
         }
 
         private void MFooterAllDataButton_Clicked(object sender, EventArgs e)

@@ -71,7 +71,7 @@ namespace EDIFICE
          * </span>
          */
         private static CasioStopwatchGraphView.StopwatchGraphDisplayType mCurrentDisplayType =
-            CasioStopwatchGraphView.StopwatchGraphDisplayType.RELATIVE;
+            CasioStopwatchGraphView.StopwatchGraphDisplayType.FastestLap;
 
         // NOTE 上位から割り込まれると進みきらない不具合の回避用。
         private string mFooterAnimationName = null;
@@ -148,7 +148,7 @@ namespace EDIFICE
 
             // This is set back to RELATIVE each time the page appears, and UpdateData then applies
             // the static mCurrentDisplayType.
-            mStopwatchGraphView.DisplayType = CasioStopwatchGraphView.StopwatchGraphDisplayType.RELATIVE;
+            mStopwatchGraphView.DisplayType = CasioStopwatchGraphView.StopwatchGraphDisplayType.FastestLap;
 
             // データの更新
             UpdateData();
@@ -264,7 +264,7 @@ namespace EDIFICE
                 staticHeight - totalHeight - CasioViewConstants.STATUS_BAR_HEIGHT - CasioViewConstants.NAVIGATION_BAR_HEIGHT;
             mStopwatchGraphView = new CasioStopwatchGraphView(true)
             {
-                TimeDisplayType = CasioStopwatchGraphView.StopwatchTimeDisplayType.ABSOLUTE
+                TimeDisplayType = CasioStopwatchGraphView.StopwatchTimeDisplayType.LAP_ONLY
             };
             mStopwatchGraphView.WidthRequest = staticWidth;
             mStopwatchGraphView.HeightRequest = heightStopwatchGraphView;
@@ -315,7 +315,7 @@ namespace EDIFICE
          */
         private void MEditButton_Clicked(object sender, EventArgs e)
         {
-            StopwatchEditPageQXMD5 page = new StopwatchEditPageQXMD5(mWatch, mStopwatchLog);
+            StopwatchEditPage page = new StopwatchEditPage(mWatch, mStopwatchLog);
             Navigation.Push(page, true);
         }
 
@@ -336,11 +336,11 @@ namespace EDIFICE
             // UIを切り替え、それに応じたデータを用意する。
             if (mFooterControl.IsSplit)
             {
-                mStopwatchGraphView.TimeDisplayType = CasioStopwatchGraphView.StopwatchTimeDisplayType.RELATIVE;
+                mStopwatchGraphView.TimeDisplayType = CasioStopwatchGraphView.StopwatchTimeDisplayType.SPLIT;
             }
             else
             {
-                mStopwatchGraphView.TimeDisplayType = CasioStopwatchGraphView.StopwatchTimeDisplayType.ABSOLUTE;
+                mStopwatchGraphView.TimeDisplayType = CasioStopwatchGraphView.StopwatchTimeDisplayType.LAP_ONLY;
             }
         }
 
@@ -548,10 +548,10 @@ namespace EDIFICE
                 }
             }
 
-            // In RELATIVE mode the label shows the fastest lap; otherwise it shows the stored
+            // In FastestLap mode the label shows the fastest lap; otherwise it shows the stored
             // target time. With no splits, minDifference stays 0 and the label shows zero.
             mTargetTimeLabel.Time =
-                mCurrentDisplayType == CasioStopwatchGraphView.StopwatchGraphDisplayType.RELATIVE ?
+                mCurrentDisplayType == CasioStopwatchGraphView.StopwatchGraphDisplayType.FastestLap ?
                 new TimeSpan(minDifference) : mStopwatchLog.TargetTime;
         }
 
@@ -1055,7 +1055,7 @@ namespace EDIFICE
                     DesignFont = CasioLabel.TITLE,
                     FontSize = 16,
                     TextColor = Color.White,
-                    Ellipsize = CasioLabel.CasioLabelTruncate.MIDDLE
+                    Ellipsize = CasioLabel.CasioLabelTruncate.Middle
                 };
                 Children.Add(mTitle);
                 AbsoluteLayout.SetLayoutFlags(mTitle, AbsoluteLayoutFlags.XProportional);

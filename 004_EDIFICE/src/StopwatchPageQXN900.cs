@@ -29,7 +29,7 @@ namespace EDIFICE
 		private CasioStopwatchGraphView mStopwatchGraphView;
 		private FooterControl mFooterControl;
 		private static CasioStopwatchGraphView.StopwatchGraphDisplayType
-			mCurrentDisplayType = CasioStopwatchGraphView.StopwatchGraphDisplayType.SPLIT;
+			mCurrentDisplayType = CasioStopwatchGraphView.StopwatchGraphDisplayType.FastestLap;
 		private string mFooterAnimationName;
         private bool mFooterVisible;
         // プロパティ
@@ -74,7 +74,7 @@ namespace EDIFICE
 			mNavigationTitle.DateTime = StopwatchLogDateTime();
 			mNavigationTitle.UpdateContent();
 			// グラフ表示切り替え
-			mStopwatchGraphView.DisplayType =  CasioStopwatchGraphView.StopwatchGraphDisplayType.SPLIT;
+			mStopwatchGraphView.DisplayType =  CasioStopwatchGraphView.StopwatchGraphDisplayType.FastestLap;
 			// データ更新
 			UpdateData();
         }
@@ -401,7 +401,7 @@ namespace EDIFICE
 			}
 			// グラフの表示タイプに合わせターゲットまたは、ラップのスプリットの値にする
 			mTargetTimeLabel.Time = ( mCurrentDisplayType ==
-									 CasioStopwatchGraphView.StopwatchGraphDisplayType.SPLIT) ?
+									 CasioStopwatchGraphView.StopwatchGraphDisplayType.FastestLap) ?
 				new TimeSpan(time) : mStopwatchLog.TargetTime;
 		}
 
@@ -853,7 +853,7 @@ namespace EDIFICE
 					FontSize = 16,
 					TextColor = Color.White,
 					// 表示できるような幅がない時は..表示
-					Ellipsize = CasioLabel.CasioLabelTruncate.LabelEllipsizeEnd
+					Ellipsize = CasioLabel.CasioLabelTruncate.End
 				};
 				Children.Add(mTitle);
 				// レイアウト値を設定

@@ -43,7 +43,7 @@ namespace EDIFICE
 		/// Static, so the value is shared by every instance of this page. UpdateTargetTime and
 		/// UpdateData both read it.
 		/// </summary>
-		private static CasioStopwatchGraphView.StopwatchGraphDisplayType mCurrentDisplayType = CasioStopwatchGraphView.StopwatchGraphDisplayType.KEEP_BEST_LAP;
+		private static CasioStopwatchGraphView.StopwatchGraphDisplayType mCurrentDisplayType = CasioStopwatchGraphView.StopwatchGraphDisplayType.FastestLap;
         #endregion // variables
 
 		protected override string ScreenNameForAnalytics
@@ -93,7 +93,7 @@ namespace EDIFICE
 			mNavigationTitle.DateTime = StopwatchLogDateTime();
 			mNavigationTitle.UpdateContent();
 
-			mStopwatchGraphView.DisplayType= CasioStopwatchGraphView.StopwatchGraphDisplayType.KEEP_BEST_LAP;
+			mStopwatchGraphView.DisplayType= CasioStopwatchGraphView.StopwatchGraphDisplayType.FastestLap;
 			UpdateData();
 		}
 
@@ -159,7 +159,7 @@ namespace EDIFICE
 			var graphHeight = height - topY - CasioViewConstants.STATUS_BAR_HEIGHT - CasioViewConstants.NAVIGATION_BAR_HEIGHT;
 			mStopwatchGraphView = new CasioStopwatchGraphView(true)
 			{
-				TimeDisplayType = CasioUIKit.CasioStopwatchGraphView.StopwatchTimeDisplayType.KEEP_TOTAL_TIME,
+				TimeDisplayType = CasioUIKit.CasioStopwatchGraphView.StopwatchTimeDisplayType.LAP_ONLY,
 				WidthRequest = width,
 				HeightRequest = graphHeight
 			};
@@ -211,8 +211,8 @@ namespace EDIFICE
 			// Toggling IsSplit also swaps the on and off images. The graph then switches between
 			// split and total time to match.
 			mFooterControl.IsSplit = !isSplit;
-			mStopwatchGraphView.TimeDisplayType = mFooterControl.IsSplit ? CasioStopwatchGraphView.StopwatchTimeDisplayType.KEEP_SPLIT_TIME
-																		 : CasioStopwatchGraphView.StopwatchTimeDisplayType.KEEP_TOTAL_TIME;
+			mStopwatchGraphView.TimeDisplayType = mFooterControl.IsSplit ? CasioStopwatchGraphView.StopwatchTimeDisplayType.SPLIT
+																		 : CasioStopwatchGraphView.StopwatchTimeDisplayType.LAP_ONLY;
 		}
 
 		/// <summary>
@@ -376,9 +376,9 @@ namespace EDIFICE
 				}
 			}
 
-			// The label shows the best lap only in KEEP_BEST_LAP mode; in any other mode it shows
+			// The label shows the best lap only in FastestLap mode; in any other mode it shows
 			// the log's target time.
-			mTargetTimeLabel.Time = mCurrentDisplayType == CasioStopwatchGraphView.StopwatchGraphDisplayType.KEEP_BEST_LAP ? new TimeSpan(distance) : mStopwatchLog.TargetTime;
+			mTargetTimeLabel.Time = mCurrentDisplayType == CasioStopwatchGraphView.StopwatchGraphDisplayType.FastestLap ? new TimeSpan(distance) : mStopwatchLog.TargetTime;
 		}
 
 		/// <summary>
@@ -731,7 +731,7 @@ namespace EDIFICE
 					DesignFont = CasioLabel.TITLE,
 					FontSize = 16,
 					TextColor = Color.White,
-					Ellipsize = CasioUIKit.CasioLabel.CasioLabelTruncate.END
+					Ellipsize = CasioUIKit.CasioLabel.CasioLabelTruncate.End
 				};
 				Children.Add(mTitle);
 				AbsoluteLayout.SetLayoutFlags(mTitle, AbsoluteLayoutFlags.XProportional);

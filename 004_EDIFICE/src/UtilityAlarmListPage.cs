@@ -39,7 +39,7 @@ namespace EDIFICE
             private CasioLabel Information {get; set;}
 
             private bool mAlarmSwitch { get; set;} = true;
-            private CountDownAlarmSetType mSetType {get; set;} = CountDownAlarmSetType.Interval;
+            private CountDownAlarmSetType mSetType {get; set;} = CountDownAlarmSetType.OneTimeAlarm;
             public CountDownAlarmSetType SetType
             {
                 set{ mSetType = value; }
@@ -279,15 +279,15 @@ namespace EDIFICE
                 top = mHeight / 2.0 + 1.0 - 5.0;
                 switch(mSetType)
                 {
-                    // An interval alarm shows no date text. A daily alarm shows only the daily
-                    // label. Only a single-date alarm formats its date, using its repeat flags.
-                    case CountDownAlarmSetType.Interval:
+                    // A one-time alarm shows no date text. A daily alarm shows only the daily
+                    // label. Only a schedule alarm formats its date, using its repeat flags.
+                    case CountDownAlarmSetType.OneTimeAlarm:
                         Information.Text = "";
                         break;
                     case CountDownAlarmSetType.DailyAlarm:
                         Information.Text = AppResources.daily_a;
                         break;
-                    case CountDownAlarmSetType.SingleDate:
+                    case CountDownAlarmSetType.ScheduleAlarm:
                         Information.Text = UtilityAlarmSettingPage.CreateDateTimeString(
                             StartYear,
                             StartMonth,
@@ -561,8 +561,8 @@ namespace EDIFICE
                 mCountDownAlarmNo = 1; // alarm
                 mWatch.OnUpdatedResponse += Watch_OnUpdatedResponse;
                 mReadCharacteristicFlags = ReadCountDownAlarmNameFlag|ReadCountDownAlarmSettingFlag;
-                mWatch.ReadCharacteristic(WatchConstants.GattTarget.WATCH_COUNTDOWNALARM_NAME, mCountDownAlarmNo);
-                mWatch.ReadCharacteristic(WatchConstants.GattTarget.WATCH_COUNTDOWNALARM_SETTING, mCountDownAlarmNo);
+                mWatch.ReadCharacteristic(WatchConstants.GattTarget.CountDownAlarmNameData, mCountDownAlarmNo);
+                mWatch.ReadCharacteristic(WatchConstants.GattTarget.CountDownAlarmSettingData, mCountDownAlarmNo);
             }
         }
 
@@ -576,16 +576,16 @@ namespace EDIFICE
         /// </summary>
         private async void Watch_OnUpdatedResponse(object sender,UpdatedResponseEventArgs e)
         {
-            if( WatchConstants.GattTarget.WATCH_COUNTDOWNALARM_NAME != e.Target  && 
-                WatchConstants.GattTarget.WATCH_COUNTDOWNALARM_SETTING != e.Target)
+            if( WatchConstants.GattTarget.CountDownAlarmNameData != e.Target  && 
+                WatchConstants.GattTarget.CountDownAlarmSettingData != e.Target)
             {
                 return;
             }
             if(null != mWatch)
             {
-                if(WatchConstants.GattResult.GATT_RESULT_SUCCESS == e.Result)
+                if(WatchConstants.GattResult.Success == e.Result)
                 {
-                    if(e.Target == WatchConstants.GattTarget.WATCH_COUNTDOWNALARM_NAME)
+                    if(e.Target == WatchConstants.GattTarget.CountDownAlarmNameData)
                     {
                         // mCountDownAlarmNo counts from 1, matching the watch's numbering, while
                         // the arrays are indexed from 0. Alarm 1 goes to slot 0, and alarm 5 goes
@@ -593,7 +593,7 @@ namespace EDIFICE
                         mCountDownAlarmNameData[mCountDownAlarmNo-1] = new WatchCountDownAlarmNameData(e.Value);
                         mReadCharacteristicFlags = mReadCharacteristicFlags & (~ReadCountDownAlarmNameFlag);
                     }
-                    else if(e.Target == WatchConstants.GattTarget.WATCH_COUNTDOWNALARM_SETTING)
+                    else if(e.Target == WatchConstants.GattTarget.CountDownAlarmSettingData)
                     {
                         mCountDownAlarmSettingData[mCountDownAlarmNo-1] = new WatchSettingForCountDownAlarmData(e.Value);
                         mReadCharacteristicFlags = mReadCharacteristicFlags & (~ReadCountDownAlarmSettingFlag);
@@ -606,8 +606,8 @@ namespace EDIFICE
                         if(mCountDownAlarmNo <= MULTI_ALARM_NUM)
                         {
                             mReadCharacteristicFlags = ReadCountDownAlarmNameFlag|ReadCountDownAlarmSettingFlag;
-                            mWatch.ReadCharacteristic(WatchConstants.GattTarget.WATCH_COUNTDOWNALARM_NAME, mCountDownAlarmNo);
-                            mWatch.ReadCharacteristic(WatchConstants.GattTarget.WATCH_COUNTDOWNALARM_SETTING, mCountDownAlarmNo);
+                            mWatch.ReadCharacteristic(WatchConstants.GattTarget.CountDownAlarmNameData, mCountDownAlarmNo);
+                            mWatch.ReadCharacteristic(WatchConstants.GattTarget.CountDownAlarmSettingData, mCountDownAlarmNo);
                         }
                         else
                         {

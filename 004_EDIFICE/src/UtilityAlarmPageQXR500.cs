@@ -8,9 +8,9 @@ using Xamarin.Forms;
 
 namespace EDIFICE
 {
-    internal class UtilityAlarmPageQXR500 : GshockAppPage, IRadioGroupObserver
+    internal class UtilityAlarmPage : GshockAppPage, IRadioGroupObserver
     {
-        private const WatchConstants.GattTarget ALARM_SETTING = WatchConstants.GattTarget.ALARM_SETTING;
+        private const WatchConstants.GattTarget ALARM_SETTING = WatchConstants.GattTarget.ALARM;
 
         private ConnectingWatch mWatch;
         protected ConnectingWatch Watch
@@ -40,7 +40,7 @@ namespace EDIFICE
 
         private static readonly System.Globalization.CultureInfo CULTUREINFO_US = new System.Globalization.CultureInfo("en-US");
 
-        public UtilityAlarmPageQXR500()
+        public UtilityAlarmPage()
         {
             this.Title = AppResources.alarm_a;
             this.mALMData = null;
@@ -48,7 +48,7 @@ namespace EDIFICE
             this.mAlarmResultCallback = null;
         }
 
-        public UtilityAlarmPageQXR500(WatchSettingForALMData aALMData, System.Action<WatchSettingForALMData> aAlarmResultCallback)
+        public UtilityAlarmPage(WatchSettingForALMData aALMData, System.Action<WatchSettingForALMData> aAlarmResultCallback)
         {
             this.Title = AppResources.alarm_a;
             this.mALMData = aALMData;
@@ -56,7 +56,7 @@ namespace EDIFICE
             this.mAlarmResultCallback = aAlarmResultCallback;
         }
 
-        public UtilityAlarmPageQXR500(WatchSettingForALMData aALMData, uint aIndex, System.Action<WatchSettingForALMData> aAlarmResultCallback, string aTitle)
+        public UtilityAlarmPage(WatchSettingForALMData aALMData, uint aIndex, System.Action<WatchSettingForALMData> aAlarmResultCallback, string aTitle)
         {
             this.Title = aTitle != null ? aTitle : AppResources.alarm_a;
             this.mALMData = aALMData;
@@ -155,11 +155,11 @@ namespace EDIFICE
                 this.mLoadingOverlay = new LoadingOverlay();
                 this.Navigation.ShowOverlay(this.mLoadingOverlay);
 
-                // With the switch off, the alarm is sent as Invalid, whatever tab and time are
+                // With the switch off, the alarm is sent as OFF, whatever tab and time are
                 // still held in mChangeAlarmInfo.
                 if (this.mAlarmSwitch.IsToggled == false)
                 {
-                    this.mChangeAlarmInfo.AlarmCondition = AlarmCondition.Invalid;
+                    this.mChangeAlarmInfo.AlarmCondition = AlarmCondition.OFF;
                 }
 
                 // This uses the same index-0-to-slot-1 mapping as the read and write-response
@@ -224,7 +224,7 @@ namespace EDIFICE
                 {
                     AutomationId = "ATCheckbox_Tab" + i,
                     BackgroundColor = Color.FromRgb(32, 32, 32),
-                    StateMode = CheckBoxMode.Radio,
+                    StateMode = CheckBoxMode.RadioButton,
                     RadioGroup = this,
                     Children =
                     {
@@ -366,7 +366,7 @@ namespace EDIFICE
         }
 
         /// <summary>
-        /// An Invalid condition matches no case, so the Once tab's picker, chosen by
+        /// An OFF condition matches no case, so the Once tab's picker, chosen by
         /// SetTypeToIndex, keeps its previous time.
         /// </summary>
         private void UpdateTabInfo(AlarmInfo aAlarmInfo)
@@ -391,11 +391,11 @@ namespace EDIFICE
         }
 
         /// <summary>
-        /// Any index other than 0 or 1 gives Invalid.
+        /// Any index other than 0 or 1 gives OFF.
         /// </summary>
         private AlarmCondition IndexToSetType(int aIndex)
         {
-            AlarmCondition setType = AlarmCondition.Invalid;
+            AlarmCondition setType = AlarmCondition.OFF;
             switch (aIndex)
             {
                 case 0: setType = AlarmCondition.Once; break;
@@ -405,7 +405,7 @@ namespace EDIFICE
         }
 
         /// <summary>
-        /// Every condition except Daily, Invalid included, maps to the first tab.
+        /// Every condition except Daily, OFF included, maps to the first tab.
         /// </summary>
         private int SetTypeToIndex(AlarmCondition aSetType)
         {
@@ -612,7 +612,7 @@ namespace EDIFICE
             {
                 return AlarmCondition.Once;
             }
-            return AlarmCondition.Invalid;
+            return AlarmCondition.OFF;
         }
 
         /// <summary>

@@ -393,7 +393,7 @@ namespace EDIFICE
                 BackgroundColor = activeTheme.GetBackgroundColor(AppTheme.COLOR_SEND_WATCH),
                 Source = ImageOfSendWatch(activeTheme, mWatch.WatchModel),
                 FontSize = 14,
-                NonJapaneseFontFamily = (mIsNonJapaneseFontFamily) ? CasioLabel.CasioLabelFontFamily.RobotoRegular : CasioLabel.CasioLabelFontFamily.Default, // RobotoRegular
+                NonJapaneseFontFamily = (mIsNonJapaneseFontFamily) ? CasioLabel.CasioLabelFontFamily.Roboto : CasioLabel.CasioLabelFontFamily.Default, // RobotoRegular
                 TextColor = activeTheme.GetTextColor(AppTheme.COLOR_SEND_WATCH),
                 Text = AppResources.send_setting_to_watch,
             };
@@ -523,7 +523,7 @@ namespace EDIFICE
                 {
                     AutomationId = "ATCheckbox_Tab" + i,
                     BackgroundColor = Color.FromRgb(0x20, 0x20, 0x20),
-                    StateMode = CheckBoxMode.ExcellentButton,
+                    StateMode = CheckBoxMode.Button,
                     RadioGroup = this,
                     Children = { tab, label }
                 };
@@ -1136,7 +1136,7 @@ namespace EDIFICE
         {
             string setString = AppResources.off_b;
 
-            if (aAlarmInfo.AlarmCondition == CASIO_Lib.AlarmCondition.EveryDay)
+            if (aAlarmInfo.AlarmCondition == CASIO_Lib.AlarmCondition.Daily)
             {
                 setString = AppResources.daily_a;
             }
@@ -1158,11 +1158,11 @@ namespace EDIFICE
         /// </summary>
         public CASIO_Lib.AlarmCondition ConvertSwitchToAlarmCondition(bool aSwitchState)
         {
-            CASIO_Lib.AlarmCondition alarmCondition = CASIO_Lib.AlarmCondition.Off;
+            CASIO_Lib.AlarmCondition alarmCondition = CASIO_Lib.AlarmCondition.OFF;
 
             if (aSwitchState)
             {
-                alarmCondition = CASIO_Lib.AlarmCondition.EveryDay;
+                alarmCondition = CASIO_Lib.AlarmCondition.Daily;
             }
 
             return alarmCondition;

@@ -18,7 +18,7 @@ namespace EDIFICE
         private ConnectingWatch mWatch;                                 // EDIFICE 시계
 
         private const WatchConstants.GattTarget SETTING_TYPE_ALARM = WatchConstants.GattTarget.ALARM;    // 알람
-        private const WatchConstants.GattTarget SETTING_TYPE_COUNTDOWNALARM = WatchConstants.GattTarget.COUNTDOWNALARM;    // 카운트다운 알람
+        private const WatchConstants.GattTarget SETTING_TYPE_COUNTDOWNALARM = WatchConstants.GattTarget.CountDownAlarmSettingData;    // 카운트다운 알람
         private const int COUNTDOWN_ALARM_NO = 1;                       // 카운트다운 알람 번호
 
         private AlarmInfo mSelectInfo = null;                           // 원본 데이터
@@ -289,7 +289,7 @@ namespace EDIFICE
             {
                 // The countdown alarm read names entry COUNTDOWN_ALARM_NO; the alarm read fetches
                 // the whole ALARM target.
-                mWatch.ReadCharacteristic(WatchConstants.GattTarget.COUNTDOWNALARM, COUNTDOWN_ALARM_NO);
+                mWatch.ReadCharacteristic(WatchConstants.GattTarget.CountDownAlarmSettingData, COUNTDOWN_ALARM_NO);
 
             }
 
@@ -309,7 +309,7 @@ namespace EDIFICE
             if (e.Target != SETTING_TYPE_ALARM && e.Target != SETTING_TYPE_COUNTDOWNALARM) return;
 
             //수신에 성공한 경우 UI에 표시
-            if (e.Result == WatchConstants.GattResult.SUCCESS)
+            if (e.Result == WatchConstants.GattResult.Success)
             {
                 if (mALMData != null)
                 {
@@ -362,7 +362,7 @@ namespace EDIFICE
 
             bool isWriteSucceed = false;
 
-            if (e.Result == WatchConstants.GattResult.SUCCESS)
+            if (e.Result == WatchConstants.GattResult.Success)
             {
                 HideSettingButtonAnimation(mSendWatchButton);
                 // 알람
@@ -391,7 +391,7 @@ namespace EDIFICE
             }
 
             AdobeMobileAnalytics adobeAnalytics = AdobeMobileAnalytics.Instance;
-            if (e.Result == WatchConstants.GattResult.SUCCESS)
+            if (e.Result == WatchConstants.GattResult.Success)
             {
                 // Analytics minutes come from hour and minute, e.g. 7:30 gives 7*60+30 = 450; this
                 // is 0 on the countdown path, where mChangeInfo stays null.

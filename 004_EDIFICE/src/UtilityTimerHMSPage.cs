@@ -15,7 +15,7 @@ namespace EDIFICE
         /// locale.
         /// </summary>
         private readonly static CultureInfo CULTUREINFO_US = new CultureInfo("en-US");
-        private const GattTarget SETTING_TYPE = GattTarget.TMRT_WR_P3D7;
+        private const GattTarget SETTING_TYPE = GattTarget.TARGET_TIMER_SETTING;
 
         private ConnectingWatch mWatch;
         private UInt32 mSelectTimerHour;

@@ -288,9 +288,9 @@ namespace EDIFICE
         /// Hand order used by the base class; the flash list leaves out the function hand and
         /// calendar, since those are not flash hands.
         /// </summary>
-        private static readonly List<HandType> mHandTypes = new List<HandType> { HandType.SecondHand, HandType.HomeTimeMinite, HandType.HomeTimeHour, HandType.HomeTimeHour24, HandType.WorldTimeMinite, HandType.WorldTimeHour, HandType.WorldTimeAP, HandType.FunctionHand, HandType.Calender };
-        private static readonly List<HandType> mFlashHandTypes = new List<HandType> { HandType.SecondHand, HandType.HomeTimeMinite, HandType.HomeTimeHour, HandType.HomeTimeHour24, HandType.WorldTimeMinite, HandType.WorldTimeHour, HandType.WorldTimeAP };
-        private static readonly List<HandType> mHandTypes4Copy = new List<HandType> { HandType.SecondHand, HandType.HomeTimeMinite, HandType.HomeTimeHour, HandType.HomeTimeHour24, HandType.WorldTimeMinite, HandType.WorldTimeHour, HandType.WorldTimeAP, HandType.FunctionHand, HandType.Calender };
+        private static readonly List<HandType> mHandTypes = new List<HandType> { HandType.SecondHand, HandType.HomeTimeMinute, HandType.HomeTimeHour, HandType.HomeTimeHour24, HandType.WorldTimeMinute, HandType.WorldTimeHour, HandType.WorldTimeAP, HandType.FunctionHand, HandType.Calendar };
+        private static readonly List<HandType> mFlashHandTypes = new List<HandType> { HandType.SecondHand, HandType.HomeTimeMinute, HandType.HomeTimeHour, HandType.HomeTimeHour24, HandType.WorldTimeMinute, HandType.WorldTimeHour, HandType.WorldTimeAP };
+        private static readonly List<HandType> mHandTypes4Copy = new List<HandType> { HandType.SecondHand, HandType.HomeTimeMinute, HandType.HomeTimeHour, HandType.HomeTimeHour24, HandType.WorldTimeMinute, HandType.WorldTimeHour, HandType.WorldTimeAP, HandType.FunctionHand, HandType.Calendar };
 
         /// <summary>
         /// Function-hand angles for menu screens, in degrees.
@@ -658,11 +658,11 @@ namespace EDIFICE
                 { HandType.DateWheel, DateWheel },
                 { HandType.WorldTimeAP, WorldTimeAP00 },
                 { HandType.WorldTimeHour, WorldTimeHour120 },
-                { HandType.WorldTimeMinite, WorldTimeMinute0 },
+                { HandType.WorldTimeMinute, WorldTimeMinute0 },
                 { HandType.FunctionHand, FunctionHand },
                 { HandType.HomeTimeHour24, HomeTimeHour24 },
                 { HandType.HomeTimeHour, HomeTimeHour120 },
-                { HandType.HomeTimeMinite, HomeTimeMinute0 },
+                { HandType.HomeTimeMinute, HomeTimeMinute0 },
                 { HandType.SecondHand, HomeTimeSecond0 },
             };
             mModeChangeHandSetMap.Add(WatchMode.CasioMenu_GuideTop, Guide_Menu);
@@ -671,11 +671,11 @@ namespace EDIFICE
                 { HandType.DateWheel, DateWheel },
                 { HandType.WorldTimeAP, WorldTimeAP01 },
                 { HandType.WorldTimeHour, WorldTimeHour121 },
-                { HandType.WorldTimeMinite, WorldTimeMinute1 },
+                { HandType.WorldTimeMinute, WorldTimeMinute1 },
                 { HandType.FunctionHand, FunctionHand },
                 { HandType.HomeTimeHour24, HomeTimeHour24 },
                 { HandType.HomeTimeHour, HomeTimeHour121 },
-                { HandType.HomeTimeMinite, HomeTimeMinute1 },
+                { HandType.HomeTimeMinute, HomeTimeMinute1 },
                 { HandType.SecondHand, HomeTimeSecond1 },
             };
             mModeChangeHandSetMap.Add(WatchMode.CasioMenu_StopWatchTop, StopWatch_Menu);
@@ -684,11 +684,11 @@ namespace EDIFICE
                 { HandType.DateWheel, DateWheel },
                 { HandType.WorldTimeAP, WorldTimeAP02 },
                 { HandType.WorldTimeHour, WorldTimeHour122 },
-                { HandType.WorldTimeMinite, WorldTimeMinute2 },
+                { HandType.WorldTimeMinute, WorldTimeMinute2 },
                 { HandType.FunctionHand, FunctionHand },
                 { HandType.HomeTimeHour24, HomeTimeHour24 },
                 { HandType.HomeTimeHour, HomeTimeHour122 },
-                { HandType.HomeTimeMinite, HomeTimeMinute2 },
+                { HandType.HomeTimeMinute, HomeTimeMinute2 },
                 { HandType.SecondHand, HomeTimeSecond2 },
             };
             mModeChangeHandSetMap.Add(WatchMode.CasioMenu_WorldTimeTop, WorldTime_Menu);
@@ -700,11 +700,11 @@ namespace EDIFICE
                 { HandType.DateWheel, DateWheel },
                 { HandType.WorldTimeAP, WorldTimeAP03 },
                 { HandType.WorldTimeHour, WorldTimeHour123 },
-                { HandType.WorldTimeMinite, WorldTimeMinute3 },
+                { HandType.WorldTimeMinute, WorldTimeMinute3 },
                 { HandType.FunctionHand, FunctionHand },
                 { HandType.HomeTimeHour24, HomeTimeHour24 },
                 { HandType.HomeTimeHour, HomeTimeHour123 },
-                { HandType.HomeTimeMinite, HomeTimeMinute3 },
+                { HandType.HomeTimeMinute, HomeTimeMinute3 },
                 { HandType.SecondHand, HomeTimeSecond3 },
             };
             mModeChangeHandSetMap.Add(WatchMode.CasioMenu_UtilityTop, Utility_Menu);
@@ -805,11 +805,11 @@ namespace EDIFICE
                 { HandType.DateWheel, AH00 },
                 { HandType.WorldTimeAP, AH06 },
                 { HandType.WorldTimeHour, AH12 },
-                { HandType.WorldTimeMinite, AH18 },
+                { HandType.WorldTimeMinute, AH18 },
                 { HandType.FunctionHand, AH0C },
                 { HandType.HomeTimeHour24, AH1E },
                 { HandType.HomeTimeHour, AH24 },
-                { HandType.HomeTimeMinite, AH2A },
+                { HandType.HomeTimeMinute, AH2A },
                 { HandType.SecondHand, AH30 }
             };
             mModeChangeHandSetMap.Add(WatchMode.AdjustHand_Select, AdjustHand_0);
@@ -818,11 +818,11 @@ namespace EDIFICE
                 { HandType.DateWheel, AH01 },
                 { HandType.WorldTimeAP, AH07 },
                 { HandType.WorldTimeHour, AH13 },
-                { HandType.WorldTimeMinite, AH19 },
+                { HandType.WorldTimeMinute, AH19 },
                 { HandType.FunctionHand, AH0D },
                 { HandType.HomeTimeHour24, AH1F },
                 { HandType.HomeTimeHour, AH25 },
-                { HandType.HomeTimeMinite, AH2B },
+                { HandType.HomeTimeMinute, AH2B },
                 { HandType.SecondHand, AH31 }
             };
             mModeChangeHandSetMap.Add(WatchMode.AdjustHand_Execute_Hand1_2_6, AdjustHand_1);
@@ -831,11 +831,11 @@ namespace EDIFICE
                 { HandType.DateWheel, AH02 },
                 { HandType.WorldTimeAP, AH08 },
                 { HandType.WorldTimeHour, AH14 },
-                { HandType.WorldTimeMinite, AH1A },
+                { HandType.WorldTimeMinute, AH1A },
                 { HandType.FunctionHand, AH0E },
                 { HandType.HomeTimeHour24, AH20 },
                 { HandType.HomeTimeHour, AH26 },
-                { HandType.HomeTimeMinite, AH2C },
+                { HandType.HomeTimeMinute, AH2C },
                 { HandType.SecondHand, AH32 }
             };
             mModeChangeHandSetMap.Add(WatchMode.AdjustHand_Execute_Hand3_4_5, AdjustHand_2);
@@ -844,11 +844,11 @@ namespace EDIFICE
                 { HandType.DateWheel, AH03 },
                 { HandType.WorldTimeAP, AH09 },
                 { HandType.WorldTimeHour, AH15 },
-                { HandType.WorldTimeMinite, AH1B },
+                { HandType.WorldTimeMinute, AH1B },
                 { HandType.FunctionHand, AH0F },
                 { HandType.HomeTimeHour24, AH21 },
                 { HandType.HomeTimeHour, AH27 },
-                { HandType.HomeTimeMinite, AH2D },
+                { HandType.HomeTimeMinute, AH2D },
                 { HandType.SecondHand, AH33 }
             };
             mModeChangeHandSetMap.Add(WatchMode.AdjustHand_Execute_Hand7, AdjustHand_3);
@@ -857,11 +857,11 @@ namespace EDIFICE
                 { HandType.DateWheel, AH04 },
                 { HandType.WorldTimeAP, AH0A },
                 { HandType.WorldTimeHour, AH16 },
-                { HandType.WorldTimeMinite, AH1C },
+                { HandType.WorldTimeMinute, AH1C },
                 { HandType.FunctionHand, AH10 },
                 { HandType.HomeTimeHour24, AH22 },
                 { HandType.HomeTimeHour, AH28 },
-                { HandType.HomeTimeMinite, AH2E },
+                { HandType.HomeTimeMinute, AH2E },
                 { HandType.SecondHand, AH34 }
             };
             mModeChangeHandSetMap.Add(WatchMode.AdjustHand_Execute_Hand8, AdjustHand_4);
@@ -870,11 +870,11 @@ namespace EDIFICE
                 { HandType.DateWheel, AH05 },
                 { HandType.WorldTimeAP, AH0B },
                 { HandType.WorldTimeHour, AH17 },
-                { HandType.WorldTimeMinite, AH1D },
+                { HandType.WorldTimeMinute, AH1D },
                 { HandType.FunctionHand, AH11 },
                 { HandType.HomeTimeHour24, AH23 },
                 { HandType.HomeTimeHour, AH29 },
-                { HandType.HomeTimeMinite, AH2F },
+                { HandType.HomeTimeMinute, AH2F },
                 { HandType.SecondHand, AH35 }
             };
             mModeChangeHandSetMap.Add(WatchMode.AdjustHand_Execute_Hand9, AdjustHand_5);
@@ -911,11 +911,11 @@ namespace EDIFICE
                 { HandType.DateWheel, DateWheel },
                 { HandType.WorldTimeAP, WorldTimeAP },
                 { HandType.WorldTimeHour, WorldTimeHour12 },
-                { HandType.WorldTimeMinite, WorldTimeMinute },
+                { HandType.WorldTimeMinute, WorldTimeMinute },
                 { HandType.FunctionHand, FunctionHand },
                 { HandType.HomeTimeHour24, HomeTimeHour24 },
                 { HandType.HomeTimeHour, HomeTimeHour12 },
-                { HandType.HomeTimeMinite, HomeTimeMinute },
+                { HandType.HomeTimeMinute, HomeTimeMinute },
                 { HandType.SecondHand, HomeTimeSecond },
             };
             mModeChangeHandSetMap.Add(WatchMode.BtOnGuidance, BT_Guide);
@@ -972,7 +972,7 @@ namespace EDIFICE
         {
             ChangeImageAngle(aHandSet, HandType.HomeTimeHour24, aAngles.Hour24Angle);
             ChangeImageAngle(aHandSet, HandType.HomeTimeHour, aAngles.Hour12Angle);
-            ChangeImageAngle(aHandSet, HandType.HomeTimeMinite, aAngles.MinuteAngle);
+            ChangeImageAngle(aHandSet, HandType.HomeTimeMinute, aAngles.MinuteAngle);
             ChangeImageAngle(aHandSet, HandType.SecondHand, aAngles.SecondAngle);
         }
 
@@ -993,7 +993,7 @@ namespace EDIFICE
             // The world-time AP hand is driven by the 24-hour angle.
             ChangeImageAngle(aHandSet, HandType.WorldTimeAP, aAngles.Hour24Angle);
             ChangeImageAngle(aHandSet, HandType.WorldTimeHour, aAngles.Hour12Angle);
-            ChangeImageAngle(aHandSet, HandType.WorldTimeMinite, aAngles.MinuteAngle);
+            ChangeImageAngle(aHandSet, HandType.WorldTimeMinute, aAngles.MinuteAngle);
         }
 
         /// <summary>

@@ -6,6 +6,7 @@ using Xamarin.Forms;
 using CasioImage = CASIO_UI_Kit.CasioImage;
 using Log = CASIO_Lib.Log;
 using HandType = CASIO_Lib.HandType;
+using HandAngles = CASIO_Lib.HandAngles;
 
 namespace EDIFICE
 {

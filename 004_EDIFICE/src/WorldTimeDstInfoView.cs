@@ -154,7 +154,7 @@ namespace EDIFICE
                     mSummertimeRange.Text = AppResources.no_dst;
                     mSummertimeRange.Opacity = 0.5;
                 }
-                else if (period.Type == DstPeriodType.SpecifiedPeriod)
+                else if (period.Type == DstPeriodType.AlwaysDst)
                 {
                     mSummertimeRange.Text = AppResources.dst;
                     mSummertimeRange.Opacity = 0.5;

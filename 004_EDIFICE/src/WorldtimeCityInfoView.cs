@@ -101,7 +101,7 @@ namespace EDIFICE
                 TextColor = theme.GetTextColor(AppTheme.COLOR_WORLD_AREA_TEXT),
                 MinimumFontSize = CITY_NAME_TEXT_MIN_SIZE,
                 MaxLines = 1,
-                Ellipsize = CasioLabel.CasioLabelTruncate.MiddleTruncation,
+                Ellipsize = CasioLabel.CasioLabelTruncate.Middle,
             };
             mCityCaption.AutomationId = "ATLabel_City";
             
@@ -111,7 +111,7 @@ namespace EDIFICE
                 FontSize = theme.GetSize(AppTheme.SIZE_WORLD_INFO_COUNTRY_NAME),
                 TextColor = theme.GetTextColor(AppTheme.COLOR_WORLD_AREA_TEXT),
                 MaxLines = 1,
-                Ellipsize = CasioLabel.CasioLabelTruncate.MiddleTruncation,
+                Ellipsize = CasioLabel.CasioLabelTruncate.Middle,
             };
             mCountryCaption.AutomationId = "ATLabel_Country";
             

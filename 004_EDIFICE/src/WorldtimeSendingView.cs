@@ -217,9 +217,9 @@ namespace EDIFICE
 
         private void FinishAnimation()
         {
-            // When the page is not in the IN state, nothing is animated and mFinishAction is never
+            // When the page is not in the AppearingIndex state, nothing is animated and mFinishAction is never
             // invoked.
-            if (mOwner.State != CasioContentPage.PageState.IN)
+            if (mOwner.State != CasioContentPage.PageState.AppearingIndex)
             {
                 return;
             }

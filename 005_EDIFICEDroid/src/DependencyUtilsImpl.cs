@@ -13,6 +13,7 @@ using Android.Content.PM;
 using Android.Content.Res;
 using Android.Graphics;
 using Android.Locations;
+using LocationManager = Android.Locations.LocationManager;
 using Android.Net;
 using Android.OS;
 using Android.Provider;
@@ -25,7 +26,6 @@ using AndroidX.Core.App;
 using AndroidX.Core.Content;
 using CasioEventLogger;
 using CASIO_Lib;
-using CASIO_Lib.Diagnostics;
 using CASIO_Lib.Native;
 using CASIO_UI_Kit;
 using Crashlytics;
@@ -354,7 +354,7 @@ namespace EDIFICE.Droid
         /// <param name="aWidth"></param>
         private void UpdateMultilineEllipsize(CasioLabel aLabel, TextView aTextView, double aWidth)
         {
-            if (aLabel.Ellipsize == CasioLabel.CasioLabelTruncate.TailTruncation)
+            if (aLabel.Ellipsize == CasioLabel.CasioLabelTruncate.End)
             {
                 // 1行表示の際のEllipsize Time
                 var lEllipsisTimeStr = Android.Text.TextUtils.TruncateAt.End;

@@ -456,7 +456,7 @@ namespace EDIFICE.Droid
 
 				string[] permissions;
 				//各画面でパーミッションを保持するように処理を統一するためにここで簡易的に制御
-				if (CASIO_Lib.AppSettings.Instance.IsShowAccessFineLocationPermission == true)
+				if (AppSettings.Instance.IsShowAccessFineLocationPermission == true)
 				{
 					permissions = new string[] {
 						Android.Manifest.Permission.WriteExternalStorage,
@@ -469,7 +469,7 @@ namespace EDIFICE.Droid
 						Android.Manifest.Permission.AccessFineLocation,
 					 };
 				}
-                CASIO_Lib.AppSettings.Instance.IsShowAccessFineLocationPermission = true;
+                AppSettings.Instance.IsShowAccessFineLocationPermission = true;
 
                 //全てのパーミッションが許可かチェック
                 foreach (var permission in permissions)

@@ -1,0 +1,547 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using CASIO_Lib.Internal;
+using CASIO_Lib.Native;
+using Realms;
+
+namespace CASIO_Lib
+{
+    /// <summary>
+    /// The connection to the watches: scan, connect and disconnect, the state machine of the link
+    /// (DISCONNECTED, CONNECTING, CONNECTED) and why it was made, the registry of paired watches
+    /// (kept in the app's Realm), and the watch's time state. The platform side (NativeBLEManager)
+    /// reports on the main thread, and every event is raised there.
+    /// </summary>
+    public class BLEManager
+    {
+        internal const string VIRTUAL_WATCH_IDENTIFIER = "virtual_watch_identifier";
+
+        private const string TAG = "BLEManager";
+
+        private const string NAME_PREFIX = "CASIO ";
+
+        private const WatchConstants.GattTarget CHECK_TIME = WatchConstants.GattTarget.GATT_CLIENT_EVENT_CONFIG;
+
+        private static BLEManager sInstance;
+
+        private readonly List<ConnectingWatch> mDiscovered = new List<ConnectingWatch>();
+        private readonly Dictionary<string, OnWatchTimeStateUpdatedEventArgs> mTimeStates = new Dictionary<string, OnWatchTimeStateUpdatedEventArgs>();
+        private NativeBLEManager mNative;
+        private ConnectingWatch mWatch;
+        private ConnectingWatch mDemoWatch;
+        private List<RegisteredWatch> mRegisteredWatches;
+        private BLEManagerState mBLEManagerState = BLEManagerState.POWERED_OFF;
+        private KindOfConnection mKindOfConnection = KindOfConnection.STANDBY;
+        private bool mScanRequested;
+        private bool mReconnect;
+        private bool mScanning;
+        private string mSettingModeIdentifier;
+
+        public event EventHandler<ConnectionStateUpdateEventArgs> OnConnectionStateUpdated;
+
+        public event EventHandler<BLEManagerStateUpdateEventArgs> OnBLEManagerStateUpdated;
+
+        public event EventHandler<WatchDiscoveredEventArgs> OnWatchDiscovered;
+
+        public event EventHandler<WatchRegisteredUpdateEventArgs> OnWatchRegisteredUpdated;
+
+        public event EventHandler<OnWatchTimeStateUpdatedEventArgs> OnWatchTimeStateUpdated;
+
+        public event EventHandler<OnCurrentTimeStateUpdatedEventArgs> OnCurrentTimeStateUpdated;
+
+        public event EventHandler<OnAirDataUpdateAskedEventArgs> OnAirDataUpdateAsked;
+
+        public event EventHandler<OnAirDataWriteProgressUpdatedEventArgs> OnAirDataWriteProgressUpdated;
+
+        public event EventHandler<OnAirDataUpdateCompletedEventArgs> OnAirDataUpdateCompleted;
+
+        public event EventHandler<OnAirDataCannotUpdatedEventArgs> OnAirDataCannotUpdated;
+
+        public static BLEManager Instance => sInstance ?? (sInstance = new BLEManager());
+
+        private BLEManager()
+        {
+        }
+
+        /// <summary>The watch connecting or connected (in demo mode the virtual watch), or null.</summary>
+        public ConnectingWatch ConnectingWatch => mDemoWatch ?? mWatch;
+
+        /// <summary>The watches connected now.</summary>
+        public IEnumerable<ConnectingWatch> ConnectingWatches
+        {
+            get
+            {
+                var watch = ConnectingWatch;
+                return watch != null && watch.ConnectionState == ConnectionState.CONNECTED ? new[] { watch } : new ConnectingWatch[0];
+            }
+        }
+
+        public List<RegisteredWatch> RegisteredWatches => mRegisteredWatches ?? (mRegisteredWatches = LoadRegisteredWatches());
+
+        public RegisteredWatch LastConnectedWatch
+        {
+            get
+            {
+                return RegisteredWatches.Find(w => w.Record.IsLastConnected);
+            }
+            set
+            {
+                UpdateRecords(() =>
+                {
+                    foreach (var watch in RegisteredWatches)
+                    {
+                        watch.Record.IsLastConnected = value != null && watch.Identifier == value.Identifier;
+                    }
+                });
+            }
+        }
+
+        public ConnectionState ConnectionState => ConnectingWatch?.ConnectionState ?? ConnectionState.DISCONNECTED;
+
+        /// <summary>Why the current or the last link was made.</summary>
+        public KindOfConnection KindOfConnection => ConnectingWatch?.KindOfConnection ?? mKindOfConnection;
+
+        public BLEManagerState BLEManagerState => mBLEManagerState;
+
+        public RegisteredWatch GetRegisteredWatch(string aIdentifier)
+        {
+            return RegisteredWatches.Find(w => w.Identifier == aIdentifier);
+        }
+
+        /// <summary>Scans; every find raises OnWatchDiscovered with all watches found since.</summary>
+        public void RequestScanWatches()
+        {
+            mScanRequested = true;
+            mDiscovered.Clear();
+            if (mScanning)
+            {
+                mScanning = false;
+                mNative.StopScan();
+            }
+            UpdateScan();
+        }
+
+        /// <summary>Pairs (or connects) a watch found by the scan.</summary>
+        public void ConnectWatch(string aIdentifier)
+        {
+            var watch = mDiscovered.Find(w => w.Identifier == aIdentifier);
+            if (watch == null || mWatch != null)
+            {
+                Log.Warn(TAG, "ConnectWatch({0}) ignored: not found or already connecting", aIdentifier);
+                return;
+            }
+            mScanRequested = false;
+            KindOfConnection kind = GetRegisteredWatch(aIdentifier) != null ? KindOfConnection.PARTTIME_POLLING
+                : RegisteredWatches.Count == 0 ? KindOfConnection.FIRSTPAIRING : KindOfConnection.ADDITIONALPAIRING;
+            Connect(watch, kind);
+        }
+
+        public void DisconnectWatch()
+        {
+            if (mWatch != null)
+            {
+                mNative.Disconnect(mWatch.Identifier);
+            }
+        }
+
+        public void DisconnectWatch(string aIdentifier)
+        {
+            if (mWatch != null && mWatch.Identifier == aIdentifier)
+            {
+                mNative.Disconnect(aIdentifier);
+            }
+        }
+
+        /// <summary>Connects paired watches again whenever they advertise.</summary>
+        public void RequestReconnectRegisteredWatches()
+        {
+            mReconnect = true;
+            UpdateScan();
+        }
+
+        public void RequestCancelReconnectRegisteredWatches()
+        {
+            mReconnect = false;
+            UpdateScan();
+        }
+
+        public void SetWatchSettingMode(string aIdentifier)
+        {
+            mSettingModeIdentifier = aIdentifier;
+        }
+
+        public void ClearWatchSettingMode()
+        {
+            mSettingModeIdentifier = null;
+        }
+
+        /// <summary>Sets the phone's time on the watch, then checks the watch's time again.</summary>
+        public void ForcedTimeAdjust(string aIdentifier)
+        {
+            var watch = FindWatch(aIdentifier);
+            if (watch == null)
+            {
+                return;
+            }
+            OnCurrentTimeStateUpdated?.Invoke(this, new OnCurrentTimeStateUpdatedEventArgs(watch, true, CurrentTimeStateUpdatedResult.Success));
+            watch.Write(CHECK_TIME, -1, WatchTimeData.ToBytes(DateTimeOffset.Now));
+        }
+
+        public bool IsDifferentWatchTimeState(string aIdentifier)
+        {
+            return mTimeStates.TryGetValue(aIdentifier, out var state) && state.Different;
+        }
+
+        public bool IsDifferentWatchTimeStateBaseTime(string aIdentifier)
+        {
+            return mTimeStates.TryGetValue(aIdentifier, out var state) && state.DifferentBaseTime;
+        }
+
+        public bool IsDifferentWatchTimeStateHTCityOrDST(string aIdentifier)
+        {
+            return mTimeStates.TryGetValue(aIdentifier, out var state) && state.DifferentHTCityOrDST;
+        }
+
+        /// <summary>No air data (ROM, time zones) is ever offered here, so there is no ask to answer.</summary>
+        public void SetAirDataUpdateAskResult(string aIdentifier, AirData aAirData, bool aUpdate)
+        {
+            Log.Debug(TAG, "SetAirDataUpdateAskResult({0}, {1}, {2}): nothing asked", aIdentifier, aAirData, aUpdate);
+        }
+
+        /// <summary>No air data write is ever in progress here.</summary>
+        public void CancelAirDataUpdate(string aIdentifier, AirData aAirData)
+        {
+            Log.Debug(TAG, "CancelAirDataUpdate({0}, {1}): nothing in progress", aIdentifier, aAirData);
+        }
+
+        /// <summary>The user's answer to a connection the watch waits for: connect it or let it go.</summary>
+        public void SetWaitForConnectionResult(string aIdentifier, bool aConnect)
+        {
+            var watch = mDiscovered.Find(w => w.Identifier == aIdentifier);
+            if (aConnect && watch != null && mWatch == null)
+            {
+                Connect(watch, GetRegisteredWatch(aIdentifier) != null ? KindOfConnection.PARTTIME_POLLING : KindOfConnection.ADDITIONALPAIRING);
+            }
+        }
+
+        internal void Attach(NativeBLEManager aNative)
+        {
+            if (mScanning)
+            {
+                mScanning = false;
+                mNative.StopScan();
+            }
+            mNative = aNative;
+            mBLEManagerState = aNative.AdapterState;
+            UpdateScan();
+        }
+
+        /// <summary>Demo mode: the virtual watch of the model becomes the connected watch.</summary>
+        internal void StartDemo(WatchConstants.WatchModel aWatchModel)
+        {
+            mDemoWatch = new ConnectingWatch(VIRTUAL_WATCH_IDENTIFIER, WatchUtils.GetShortModelName(aWatchModel), aWatchModel, new VirtualWatchBLE())
+            {
+                ConnectionState = ConnectionState.CONNECTED,
+                KindOfConnection = KindOfConnection.FIRSTPAIRING,
+            };
+        }
+
+        internal void StopDemo()
+        {
+            mDemoWatch = null;
+        }
+
+        internal void AdapterStateChanged(BLEManagerState aState)
+        {
+            mBLEManagerState = aState;
+            OnBLEManagerStateUpdated?.Invoke(this, new BLEManagerStateUpdateEventArgs(aState));
+        }
+
+        internal void Discovered(string aIdentifier, string aName)
+        {
+            if (aName == null || !aName.StartsWith(NAME_PREFIX, StringComparison.Ordinal)
+                || !Enum.TryParse(aName.Substring(NAME_PREFIX.Length), out WatchConstants.WatchModel model)
+                || (mWatch != null && mWatch.Identifier == aIdentifier))
+            {
+                return;
+            }
+            var watch = mDiscovered.Find(w => w.Identifier == aIdentifier);
+            if (watch == null)
+            {
+                watch = new ConnectingWatch(aIdentifier, aName, model, mNative);
+                mDiscovered.Add(watch);
+            }
+            if (mScanRequested)
+            {
+                OnWatchDiscovered?.Invoke(this, new WatchDiscoveredEventArgs(mDiscovered.Cast<IWatch>().ToList()));
+            }
+            if (mReconnect && mWatch == null && mDemoWatch == null && GetRegisteredWatch(aIdentifier) != null)
+            {
+                Connect(watch, aIdentifier == mSettingModeIdentifier ? KindOfConnection.SETTINGMODE_POLLING : KindOfConnection.PARTTIME_POLLING);
+            }
+        }
+
+        internal void LinkUp(string aIdentifier)
+        {
+            if (mWatch == null || mWatch.Identifier != aIdentifier || mWatch.ConnectionState != ConnectionState.CONNECTING)
+            {
+                return;
+            }
+            // The home and world city come first; the link counts as up once they are known.
+            if (!mNative.Read(aIdentifier, WatchConstants.GattTarget.WT, -1))
+            {
+                Connected(mWatch);
+            }
+        }
+
+        internal void LinkDown(string aIdentifier)
+        {
+            var watch = mWatch;
+            if (watch == null || watch.Identifier != aIdentifier)
+            {
+                return;
+            }
+            mWatch = null;
+            watch.ConnectionState = ConnectionState.DISCONNECTED;
+            Log.Debug(TAG, "LinkDown({0})", aIdentifier);
+            OnConnectionStateUpdated?.Invoke(this, new ConnectionStateUpdateEventArgs(watch, ConnectionState.DISCONNECTED, watch.KindOfConnection, false));
+            UpdateScan();
+        }
+
+        internal void ReadDone(string aIdentifier, WatchConstants.GattTarget aTarget, int aIndex, bool aSuccess, byte[] aValue)
+        {
+            var watch = FindWatch(aIdentifier);
+            if (watch == null)
+            {
+                return;
+            }
+            if (aSuccess && aTarget == WatchConstants.GattTarget.WT)
+            {
+                watch.SetCityData(aValue);
+            }
+            if (watch.ConnectionState == ConnectionState.CONNECTING)
+            {
+                if (aTarget == WatchConstants.GattTarget.WT)
+                {
+                    Connected(watch);
+                }
+                return;
+            }
+            if (aTarget == NativeBLEManager.WATCH_DATA)
+            {
+                WatchDataManager.Instance.Completed(aSuccess, aValue);
+                return;
+            }
+            watch.RaiseUpdated(aTarget, aSuccess ? WatchConstants.GattResult.Success : WatchConstants.GattResult.Failure, aValue);
+            if (aSuccess && aTarget == CHECK_TIME)
+            {
+                TimeStateRead(watch, aValue);
+            }
+        }
+
+        internal void WriteDone(string aIdentifier, WatchConstants.GattTarget aTarget, int aIndex, bool aSuccess)
+        {
+            var watch = FindWatch(aIdentifier);
+            if (watch == null)
+            {
+                return;
+            }
+            byte[] value = watch.TakeWritten(aTarget);
+            var result = aSuccess ? WatchConstants.GattResult.Success : WatchConstants.GattResult.Failure;
+            if (aTarget == CHECK_TIME)
+            {
+                OnCurrentTimeStateUpdated?.Invoke(this, new OnCurrentTimeStateUpdatedEventArgs(watch, false, aSuccess ? CurrentTimeStateUpdatedResult.Success : CurrentTimeStateUpdatedResult.Failure));
+                if (aSuccess)
+                {
+                    watch.ReadCharacteristic(CHECK_TIME);
+                }
+                return;
+            }
+            if (aTarget == WatchConstants.GattTarget.SCHEDULE_TIMER)
+            {
+                ScheduleTimerManager.Instance.Written(watch, aSuccess);
+                return;
+            }
+            if (aSuccess && aTarget == WatchConstants.GattTarget.WT && value != null)
+            {
+                watch.SetCityData(value);
+                UpdateRecord(watch, false);
+            }
+            watch.RaiseWritten(aTarget, result);
+        }
+
+        internal void Notified(string aIdentifier, WatchConstants.GattTarget aTarget, int aIndex, byte[] aValue)
+        {
+            var watch = FindWatch(aIdentifier);
+            if (watch == null || watch.ConnectionState != ConnectionState.CONNECTED)
+            {
+                return;
+            }
+            if (aTarget == NativeBLEManager.FIND_ME)
+            {
+                FindMeManager.Instance.Raise(aValue.Length > 0 && aValue[0] != 0);
+            }
+            else if (aTarget == NativeBLEManager.WATCH_DATA)
+            {
+                WatchDataManager.Instance.StartWatchDataTransmit(aIdentifier, (WatchData)aIndex);
+            }
+            else
+            {
+                watch.RaiseUpdated(aTarget, WatchConstants.GattResult.Success, aValue);
+                if (aTarget == CHECK_TIME)
+                {
+                    TimeStateRead(watch, aValue);
+                }
+            }
+        }
+
+        internal ConnectingWatch FindWatch(string aIdentifier)
+        {
+            var watch = ConnectingWatch;
+            return watch != null && watch.Identifier == aIdentifier ? watch : null;
+        }
+
+        internal void SaveWTCityHistories(ConnectingWatch aWatch)
+        {
+            var registered = GetRegisteredWatch(aWatch.Identifier);
+            if (registered != null)
+            {
+                UpdateRecords(() => registered.Record.WTCityHistories = string.Join(";", aWatch.WTCityHistories.Select(h => h.CityNo + ":" + (h.Favorite ? "1" : "0"))));
+            }
+        }
+
+        internal void DeleteRegisteredWatch(RegisteredWatch aWatch)
+        {
+            using (var realm = Realm.GetInstance())
+            {
+                var record = realm.All<WatchRealmObject>().FirstOrDefault(r => r.Identifier == aWatch.Identifier);
+                if (record != null)
+                {
+                    realm.Write(() => realm.Remove(record));
+                }
+            }
+            RegisteredWatches.RemoveAll(w => w.Identifier == aWatch.Identifier);
+            if (mWatch != null && mWatch.Identifier == aWatch.Identifier)
+            {
+                mNative.Disconnect(aWatch.Identifier);
+            }
+            OnWatchRegisteredUpdated?.Invoke(this, new WatchRegisteredUpdateEventArgs());
+        }
+
+        /// <summary>Reads the registry from the app's Realm again, as at a start.</summary>
+        internal void ReloadRegisteredWatches()
+        {
+            mRegisteredWatches = null;
+        }
+
+        private void Connect(ConnectingWatch aWatch, KindOfConnection aKind)
+        {
+            mWatch = aWatch;
+            mDiscovered.Remove(aWatch);
+            aWatch.ConnectionState = ConnectionState.CONNECTING;
+            aWatch.KindOfConnection = aKind;
+            mKindOfConnection = aKind;
+            UpdateScan();
+            Log.Debug(TAG, "Connect({0}, {1})", aWatch.Identifier, aKind);
+            OnConnectionStateUpdated?.Invoke(this, new ConnectionStateUpdateEventArgs(aWatch, ConnectionState.CONNECTING, aKind, false));
+            mNative.Connect(aWatch.Identifier);
+        }
+
+        private void Connected(ConnectingWatch aWatch)
+        {
+            bool isNew = GetRegisteredWatch(aWatch.Identifier) == null;
+            UpdateRecord(aWatch, true);
+            aWatch.SetWTCityHistories(GetRegisteredWatch(aWatch.Identifier).GetWTCityHistories());
+            aWatch.ConnectionState = ConnectionState.CONNECTED;
+            if (isNew)
+            {
+                OnWatchRegisteredUpdated?.Invoke(this, new WatchRegisteredUpdateEventArgs());
+            }
+            Log.Debug(TAG, "Connected({0}, {1})", aWatch.Identifier, aWatch.KindOfConnection);
+            OnConnectionStateUpdated?.Invoke(this, new ConnectionStateUpdateEventArgs(aWatch, ConnectionState.CONNECTED, aWatch.KindOfConnection, false));
+        }
+
+        /// <summary>Compares the watch's time state with the phone's and tells the app.</summary>
+        private void TimeStateRead(ConnectingWatch aWatch, byte[] aValue)
+        {
+            DateTimeOffset watchTime = WatchTimeData.FromBytes(aValue);
+            DateTimeOffset now = DateTimeOffset.Now;
+            bool baseTime = Math.Abs((watchTime - now).TotalSeconds) > 1;
+            bool htCityOrDst = watchTime.Offset != now.Offset;
+            var state = new OnWatchTimeStateUpdatedEventArgs(aWatch, baseTime || htCityOrDst, baseTime, htCityOrDst);
+            mTimeStates[aWatch.Identifier] = state;
+            OnWatchTimeStateUpdated?.Invoke(this, state);
+        }
+
+        private void UpdateScan()
+        {
+            bool want = mNative != null && (mScanRequested || (mReconnect && mWatch == null && RegisteredWatches.Count > 0));
+            if (want && !mScanning)
+            {
+                mScanning = true;
+                mNative.StartScan();
+            }
+            else if (!want && mScanning)
+            {
+                mScanning = false;
+                mNative.StopScan();
+            }
+        }
+
+        /// <summary>Stores the watch's cities (and, on connection, registers it and stamps the time).</summary>
+        private void UpdateRecord(ConnectingWatch aWatch, bool aConnected)
+        {
+            var registered = GetRegisteredWatch(aWatch.Identifier);
+            if (registered == null && !aConnected)
+            {
+                return;
+            }
+            if (registered == null)
+            {
+                registered = new RegisteredWatch(new WatchRealmObject { Identifier = aWatch.Identifier, NickName = aWatch.NickName, WatchModel = (int)aWatch.WatchModel });
+                RegisteredWatches.Add(registered);
+            }
+            UpdateRecords(() =>
+            {
+                var record = registered.Record;
+                record.HTCityNo = aWatch.CityValue.HTCityNo;
+                record.HTDstSetting = (int)aWatch.CityValue.HTDstSetting;
+                record.WTCityNo = aWatch.CityValue.WTCityNo;
+                record.WTDstSetting = (int)aWatch.CityValue.WTDstSetting;
+                if (aConnected)
+                {
+                    record.LastUpdatedTicks = DateTime.UtcNow.Ticks;
+                    foreach (var watch in RegisteredWatches)
+                    {
+                        watch.Record.IsLastConnected = watch == registered;
+                    }
+                }
+            });
+        }
+
+        /// <summary>Changes records in the Realm (and stores new ones).</summary>
+        private void UpdateRecords(Action aChange)
+        {
+            using (var realm = Realm.GetInstance())
+            {
+                realm.Write(() =>
+                {
+                    aChange();
+                    foreach (var watch in RegisteredWatches)
+                    {
+                        realm.Add(watch.Record, true);
+                    }
+                });
+            }
+        }
+
+        private static List<RegisteredWatch> LoadRegisteredWatches()
+        {
+            using (var realm = Realm.GetInstance())
+            {
+                return realm.All<WatchRealmObject>().ToList().Select(r => new RegisteredWatch(r)).ToList();
+            }
+        }
+    }
+}

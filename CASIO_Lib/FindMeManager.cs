@@ -1,0 +1,24 @@
+using System;
+using CASIO_Lib.Native;
+
+namespace CASIO_Lib
+{
+    /// <summary>The watch asks the phone to ring (its find-phone button), and to stop.</summary>
+    public class FindMeManager
+    {
+        private static FindMeManager sInstance;
+
+        public event EventHandler<FindMeStateUpdateEventArgs> OnFindMeStateUpdated;
+
+        public static FindMeManager Instance => sInstance ?? (sInstance = new FindMeManager());
+
+        private FindMeManager()
+        {
+        }
+
+        internal void Raise(bool aStart)
+        {
+            OnFindMeStateUpdated?.Invoke(this, new FindMeStateUpdateEventArgs(aStart, true));
+        }
+    }
+}

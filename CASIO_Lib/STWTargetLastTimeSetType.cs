@@ -1,0 +1,11 @@
+namespace CASIO_Lib
+{
+    /// <summary>What the stopwatch target compares with.</summary>
+    public enum STWTargetLastTimeSetType
+    {
+        None,
+        TargetTime,
+        FastestLap,
+        LastLap,
+    }
+}

@@ -1,0 +1,8 @@
+namespace CASIO_Lib
+{
+    /// <summary>Data the watch sends in bulk.</summary>
+    public enum WatchData
+    {
+        StopWatch,
+    }
+}

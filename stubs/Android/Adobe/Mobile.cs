@@ -1,0 +1,108 @@
+// Stand-in for the Adobe Mobile SDK binding (Com.Adobe.Mobile): the analytics service keeps what it is
+// sent (Sent, for the host and tests) and answers the privacy status it was last set to.
+using System.Collections.Generic;
+using Android.Content;
+using Android.Locations;
+
+namespace Com.Adobe.Mobile
+{
+	public sealed class MobilePrivacyStatus : Java.Lang.Enum
+	{
+		private MobilePrivacyStatus(string name, int ordinal) : base(name, ordinal)
+		{
+		}
+
+		public static MobilePrivacyStatus MobilePrivacyStatusOptIn { get; } = new MobilePrivacyStatus("MOBILE_PRIVACY_STATUS_OPT_IN", 0);
+
+		public static MobilePrivacyStatus MobilePrivacyStatusOptOut { get; } = new MobilePrivacyStatus("MOBILE_PRIVACY_STATUS_OPT_OUT", 1);
+
+		public static MobilePrivacyStatus MobilePrivacyStatusUnknown { get; } = new MobilePrivacyStatus("MOBILE_PRIVACY_STATUS_UNKNOWN", 2);
+	}
+
+	public class Config : Java.Lang.Object
+	{
+		/// <summary>The SDK's default before the app sets one: opted in.</summary>
+		public static MobilePrivacyStatus PrivacyStatus { get; set; } = MobilePrivacyStatus.MobilePrivacyStatusOptIn;
+
+		public static Context Context { get; private set; }
+
+		public static bool IsCollectingLifecycleData { get; private set; }
+
+		public static void SetContext(Context context)
+		{
+			Context = context;
+		}
+
+		public static void CollectLifecycleData()
+		{
+			IsCollectingLifecycleData = true;
+		}
+	}
+
+	/// <summary>One call the analytics service received.</summary>
+	public sealed class AnalyticsHit
+	{
+		internal AnalyticsHit(string kind, string name, Location location, IDictionary<string, Java.Lang.Object> contextData)
+		{
+			Kind = kind;
+			Name = name;
+			Location = location;
+			ContextData = contextData == null ? new Dictionary<string, string>() : ToStrings(contextData);
+		}
+
+		/// <summary>"action", "state" or "location".</summary>
+		public string Kind { get; }
+
+		public string Name { get; }
+
+		public Location Location { get; }
+
+		public IReadOnlyDictionary<string, string> ContextData { get; }
+
+		private static Dictionary<string, string> ToStrings(IDictionary<string, Java.Lang.Object> data)
+		{
+			var copy = new Dictionary<string, string>();
+			foreach (var pair in data)
+			{
+				copy[pair.Key] = pair.Value?.ToString();
+			}
+			return copy;
+		}
+	}
+
+	public class Analytics : Java.Lang.Object
+	{
+		private static readonly List<AnalyticsHit> mSent = new List<AnalyticsHit>();
+
+		/// <summary>What the service was sent while the privacy status was not opted out, oldest first.</summary>
+		public static IReadOnlyList<AnalyticsHit> Sent
+		{
+			get
+			{
+				lock (mSent)
+				{
+					return mSent.ToArray();
+				}
+			}
+		}
+
+		public static void TrackAction(string action, IDictionary<string, Java.Lang.Object> contextData) => Record(new AnalyticsHit("action", action, null, contextData));
+
+		public static void TrackState(string state, IDictionary<string, Java.Lang.Object> contextData) => Record(new AnalyticsHit("state", state, null, contextData));
+
+		public static void TrackLocation(Location location, IDictionary<string, Java.Lang.Object> contextData) => Record(new AnalyticsHit("location", null, location, contextData));
+
+		private static void Record(AnalyticsHit hit)
+		{
+			// An opted-out user's hits are dropped by the SDK.
+			if (Config.PrivacyStatus == MobilePrivacyStatus.MobilePrivacyStatusOptOut)
+			{
+				return;
+			}
+			lock (mSent)
+			{
+				mSent.Add(hit);
+			}
+		}
+	}
+}

@@ -1,0 +1,72 @@
+// Stand-in for Mono.Android's Android.Provider: the phone's settings (animations at normal speed,
+// location on at high accuracy, airplane mode off), the app may draw overlays; CalendarContract and
+// MediaStore names.
+using System.Collections.Generic;
+using Android.Content;
+
+namespace Android.Provider
+{
+	public sealed class Settings : Java.Lang.Object
+	{
+		public const string ActionApplicationDetailsSettings = "android.settings.APPLICATION_DETAILS_SETTINGS";
+		public const string ActionBluetoothSettings = "android.settings.BLUETOOTH_SETTINGS";
+		public const string ActionLocationSourceSettings = "android.settings.LOCATION_SOURCE_SETTINGS";
+		public const string ActionManageOverlayPermission = "android.settings.action.MANAGE_OVERLAY_PERMISSION";
+
+		public static bool CanDrawOverlays(Context context) => true;
+
+		private static string Lookup(Dictionary<string, string> table, string name)
+		{
+			lock (table)
+			{
+				return table.TryGetValue(name, out var value) ? value : null;
+			}
+		}
+
+		public sealed class Global : Java.Lang.Object
+		{
+			public const string AnimatorDurationScale = "animator_duration_scale";
+
+			public static readonly Dictionary<string, string> Values = new Dictionary<string, string> { { AnimatorDurationScale, "1.0" } };
+
+			public static float GetFloat(ContentResolver cr, string name, float def)
+			{
+				return float.TryParse(Lookup(Values, name), global::System.Globalization.NumberStyles.Float, global::System.Globalization.CultureInfo.InvariantCulture, out var value) ? value : def;
+			}
+		}
+
+		public sealed class Secure : Java.Lang.Object
+		{
+			public const string LocationMode = "location_mode";
+
+			public static readonly Dictionary<string, string> Values = new Dictionary<string, string> { { LocationMode, "3" } };
+
+			public static int GetInt(ContentResolver cr, string name, int def) => int.TryParse(Lookup(Values, name), out var value) ? value : def;
+		}
+
+		public sealed class System : Java.Lang.Object
+		{
+			public const string AirplaneModeOn = "airplane_mode_on";
+
+			public static readonly Dictionary<string, string> Values = new Dictionary<string, string> { { AirplaneModeOn, "0" } };
+
+			public static int GetInt(ContentResolver cr, string name, int def) => int.TryParse(Lookup(Values, name), out var value) ? value : def;
+		}
+	}
+
+	public sealed class CalendarContract : Java.Lang.Object
+	{
+		public const string Authority = "com.android.calendar";
+	}
+
+	public sealed class MediaStore : Java.Lang.Object
+	{
+		public sealed class Audio : Java.Lang.Object
+		{
+			public sealed class Media : Java.Lang.Object
+			{
+				public static Android.Net.Uri ExternalContentUri { get; } = Android.Net.Uri.Parse("content://media/external/audio/media");
+			}
+		}
+	}
+}

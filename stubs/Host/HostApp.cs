@@ -1,0 +1,307 @@
+// Part of the host program (stands in for Android starting and running the app): the start sequence,
+// the activity stack, and the commands a person gives through the text screen.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Text;
+using Android.App;
+using Android.Content;
+using Android.Content.PM;
+using Android.Runtime;
+using CASIO_UI_Kit;
+using EDIFICE.Droid;
+
+namespace AndroidHost
+{
+	/// <summary>
+	/// Does Android's part and no more: creates MyApplication and runs OnCreate, creates the
+	/// activities the app starts (MainActivity first) and runs their lifecycle, and runs the
+	/// one main-thread queue. Program and the tests drive the app through this class.
+	/// </summary>
+	public class HostApp
+	{
+		public const string Help = "commands: tap N | type N TEXT | toggle N | back | wait SECONDS | quit";
+
+		private static readonly TimeSpan Settle = TimeSpan.FromMilliseconds(500);
+
+		private readonly Dictionary<string, Action<string[]>> mCommands = new Dictionary<string, Action<string[]>>();
+		private readonly List<Activity> mActivities = new List<Activity>();
+		private readonly HashSet<Activity> mStarted = new HashSet<Activity>();
+		private readonly HashSet<Activity> mResumed = new HashSet<Activity>();
+		private readonly Dictionary<Activity, int> mAnsweredRequests = new Dictionary<Activity, int>();
+		private readonly StringBuilder mNotes = new StringBuilder();
+		private readonly HostScreen mScreen = new HostScreen();
+
+		public HostApp()
+		{
+			AddCommand("tap", args => mScreen.Tap(Number(args)));
+			AddCommand("type", args => mScreen.Type(Number(args), string.Join(" ", args.Skip(2))));
+			AddCommand("toggle", args => mScreen.Toggle(Number(args)));
+			AddCommand("back", args => Back());
+			AddCommand("wait", args => MainQueue.RunFor(TimeSpan.FromSeconds(args.Length > 1 ? double.Parse(args[1], System.Globalization.CultureInfo.InvariantCulture) : 1)));
+			AddCommand("quit", args => Quit());
+		}
+
+		public MyApplication Application { get; private set; }
+
+		/// <summary>The activity in front, or null once the last one has finished.</summary>
+		public Activity Activity => mActivities.LastOrDefault();
+
+		/// <summary>The number of the first item on the last printed screen whose text holds the given text, or 0.</summary>
+		public int Find(string text)
+		{
+			return mScreen.Find(text);
+		}
+
+		public bool HasQuit { get; private set; }
+
+		/// <summary>The class of the page on top of the app's page stack (e.g. SplashPage), or null.</summary>
+		public string TopPageName
+		{
+			get
+			{
+				var navigation = Xamarin.Forms.Application.Current?.MainPage as CasioNavigationPage;
+				return navigation?.PageAt(navigation.CountPages - 1)?.GetType().Name;
+			}
+		}
+
+		/// <summary>Adds a command (e.g. the simulated watch's buttons); the action gets the words of the line.</summary>
+		public void AddCommand(string name, Action<string[]> action)
+		{
+			mCommands[name] = action;
+		}
+
+		/// <summary>
+		/// The process start: the data folder becomes the app's personal folder (HOME), then the
+		/// app is created and MainActivity launched, as Android does from the launcher.
+		/// </summary>
+		public void Start(string dataDir)
+		{
+			dataDir = Path.GetFullPath(dataDir);
+			Directory.CreateDirectory(dataDir);
+			Environment.SetEnvironmentVariable("HOME", dataDir);
+			// .NET on Linux answers SpecialFolder.Personal with the XDG documents folder.
+			Environment.SetEnvironmentVariable("XDG_DOCUMENTS_DIR", dataDir);
+			MainQueue.BindToCurrentThread();
+
+			Application = new MyApplication(IntPtr.Zero, JniHandleOwnership.DoNotTransfer);
+			Android.App.Application.SetContext(Application);
+			Application.OnCreate();
+			MainQueue.RunPending();
+
+			Launch(new Intent(Application, typeof(MainActivity)));
+			Run(Settle);
+		}
+
+		/// <summary>Runs one command line, lets the app work for half a second, and returns the screen.</summary>
+		public string Command(string line)
+		{
+			string[] words = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
+			if (words.Length == 0)
+			{
+				return Screen();
+			}
+			if (!mCommands.TryGetValue(words[0].ToLowerInvariant(), out var command))
+			{
+				return "unknown command: " + words[0] + "\n" + Help;
+			}
+			try
+			{
+				command(words);
+				if (!HasQuit)
+				{
+					Run(Settle);
+				}
+			}
+			catch (HostCommandException e)
+			{
+				mNotes.AppendLine("! " + e.Message);
+			}
+			catch (Exception e)
+			{
+				mNotes.AppendLine("! the app failed: " + e);
+			}
+			return HasQuit ? "bye" : Screen();
+		}
+
+		/// <summary>The screen as text: the front activity's Forms page or dialogs, numbered, then any notes.</summary>
+		public string Screen()
+		{
+			var text = new StringBuilder();
+			Activity front = Activity;
+			if (front == null)
+			{
+				text.AppendLine("(the app is closed)");
+			}
+			else if (front is Xamarin.Forms.Platform.Android.FormsAppCompatActivity && Xamarin.Forms.Application.Current != null)
+			{
+				text.AppendLine("page: " + TopPageName);
+				text.Append(mScreen.Render(Xamarin.Forms.Application.Current.MainPage, Dialog.Showing));
+			}
+			else
+			{
+				text.AppendLine("== " + front.GetType().Name + " ==");
+				text.Append(mScreen.Render(null, Dialog.Showing));
+			}
+			text.Append(mNotes);
+			mNotes.Clear();
+			return text.ToString();
+		}
+
+		/// <summary>Runs the main queue for the given time, starting and finishing activities as the app asks.</summary>
+		public void Run(TimeSpan time)
+		{
+			DateTime end = DateTime.UtcNow + time;
+			do
+			{
+				MainQueue.RunFor(TimeSpan.FromMilliseconds(20));
+				Transitions();
+			}
+			while (DateTime.UtcNow < end);
+		}
+
+		/// <summary>Finishes the activities that called Finish and starts the ones asked for, until nothing changes.</summary>
+		private void Transitions()
+		{
+			bool changed = true;
+			while (changed)
+			{
+				changed = false;
+				foreach (Activity activity in mActivities.Where(a => a.IsFinishing).ToList())
+				{
+					bool front = activity == Activity;
+					mActivities.Remove(activity);
+					Destroy(activity);
+					if (front && Activity != null)
+					{
+						Resume(Activity);
+					}
+					changed = true;
+				}
+				while (Manifest.StartedActivities.TryDequeue(out Intent intent))
+				{
+					if (intent.ComponentType != null && typeof(Activity).IsAssignableFrom(intent.ComponentType))
+					{
+						Launch(intent);
+					}
+					else
+					{
+						mNotes.AppendLine("(Android opens " + (intent.Data?.ToString() ?? intent.Action) + ")");
+					}
+					changed = true;
+				}
+			}
+			AnswerPermissionRequests();
+		}
+
+		/// <summary>Creates the activity the intent names and brings it to the front; the one before is paused, then stopped.</summary>
+		private void Launch(Intent intent)
+		{
+			Activity previous = Activity;
+			if (previous != null)
+			{
+				Pause(previous);
+			}
+			var activity = (Activity)Activator.CreateInstance(intent.ComponentType);
+			activity.Attach(Application);
+			mActivities.Add(activity);
+			activity.PerformCreate(null);
+			if (!activity.IsFinishing)
+			{
+				Resume(activity);
+				if (previous != null)
+				{
+					Stop(previous);
+				}
+			}
+		}
+
+		private void Resume(Activity activity)
+		{
+			if (mStarted.Add(activity))
+			{
+				activity.PerformStart();
+			}
+			if (mResumed.Add(activity))
+			{
+				activity.PerformResume();
+			}
+		}
+
+		private void Pause(Activity activity)
+		{
+			if (mResumed.Remove(activity))
+			{
+				activity.PerformPause();
+			}
+		}
+
+		private void Stop(Activity activity)
+		{
+			Pause(activity);
+			if (mStarted.Remove(activity))
+			{
+				activity.PerformStop();
+			}
+		}
+
+		private void Destroy(Activity activity)
+		{
+			Stop(activity);
+			activity.PerformDestroy();
+			mAnsweredRequests.Remove(activity);
+		}
+
+		/// <summary>The user allows every permission the app asks for, as CheckSelfPermission already says.</summary>
+		private void AnswerPermissionRequests()
+		{
+			foreach (Activity activity in mActivities.ToList())
+			{
+				mAnsweredRequests.TryGetValue(activity, out int answered);
+				var requests = activity.PermissionRequests;
+				for (; answered < requests.Count; answered++)
+				{
+					var request = requests[answered];
+					mAnsweredRequests[activity] = answered + 1;
+					activity.OnRequestPermissionsResult(request.requestCode, request.permissions, request.permissions.Select(p => Permission.Granted).ToArray());
+				}
+			}
+		}
+
+		/// <summary>Android's back key: a showing dialog is cancelled if it may be, else the front activity takes it.</summary>
+		private void Back()
+		{
+			Dialog dialog = Dialog.Showing.LastOrDefault();
+			if (dialog != null)
+			{
+				AlertContent content = (dialog as Android.App.AlertDialog)?.Content ?? (dialog as AndroidX.AppCompat.App.AlertDialog)?.Content;
+				if (content == null || content.Cancelable)
+				{
+					dialog.Dismiss();
+				}
+				return;
+			}
+			Activity?.OnBackPressed();
+		}
+
+		private void Quit()
+		{
+			foreach (Activity activity in mActivities.AsEnumerable().Reverse().ToList())
+			{
+				activity.Finish();
+			}
+			Transitions();
+			HasQuit = true;
+		}
+
+		private static int Number(string[] args)
+		{
+			if (args.Length < 2 || !int.TryParse(args[1], out int number))
+			{
+				throw new HostCommandException(args[0] + " needs an item number");
+			}
+			return number;
+		}
+	}
+}

@@ -1,0 +1,44 @@
+// The host program: does Android's part of starting the app, then takes touches as text on standard input.
+using System;
+using System.IO;
+
+namespace AndroidHost
+{
+	public static class Program
+	{
+		/// <summary>
+		/// Arguments: [--data DIR]. The app's data folder is DIR, else $EDIFICE_DATA, else
+		/// ./appdata under the current folder.
+		/// </summary>
+		public static int Main(string[] args)
+		{
+			string dataDir = Environment.GetEnvironmentVariable("EDIFICE_DATA");
+			for (int i = 0; i < args.Length - 1; i++)
+			{
+				if (args[i] == "--data")
+				{
+					dataDir = args[i + 1];
+				}
+			}
+			if (string.IsNullOrEmpty(dataDir))
+			{
+				dataDir = Path.Combine(Directory.GetCurrentDirectory(), "appdata");
+			}
+
+			var host = new HostApp();
+			host.Start(dataDir);
+			Console.WriteLine(host.Screen());
+			Console.WriteLine(HostApp.Help);
+			string line;
+			while (!host.HasQuit && host.Activity != null && (line = Console.ReadLine()) != null)
+			{
+				if (line.Trim().Length == 0)
+				{
+					continue;
+				}
+				Console.WriteLine(host.Command(line));
+			}
+			return 0;
+		}
+	}
+}
