@@ -90,6 +90,12 @@ namespace CASIO_Lib
             Write(WatchConstants.GattTarget.WT, -1, data.ToBytes());
         }
 
+        public void WriteHTCity(uint aCityNo, CityConstants.DstSetting aDstSetting)
+        {
+            var data = new WatchCityData { HTCityNo = aCityNo, HTDstSetting = aDstSetting, WTCityNo = mCityData.WTCityNo, WTDstSetting = mCityData.WTDstSetting };
+            Write(WatchConstants.GattTarget.WT, -1, data.ToBytes());
+        }
+
         public void WriteSwapHTWTCity()
         {
             var data = new WatchCityData { HTCityNo = mCityData.WTCityNo, HTDstSetting = mCityData.WTDstSetting, WTCityNo = mCityData.HTCityNo, WTDstSetting = mCityData.HTDstSetting };

@@ -10,6 +10,9 @@ namespace CASIO_Lib
 
         public event EventHandler<FindMeStateUpdateEventArgs> OnFindMeStateUpdated;
 
+        /// <summary>The sound the phone plays (a picked sound's uri; empty: the default sound).</summary>
+        public string SoundUri { get; set; } = "";
+
         public static FindMeManager Instance => sInstance ?? (sInstance = new FindMeManager());
 
         private FindMeManager()

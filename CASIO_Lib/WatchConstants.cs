@@ -64,6 +64,8 @@ namespace CASIO_Lib
             SCHEDULE_TIMER = 8,
             TARGET_CONNECTION_PARAMETER = 9,
             GATT_TARGET_QXR500_B0_WATCH_CONDITION = 10,
+            /// <summary>Steps to move each hand to its home position.</summary>
+            HAND_SET = 11,
             /// <summary>Stopwatch target / last time.</summary>
             STWSETTING = 24,
         }

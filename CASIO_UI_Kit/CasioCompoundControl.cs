@@ -11,6 +11,11 @@ namespace CASIO_UI_Kit
     {
         public event EventHandler Clicked;
 
+        /// <summary>
+        /// The control is pressed (before Clicked, which comes on release).
+        /// </summary>
+        public event EventHandler Down;
+
         private DateTime mLastClick = DateTime.MinValue;
 
         public CasioCompoundControl()
@@ -38,6 +43,7 @@ namespace CASIO_UI_Kit
                 return;
             }
             mLastClick = now;
+            Down?.Invoke(this, EventArgs.Empty);
             OnDown();
             OnClicked();
         }

@@ -36,6 +36,9 @@ namespace CASIO_UI_Kit
     /// </summary>
     public abstract class CasioTheme : ICasioTheme
     {
+        /// <summary>Height of a standard list cell.</summary>
+        public const double HEIGHT_STANDARD_CELL = 44;
+
         public abstract Color GetTextColor(string themeKey);
 
         public abstract Color GetBackgroundColor(string themeKey);

@@ -89,6 +89,18 @@ namespace CASIO_UI_Kit
         }
     }
 
+    public static class CasioLayoutExtensions
+    {
+        /// <summary>
+        /// Adds a child and returns the layout, so that children can be chained.
+        /// </summary>
+        public static T AddLayout<T>(this T layout, View view) where T : Layout<View>
+        {
+            layout.Children.Add(view);
+            return layout;
+        }
+    }
+
     public static class ResXHelper
     {
     }

@@ -10,7 +10,7 @@ namespace EDIFICE
 		/// of 300 and length of 400 within 1500 gives 0.2 to about 0.467.
 		/// </summary>
 		public static void AddAnimation(Animation aAnimation, Action<double> aAnimCallback,
-			double aTotalTime, double aOffset, double aAnimTime, double aStartVal, double aEndVal, Easing aEasing)
+			double aTotalTime, double aOffset, double aAnimTime, double aStartVal = 0, double aEndVal = 1, Easing aEasing = null)
 		{
 			var aDuration = aAnimTime / aTotalTime;
 			var aStart = aOffset / aTotalTime;

@@ -2085,7 +2085,7 @@ namespace EDIFICE
 
         private void MNativeAppInterface_AppEventHandler(NativeAppEvent eventId, EventArgs eventArgs)
         {
-            if (eventId == NativeAppEvent.ESC_BUTTON_CLICKED)
+            if (eventId == NativeAppEvent.DemoEscapeButtonClick)
             {
                 // The escape button leaves demo mode only while the navigation accepts input.
                 if (mNavigation.IsUserInteractionEnable)

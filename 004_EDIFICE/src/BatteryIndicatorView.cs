@@ -9,7 +9,7 @@ namespace EDIFICE
     /// Battery level of the connected watch, at the left of the home page's navigation bar. A low
     /// or charging battery blinks.
     /// </summary>
-    public class BatteryIndicatorView : CasioImage
+    internal class BatteryIndicatorView : CasioImage
     {
         public delegate void OnBatteryAnimationHandler(BatteryIndicatorView sender);
 

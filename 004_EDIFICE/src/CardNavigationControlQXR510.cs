@@ -7,7 +7,6 @@ using Xamarin.Forms;
 using CASIO_UI_Kit;
 using CASIO_Lib;
 
-using MSB_Watches;
 
 namespace EDIFICE
 {

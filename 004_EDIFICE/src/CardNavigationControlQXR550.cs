@@ -180,7 +180,7 @@ namespace EDIFICE
 					WatchView.TranslationX = point.X + (prevCard.WatchBounds.X - watchRect.X);
 					WatchView.TranslationY = point.Y + (prevCard.WatchBounds.Y - watchRect.Y);
 				},
-				autoReverse: true);
+				repeat: true);
 			StartWatchMoveAnimationTimer();
 
 			// The background is scaled to the content height, so its on-screen width is height ×

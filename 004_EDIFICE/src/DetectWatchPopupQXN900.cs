@@ -1,8 +1,6 @@
 using CASIO_Lib;
 using CASIO_UI_Kit;
 using CasioEventLogger;
-using EDIFICE.BLE;
-using EDIFICE.Constants;
 using Xamarin.Forms;
 using static CASIO_Lib.WatchConstants;
 using static EDIFICE.GshockAppPage;

@@ -358,11 +358,19 @@ namespace EDIFICE
         }
 
         /// <summary>
-        /// The shared code has no screen-tracking service to call, so the screen is logged.
+        /// Opens the CASIO WATCH+ app (its store page when it is not installed).
+        /// </summary>
+        protected void OpenCasioWatchApp()
+        {
+            DependencyService.Get<IDependencyUtils>()?.OpenCasioWatchApp();
+        }
+
+        /// <summary>
+        /// Reports the screen to the library's screen tracker.
         /// </summary>
         protected void SendScreenTracker(string aScreenName)
         {
-            CASIO_Lib.Log.Debug(string.Empty, "Screen: " + aScreenName);
+            CASIO_Lib.Analytics.Instance.SendScreenTracker(aScreenName);
         }
 
         #region Statics

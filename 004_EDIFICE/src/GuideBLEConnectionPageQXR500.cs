@@ -6,7 +6,6 @@ using CASIO_Lib;
 using CASIO_UI_Kit;
 using Xamarin.Forms;
 using EDIFICE.Resx;
-using static EDIFICE.ConstGuideBLEConn;
 using static CASIO_Lib.WatchConstants;
 
 namespace EDIFICE

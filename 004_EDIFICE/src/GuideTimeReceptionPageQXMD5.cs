@@ -4,7 +4,6 @@ using CASIO_Lib;
 using Xamarin.Forms;
 using static EDIFICE.GuideStyle;
 using static EDIFICE.GuideCategoryPage;
-using static CASIO_UI_Kit.DictionaryExtensions;
 
 namespace EDIFICE
 {

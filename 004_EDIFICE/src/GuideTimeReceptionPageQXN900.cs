@@ -93,7 +93,7 @@ namespace EDIFICE
             };
 
             //watch
-            mWatchView = WatchView.Create((CASIO_Lib.WatchConstants.WatchModel)(QXN900Tab.WATCH_MODEL_ID), WatchView.WatchMode.GuideDetail_TimeRecept);
+            mWatchView = WatchView.Create(CASIO_Lib.WatchConstants.WatchModel.QXN900, WatchView.WatchMode.GuideDetail_TimeRecept);
             double watchViewY = CalcWatchTopYpos(WatchCenterY, WATCH_HEIGHT);
             // XProportional with X 0.5 keeps the watch horizontally centered at any screen width
             // while Y stays absolute.

@@ -358,7 +358,7 @@ namespace EDIFICE
 
             // Watch is read at click time, so the guide page receives whatever watch the provider
             // holds now, which may be null.
-            Owner.Navigation.Push(GuideCategoryPage.Create(Watch), AppModel.CreateBackgroundView(isEffect: true));
+            Owner.Navigation.Push(GuideCategoryPage.Create(Watch), AppModel.CreateBackgroundView(isCreateView: true));
         }
     }
 }

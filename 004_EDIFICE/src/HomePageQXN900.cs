@@ -1,10 +1,8 @@
 using Xamarin.Forms;
 using System.Collections.Generic;
-using CasioAppModels;
 using CASIO_UI_Kit;
 using AdobeAnalytics;
 using EDIFICE.Resx;
-using EDIFICE.Extensions;
 using CASIO_Lib;
 
 namespace EDIFICE

@@ -303,7 +303,7 @@ namespace EDIFICE
                             {
                                 App.Model.IsShouldReturnHomeFromTF = false;
                                 WalkthroughPageQXR510 page = new WalkthroughPageQXR510(true);
-                                Navigation.Push(page, AppModel.CreateBackgroundView(isEffect: false), animated: false);
+                                Navigation.Push(page, AppModel.CreateBackgroundView(isCreateView: false), animated: false);
 
                                 AppSettings.Instance.ShowWalkThrough(Watch.Identifier, true);
                                 IsUserInteractionEnable = true;
@@ -322,7 +322,7 @@ namespace EDIFICE
             mAppearingAnimDuration = mStopwatchCard.ConnectedAnimDuration;
             mAppearingAnimation = new Animation();
             var watchView = CardNavigation.WatchView;
-            mAppearingAnimation.Add(0, 400 / mAppearingAnimDuration, new Animation((o) =>
+            mAppearingAnimation.Add(0, 400.0 / mAppearingAnimDuration, new Animation((o) =>
             {
                 watchView.Opacity = o;
             }, 0, 1));

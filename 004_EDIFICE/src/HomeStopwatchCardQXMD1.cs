@@ -501,7 +501,7 @@ namespace EDIFICE
             UpdateContents();
 
             // アドビ計測
-            if (mIsFirstTime && EDIFICE.App.Model.LastKindOfConnection != KindOfConnection.Demo)
+            if (mIsFirstTime && EDIFICE.App.Model.LastKindOfConnection != CASIO_Lib.Native.KindOfConnection.Demo)
             {
                 AdobeMobileAnalytics analytics = AdobeMobileAnalytics.Instance;
                 Dictionary<string, string> extraInfo = null;
@@ -698,14 +698,14 @@ namespace EDIFICE
                 CardNavigation.WatchView.Prepare4Transition(WatchView.WatchMode.CasioMenu_StopWatchTop);
                 // The fade takes PAGE_SHOW/SwipeAnim = 400/600, about 0.67 of the swipe, then
                 // holds at full opacity.
-                var showMenuModeAnim = new CardAnimation(0.0, PAGE_SHOW_ANIM_DURATION / duration, onUpdate: (o) =>
+                var showMenuModeAnim = new CardAnimation(0.0, PAGE_SHOW_ANIM_DURATION / duration, callback: (o) =>
                 {
                     CardNavigation.WatchView.FadeCasioMenuMode(WatchView.WatchMode.CasioMenu_StopWatchTop, o);
-                }, startOpacity: 0, endOpacity: 1);
+                }, start: 0, end: 1);
                 AddPageCardAnimation(showMenuModeAnim);
 
                 PrepareFadeInViews();
-                var show = new CardAnimation(0.0, PAGE_SHOW_ANIM_DURATION / duration, onUpdate: (o) =>
+                var show = new CardAnimation(0.0, PAGE_SHOW_ANIM_DURATION / duration, callback: (o) =>
                 {
                     foreach (var view in mFadingInViews)
                     {
@@ -713,7 +713,7 @@ namespace EDIFICE
                     }
                     mStopwatchModeButton2.Opacity = settingsLabelOpacity * o;
                     mSpeedometerLabel.Opacity = settingsLabelOpacity * o;
-                }, startOpacity: 0, endOpacity: 1);
+                }, start: 0, end: 1);
                 AddPageCardAnimation(show);
             }
             else
@@ -734,7 +734,7 @@ namespace EDIFICE
                 mFadingOutViews.Add(mSpeedometerButton);
                 mFadingOutViews.Add(mSpeedometerSeparator);
                 // Unlike the show fade, the hide fade runs over the whole swipe.
-                var hide = new CardAnimation(0.0, 1.0, onUpdate: (o) =>
+                var hide = new CardAnimation(0.0, 1.0, callback: (o) =>
                 {
                     foreach (var view in mFadingOutViews)
                     {
@@ -742,7 +742,7 @@ namespace EDIFICE
                     }
                     mStopwatchModeButton2.Opacity = settingsLabelOpacity * o;
                     mSpeedometerLabel.Opacity = settingsLabelOpacity * o;
-                }, startOpacity: 1, endOpacity: 0);
+                }, start: 1, end: 0);
                 AddPageCardAnimation(hide);
             }
         }

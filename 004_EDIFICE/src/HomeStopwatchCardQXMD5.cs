@@ -250,7 +250,7 @@ namespace EDIFICE
             UpdateContents();
             // The page state is tracked only once per card instance, and not when the last
             // connection was offline.
-            if (mIsFirstTime && App.Model.LastKindOfConnection != KindOfConnection.Demo)
+            if (mIsFirstTime && App.Model.LastKindOfConnection != CASIO_Lib.Native.KindOfConnection.Demo)
             {
                 // Adobe Analytics
                 var lAnalytics = AdobeMobileAnalytics.Instance;

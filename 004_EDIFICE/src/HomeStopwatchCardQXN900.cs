@@ -441,7 +441,7 @@ namespace EDIFICE
             UpdateContents();
 
             //----- Stopwatch mode of adobe analytics (only if the app starts to connect) -----//
-            if (mIsFirstTime && App.Model.LastKindOfConnection != KindOfConnection.Demo)
+            if (mIsFirstTime && App.Model.LastKindOfConnection != CASIO_Lib.Native.KindOfConnection.Demo)
             {
                 AdobeAnalytics.AdobeMobileAnalytics adobeAnalytics = AdobeAnalytics.AdobeMobileAnalytics.Instance;
                 Dictionary<string, string> context = null;

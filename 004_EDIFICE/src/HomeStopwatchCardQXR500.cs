@@ -645,7 +645,7 @@ namespace EDIFICE
 									
 									// A new log entry is created first so it gets an identifier,
 									// then read back to fill in its fields.
-									resultId = settings.AddStopwatchLog (iWatchId, splitRecord.StartDate, isImported: true);
+									resultId = settings.AddStopwatchLog (iWatchId, splitRecord.StartDate, isValidData: true);
 
 									
 									watchLogArray = settings.GetStopwatchLog (iWatchId, resultId);

@@ -318,7 +318,7 @@ namespace EDIFICE
 
 			// Page tracking is sent once per card instance, and it is skipped entirely when the
 			// last connection ended with Demo.
-			if (mIsFirstTime && (App.Model.LastKindOfConnection != KindOfConnection.Demo))
+			if (mIsFirstTime && (App.Model.LastKindOfConnection != CASIO_Lib.Native.KindOfConnection.Demo))
 			{
 				AdobeMobileAnalytics AdobeTracker = AdobeMobileAnalytics.Instance;
 				Dictionary<string, string> activeDictionary = null;

@@ -7,7 +7,6 @@ using CASIO_UI_Kit;
 using CASIO_Lib;
 using CASIO_Lib.Native;
 using EDIFICE.Resx;
-using EDICOMMON;
 using Point = Xamarin.Forms.Point;
 using Size = Xamarin.Forms.Size;
 

@@ -1132,19 +1132,19 @@ namespace EDIFICE
                                 mHtInfoView.ClockView.TranslationX = 0.0f;
                                 mSendButton.TranslationY = 0.0f;
 
-                                foreach ( View v in mFadedOutViews )
+                                foreach ( View view in mFadedOutViews )
                                 {
                                     // The navigation bar and title are left transparent here, and
                                     // the fade below brings them back up.
-                                    if ( v != this.CardNavigation.Owner.NavigationBar &&
-                               v != home.TitleImage )
+                                    if ( view != this.CardNavigation.Owner.NavigationBar &&
+                               view != home.TitleImage )
                                     {
-                                        v.Opacity = 1.0f;
+                                        view.Opacity = 1.0f;
                                     }
                                 }
-                                foreach ( View v in mFadedInViews )
+                                foreach ( View view in mFadedInViews )
                                 {
-                                    v.Opacity = 0.0f;
+                                    view.Opacity = 0.0f;
                                 }
                                 CardNavigation.ChangeTabOpacity( 1.0f );
                                 CardNavigation.TabBorder.Opacity = 1.0f;
@@ -1173,7 +1173,7 @@ namespace EDIFICE
                         {
                             // The captured image fades out as v goes 1 → 0, while the navigation
                             // bar and title fade in, showing the restored layout.
-                            home.CardNavigation.Owner.NavigationBar.Opacity = 1.0f - v;
+                            this.CardNavigation.Owner.NavigationBar.Opacity = 1.0f - v;
                             home.TitleImage.Opacity = 1.0f - v;
                             mCancelView.Opacity = v;
                         };

@@ -962,16 +962,16 @@ namespace EDIFICE
 				                mHtInfoView.ClockView.TranslationX = 0;
 				                mSendButton.TranslationY = 0;
 
-				                foreach (View v in mFadedOutViews)
+				                foreach (View view in mFadedOutViews)
 				                {
 				                    // The navigation bar and title image are skipped here because
 				                    // callback2 fades them back in together with the capture.
-				                    if (v != CardNavigation.Owner.NavigationBar && v != homePage.TitleImage)
-				                        v.Opacity = 1;
+				                    if (view != CardNavigation.Owner.NavigationBar && view != homePage.TitleImage)
+				                        view.Opacity = 1;
 				                }
-				                foreach (View v in mFadedInViews)
+				                foreach (View view in mFadedInViews)
 				                {
-				                    v.Opacity = 0;
+				                    view.Opacity = 0;
 				                }
 				                CardNavigation.ChangeTabOpacity(1);
 				                CardNavigation.TabBorder.Opacity = 1;

@@ -648,7 +648,7 @@ namespace EDIFICE
 				}
 			}
 
-			var amAnalytics = EDIFICE.AdobeAnalytics.AdobeMobileAnalytics.Instance;
+			var amAnalytics = AdobeAnalytics.AdobeMobileAnalytics.Instance;
 			// Cities are read here without a null check, before the connection check below.
 			amAnalytics.ActionStartWorldTimeSetting(htCity.CityName, wtCity.CityName);
 
@@ -681,7 +681,7 @@ namespace EDIFICE
 					wtCity = rw.WTCity;
 				}
 			}
-			var amAnalytics = EDIFICE.AdobeAnalytics.AdobeMobileAnalytics.Instance;
+			var amAnalytics = AdobeAnalytics.AdobeMobileAnalytics.Instance;
 			amAnalytics.ActionStartWorldTimeSwitching(htCity.CityName, wtCity.CityName);
 			var watch = mWatchProvider.GetWatch() as ConnectingWatch;
 			if (watch != null)
@@ -713,7 +713,7 @@ namespace EDIFICE
 				// unsubscribes it too.
 				watch.OnWriteResponse += Watch_OnWriteResponse;
 				watch.WriteSwapHTWTCity();
-				var amAnalytics = EDIFICE.AdobeAnalytics.AdobeMobileAnalytics.Instance;
+				var amAnalytics = AdobeAnalytics.AdobeMobileAnalytics.Instance;
 				amAnalytics.ActionStartBLECommunication(watch.ModelName, AdobeAnalytics.ReasonOfConnection.WorldtimeSetting, "event108");
 
 			}
@@ -743,7 +743,7 @@ namespace EDIFICE
 						ExecuteSwapHtWtFinishAnimation();
 					}, isSuccess);
 				}
-				var avAnalytics = EDIFICE.AdobeAnalytics.AdobeMobileAnalytics.Instance;
+				var avAnalytics = AdobeAnalytics.AdobeMobileAnalytics.Instance;
 				if (e.Result == WatchConstants.GattResult.Success)
 				{
 

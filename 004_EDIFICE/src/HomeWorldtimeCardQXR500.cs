@@ -180,7 +180,7 @@ namespace EDIFICE
 			{
 				View = mHtInfoViewBg
 			});
-			mHtInfoView = new HomeWorldtimeCityInfoViewQXR500(CardNavigation, isHome: true)
+			mHtInfoView = new HomeWorldtimeCityInfoViewQXR500(CardNavigation, isHometime: true)
 			{
 				InputTransparent = true
 			};
@@ -188,7 +188,7 @@ namespace EDIFICE
 			{
 				View = mHtInfoView
 			});
-			mWtInfoView = new HomeWorldtimeCityInfoViewQXR500(CardNavigation, isHome: false);
+			mWtInfoView = new HomeWorldtimeCityInfoViewQXR500(CardNavigation, isHometime: false);
 			base.Elements.Add(new CardItemElement
 			{
 				View = mWtInfoView

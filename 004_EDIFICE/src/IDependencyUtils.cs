@@ -20,8 +20,8 @@ namespace EDIFICE
         /// </summary>
         [System.Obsolete("GetHeight is deprecated, please use GetHeight2 instead.")]
         double GetHeight(CasioLabel aLabel, double aWidth);
-        double GetHeight2(CasioLabel aLabel, double aWidth);
-        double GetEntryHeight(CasioEntry aEntry, double aWidth);
+        double GetHeight2(CasioLabel aLabel, double aWidth = -1);
+        double GetEntryHeight(CasioEntry aEntry, double aWidth = -1);
         string GetOSSLicenseSummary();
         int GetOSSLicenseCount();
         string GetOSSLicenseTitle(int index);

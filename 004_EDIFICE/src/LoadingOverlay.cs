@@ -201,7 +201,7 @@ namespace EDIFICE
         /// aFinish is always invoked, either at once or when the finishing sequence commits its
         /// end.
         /// </summary>
-        public void RequestHide( System.Action aFinish, bool aAnime )
+        public void RequestHide( System.Action aFinish, bool aAnime = true )
         {
             // アニメーションしない場合・キャンセル要求がある場合は、Animationを実施しない
             if( !aAnime || mAbort )

@@ -8,7 +8,7 @@ namespace EDIFICE
 	/// <summary>
 	/// 設定ページ(ナビゲーションバーの設定ボタンから開く).
 	/// Rows: the settings of the connected, else the last connected, watch (only when there is
-	/// one), and the withdrawal of the privacy agreement.
+	/// one).
 	/// </summary>
 	internal class SettingsPage : GshockAppPage
 	{
@@ -50,12 +50,6 @@ namespace EDIFICE
 				lGroup.Children.Add( new CasioSeparator { Style = SettingsStyle.SettingLineSeparatorStyle() } );
 			}
 
-			// 同意の撤回.
-			var lWithdrawLine = SettingsConnectedWatchPage.CreateLineButton( AppResources.withdrawal_of_agreement_contents_service_suspension, "WithdrawalOfAgreement" );
-			lWithdrawLine.Clicked += ( s, e ) => {
-				Navigation.Push( new PrivacyNoticeWithdrawPage() );
-			};
-			lGroup.Children.Add( lWithdrawLine );
 			lGroup.Children.Add( new CasioSeparator() );
 
 			Content = new ScrollView() {

@@ -1,4 +1,4 @@
-using AppSettings;
+using static EDIFICE.AppSettings;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;

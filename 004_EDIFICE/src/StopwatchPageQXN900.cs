@@ -1080,7 +1080,7 @@ namespace EDIFICE
 				mTimeValueLabel.Text = CreateTimeString(Time);
 				// 距離値
 				mDistanceValueLabel.Text = CreateDistanceString(Distance) +
-					 ((DistanceUnit == AppSettings.DistanceUnit.KM)
+					 ((DistanceUnit == AppSettings.DistanceUnit.Km)
 					 ? EDIFICE.Resx.AppResources.km : EDIFICE.Resx.AppResources.mi);
 				// タイムラベルの高さ
 				double timeHeight = utils.GetHeight2(mTimeValueLabel, -1);

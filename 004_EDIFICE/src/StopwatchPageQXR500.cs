@@ -928,7 +928,7 @@ namespace EDIFICE
 
 				mLapValueLabel.Text = Lap.ToString(CULTUREINFO_US);
 				mTimeValueLabel.Text = CreateTimeString(Time);
-				mDistanceValueLabel.Text = CreateDistanceString(Distance) + ((DistanceUnit == AppSettings.DistanceUnit.KILOMETER) ? AppResources.km : AppResources.mi);
+				mDistanceValueLabel.Text = CreateDistanceString(Distance) + ((DistanceUnit == AppSettings.DistanceUnit.Km) ? AppResources.km : AppResources.mi);
 
 				// Time
 

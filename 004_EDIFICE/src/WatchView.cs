@@ -21,15 +21,19 @@ namespace EDIFICE
     {
         #region Nested types
 
+        /// <summary>
+        /// AdjustHand is 0: the hand adjustment page starts in it and tests its display mode
+        /// against 0.
+        /// </summary>
         public enum WatchMode
         {
+            AdjustHand,
             Default,
             CasioMenu,
             CasioMenu_GuideTop,
             CasioMenu_StopWatchTop,
             CasioMenu_WorldTimeTop,
             CasioMenu_UtilityTop,
-            AdjustHand,
             AdjustHand_Select,
             AdjustHand_Execute_Hand1_2,
             AdjustHand_Execute_Hand1_2_6,

@@ -39,7 +39,7 @@ namespace EDIFICE
         private CasioLabel mSentMessageLabel;
 
         private AnimLoadingView mLoadingView;
-        private Layout mDateTimeLayout;
+        private StackLayout mDateTimeLayout;
         private AbsoluteLayout mMapPoint;
         private CasioLabel mMapPointLabel;
         private View mCoverView;

@@ -1,4 +1,5 @@
 // Stand-in for FormsAppCompatActivity of Xamarin.Forms.Platform.Android: the activity that hosts a Forms Application.
+using System.Linq;
 using Android.Content;
 using Android.OS;
 using Android.Views;
@@ -34,9 +35,43 @@ namespace Xamarin.Forms.Platform.Android
 		protected void LoadApplication(Application application)
 		{
 			mApplication = application;
+			PopupManager.Subscribe(this);
 			mApplication.PropertyChanging += OnApplicationPropertyChanging;
 			mApplication.PropertyChanged += OnApplicationPropertyChanged;
+			SetPage(mApplication.MainPage);
 			mApplication.SendStart();
+		}
+
+		/// <summary>
+		/// What the page renderers do: every element of the page gets its platform (so layout
+		/// and alerts run) and the page fills the screen.
+		/// </summary>
+		private void SetPage(Page page)
+		{
+			if (page == null)
+			{
+				return;
+			}
+			EnablePlatform(page);
+			page.DescendantAdded += OnDescendantAdded;
+			Size screen = Device.Info.ScaledScreenSize;
+			page.Layout(new Rectangle(0, 0, screen.Width, screen.Height));
+		}
+
+		private static void OnDescendantAdded(object sender, ElementEventArgs e)
+		{
+			EnablePlatform(e.Element);
+		}
+
+		private static void EnablePlatform(Element element)
+		{
+			foreach (Element e in new[] { element }.Concat(((IElementController)element).Descendants()))
+			{
+				if (e is VisualElement visual)
+				{
+					visual.IsPlatformEnabled = true;
+				}
+			}
 		}
 
 		protected override void OnResume()
@@ -47,6 +82,12 @@ namespace Xamarin.Forms.Platform.Android
 				mPageShown = true;
 				mApplication.MainPage.SendAppearing();
 			}
+		}
+
+		protected override void OnDestroy()
+		{
+			PopupManager.Unsubscribe(this);
+			base.OnDestroy();
 		}
 
 		/// <summary>Back goes to the Forms main page first; if it does not take it, the activity does.</summary>
@@ -61,17 +102,25 @@ namespace Xamarin.Forms.Platform.Android
 
 		private void OnApplicationPropertyChanging(object sender, PropertyChangingEventArgs e)
 		{
-			if (e.PropertyName == nameof(Xamarin.Forms.Application.MainPage) && mPageShown)
+			if (e.PropertyName == nameof(Xamarin.Forms.Application.MainPage) && mApplication.MainPage != null)
 			{
-				mApplication.MainPage?.SendDisappearing();
+				mApplication.MainPage.DescendantAdded -= OnDescendantAdded;
+				if (mPageShown)
+				{
+					mApplication.MainPage.SendDisappearing();
+				}
 			}
 		}
 
 		private void OnApplicationPropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
 		{
-			if (e.PropertyName == nameof(Xamarin.Forms.Application.MainPage) && mPageShown)
+			if (e.PropertyName == nameof(Xamarin.Forms.Application.MainPage))
 			{
-				mApplication.MainPage?.SendAppearing();
+				SetPage(mApplication.MainPage);
+				if (mPageShown)
+				{
+					mApplication.MainPage?.SendAppearing();
+				}
 			}
 		}
 

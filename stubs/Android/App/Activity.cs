@@ -157,6 +157,32 @@ namespace Android.App
 		{
 		}
 
+		/// <summary>A start request (Context.StartService, or a PendingIntent of GetService firing).</summary>
+		public virtual StartCommandResult OnStartCommand(Intent intent, [GeneratedEnum] StartCommandFlags flags, int startId)
+		{
+			return StartCommandResult.Sticky;
+		}
+
+		/// <summary>The service asks to be stopped; Android then calls OnDestroy.</summary>
+		public void StopSelf()
+		{
+			OnDestroy();
+		}
+
 		public abstract IBinder OnBind(Intent intent);
+	}
+
+	public enum StartCommandResult
+	{
+		NotSticky = 2,
+		Sticky = 1,
+		RedeliverIntent = 3
+	}
+
+	[Flags]
+	public enum StartCommandFlags
+	{
+		Redelivery = 1,
+		Retry = 2
 	}
 }

@@ -1,0 +1,56 @@
+using System.Linq;
+using AdobeAnalytics;
+using Com.Adobe.Mobile;
+using Xunit;
+
+namespace EDIFICE.Tests
+{
+    /// <summary>What the app (004) asks of the analytics wrapper (001).</summary>
+    public class AppTests
+    {
+        private static AdobeMobileAnalytics Analytics001()
+        {
+            Assert.NotNull(typeof(AdobeAnalytics.Android.AndroidAdobeAnalytics).Assembly);
+            Xamarin.Forms.Forms.Init(Android.App.Application.Context ?? new Android.App.Application(), null);
+            // The service sends nothing while the user has opted out (another test may have).
+            AdobeMobileAnalytics.Instance.SetPrivacyState(PrivacyStatus.OptIn);
+            return AdobeMobileAnalytics.Instance;
+        }
+
+        [Fact]
+        public void AppScreenState_IsReportedUnderItsOwnName()
+        {
+            var analytics = Analytics001();
+
+            analytics.TrackState(AdobeTrackState.HOME_GUIDE);
+
+            Assert.Contains(Analytics.Sent, h => h.Kind == "state" && h.Name == "HOME_GUIDE");
+        }
+
+        [Fact]
+        public void BleCommunication_CarriesTheAppsReasonAndEventNumber()
+        {
+            var analytics = Analytics001();
+
+            analytics.ActionStartBLECommunication("QXR500", ReasonOfConnection.SendSetting, "event108");
+            analytics.ActionSuccessBLECommunication(null, "event118");
+
+            var start = Analytics.Sent.Last(h => h.Name == AdobeConstants.ACTION_START_BLE_COMMUNICATION);
+            Assert.Equal("SendSetting", start.ContextData["communication_reason"]);
+            Assert.Equal("event108", start.ContextData["&&events"]);
+            var success = Analytics.Sent.Last(h => h.Name == AdobeConstants.ACTION_SUCCESS_BLE_COMMUNICATION);
+            Assert.Equal("event118", success.ContextData["&&events"]);
+        }
+
+        [Fact]
+        public void FinishedConnection_ReportsTheAppsKindOfConnection()
+        {
+            var analytics = Analytics001();
+
+            analytics.ActionFinishBLEConnection(KindOfConnection.RETURN, false);
+
+            var hit = Analytics.Sent.Last(h => h.Name == AdobeConstants.ACTION_FINISH_BLE_CONNECTION);
+            Assert.Equal("RETURN", hit.ContextData["condition"]);
+        }
+    }
+}
