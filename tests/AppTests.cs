@@ -52,5 +52,39 @@ namespace EDIFICE.Tests
             var hit = Analytics.Sent.Last(h => h.Name == AdobeConstants.ACTION_FINISH_BLE_CONNECTION);
             Assert.Equal("RETURN", hit.ContextData["condition"]);
         }
+
+        private static string[] Images(Xamarin.Forms.Layout<Xamarin.Forms.View> aView)
+        {
+            return aView.Children.Where(c => c.IsVisible).OfType<Xamarin.Forms.Image>()
+                .Select(i => (i.Source as Xamarin.Forms.FileImageSource)?.File).ToArray();
+        }
+
+        [Fact]
+        public void WatchViewCreate_PicksTheModelsFace_OtherModelsGetQXMD1()
+        {
+            Xamarin.Forms.Forms.Init(new Android.App.Activity(), null);
+
+            Assert.Equal("WatchViewQXR510", WatchView.Create(CASIO_Lib.WatchConstants.WatchModel.QXR510, WatchView.WatchMode.CasioMenu).GetType().Name);
+            Assert.Equal("WatchViewQXMD1", WatchView.Create(CASIO_Lib.WatchConstants.WatchModel.QXMD_9, WatchView.WatchMode.CasioMenu).GetType().Name);
+        }
+
+        [Fact]
+        public void WatchViewUpdate_ShowsTheDateInTheLcdDigits()
+        {
+            Xamarin.Forms.Forms.Init(new Android.App.Activity(), null);
+            WatchView watch = WatchView.Create(CASIO_Lib.WatchConstants.WatchModel.QXMD1, WatchView.WatchMode.BtOnGuidance);
+
+            watch.Update(new System.DateTime(2026, 3, 7, 10, 0, 0), new System.DateTime(2026, 3, 7, 10, 0, 0));
+
+            string[] images = Images(watch);
+            Assert.Contains("qx_md1_watch_num_07", images);
+            Assert.Contains("qx_md1_face_sa", images);
+        }
+
+        [Fact]
+        public void ReplaceLineCode_TurnsTheTextsLineCodesIntoLineBreaks()
+        {
+            Assert.Equal("a\nb", GshockAppPage.ReplaceLineCode("a\\nb"));
+        }
     }
 }

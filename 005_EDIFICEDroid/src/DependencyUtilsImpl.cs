@@ -52,6 +52,8 @@ using Thread = System.Threading.Thread;
 using Android.Accounts;
 using Android.Preferences;
 
+[assembly: Dependency(typeof(EDIFICE.Droid.DependencyUtilsImpl))]
+
 namespace EDIFICE.Droid
 {
     public class DependencyUtilsImpl : IDependencyUtils

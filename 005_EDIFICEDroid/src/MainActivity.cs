@@ -147,7 +147,7 @@ namespace EDIFICE.Droid
 			{
 				// スプラッシュ画面を表示し、そちらからアプリを起動させる
 
-				Intent spIntent = new Intent(Application.Context, typeof(SplashActivity));
+				Intent spIntent = new Intent(Android.App.Application.Context, typeof(SplashActivity));
 				// NoAnimation keeps the handover to the splash screen from showing a transition.
 				spIntent.AddFlags(ActivityFlags.NoAnimation);
 				StartActivity(spIntent);

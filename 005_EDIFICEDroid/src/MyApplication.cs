@@ -26,7 +26,8 @@ using AndroidResource = Android.Resource;
 using Android.Content.Res;
 using AndroidConfiguration = Android.Content.Res.Configuration;
 using View = Android.Views.View;
-using AndroidR = EDIFICE.Resource;
+using AndroidR = EDIFICE.Droid.Resource;
+using Activity = Android.App.Activity;
 
 namespace EDIFICE.Droid
 {
@@ -364,10 +365,10 @@ namespace EDIFICE.Droid
         {
             switch (cmd)
             {
-                case NativeAppCommand.PAUSE_UID_EVENT_HANDLER:
+                case NativeAppCommand.StartDemoEscapeButton:
                     StartDemoEscapeButton();
                     break;
-                case NativeAppCommand.RESUME_UID_EVENT_HANDLER:
+                case NativeAppCommand.StopDemoEscapeButton:
                     StopDemoEscapeButton();
                     break;
             }
@@ -465,7 +466,7 @@ namespace EDIFICE.Droid
 
         private void MDemoEscapeButton_Click(object sender, EventArgs e)
         {
-            AppEventHandler?.Invoke(NativeAppEvent.CLICK_UID_ESCAPE_BUTTON, null);
+            AppEventHandler?.Invoke(NativeAppEvent.DemoEscapeButtonClick, null);
         }
 
         /// <summary>

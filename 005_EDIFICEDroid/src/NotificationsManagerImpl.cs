@@ -3,6 +3,8 @@ using Android.Accounts;
 using CASIO_Lib;
 using CASIO_Lib.Native;
 
+[assembly: Xamarin.Forms.Dependency(typeof(EDIFICE.Droid.NotificationsManagerImpl))]
+
 namespace EDIFICE.Droid
 {
     /// <summary>

@@ -21,7 +21,7 @@ namespace AndroidHost
 	/// </summary>
 	public class HostApp
 	{
-		public const string Help = "commands: tap N | type N TEXT | toggle N | back | wait SECONDS | quit";
+		public const string Help = "commands: tap N | type N TEXT | toggle N | scroll N | back | wait SECONDS | quit";
 
 		private static readonly TimeSpan Settle = TimeSpan.FromMilliseconds(500);
 
@@ -35,9 +35,10 @@ namespace AndroidHost
 
 		public HostApp()
 		{
-			AddCommand("tap", args => mScreen.Tap(Number(args)));
+			AddCommand("tap", args => mNotes.Append(mScreen.Tap(Number(args)) is string note ? note + "\n" : string.Empty));
 			AddCommand("type", args => mScreen.Type(Number(args), string.Join(" ", args.Skip(2))));
 			AddCommand("toggle", args => mScreen.Toggle(Number(args)));
+			AddCommand("scroll", args => mScreen.Scroll(Number(args)));
 			AddCommand("back", args => Back());
 			AddCommand("wait", args => MainQueue.RunFor(TimeSpan.FromSeconds(args.Length > 1 ? double.Parse(args[1], System.Globalization.CultureInfo.InvariantCulture) : 1)));
 			AddCommand("quit", args => Quit());
@@ -48,9 +49,10 @@ namespace AndroidHost
 		/// <summary>The activity in front, or null once the last one has finished.</summary>
 		public Activity Activity => mActivities.LastOrDefault();
 
-		/// <summary>The number of the first item on the last printed screen whose text holds the given text, or 0.</summary>
+		/// <summary>The number of the first item on the screen now whose text holds the given text, or 0.</summary>
 		public int Find(string text)
 		{
+			Render();
 			return mScreen.Find(text);
 		}
 
@@ -73,16 +75,15 @@ namespace AndroidHost
 		}
 
 		/// <summary>
-		/// The process start: the data folder becomes the app's personal folder (HOME), then the
+		/// The process start: the data folder becomes HOME, where the app keeps its files, then the
 		/// app is created and MainActivity launched, as Android does from the launcher.
 		/// </summary>
 		public void Start(string dataDir)
 		{
 			dataDir = Path.GetFullPath(dataDir);
 			Directory.CreateDirectory(dataDir);
+			// The app's Personal folder is then DIR/Documents (.NET on Linux).
 			Environment.SetEnvironmentVariable("HOME", dataDir);
-			// .NET on Linux answers SpecialFolder.Personal with the XDG documents folder.
-			Environment.SetEnvironmentVariable("XDG_DOCUMENTS_DIR", dataDir);
 			MainQueue.BindToCurrentThread();
 
 			Application = new MyApplication(IntPtr.Zero, JniHandleOwnership.DoNotTransfer);
@@ -91,7 +92,7 @@ namespace AndroidHost
 			MainQueue.RunPending();
 
 			Launch(new Intent(Application, typeof(MainActivity)));
-			Run(Settle);
+			Run(Settle + Settle);
 		}
 
 		/// <summary>Runs one command line, lets the app work for half a second, and returns the screen.</summary>
@@ -128,6 +129,13 @@ namespace AndroidHost
 		/// <summary>The screen as text: the front activity's Forms page or dialogs, numbered, then any notes.</summary>
 		public string Screen()
 		{
+			string text = Render() + mNotes;
+			mNotes.Clear();
+			return text;
+		}
+
+		private string Render()
+		{
 			var text = new StringBuilder();
 			Activity front = Activity;
 			if (front == null)
@@ -144,8 +152,6 @@ namespace AndroidHost
 				text.AppendLine("== " + front.GetType().Name + " ==");
 				text.Append(mScreen.Render(null, Dialog.Showing));
 			}
-			text.Append(mNotes);
-			mNotes.Clear();
 			return text.ToString();
 		}
 
@@ -273,6 +279,11 @@ namespace AndroidHost
 		private void Back()
 		{
 			Dialog dialog = Dialog.Showing.LastOrDefault();
+			if (dialog is Xamarin.Forms.Platform.Android.ActionSheetDialog sheet)
+			{
+				sheet.Cancel();
+				return;
+			}
 			if (dialog != null)
 			{
 				AlertContent content = (dialog as Android.App.AlertDialog)?.Content ?? (dialog as AndroidX.AppCompat.App.AlertDialog)?.Content;

@@ -1,10 +1,14 @@
 // Part of the host program (stands in for a phone's touch screen): the Forms page as numbered text.
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
+using System.Text.RegularExpressions;
 using Android.App;
+using CASIO_UI_Kit;
 using Xamarin.Forms;
 using Xamarin.Forms.Internals;
+using Xamarin.Forms.Platform.Android;
 
 namespace AndroidHost
 {
@@ -16,6 +20,7 @@ namespace AndroidHost
 	{
 		private readonly List<ScreenItem> mItems = new List<ScreenItem>();
 		private StringBuilder mText;
+		private Page mRoot;
 
 		/// <summary>
 		/// Prints the page, or the Android dialogs over it when any are showing (they take the
@@ -25,6 +30,7 @@ namespace AndroidHost
 		{
 			mItems.Clear();
 			mText = new StringBuilder();
+			mRoot = dialogs.Count > 0 ? null : page;
 			if (dialogs.Count > 0)
 			{
 				foreach (Dialog dialog in dialogs)
@@ -57,6 +63,16 @@ namespace AndroidHost
 
 		private void VisitDialog(Dialog dialog)
 		{
+			if (dialog is ActionSheetDialog sheet)
+			{
+				Line(0, "== " + (sheet.Title ?? "choose") + " ==");
+				for (int i = 0; i < sheet.Choices.Count; i++)
+				{
+					mItems.Add(new ScreenItem { Sheet = sheet, Row = i, Text = sheet.Choices[i] });
+					Line(1, mItems.Count + ". " + sheet.Choices[i]);
+				}
+				return;
+			}
 			AlertContent content = (dialog as Android.App.AlertDialog)?.Content ?? (dialog as AndroidX.AppCompat.App.AlertDialog)?.Content;
 			Line(0, "== dialog ==");
 			if (content == null)
@@ -108,10 +124,17 @@ namespace AndroidHost
 					Item(depth, element, "Switch: " + (toggle.IsToggled ? "on" : "off"));
 					return;
 				case Image image:
-					Item(depth, element, "Image: " + SourceName(image.Source));
+					string source = SourceName(image.Source);
+					if (!string.IsNullOrEmpty(source))
+					{
+						Item(depth, element, "Image: " + source);
+					}
 					return;
 				case ListView list:
 					VisitRows(list, depth);
+					return;
+				case WebView web:
+					Item(depth, element, "Web: " + WebText(web.Source));
 					return;
 			}
 
@@ -170,6 +193,21 @@ namespace AndroidHost
 			}
 		}
 
+		/// <summary>The start of the page's text, without its markup.</summary>
+		private static string WebText(WebViewSource source)
+		{
+			switch (source)
+			{
+				case HtmlWebViewSource html:
+					string text = Regex.Replace(Regex.Replace(html.Html ?? string.Empty, "<(script|style)[^>]*>.*?</\\1>|<[^>]+>", " ", RegexOptions.Singleline), "\\s+", " ").Trim();
+					return text.Length > 80 ? text.Substring(0, 80) + "..." : text;
+				case UrlWebViewSource url:
+					return url.Url;
+				default:
+					return string.Empty;
+			}
+		}
+
 		private static string SourceName(ImageSource source)
 		{
 			switch (source)
@@ -179,7 +217,7 @@ namespace AndroidHost
 				case UriImageSource uri:
 					return uri.Uri?.ToString();
 				case null:
-					return "(none)";
+					return null;
 				default:
 					return source.GetType().Name;
 			}
@@ -191,9 +229,10 @@ namespace AndroidHost
 			Line(depth, mItems.Count + ". " + text);
 		}
 
+		/// <summary>Headers stand at the left, everything inside them one step in.</summary>
 		private void Line(int depth, string text)
 		{
-			mText.Append(' ', depth * 2).AppendLine(text);
+			mText.Append(' ', depth > 0 ? 2 : 0).AppendLine(text);
 		}
 
 		private ScreenItem Item(int number)
@@ -209,48 +248,157 @@ namespace AndroidHost
 		/// A button's click, a list row's tap, a switch's flip, or else the tap gesture of the item or of the
 		/// nearest view around it that has one.
 		/// </summary>
-		public void Tap(int number)
+		/// <returns>A note when the touch reached another view than the item, else null.</returns>
+		public string Tap(int number)
 		{
 			var item = Item(number);
 			if (item.AndroidButton != null)
 			{
 				item.AndroidButton.PerformClick();
-				return;
+				return null;
+			}
+			if (item.Sheet != null)
+			{
+				item.Sheet.Choose(item.Row);
+				return null;
 			}
 			if (item.List != null)
 			{
 				CheckEnabled(item.List);
 				CheckEnabled(item.Element);
 				item.List.NotifyRowTapped(item.Row, (Cell)item.Element);
-				return;
+				return null;
 			}
-			CheckEnabled(item.Element);
-			if (item.Element is Button button)
+			Element target = Covering(item.Element) ?? item.Element;
+			string note = target == item.Element ? null : "(item " + number + " is covered; the tap reached " + target.GetType().Name + ")";
+			Element handler = target;
+			while (handler != null && !TakesTaps(handler))
 			{
-				IButtonController controller = button;
-				controller.SendPressed();
-				controller.SendReleased();
-				controller.SendClicked();
-				return;
+				handler = handler.Parent;
 			}
-			if (item.Element is Switch toggle)
+			if (handler == null)
 			{
-				toggle.IsToggled = !toggle.IsToggled;
-				return;
+				throw new HostCommandException("item " + number + " does not take taps");
 			}
-			for (Element e = item.Element; e != null; e = e.Parent)
+			CheckEnabled(handler);
+			switch (handler)
 			{
-				if (e is View view)
+				case Button button:
+					IButtonController controller = button;
+					controller.SendPressed();
+					controller.SendReleased();
+					controller.SendClicked();
+					break;
+				case Switch toggle:
+					toggle.IsToggled = !toggle.IsToggled;
+					break;
+				default:
+					TapOf(handler).SendTapped((View)handler);
+					break;
+			}
+			return note;
+		}
+
+		private static bool TakesTaps(Element element)
+		{
+			return element is Button || element is Switch || TapOf(element) != null;
+		}
+
+		private static TapGestureRecognizer TapOf(Element element)
+		{
+			return (element as View)?.GestureRecognizers.OfType<TapGestureRecognizer>().FirstOrDefault();
+		}
+
+		/// <summary>
+		/// The view that takes a touch at the item's centre when it is one drawn above the item
+		/// (a later child of a layout on the way up), as Android gives the touch to the top view.
+		/// </summary>
+		private Element Covering(Element element)
+		{
+			if (!(element is VisualElement visual) || visual.Width <= 0 || visual.Height <= 0 || mRoot == null)
+			{
+				return null;
+			}
+			Rectangle bounds = Bounds(visual);
+			Element hit = HitTest(mRoot, bounds.Center);
+			for (Element e = element; e != null; e = e.Parent)
+			{
+				if (e == hit)
 				{
-					var tap = view.GestureRecognizers.OfType<TapGestureRecognizer>().FirstOrDefault();
-					if (tap != null)
-					{
-						tap.SendTapped(view);
-						return;
-					}
+					return null;
 				}
 			}
-			throw new HostCommandException("item " + number + " does not take taps");
+			return hit != null && !((IElementController)hit).Descendants().Contains(element) ? hit : null;
+		}
+
+		private static Element HitTest(Element element, Point point)
+		{
+			bool self = true;
+			if (element is VisualElement visual)
+			{
+				if (!visual.IsVisible || (!(element is Page) && (visual.Width <= 0 || !Bounds(visual).Contains(point))))
+				{
+					return null;
+				}
+				if (visual.InputTransparent)
+				{
+					if (!(element is Layout layout) || layout.CascadeInputTransparent)
+					{
+						return null;
+					}
+					self = false;
+				}
+			}
+			var children = ((IElementController)element).LogicalChildren;
+			for (int i = children.Count - 1; i >= 0; i--)
+			{
+				Element hit = HitTest(children[i], point);
+				if (hit != null)
+				{
+					return hit;
+				}
+			}
+			return self && TakesTaps(element) ? element : null;
+		}
+
+		/// <summary>The element's bounds on the screen: its place in each parent, moved by translations and scrolling.</summary>
+		private static Rectangle Bounds(VisualElement visual)
+		{
+			double x = 0;
+			double y = 0;
+			for (Element e = visual; e != null; e = e.Parent)
+			{
+				if (e is VisualElement v)
+				{
+					x += v.X + v.TranslationX;
+					y += v.Y + v.TranslationY;
+				}
+				if (e != visual && e is ScrollView scroll)
+				{
+					x -= scroll.ScrollX;
+					y -= scroll.ScrollY;
+				}
+			}
+			return new Rectangle(x, y, visual.Width, visual.Height);
+		}
+
+		/// <summary>Scrolls the web page or scroll view the item is in to its end.</summary>
+		public void Scroll(int number)
+		{
+			for (Element e = Item(number).Element; e != null; e = e.Parent)
+			{
+				if (e is CasioWebView web)
+				{
+					web.SendScrolled(new Point(0, 1.0));
+					return;
+				}
+				if (e is ScrollView scroll)
+				{
+					scroll.SetScrolledPosition(0, Math.Max(0, scroll.ContentSize.Height - scroll.Height));
+					return;
+				}
+			}
+			throw new HostCommandException("item " + number + " does not scroll");
 		}
 
 		public void Type(int number, string text)
@@ -268,7 +416,7 @@ namespace AndroidHost
 			toggle.IsToggled = !toggle.IsToggled;
 		}
 
-		/// <summary>A touch does not reach a view that is disabled or under a disabled or touch-transparent parent.</summary>
+		/// <summary>A touch does not reach a view that is disabled, touch-transparent, or under a disabled or touch-transparent parent.</summary>
 		private static void CheckEnabled(Element element)
 		{
 			for (Element e = element; e != null; e = e.Parent)
@@ -288,10 +436,11 @@ namespace AndroidHost
 		public ListView List;
 		public int Row;
 		public Android.Widget.Button AndroidButton;
+		public ActionSheetDialog Sheet;
 		public string Text;
 	}
 
-	public class HostCommandException : System.Exception
+	public class HostCommandException : Exception
 	{
 		public HostCommandException(string message) : base(message)
 		{

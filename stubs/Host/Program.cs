@@ -1,23 +1,30 @@
 // The host program: does Android's part of starting the app, then takes touches as text on standard input.
 using System;
 using System.IO;
+using CASIO_Lib;
 
 namespace AndroidHost
 {
 	public static class Program
 	{
 		/// <summary>
-		/// Arguments: [--data DIR]. The app's data folder is DIR, else $EDIFICE_DATA, else
-		/// ./appdata under the current folder.
+		/// Arguments: [--data DIR] [--watch MODEL]. The app's data folder is DIR, else
+		/// $EDIFICE_DATA, else ./appdata under the current folder. A simulated watch of the model
+		/// (default QXMD1) is in range, and its buttons are commands.
 		/// </summary>
 		public static int Main(string[] args)
 		{
 			string dataDir = Environment.GetEnvironmentVariable("EDIFICE_DATA");
+			string model = nameof(WatchConstants.WatchModel.QXMD1);
 			for (int i = 0; i < args.Length - 1; i++)
 			{
 				if (args[i] == "--data")
 				{
 					dataDir = args[i + 1];
+				}
+				if (args[i] == "--watch")
+				{
+					model = args[i + 1];
 				}
 			}
 			if (string.IsNullOrEmpty(dataDir))
@@ -26,9 +33,11 @@ namespace AndroidHost
 			}
 
 			var host = new HostApp();
+			var watch = new SimulatedWatch.SimulatedWatch(Enum.Parse<WatchConstants.WatchModel>(model, true));
+			watch.AddCommands(host.AddCommand);
 			host.Start(dataDir);
 			Console.WriteLine(host.Screen());
-			Console.WriteLine(HostApp.Help);
+			Console.WriteLine(HostApp.Help + " | watch: connect | find | stopwatch [LAP_MS ...] | watchtime MINUTES");
 			string line;
 			while (!host.HasQuit && host.Activity != null && (line = Console.ReadLine()) != null)
 			{
