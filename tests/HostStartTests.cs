@@ -1,26 +1,20 @@
-using System;
-using System.IO;
-using AndroidHost;
-using EDIFICE.Resx;
+using System.Linq;
 using Xunit;
 
 namespace EDIFICE.Tests
 {
-    /// <summary>The program's start as the host program runs it, on a first run.</summary>
-    [Collection("MainQueue")]
+    /// <summary>The program's start, run as the README's start command runs it.</summary>
     public class HostStartTests
     {
         [Fact]
-        public void FirstStartShowsThePrivacyNoticeAndAgreeingLeadsToModelSelection()
+        public void FirstRunShowsThePrivacyNoticeAndAgreeingLeadsToModelSelectionAndIsKept()
         {
-            var host = new HostApp();
-            host.Start(Path.Combine(Path.GetTempPath(), "edifice-host-" + Guid.NewGuid().ToString("N")));
-            Assert.Equal("PrivacyNoticeAgreementPage", host.TopPageName);
+            var app = new HostProcess().Run("QXMD1", "scroll Web:", "tap Agree and continue", "wait 1");
+            Assert.Equal("PrivacyNoticeAgreementPage", HostProcess.PageOf(app.Screens.First()));
+            Assert.Equal("ModelSelectPage", HostProcess.PageOf(app.Last));
 
-            host.Command("scroll " + host.Find("Web:"));
-            host.Command("tap " + host.Find(AppResources.agree_and_continue));
-            host.Command("wait 1");
-            Assert.Equal("ModelSelectPage", host.TopPageName);
+            app.Run("QXMD1");
+            Assert.Equal("ModelSelectPage", HostProcess.PageOf(app.Screens.First()));
         }
     }
 }

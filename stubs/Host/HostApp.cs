@@ -21,7 +21,7 @@ namespace AndroidHost
 	/// </summary>
 	public class HostApp
 	{
-		public const string Help = "commands: tap N | type N TEXT | toggle N | scroll N | back | wait SECONDS | quit";
+		public const string Help = "commands: tap N|TEXT | type N TEXT | toggle N|TEXT | scroll N|TEXT | back | wait SECONDS | quit";
 
 		private static readonly TimeSpan Settle = TimeSpan.FromMilliseconds(500);
 
@@ -306,11 +306,21 @@ namespace AndroidHost
 			HasQuit = true;
 		}
 
-		private static int Number(string[] args)
+		/// <summary>The item a command names: its number, or else the first item whose text holds the rest of the line.</summary>
+		private int Number(string[] args)
 		{
-			if (args.Length < 2 || !int.TryParse(args[1], out int number))
+			if (args.Length < 2)
 			{
-				throw new HostCommandException(args[0] + " needs an item number");
+				throw new HostCommandException(args[0] + " needs an item number or text");
+			}
+			if (int.TryParse(args[1], out int number))
+			{
+				return number;
+			}
+			number = Find(string.Join(" ", args.Skip(1)));
+			if (number == 0)
+			{
+				throw new HostCommandException("no item shows \"" + string.Join(" ", args.Skip(1)) + "\"");
 			}
 			return number;
 		}
