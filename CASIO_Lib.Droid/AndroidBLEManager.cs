@@ -29,6 +29,12 @@ namespace CASIO_Lib.Droid
         private readonly Dictionary<Guid, (WatchConstants.GattTarget Target, int Index)> mKeys = new Dictionary<Guid, (WatchConstants.GattTarget, int)>();
         private ScanCallback mScanCallback;
 
+        public AndroidBLEManager()
+        {
+            // Bluetooth switched on or off reaches the library as Android broadcasts it.
+            Android.App.Application.Context?.RegisterReceiver(new AdapterStateReceiver(this), new Android.Content.IntentFilter(BluetoothAdapter.ActionStateChanged));
+        }
+
         public override BLEManagerState AdapterState => mAdapter.IsEnabled ? BLEManagerState.POWERED_ON : BLEManagerState.POWERED_OFF;
 
         public override void StartScan()
@@ -93,6 +99,25 @@ namespace CASIO_Lib.Droid
             lock (mKeys)
             {
                 return mKeys.TryGetValue(aUuid, out aKey);
+            }
+        }
+
+        private sealed class AdapterStateReceiver : Android.Content.BroadcastReceiver
+        {
+            private readonly AndroidBLEManager mOwner;
+
+            public AdapterStateReceiver(AndroidBLEManager aOwner)
+            {
+                mOwner = aOwner;
+            }
+
+            public override void OnReceive(Android.Content.Context context, Android.Content.Intent intent)
+            {
+                var state = (Android.Bluetooth.State)intent.GetIntExtra(BluetoothAdapter.ExtraState, (int)Android.Bluetooth.State.Off);
+                if (state == Android.Bluetooth.State.On || state == Android.Bluetooth.State.Off)
+                {
+                    mOwner.ReportAdapterState(state == Android.Bluetooth.State.On ? BLEManagerState.POWERED_ON : BLEManagerState.POWERED_OFF);
+                }
             }
         }
 

@@ -444,7 +444,8 @@ namespace CASIO_Lib
             mKindOfConnection = aKind;
             UpdateScan();
             Log.Debug(TAG, "Connect({0}, {1})", aWatch.Identifier, aKind);
-            OnConnectionStateUpdated?.Invoke(this, new ConnectionStateUpdateEventArgs(aWatch, ConnectionState.CONNECTING, aKind, false));
+            // Reported like the platform's events: posted to the main thread, after the caller's handler returns.
+            Xamarin.Forms.Device.BeginInvokeOnMainThread(() => OnConnectionStateUpdated?.Invoke(this, new ConnectionStateUpdateEventArgs(aWatch, ConnectionState.CONNECTING, aKind, false)));
             mNative.Connect(aWatch.Identifier);
         }
 

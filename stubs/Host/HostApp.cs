@@ -21,7 +21,7 @@ namespace AndroidHost
 	/// </summary>
 	public class HostApp
 	{
-		public const string Help = "commands: tap N|TEXT | type N TEXT | toggle N|TEXT | scroll N|TEXT | back | wait SECONDS | quit";
+		public const string Help = "commands: tap N|TEXT | type N TEXT | toggle N|TEXT | scroll N|TEXT | back | wait SECONDS | bluetooth on|off | quit";
 
 		private static readonly TimeSpan Settle = TimeSpan.FromMilliseconds(500);
 
@@ -42,6 +42,7 @@ namespace AndroidHost
 			AddCommand("back", args => Back());
 			AddCommand("wait", args => MainQueue.RunFor(TimeSpan.FromSeconds(args.Length > 1 ? double.Parse(args[1], System.Globalization.CultureInfo.InvariantCulture) : 1)));
 			AddCommand("quit", args => Quit());
+			AddCommand("bluetooth", args => BluetoothSwitch.Set(args.Length < 2 || args[1].ToLowerInvariant() != "off"));
 		}
 
 		public MyApplication Application { get; private set; }

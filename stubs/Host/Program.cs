@@ -33,7 +33,10 @@ namespace AndroidHost
 			}
 
 			var host = new HostApp();
-			var watch = new SimulatedWatch.SimulatedWatch(Enum.Parse<WatchConstants.WatchModel>(model, true));
+			// Each model is a watch of its own: its own address, so that a restart with another model
+			// finds a second watch to pair.
+			var watchModel = Enum.Parse<WatchConstants.WatchModel>(model, true);
+			var watch = new SimulatedWatch.SimulatedWatch(watchModel, "D0:3E:7D:00:00:" + ((int)watchModel + 1).ToString("X2"));
 			watch.AddCommands(host.AddCommand);
 			host.Start(dataDir);
 			Console.WriteLine(host.Screen());

@@ -45,10 +45,16 @@ namespace SimulatedWatch
 
 		public bool IsConnected => mCentral != null;
 
-		/// <summary>The connect button: the watch advertises until a phone connects.</summary>
+		/// <summary>The connect button: the watch advertises until a phone connects; while connected it ends the connection.</summary>
 		public void PressConnect()
 		{
-			if (mCentral == null && !IsAdvertising)
+			if (mCentral != null)
+			{
+				var central = mCentral;
+				mCentral = null;
+				central.Disconnect();
+			}
+			else if (!IsAdvertising)
 			{
 				IsAdvertising = true;
 				BluetoothPeripherals.RaiseChanged();

@@ -1,5 +1,5 @@
-// Stand-in for Android's BluetoothAdapter and BluetoothManager: the phone's one adapter, always on, and
-// the devices it knows, over the devices in range of the host (AndroidHost.BluetoothPeripherals).
+// Stand-in for Android's BluetoothAdapter and BluetoothManager: the phone's one adapter (on, or off when
+// the user switches it off: AndroidHost.BluetoothSwitch) and the devices it knows, over the devices in range of the host (AndroidHost.BluetoothPeripherals).
 using System.Collections.Generic;
 using Android.Bluetooth.LE;
 
@@ -11,7 +11,14 @@ namespace Android.Bluetooth
 
 		public static BluetoothAdapter DefaultAdapter { get; } = new BluetoothAdapter();
 
-		public State State => State.On;
+		/// <summary>Broadcast when the adapter is switched on or off, with ExtraState and ExtraPreviousState.</summary>
+		public const string ActionStateChanged = "android.bluetooth.adapter.action.STATE_CHANGED";
+
+		public const string ExtraState = "android.bluetooth.adapter.extra.STATE";
+
+		public const string ExtraPreviousState = "android.bluetooth.adapter.extra.PREVIOUS_STATE";
+
+		public State State { get; internal set; } = State.On;
 
 		public bool IsEnabled => State == State.On;
 

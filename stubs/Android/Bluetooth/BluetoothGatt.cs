@@ -62,6 +62,9 @@ namespace Android.Bluetooth
 		private bool mWaiting;
 		private bool mClosed;
 
+		/// <summary>The links up now, dropped together when the adapter is switched off.</summary>
+		private static readonly List<BluetoothGatt> sLinked = new List<BluetoothGatt>();
+
 		internal BluetoothGatt(BluetoothDevice device, bool autoConnect, BluetoothGattCallback callback)
 		{
 			Device = device;
@@ -80,7 +83,7 @@ namespace Android.Bluetooth
 			}
 			Device.GattState = ProfileState.Connecting;
 			var peripheral = BluetoothPeripherals.Find(Device.Address);
-			if (peripheral != null && peripheral.IsAdvertising)
+			if (peripheral != null && peripheral.IsAdvertising && BluetoothAdapter.DefaultAdapter.IsEnabled)
 			{
 				Link(peripheral);
 			}
@@ -180,7 +183,7 @@ namespace Android.Bluetooth
 		private void OnPeripheralsChanged()
 		{
 			var peripheral = BluetoothPeripherals.Find(Device.Address);
-			if (mWaiting && peripheral != null && peripheral.IsAdvertising)
+			if (mWaiting && peripheral != null && peripheral.IsAdvertising && BluetoothAdapter.DefaultAdapter.IsEnabled)
 			{
 				StopWaiting();
 				Link(peripheral);
@@ -200,6 +203,10 @@ namespace Android.Bluetooth
 		{
 			mPeripheral = peripheral;
 			mCentral = new Central(this);
+			lock (sLinked)
+			{
+				sLinked.Add(this);
+			}
 			Device.GattState = ProfileState.Connected;
 			Device.BondState = Bond.Bonded;
 			MainQueue.Post(() => mCallback.OnConnectionStateChange(this, GattStatus.Success, ProfileState.Connected));
@@ -211,8 +218,27 @@ namespace Android.Bluetooth
 			var peripheral = mPeripheral;
 			mPeripheral = null;
 			mCentral = null;
+			lock (sLinked)
+			{
+				sLinked.Remove(this);
+			}
 			Device.GattState = ProfileState.Disconnected;
 			return peripheral;
+		}
+
+		/// <summary>The adapter went off: every link drops, as if each device had gone out of range.</summary>
+		internal static void DropAll()
+		{
+			List<BluetoothGatt> linked;
+			lock (sLinked)
+			{
+				linked = new List<BluetoothGatt>(sLinked);
+			}
+			foreach (var gatt in linked)
+			{
+				gatt.Unlink()?.OnDisconnected();
+				MainQueue.Post(() => gatt.mCallback.OnConnectionStateChange(gatt, GattStatus.Success, ProfileState.Disconnected));
+			}
 		}
 
 		/// <summary>The link as the device sees it; dead once the link is gone.</summary>

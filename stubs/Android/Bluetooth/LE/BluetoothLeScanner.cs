@@ -89,7 +89,7 @@ namespace Android.Bluetooth.LE
 			}
 			foreach (var peripheral in BluetoothPeripherals.All)
 			{
-				if (!peripheral.IsAdvertising)
+				if (!peripheral.IsAdvertising || !BluetoothAdapter.DefaultAdapter.IsEnabled)
 				{
 					continue;
 				}
