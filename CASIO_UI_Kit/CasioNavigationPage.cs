@@ -502,6 +502,9 @@ namespace CASIO_UI_Kit
             if (mOverlays.Count == 0)
             {
                 mOverlayLayer.InputTransparent = true;
+                // An overlay that blocks the page in Show (LoadingOverlay) gives it back only on
+                // cancel; hiding the last overlay gives the page its touches back.
+                IsUserInteractionEnable = true;
                 if (TopPage != null && TopPage.State == CasioContentPage.PageState.OverlayIndex)
                 {
                     TopPage.State = CasioContentPage.PageState.AppearingIndex;
