@@ -194,6 +194,11 @@ namespace AndroidHost
 					else
 					{
 						mNotes.AppendLine("(Android opens " + (intent.Data?.ToString() ?? intent.Action) + ")");
+						if (intent.Extras.Get("android.intent.extra.INTENT") is Intent shared)
+						{
+							// A share chooser: the title and the text the chosen app would get.
+							mNotes.AppendLine("(share \"" + intent.GetStringExtra("android.intent.extra.TITLE") + "\": " + shared.GetStringExtra(Intent.ExtraText) + ")");
+						}
 					}
 					changed = true;
 				}
