@@ -72,6 +72,11 @@ namespace SimulatedWatch
 				split += lap;
 				splits.Add(new WatchDataForSplit.Record.Split(lap, split));
 			}
+			if (Model != WatchConstants.WatchModel.QXR500 && Model != WatchConstants.WatchModel.QXR510)
+			{
+				// The other models keep one log (the app reads a single record): the last run.
+				mStopwatchLog.Clear();
+			}
 			mStopwatchLog.Add(new WatchDataForSplit.Record(DateTime.Now.AddMilliseconds(-split), splits));
 			int index = (int)WatchData.StopWatch;
 			mMemory.Write(NativeBLEManager.WATCH_DATA, index, new WatchDataForSplit(mStopwatchLog).ToBytes());
