@@ -53,6 +53,7 @@ namespace CASIO_UI_Kit
         private View mCurrentBackground;
         private Action mFinishTransition;
         private bool mIsUserInteractionEnable = true;
+        private bool mInteractionBeforeOverlays = true;
         private bool mLastStatusBarVisible;
 
         public CasioNavigationPage(CasioContentPage root, View background, bool animated = false)
@@ -480,6 +481,10 @@ namespace CASIO_UI_Kit
             {
                 return;
             }
+            if (mOverlays.Count == 0)
+            {
+                mInteractionBeforeOverlays = mIsUserInteractionEnable;
+            }
             mOverlays.Add(overlay);
             mOverlayLayer.InputTransparent = false;
             overlay.Show(this, mOverlayLayer);
@@ -502,6 +507,11 @@ namespace CASIO_UI_Kit
             if (mOverlays.Count == 0)
             {
                 mOverlayLayer.InputTransparent = true;
+                // An overlay that blocked the pages (LoadingOverlay.Show) gives them back when the last one goes.
+                if (mInteractionBeforeOverlays)
+                {
+                    IsUserInteractionEnable = true;
+                }
                 if (TopPage != null && TopPage.State == CasioContentPage.PageState.OverlayIndex)
                 {
                     TopPage.State = CasioContentPage.PageState.AppearingIndex;
