@@ -501,6 +501,9 @@ namespace CASIO_UI_Kit
             }
             if (mOverlays.Count == 0)
             {
+                // An overlay may have blocked the pages under it (LoadingOverlay.Show); with the
+                // last one gone they take touches again.
+                IsUserInteractionEnable = true;
                 mOverlayLayer.InputTransparent = true;
                 if (TopPage != null && TopPage.State == CasioContentPage.PageState.OverlayIndex)
                 {
