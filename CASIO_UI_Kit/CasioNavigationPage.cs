@@ -506,6 +506,9 @@ namespace CASIO_UI_Kit
             }
             if (mOverlays.Count == 0)
             {
+                // An overlay may have blocked the pages under it (LoadingOverlay.Show); with the
+                // last one gone they take touches again.
+                IsUserInteractionEnable = true;
                 mOverlayLayer.InputTransparent = true;
                 // An overlay that blocked the pages (LoadingOverlay.Show) gives them back when the last one goes.
                 if (mInteractionBeforeOverlays)
