@@ -14,6 +14,7 @@ namespace CASIO_Lib
         private bool mStarted;
         private string mZoneId;
         private TimeSpan mOffset;
+        private System.Threading.Timer mTimer;
 
         public event EventHandler<OnTimeZoneChangedEventArgs> OnTimeZoneChanged;
 
@@ -29,11 +30,9 @@ namespace CASIO_Lib
             if (!mStarted)
             {
                 mStarted = true;
-                Device.StartTimer(CHECK_INTERVAL, () =>
-                {
-                    Check();
-                    return true;
-                });
+                // A thread timer, so the library can start this before the Forms platform is up;
+                // each check runs on the main thread.
+                mTimer = new System.Threading.Timer(_ => Device.BeginInvokeOnMainThread(Check), null, CHECK_INTERVAL, CHECK_INTERVAL);
             }
         }
 

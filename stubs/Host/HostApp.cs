@@ -21,7 +21,7 @@ namespace AndroidHost
 	/// </summary>
 	public class HostApp
 	{
-		public const string Help = "commands: tap N|TEXT | type N TEXT | toggle N|TEXT | scroll N|TEXT | back | wait SECONDS | quit";
+		public const string Help = "commands: tap N|TEXT | type N TEXT | toggle N|TEXT | scroll N|TEXT | back | wait SECONDS | timezone ZONE | quit";
 
 		private static readonly TimeSpan Settle = TimeSpan.FromMilliseconds(500);
 
@@ -42,6 +42,8 @@ namespace AndroidHost
 			AddCommand("back", args => Back());
 			AddCommand("wait", args => MainQueue.RunFor(TimeSpan.FromSeconds(args.Length > 1 ? double.Parse(args[1], System.Globalization.CultureInfo.InvariantCulture) : 1)));
 			AddCommand("quit", args => Quit());
+			// The phone's date and time settings: its time zone (an IANA id, e.g. Asia/Tokyo).
+			AddCommand("timezone", args => Environment.SetEnvironmentVariable("TZ", args.Length > 1 ? args[1] : null));
 		}
 
 		public MyApplication Application { get; private set; }
