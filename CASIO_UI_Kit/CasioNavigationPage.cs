@@ -45,6 +45,8 @@ namespace CASIO_UI_Kit
         private readonly List<StackEntry> mStack = new List<StackEntry>();
         private readonly List<string> mHistory = new List<string>();
         private readonly List<ICasioOverlay> mOverlays = new List<ICasioOverlay>();
+        // Overlays whose Show took the user's input (a loading cover); hiding one gives it back.
+        private readonly HashSet<ICasioOverlay> mInputTakers = new HashSet<ICasioOverlay>();
         private readonly AbsoluteLayout mRootLayout;
         private readonly ContentView mBackgroundLayer;
         private readonly AbsoluteLayout mPageLayer;
@@ -482,7 +484,12 @@ namespace CASIO_UI_Kit
             }
             mOverlays.Add(overlay);
             mOverlayLayer.InputTransparent = false;
+            bool enabled = mIsUserInteractionEnable;
             overlay.Show(this, mOverlayLayer);
+            if (enabled && !mIsUserInteractionEnable)
+            {
+                mInputTakers.Add(overlay);
+            }
             if (TopPage != null && TopPage.State == CasioContentPage.PageState.AppearingIndex)
             {
                 TopPage.State = CasioContentPage.PageState.OverlayIndex;
@@ -498,6 +505,10 @@ namespace CASIO_UI_Kit
             if (overlay is View view)
             {
                 mOverlayLayer.Children.Remove(view);
+            }
+            if (mInputTakers.Remove(overlay))
+            {
+                IsUserInteractionEnable = true;
             }
             if (mOverlays.Count == 0)
             {

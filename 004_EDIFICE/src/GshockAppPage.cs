@@ -276,14 +276,27 @@ namespace EDIFICE
         }
 
         /// <summary>
-        /// Covers the page while the watch is being disconnected.
+        /// Covers the page while the watch is being disconnected; the link is already down when
+        /// this shows, so after a second the cover ends with its finished mark and clears itself.
         /// </summary>
         public void ShowBtDisconnectOverlay()
         {
             if (mBtDisconnectOverlay == null)
             {
-                mBtDisconnectOverlay = new LoadingOverlay();
-                Navigation.ShowOverlay(mBtDisconnectOverlay);
+                var overlay = new LoadingOverlay();
+                mBtDisconnectOverlay = overlay;
+                Navigation.ShowOverlay(overlay);
+                Device.StartTimer(TimeSpan.FromSeconds(1), () =>
+                {
+                    overlay.RequestHide(() =>
+                    {
+                        if (mBtDisconnectOverlay == overlay)
+                        {
+                            HideBtDisconnectOverlay();
+                        }
+                    });
+                    return false;
+                });
             }
         }
 

@@ -1,0 +1,102 @@
+using System.Linq;
+using Xunit;
+
+namespace EDIFICE.Tests
+{
+    /// <summary>
+    /// Onboarding and connection jobs (jobs.md §2, A and 41), each run from the program's start:
+    /// pairing, the home page per model, the other app, reconnecting, switching watches, Bluetooth.
+    /// </summary>
+    public class JobsATests
+    {
+        /// <summary>First run: the privacy notice, then a model row, the watch's connect button and the found watch's OK.</summary>
+        private static readonly string[] Pair =
+        {
+            "scroll Web:", "tap Agree and continue", "wait 1", "tap GA110", "wait 1", "connect", "wait 2", "tap Register the watch", "wait 3",
+        };
+
+        private static string[] Then(params string[] commands) => Pair.Concat(commands).ToArray();
+
+        [Theory]
+        [InlineData("QXMD1")]
+        [InlineData("QXMD5")]
+        [InlineData("QXN900")]
+        [InlineData("QXR500")]
+        [InlineData("QXR510")]
+        [InlineData("QXR550")]
+        public void PairingAWatchOfEachModelEndsOnItsHomePageWithItsCards(string model)
+        {
+            var app = new HostProcess().Run(model, Then("tap Skip", "wait 1"));
+
+            Assert.Contains(app.Screens, s => HostProcess.PageOf(s) == "BtOnGuidancePageQXMD1" && s.Contains("A new watch was found") && s.Contains(model));
+            Assert.Contains(app.Screens, s => HostProcess.PageOf(s) == "ConnectingPageQXMD1");
+            Assert.Equal("HomePage" + model, HostProcess.PageOf(app.Last));
+            foreach (string card in new[] { ". A\n", "Stopwatch", "World time big", "Utility A" })
+            {
+                Assert.Contains(card, app.Last);
+            }
+            Assert.Contains("cmn_icon_battery", app.Last);
+        }
+
+        [Fact]
+        public void OtherModelsRowOpensTheWatchPlusStorePage()
+        {
+            var app = new HostProcess().Run("QXMD1", "scroll Web:", "tap Agree and continue", "wait 1", "tap EDIFICE models");
+
+            Assert.Contains("(Android opens market://details?id=com.dordario.watchplus)", app.Last);
+            Assert.Equal("ModelSelectPage", HostProcess.PageOf(app.Last));
+        }
+
+        [Fact]
+        public void RestartShowsTheRegisteredWatchAndItsConnectButtonReconnectsThenDisconnects()
+        {
+            var app = new HostProcess().Run("QXMD1", Pair);
+            app.Run("QXMD1", "connect", "wait 2", "connect", "wait 1");
+
+            Assert.Equal("HomePageQXMD1", HostProcess.PageOf(app.Screens[0]));
+            Assert.Contains("cmn_barbutton_exchange", app.Screens[0]);
+            Assert.Equal("ConnectingPageQXMD1", HostProcess.PageOf(app.Screens[1]));
+            Assert.Equal("HomePageQXMD1", HostProcess.PageOf(app.Screens[2]));
+            Assert.Contains("cmn_icon_battery", app.Screens[2]);
+            Assert.Equal("HomePageQXMD1", HostProcess.PageOf(app.Last));
+            Assert.Contains("cmn_barbutton_exchange", app.Last);
+        }
+
+        [Fact]
+        public void SecondWatchIsAddedFromTheSwitcherAndSwitchingBackIsKeptAfterRestart()
+        {
+            var app = new HostProcess().Run("QXMD1", Pair);
+            // The QXMD1 is already registered: "new watch" with only it in range offers nothing.
+            app.Run("QXMD1", "tap cmn_barbutton_exchange", "wait 1", "tap Connect to new watch", "wait 1", "tap GA110", "wait 1", "connect", "wait 2");
+            Assert.Equal("BtOnGuidancePageQXMD1", HostProcess.PageOf(app.Last));
+            Assert.DoesNotContain("A new watch was found", app.Last);
+
+            app.Run("QXN900", "tap cmn_barbutton_exchange", "wait 1", "tap Connect to new watch", "wait 1", "tap ECB10", "wait 1", "connect", "wait 2",
+                "tap Register the watch", "wait 3", "connect", "wait 1", "tap cmn_barbutton_exchange", "wait 1");
+            Assert.Contains(app.Screens, s => HostProcess.PageOf(s) == "HomePageQXN900" && s.Contains("cmn_icon_battery"));
+            Assert.Contains("CASIO QXMD1", app.Last);
+            Assert.Contains("CASIO QXN900", app.Last);
+
+            app.Run("QXN900", "tap cmn_barbutton_exchange", "wait 1", "tap CASIO QXMD1", "wait 2");
+            Assert.Equal("HomePageQXN900", HostProcess.PageOf(app.Screens[0]));
+            Assert.Equal("HomePageQXMD1", HostProcess.PageOf(app.Last));
+
+            app.Run("QXN900");
+            Assert.Equal("HomePageQXMD1", HostProcess.PageOf(app.Last));
+        }
+
+        [Fact]
+        public void BluetoothOffShowsTheActivatePopupAndOnHidesItThenTheWatchReconnects()
+        {
+            var app = new HostProcess().Run("QXMD1", Then("bluetooth off", "wait 1", "bluetooth on", "wait 1", "connect", "wait 2"));
+            int off = app.Screens.FindIndex(s => s.Contains("Activate Bluetooth for the device"));
+
+            Assert.True(off > 0, "no Bluetooth-off popup");
+            Assert.Equal("HomePageQXMD1", HostProcess.PageOf(app.Screens[off]));
+            Assert.Contains("cmn_barbutton_exchange", app.Screens[off]);
+            Assert.DoesNotContain("Activate Bluetooth", app.Screens[off + 2]);
+            Assert.Equal("HomePageQXMD1", HostProcess.PageOf(app.Last));
+            Assert.Contains("cmn_icon_battery", app.Last);
+        }
+    }
+}
