@@ -314,10 +314,7 @@ namespace EDIFICE
                 if (mALMData != null)
                 {
                     mSelectInfo = mALMData.GetAlarmInfo(COUNTDOWN_ALARM_NO);
-                    // mChangeInfo is the same object as mSelectInfo, so setting mChangeInfo.Signal
-                    // in the toggle handler also changes mSelectInfo.Signal; the comparison at the
-                    // toggle then sees equal values.
-                    mChangeInfo = mSelectInfo;  // 알람 변경 상태 체크를 위한 임시 데이터
+                    mChangeInfo = new AlarmInfo { Hour = mSelectInfo.Hour, Minute = mSelectInfo.Minute, AlarmCondition = mSelectInfo.AlarmCondition, Signal = mSelectInfo.Signal };  // 알람 변경 상태 체크를 위한 임시 데이터
                     mSwitch.IsToggled = mSelectInfo.Signal;
                 }
                 else
@@ -375,7 +372,7 @@ namespace EDIFICE
                     mSelectInfo = mALMData.GetAlarmInfo(COUNTDOWN_ALARM_NO);
                     // After a successful write the sent value becomes the new baseline, so
                     // toggling back to it hides the send button again.
-                    mChangeInfo = mSelectInfo;
+                    mChangeInfo = new AlarmInfo { Hour = mSelectInfo.Hour, Minute = mSelectInfo.Minute, AlarmCondition = mSelectInfo.AlarmCondition, Signal = mSelectInfo.Signal };
                 }
                 else
                 {
