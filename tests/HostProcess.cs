@@ -21,6 +21,9 @@ namespace EDIFICE.Tests
 
         public string Last => Screens.Last();
 
+        /// <summary>Environment variables for the program (e.g. TZ, the phone's time zone).</summary>
+        public Dictionary<string, string> Environment { get; } = new Dictionary<string, string>();
+
         /// <summary>Starts the program with a simulated watch of the model, gives the commands, then quits.</summary>
         public HostProcess Run(string model, params string[] commands)
         {
@@ -34,6 +37,10 @@ namespace EDIFICE.Tests
             foreach (string arg in new[] { Path.Combine(AppContext.BaseDirectory, "Host.dll"), "--data", DataDir, "--watch", model })
             {
                 start.ArgumentList.Add(arg);
+            }
+            foreach (var variable in Environment)
+            {
+                start.Environment[variable.Key] = variable.Value;
             }
             using (var process = Process.Start(start))
             {

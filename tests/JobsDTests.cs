@@ -1,0 +1,97 @@
+using System.Linq;
+using Xunit;
+
+namespace EDIFICE.Tests
+{
+    /// <summary>
+    /// Jobs 23-35 (help, and the connected watch's settings): each setting is changed, sent, the
+    /// page left and opened again, and the page shows what it read back from the watch.
+    /// </summary>
+    public class JobsDTests
+    {
+        /// <summary>First run: privacy notice, model row, the watch's connect button, popup OK, home, settings gear, "Connected watch".</summary>
+        private static readonly string[] ToWatchSettings =
+        {
+            "scroll Web:", "tap Agree and continue", "wait 1", "tap GA110", "wait 1", "connect", "wait 2",
+            "tap Register the watch", "wait 8", "tap Image: cmn_barbutton_setting", "wait 2", "tap Connected watch", "wait 2",
+        };
+
+        private static HostProcess Setting(string model, string row, params string[] change)
+        {
+            return new HostProcess().Run(model, ToWatchSettings
+                .Concat(new[] { "tap " + row, "wait 2" }).Concat(change)
+                .Concat(new[] { "wait 4", "back", "wait 2", "tap " + row, "wait 3" }).ToArray());
+        }
+
+        private static void AssertShown(HostProcess app, string page, params string[] texts)
+        {
+            Assert.Equal(page, HostProcess.PageOf(app.Last));
+            foreach (string text in texts)
+            {
+                Assert.Contains(text, app.Last);
+            }
+        }
+
+        [Fact]
+        public void Job25_SettingsGearOpensTheConnectedWatchsSettingsWithTheRowsOfItsModel()
+        {
+            var app = new HostProcess().Run("QXR500", ToWatchSettings);
+            AssertShown(app, "SettingsConnectedWatchPageQXR500", "Tutorial", "Light settings", "Unit setting");
+            Assert.DoesNotContain("Power saving settings", app.Last);
+        }
+
+        [Fact]
+        public void Job26_DisplaySettingsSentToTheWatchAreReadBack()
+        {
+            var app = Setting("QXMD1", "Watch display settings",
+                "tap Display 12h", "tap [Display 24h]", "tap Year month day", "tap [Day month year]", "tap English", "tap [French]",
+                "tap Send setting to watch");
+            AssertShown(app, "SettingsDisplayWatchPageQXMD1", "Display 24h", "Day month year", "French");
+        }
+
+        [Fact]
+        public void Job27_AutoLightAndDurationSentToTheWatchAreReadBack()
+        {
+            var app = Setting("QXMD1", "Light settings", "toggle Switch: off", "tap S 3", "tap Send setting to watch");
+            AssertShown(app, "SettingsLightPage", "Switch: on", "Image: cmn_cell_check\n  8. S 3");
+        }
+
+        [Fact]
+        public void Job28_OperationSoundSentToTheWatchIsReadBack()
+        {
+            var app = Setting("QXMD1", "Set the operation sound", "toggle Switch: off", "tap Send setting to watch");
+            AssertShown(app, "SettingsOperationSoundPage", "Switch: on");
+        }
+
+        [Fact]
+        public void Job30_ConnectionTimeSentToTheWatchIsReadBack()
+        {
+            var app = Setting("QXMD1", "Set the time for connecting", "tap Ten min", "tap Send setting to watch");
+            AssertShown(app, "SettingsConnectTimePage", "Image: cmn_cell_check\n  6. Ten min");
+        }
+
+        [Fact]
+        public void Job31_PowerSavingSentToTheWatchIsReadBack()
+        {
+            var app = Setting("QXMD1", "Power saving settings", "toggle Switch: off", "tap Send setting to watch");
+            AssertShown(app, "SettingsPowerSavesPage", "Switch: on");
+        }
+
+        [Fact]
+        public void Job32_HomeCitySummerTimeSentToTheWatchIsReadBack()
+        {
+            var app = new HostProcess();
+            app.Environment["TZ"] = "Europe/Paris";
+            app.Run("QXMD1", ToWatchSettings.Concat(new[] { "tap Summer time setting for home time", "wait 2", "tap Auto",
+                "tap Send setting to watch", "wait 4", "back", "wait 2", "tap Summer time setting for home time", "wait 3" }).ToArray());
+            AssertShown(app, "SettingsHomeTimePage", "Paris", "On A", "UTC+2");
+        }
+
+        [Fact]
+        public void Job34_DistanceUnitIsKeptForTheWatch()
+        {
+            var app = Setting("QXMD1", "Unit setting", "tap mi");
+            AssertShown(app, "SettingsDistanceUnitPage", "Image: cmn_cell_check\n  6. mi");
+        }
+    }
+}
