@@ -33,11 +33,29 @@ namespace EDIFICE.Tests
         }
 
         [Fact]
+        public void Job23_WalkthroughShowsOnceWhenTheWatchIsFirstConnectedAndAgainFromTheTutorialRow()
+        {
+            var app = new HostProcess().Run("QXR500", ToWatchSettings.Take(8).Concat(new[] { "wait 8", "tap Skip", "wait 3" })
+                .Concat(ToWatchSettings.Skip(9)).Concat(new[] { "tap Tutorial", "wait 2" }).ToArray());
+            Assert.Contains(app.Screens, s => HostProcess.PageOf(s) == "WalkthroughPageQXR500" && s.Contains("Skip"));
+            Assert.Contains(app.Screens, s => HostProcess.PageOf(s) == "HomePageQXR500");
+            AssertShown(app, "WalkthroughPageQXR500", "Expand your watch", "Image: cmn_barbutton_back");
+        }
+
+        [Fact]
+        public void Job24_ViewGuideOpensTheWatchsOperationGuideAndItsSubGuide()
+        {
+            var app = new HostProcess().Run("QXMD1", ToWatchSettings.Take(5).Concat(new[] { "tap View guide", "wait 2", "tap Time adjustment", "wait 2" }).ToArray());
+            Assert.Contains(app.Screens, s => HostProcess.PageOf(s) == "GuideCategoryPageQXMD1" && s.Contains("Phone finder"));
+            AssertShown(app, "GuideTimeReceptionPageQXMD1", "Time is obtained from the smartphone");
+        }
+
+        [Fact]
         public void Job25_SettingsGearOpensTheConnectedWatchsSettingsWithTheRowsOfItsModel()
         {
-            var app = new HostProcess().Run("QXR500", ToWatchSettings);
-            AssertShown(app, "SettingsConnectedWatchPageQXR500", "Tutorial", "Light settings", "Unit setting");
-            Assert.DoesNotContain("Power saving settings", app.Last);
+            var app = new HostProcess().Run("QXMD5", ToWatchSettings);
+            AssertShown(app, "SettingsConnectedWatchPageQXMD5", "Set the operation sound", "Phone finder settings");
+            Assert.DoesNotContain("Light settings", app.Last);
         }
 
         [Fact]
@@ -64,6 +82,16 @@ namespace EDIFICE.Tests
         }
 
         [Fact]
+        public void Job29_SyncNowAdjustsTheDriftedWatchAndTheWeeklyCheckSwitchIsKept()
+        {
+            var app = Setting("QXMD1", "Time adjustment", "watchtime 30", "tap Sync now", "wait 1", "tap [OK]", "wait 4");
+            Assert.Contains(app.Screens, s => s.Contains("The watch time has been adjusted"));
+
+            app = Setting("QXMD1", "Operating check of auto time adjustment function", "toggle Switch: on");
+            AssertShown(app, "SettingsAutoTimeAdjustmentTimePage", "Switch: off");
+        }
+
+        [Fact]
         public void Job30_ConnectionTimeSentToTheWatchIsReadBack()
         {
             var app = Setting("QXMD1", "Set the time for connecting", "tap Ten min", "tap Send setting to watch");
@@ -85,6 +113,16 @@ namespace EDIFICE.Tests
             app.Run("QXMD1", ToWatchSettings.Concat(new[] { "tap Summer time setting for home time", "wait 2", "tap Auto",
                 "tap Send setting to watch", "wait 4", "back", "wait 2", "tap Summer time setting for home time", "wait 3" }).ToArray());
             AssertShown(app, "SettingsHomeTimePage", "Paris", "On A", "UTC+2");
+        }
+
+        [Fact]
+        public void Job33_HandHomePositionsAreSentAndThePageCloses()
+        {
+            var app = new HostProcess().Run("QXMD1", ToWatchSettings.Concat(new[] { "tap Adjusting the home positions", "wait 2",
+                "tap Image: cmn_zure_btn1", "wait 1", "tap Send setting to watch", "wait 3" }).ToArray());
+            Assert.Contains(app.Screens, s => HostProcess.PageOf(s) == "AdjustHandsetPageQXMD1" && s.Contains("Hands 1 2"));
+            AssertShown(app, "SettingsConnectedWatchPageQXMD1");
+            Assert.DoesNotContain(app.Screens, s => s.Contains("Data transfer failed"));
         }
 
         [Fact]

@@ -35,6 +35,8 @@ namespace CASIO_Lib.Native
             Write(WatchConstants.GattTarget.WT, -1, new WatchCityData { HTCityNo = home.CityNo, WTCityNo = home.CityNo }.ToBytes());
             Write(CHECK_TIME, -1, WatchTimeData.ToBytes(DateTimeOffset.Now));
             Write(WatchConstants.GattTarget.SCHEDULE_TIMER, -1, new byte[0]);
+            // The hands' home-position steps: nothing to move yet.
+            Store(new WatchSettingForHandSet(new Dictionary<HandType, int>()));
             Write(NativeBLEManager.WATCH_DATA, (int)WatchData.StopWatch, new WatchDataForSplit(new List<WatchDataForSplit.Record>()).ToBytes());
         }
 
