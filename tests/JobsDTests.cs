@@ -131,5 +131,12 @@ namespace EDIFICE.Tests
             var app = Setting("QXMD1", "Unit setting", "tap mi");
             AssertShown(app, "SettingsDistanceUnitPage", "Image: cmn_cell_check\n  6. mi");
         }
+
+        [Fact]
+        public void Job35_PhoneFinderSoundPickedOnThePhoneIsShownAgain()
+        {
+            var app = Setting("QXMD1", "Phone finder settings", "tap Sound list", "wait 2");
+            AssertShown(app, "SettingsPhoneFinderPage", "content://media/external/audio/media/1");
+        }
     }
 }

@@ -30,6 +30,7 @@ namespace AndroidHost
 		private readonly HashSet<Activity> mStarted = new HashSet<Activity>();
 		private readonly HashSet<Activity> mResumed = new HashSet<Activity>();
 		private readonly Dictionary<Activity, int> mAnsweredRequests = new Dictionary<Activity, int>();
+		private readonly Dictionary<Activity, int> mAnsweredResults = new Dictionary<Activity, int>();
 		private readonly StringBuilder mNotes = new StringBuilder();
 		private readonly HostScreen mScreen = new HostScreen();
 
@@ -257,6 +258,7 @@ namespace AndroidHost
 			Stop(activity);
 			activity.PerformDestroy();
 			mAnsweredRequests.Remove(activity);
+			mAnsweredResults.Remove(activity);
 		}
 
 		/// <summary>The user allows every permission the app asks for, as CheckSelfPermission already says.</summary>
@@ -271,6 +273,19 @@ namespace AndroidHost
 					var request = requests[answered];
 					mAnsweredRequests[activity] = answered + 1;
 					activity.OnRequestPermissionsResult(request.requestCode, request.permissions, request.permissions.Select(p => Permission.Granted).ToArray());
+				}
+				mAnsweredResults.TryGetValue(activity, out answered);
+				var results = activity.ResultRequests;
+				for (; answered < results.Count; answered++)
+				{
+					var request = results[answered];
+					mAnsweredResults[activity] = answered + 1;
+					if (request.intent.Action == Intent.ActionPick && request.intent.Data != null)
+					{
+						// The phone's picker: the user picks its first item.
+						mNotes.AppendLine("(the user picks " + request.intent.Data + "/1)");
+						activity.PerformActivityResult(request.requestCode, Result.Ok, new Intent().SetData(Android.Net.Uri.Parse(request.intent.Data + "/1")));
+					}
 				}
 			}
 		}

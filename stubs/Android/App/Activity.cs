@@ -23,6 +23,7 @@ namespace Android.App
 		private Application mApplication;
 		private Window mWindow;
 		private readonly List<(string[] permissions, int requestCode)> mPermissionRequests = new List<(string[], int)>();
+		private readonly List<(Intent intent, int requestCode)> mResultRequests = new List<(Intent, int)>();
 
 		public Activity()
 		{
@@ -53,6 +54,9 @@ namespace Android.App
 		/// <summary>The permission requests the activity made, in order, for the host to answer (OnRequestPermissionsResult).</summary>
 		public IReadOnlyList<(string[] permissions, int requestCode)> PermissionRequests => mPermissionRequests;
 
+		/// <summary>The intents started for a result, in order, for the host to answer (OnActivityResult).</summary>
+		public IReadOnlyList<(Intent intent, int requestCode)> ResultRequests => mResultRequests;
+
 		public virtual View FindViewById(int id) => Window.FindViewById(id);
 
 		/// <summary>Makes the view the activity's content (the only child of the content frame).</summary>
@@ -76,6 +80,7 @@ namespace Android.App
 
 		public virtual void StartActivityForResult(Intent intent, int requestCode)
 		{
+			mResultRequests.Add((intent, requestCode));
 			StartActivity(intent);
 		}
 
@@ -127,6 +132,8 @@ namespace Android.App
 		}
 
 		public void PerformCreate(Bundle savedInstanceState) => OnCreate(savedInstanceState);
+
+		public void PerformActivityResult(int requestCode, Result resultCode, Intent data) => OnActivityResult(requestCode, resultCode, data);
 
 		public void PerformStart() => OnStart();
 
