@@ -119,7 +119,7 @@ namespace EDIFICE.Tests
         public void Job33_HandHomePositionsAreSentAndThePageCloses()
         {
             var app = new HostProcess().Run("QXMD1", ToWatchSettings.Concat(new[] { "tap Adjusting the home positions", "wait 2",
-                "tap Image: cmn_zure_btn1", "wait 1", "tap Send setting to watch", "wait 3" }).ToArray());
+                "tap Image: cmn_zure_btn1", "wait 1", "tap Button: ATButton_Fore", "tap Send setting to watch", "wait 3" }).ToArray());
             Assert.Contains(app.Screens, s => HostProcess.PageOf(s) == "AdjustHandsetPageQXMD1" && s.Contains("Hands 1 2"));
             AssertShown(app, "SettingsConnectedWatchPageQXMD1");
             Assert.DoesNotContain(app.Screens, s => s.Contains("Data transfer failed"));

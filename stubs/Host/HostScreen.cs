@@ -140,6 +140,7 @@ namespace AndroidHost
 
 			var children = ((IElementController)element).LogicalChildren;
 			var pages = children.OfType<Page>().ToList();
+			int listed = mItems.Count;
 			foreach (Element child in children)
 			{
 				if (child is Page && child != pages.Last())
@@ -147,6 +148,12 @@ namespace AndroidHost
 					continue;
 				}
 				Visit(child, depth + 1);
+			}
+			// A control that takes taps but shows no text or image of its own (e.g. an image button
+			// whose image is missing) is still on the screen, by its name.
+			if (mItems.Count == listed && element is View view && view.GestureRecognizers.OfType<TapGestureRecognizer>().Any())
+			{
+				Item(depth, element, "Button: " + (string.IsNullOrEmpty(view.AutomationId) ? view.GetType().Name : view.AutomationId));
 			}
 		}
 
