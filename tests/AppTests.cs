@@ -82,6 +82,13 @@ namespace EDIFICE.Tests
         }
 
         [Fact]
+        public void LabelTexts_AreReadFromTheEmbeddedResources()
+        {
+            Assert.Equal("Agree and continue", EDIFICE.Resx.AppResources.agree_and_continue);
+            Assert.False(string.IsNullOrEmpty(EDIFICE.Resx.ScreenNameResources.settings));
+        }
+
+        [Fact]
         public void ReplaceLineCode_TurnsTheTextsLineCodesIntoLineBreaks()
         {
             Assert.Equal("a\nb", GshockAppPage.ReplaceLineCode("a\\nb"));
