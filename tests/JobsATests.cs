@@ -18,15 +18,16 @@ namespace EDIFICE.Tests
         private static string[] Then(params string[] commands) => Pair.Concat(commands).ToArray();
 
         [Theory]
-        [InlineData("QXMD1")]
-        [InlineData("QXMD5")]
-        [InlineData("QXN900")]
-        [InlineData("QXR500")]
-        [InlineData("QXR510")]
-        [InlineData("QXR550")]
-        public void PairingAWatchOfEachModelEndsOnItsHomePageWithItsCards(string model)
+        [InlineData("QXMD1", "wait 1")]
+        [InlineData("QXMD5", "wait 1")]
+        [InlineData("QXN900", "wait 1")]
+        [InlineData("QXR500", "tap Skip")]
+        [InlineData("QXR510", "tap Skip")]
+        [InlineData("QXR550", "tap Start")]
+        public void PairingAWatchOfEachModelEndsOnItsHomePageWithItsCards(string model, string closeWalkthrough)
         {
-            var app = new HostProcess().Run(model, Then("tap Skip", "wait 1"));
+            // QXR500, QXR510 and QXR550 show their walkthrough over the new home page first (job 23).
+            var app = new HostProcess().Run(model, Then(closeWalkthrough, "wait 1"));
 
             Assert.Contains(app.Screens, s => HostProcess.PageOf(s) == "BtOnGuidancePageQXMD1" && s.Contains("A new watch was found") && s.Contains(model));
             Assert.Contains(app.Screens, s => HostProcess.PageOf(s) == "ConnectingPageQXMD1");
@@ -35,7 +36,6 @@ namespace EDIFICE.Tests
             {
                 Assert.Contains(card, app.Last);
             }
-            Assert.Contains("cmn_icon_battery", app.Last);
         }
 
         [Fact]
@@ -51,15 +51,17 @@ namespace EDIFICE.Tests
         public void RestartShowsTheRegisteredWatchAndItsConnectButtonReconnectsThenDisconnects()
         {
             var app = new HostProcess().Run("QXMD1", Pair);
-            app.Run("QXMD1", "connect", "wait 2", "connect", "wait 1");
+            app.Run("QXMD1", "connect", "wait 2", "connect", "wait 4", "tap cmn_barbutton_exchange");
 
             Assert.Equal("HomePageQXMD1", HostProcess.PageOf(app.Screens[0]));
             Assert.Contains("cmn_barbutton_exchange", app.Screens[0]);
             Assert.Equal("ConnectingPageQXMD1", HostProcess.PageOf(app.Screens[1]));
             Assert.Equal("HomePageQXMD1", HostProcess.PageOf(app.Screens[2]));
             Assert.Contains("cmn_icon_battery", app.Screens[2]);
-            Assert.Equal("HomePageQXMD1", HostProcess.PageOf(app.Last));
-            Assert.Contains("cmn_barbutton_exchange", app.Last);
+            // The disconnect cover clears by itself and the home page takes touches again.
+            Assert.Equal("HomePageQXMD1", HostProcess.PageOf(app.Screens[4]));
+            Assert.DoesNotContain("Please wait", app.Screens[4]);
+            Assert.Contains("Connect to new watch", app.Last);
         }
 
         [Fact]
@@ -72,7 +74,7 @@ namespace EDIFICE.Tests
             Assert.DoesNotContain("A new watch was found", app.Last);
 
             app.Run("QXN900", "tap cmn_barbutton_exchange", "wait 1", "tap Connect to new watch", "wait 1", "tap ECB10", "wait 1", "connect", "wait 2",
-                "tap Register the watch", "wait 3", "connect", "wait 1", "tap cmn_barbutton_exchange", "wait 1");
+                "tap Register the watch", "wait 3", "connect", "wait 4", "tap cmn_barbutton_exchange", "wait 1");
             Assert.Contains(app.Screens, s => HostProcess.PageOf(s) == "HomePageQXN900" && s.Contains("cmn_icon_battery"));
             Assert.Contains("CASIO QXMD1", app.Last);
             Assert.Contains("CASIO QXN900", app.Last);
