@@ -104,7 +104,7 @@ namespace EDIFICE.Tests
             var app = new HostProcess().Run("QXMD1", Commands(Pair, new[]
             {
                 "tap Stopwatch mode", "wait 3", "tap Target time", "wait 1", "toggle 6", "wait 1",
-                "type 11 20", "tap Send setting to watch", "wait 1", "tap OK", "wait 1",
+                "type 9 00", "type 11 20", "tap Send setting to watch", "wait 1", "tap OK", "wait 1",
                 "type 9 01", "type 11 30", "type 13 500", "toggle 15", "tap Send setting to watch", "wait 5",
                 "back", "wait 2", "tap Stopwatch mode", "wait 3",
             }));
