@@ -36,6 +36,11 @@ namespace EDIFICE.Tests
             {
                 Assert.Contains(card, app.Last);
             }
+            if (model != "QXR500" && model != "QXR510")
+            {
+                // QXR500/QXR510 have no battery indicator (HomePageQXR500/510: EnableBatteryIndicator = false).
+                Assert.Contains("cmn_icon_battery", app.Last);
+            }
         }
 
         [Fact]
