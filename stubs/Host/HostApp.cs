@@ -90,6 +90,12 @@ namespace AndroidHost
 			Environment.SetEnvironmentVariable("HOME", dataDir);
 			MainQueue.BindToCurrentThread();
 
+			// What Xamarin.Essentials reads from the phone: the package's label and version, the device.
+			Xamarin.Essentials.HostPlatform.AppName = Manifest.Label;
+			Xamarin.Essentials.HostPlatform.AppVersion = Manifest.VersionName;
+			Xamarin.Essentials.HostPlatform.DeviceModel = Android.OS.Build.Model;
+			Xamarin.Essentials.HostPlatform.OSVersion = Android.OS.Build.VERSION.Release;
+
 			Application = new MyApplication(IntPtr.Zero, JniHandleOwnership.DoNotTransfer);
 			Android.App.Application.SetContext(Application);
 			Application.OnCreate();
