@@ -1,29 +1,21 @@
-using System.Linq;
-using AdobeAnalytics;
-using Com.Adobe.Mobile;
 using Xunit;
 
 namespace EDIFICE.Tests
 {
-    /// <summary>002 under 001: the privacy notice reaches the Adobe service through DependencyService.</summary>
+    /// <summary>001 over 002, from the program's start: the app's hits reach the analytics service.</summary>
     public class AdobeAndroidTests
     {
         [Fact]
-        public void PrivacyNoticeAnswer_IsTrackedAndBecomesTheAdobePrivacyStatus()
+        public void PrivacyNoticeAnswerReachesTheAnalyticsService_ThenRefusedMarketingOptsOut()
         {
-            // The app head references 002, so DependencyService finds its assembly.
-            Assert.NotNull(typeof(AdobeAnalytics.Android.AndroidAdobeAnalytics).Assembly);
-            Xamarin.Forms.Forms.Init(Android.App.Application.Context ?? new Android.App.Application(), null);
-            var analytics = AdobeMobileAnalytics.Instance;
+            // Consent to the use of data, none to marketing (the notice's two optional checkboxes).
+            var app = new HostProcess().Run("QXMD1", "scroll Web:", "tap personal data", "tap Agree and continue", "wait 1");
 
-            analytics.ActionConfirmPrivacyNotice(new PrivactNotice { Analytics = true, Marketing = true, LocationInfo = false });
-            var hit = Analytics.Sent.Last(h => h.Name == AdobeConstants.ACTION_CONFIRM_PRIVACY_NOTICE);
-            Assert.Equal("event102", hit.ContextData["&&events"]);
-            Assert.Equal(PrivacyStatus.OptIn, analytics.GetPrivactState());
-
-            analytics.SetPrivacyState(PrivacyStatus.OptOut);
-            Assert.Same(MobilePrivacyStatus.MobilePrivacyStatusOptOut, Config.PrivacyStatus);
-            Assert.Equal(PrivacyStatus.OptOut, analytics.GetPrivactState());
+            Assert.Contains("D/ADBMobile: Analytics - sent action プライバシーノーティス確認 [agree_analytics, 稼働状況分析同意] [agree_marketing, マーケティング分析拒否]", app.Log);
+            // 001 opts out then: the next screen's state reaches 002 but not the service.
+            string after = app.Log.Substring(app.Log.IndexOf("event102"));
+            Assert.Contains("D/AndroidAdobeAnalytics: TrackState()", after);
+            Assert.DoesNotContain("ADBMobile", after);
         }
     }
 }

@@ -10,7 +10,6 @@ namespace EDIFICE.Tests
     {
         private static AdobeMobileAnalytics Analytics001()
         {
-            Assert.NotNull(typeof(AdobeAnalytics.Android.AndroidAdobeAnalytics).Assembly);
             Xamarin.Forms.Forms.Init(Android.App.Application.Context ?? new Android.App.Application(), null);
             // The service sends nothing while the user has opted out (another test may have).
             AdobeMobileAnalytics.Instance.SetPrivacyState(PrivacyStatus.OptIn);

@@ -21,6 +21,9 @@ namespace EDIFICE.Tests
 
         public string Last => Screens.Last();
 
+        /// <summary>What the last run wrote to logcat (standard error).</summary>
+        public string Log { get; private set; }
+
         /// <summary>Environment of the next runs (e.g. TZ, the phone's time zone at start).</summary>
         public Dictionary<string, string> Environment { get; } = new Dictionary<string, string>();
 
@@ -44,8 +47,7 @@ namespace EDIFICE.Tests
             }
             using (var process = Process.Start(start))
             {
-                process.ErrorDataReceived += (s, e) => { };
-                process.BeginErrorReadLine();
+                var log = process.StandardError.ReadToEndAsync();
                 foreach (string command in commands.Append("quit"))
                 {
                     process.StandardInput.WriteLine(command);
@@ -56,6 +58,7 @@ namespace EDIFICE.Tests
                 {
                     process.Kill();
                 }
+                Log = log.Result;
                 Screens.Clear();
                 Screens.AddRange(Regex.Split(output, @"(?m)^(?=page: |== \w+Activity ==)").Where(s => s.StartsWith("page: ") || s.StartsWith("== ")));
             }

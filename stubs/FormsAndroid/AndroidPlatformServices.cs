@@ -37,32 +37,26 @@ namespace Xamarin.Forms.Platform.Android
 		}
 
 		/// <summary>
-		/// The loaded assemblies, after loading the app's own references, so that a
-		/// [assembly: Dependency] in a library not yet touched is found too.
+		/// The loaded assemblies, after loading every assembly of the app's package (the program's
+		/// folder), as Android's runtime preloads them, so that a [assembly: Dependency] in a library
+		/// the code never names is found too.
 		/// </summary>
 		public Assembly[] GetAssemblies()
 		{
-			var seen = new HashSet<string>();
-			var pending = new Queue<Assembly>(AppDomain.CurrentDomain.GetAssemblies());
-			while (pending.Count > 0)
+			var loaded = new HashSet<string>(AppDomain.CurrentDomain.GetAssemblies().Select(a => a.GetName().Name));
+			foreach (string path in Directory.GetFiles(AppContext.BaseDirectory, "*.dll"))
 			{
-				Assembly assembly = pending.Dequeue();
-				if (!seen.Add(assembly.FullName) || IsFramework(assembly.GetName()))
+				AssemblyName name = AssemblyName.GetAssemblyName(path);
+				try
 				{
-					continue;
-				}
-				foreach (AssemblyName reference in assembly.GetReferencedAssemblies())
-				{
-					if (!seen.Contains(reference.FullName) && !IsFramework(reference))
+					if (!loaded.Contains(name.Name) && !IsFramework(name))
 					{
-						try
-						{
-							pending.Enqueue(Assembly.Load(reference));
-						}
-						catch (FileNotFoundException)
-						{
-						}
+						Assembly.Load(name);
 					}
+				}
+				catch (FileNotFoundException)
+				{
+					// Not the program's: another program's file in the same folder (the tests' runner).
 				}
 			}
 			return AppDomain.CurrentDomain.GetAssemblies();

@@ -1,5 +1,5 @@
 // Stand-in for the Adobe Mobile SDK binding (Com.Adobe.Mobile): the analytics service keeps what it is
-// sent (Sent, for the host and tests) and answers the privacy status it was last set to.
+// sent (Sent, for the host and tests), logs each hit to logcat, and answers the privacy status it was last set to.
 using System.Collections.Generic;
 using Android.Content;
 using Android.Locations;
@@ -99,6 +99,7 @@ namespace Com.Adobe.Mobile
 			{
 				return;
 			}
+			Android.Util.Log.Debug("ADBMobile", "Analytics - sent " + hit.Kind + " " + hit.Name + " " + string.Join(" ", hit.ContextData));
 			lock (mSent)
 			{
 				mSent.Add(hit);
