@@ -51,6 +51,7 @@ namespace EDIFICE.Tests
                 "tap cmn_button_exchange_time", "wait 8", "tap Cancel", "wait 4",
                 "tap cmn_button_exchange_time", "wait 8", "tap Send setting to watch", "wait 8"));
             Assert.Contains(app.Screens, s => s.Contains("Switch between main time and world time"));
+            Assert.DoesNotContain(app.Screens, s => s.Contains("the app failed"));
             Assert.Equal("Sydney", After(app.Last, "Home time big"));
             Assert.Equal("UTC", After(app.Last, "World time big"));
 

@@ -59,6 +59,8 @@ namespace Android.Views
 			var content = new FrameLayout(context);
 			content.Id = Android.Resource.Id.Content;
 			mDecor.AddView(content, new ViewGroup.LayoutParams(ViewGroup.LayoutParams.MatchParent, ViewGroup.LayoutParams.MatchParent));
+			// The window fills the display.
+			mDecor.Measure(View.MeasureSpec.MakeMeasureSpec(Display.WidthPixels, MeasureSpecMode.Exactly), View.MeasureSpec.MakeMeasureSpec(Display.HeightPixels, MeasureSpecMode.Exactly));
 		}
 
 		public Color StatusBarColor { get; private set; }
