@@ -323,6 +323,8 @@ namespace CASIO_UI_Kit
                 mOnClosed = onClosed;
                 mHasCancel = cancel != null;
                 BackgroundColor = Color.FromRgba(0, 0, 0, 0.4);
+                // The dimmed backdrop takes the touches meant for the page under it.
+                GestureRecognizers.Add(new TapGestureRecognizer());
 
                 var panel = new StackLayout { BackgroundColor = Color.White, Padding = new Thickness(20), Spacing = 12 };
                 if (!string.IsNullOrEmpty(title))

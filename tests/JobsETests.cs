@@ -22,6 +22,15 @@ namespace EDIFICE.Tests
         private static string Screen(HostProcess app, int fromEnd) => app.Screens[app.Screens.Count - fromEnd];
 
         [Fact]
+        public void AnAlertTakesTheTapsMeantForThePageUnderIt()
+        {
+            var app = new HostProcess().Run("QXMD1", Paired.Concat(new[] { "watchtime 30", "wait 1", "tap cmn_barbutton_setting", "wait 2" }).ToArray());
+
+            Assert.Equal("HomePageQXMD1", HostProcess.PageOf(app.Last));
+            Assert.Contains("[Sync now]", app.Last);
+        }
+
+        [Fact]
         public void FindPhoneButtonShowsThePopupUntilTheWatchStopsAsking()
         {
             var app = new HostProcess().Run("QXMD1", Paired.Concat(new[] { "find", "wait 1", "find", "wait 1" }).ToArray());
