@@ -84,7 +84,8 @@ namespace EDIFICE.Tests
         [Fact]
         public void Job29_SyncNowAdjustsTheDriftedWatchAndTheWeeklyCheckSwitchIsKept()
         {
-            var app = Setting("QXMD1", "Time adjustment", "watchtime 30", "tap Sync now", "wait 1", "tap [OK]", "wait 4");
+            // The watch's drift first raises its own alert, which covers the page.
+            var app = Setting("QXMD1", "Time adjustment", "watchtime 30", "tap Cancel", "tap Sync now", "wait 1", "tap [OK]", "wait 4");
             Assert.Contains(app.Screens, s => s.Contains("The watch time has been adjusted"));
 
             app = Setting("QXMD1", "Operating check of auto time adjustment function", "toggle Switch: on");
