@@ -4,8 +4,8 @@ using CASIO_Lib.Native;
 namespace CASIO_Lib
 {
     /// <summary>
-    /// The phone's location service, which Android (before 12) needs on for a Bluetooth LE scan.
-    /// No platform here reports it off, so it stays on.
+    /// The phone's location service, which Android (before 12) needs on for a Bluetooth LE scan, as
+    /// the platform (NativeLocationManager) reports it; on while no platform is attached.
     /// </summary>
     public class LocationManager
     {
@@ -19,8 +19,17 @@ namespace CASIO_Lib
         {
         }
 
-        public LocationManagerState LocationManagerState => LocationManagerState.ON;
+        public LocationManagerState LocationManagerState { get; private set; } = LocationManagerState.ON;
 
         public bool IsNeedLocationEnabledForScan => true;
+
+        internal void StateChanged(LocationManagerState aState)
+        {
+            if (aState != LocationManagerState)
+            {
+                LocationManagerState = aState;
+                OnLocationManagerStateUpdated?.Invoke(this, new LocationManagerStateUpdateEventArgs(aState));
+            }
+        }
     }
 }

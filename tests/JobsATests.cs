@@ -21,13 +21,14 @@ namespace EDIFICE.Tests
         [InlineData("QXMD1", "wait 1")]
         [InlineData("QXMD5", "wait 1")]
         [InlineData("QXN900", "wait 1")]
-        [InlineData("QXR500", "tap Skip")]
-        [InlineData("QXR510", "tap Skip")]
+        [InlineData("QXR500", "tap Skip", "wait 1", "back")]
+        [InlineData("QXR510", "tap Skip", "wait 1", "back")]
         [InlineData("QXR550", "tap Start")]
-        public void PairingAWatchOfEachModelEndsOnItsHomePageWithItsCards(string model, string closeWalkthrough)
+        public void PairingAWatchOfEachModelEndsOnItsHomePageWithItsCards(string model, params string[] closeWalkthrough)
         {
-            // QXR500, QXR510 and QXR550 show their walkthrough over the new home page first (job 23).
-            var app = new HostProcess().Run(model, Then(closeWalkthrough, "wait 1"));
+            // QXR500, QXR510 and QXR550 show their walkthrough over the new home page first (job 23);
+            // on QXR500/QXR510 it opens the calendar accounts once calendar access is allowed.
+            var app = new HostProcess().Run(model, Then(closeWalkthrough.Append("wait 1").ToArray()));
 
             Assert.Contains(app.Screens, s => HostProcess.PageOf(s) == "BtOnGuidancePageQXMD1" && s.Contains("A new watch was found") && s.Contains(model));
             Assert.Contains(app.Screens, s => HostProcess.PageOf(s) == "ConnectingPageQXMD1");
@@ -104,6 +105,25 @@ namespace EDIFICE.Tests
             Assert.DoesNotContain("Activate Bluetooth", app.Screens[off + 2]);
             Assert.Equal("HomePageQXMD1", HostProcess.PageOf(app.Last));
             Assert.Contains("cmn_icon_battery", app.Last);
+        }
+
+        [Fact]
+        public void LocationOffShowsTheActivatePopupAndOnHidesIt()
+        {
+            var app = new HostProcess().Run("QXMD1", Then("location off", "wait 1", "location on", "wait 1"));
+
+            Assert.Contains(app.Screens, s => HostProcess.PageOf(s) == "HomePageQXMD1" && s.Contains("Activate location for the device"));
+            Assert.DoesNotContain("Activate location", app.Last);
+        }
+
+        [Fact]
+        public void LocationPermissionRefusedAtTheFirstStartShowsItsOverlayOnTheWatchSearch()
+        {
+            var app = new HostProcess().Run("QXMD1", "permissions deny", "scroll Web:", "tap Agree and continue", "wait 1", "tap GA110", "wait 1");
+
+            Assert.Contains(app.Screens, s => s.Contains("(the user denies)"));
+            Assert.Equal("BtOnGuidancePageQXMD1", HostProcess.PageOf(app.Last));
+            Assert.Contains("This app uses location information", app.Last);
         }
     }
 }

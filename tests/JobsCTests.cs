@@ -16,8 +16,8 @@ namespace EDIFICE.Tests
             "tap Register the watch", "wait 5",
         };
 
-        // QXR500 shows its walkthrough once after pairing.
-        private static readonly string[] PairR500 = Pair.Concat(new[] { "tap Skip", "wait 3" }).ToArray();
+        // QXR500 shows its walkthrough once after pairing; its button opens the calendar accounts.
+        private static readonly string[] PairR500 = Pair.Concat(new[] { "tap Skip", "wait 3", "back", "wait 2" }).ToArray();
 
         private static string[] Then(string[] prefix, params string[] commands) => prefix.Concat(commands).ToArray();
 

@@ -35,11 +35,19 @@ namespace EDIFICE.Tests
         [Fact]
         public void Job23_WalkthroughShowsOnceWhenTheWatchIsFirstConnectedAndAgainFromTheTutorialRow()
         {
-            var app = new HostProcess().Run("QXR500", ToWatchSettings.Take(8).Concat(new[] { "wait 8", "tap Skip", "wait 3" })
+            var app = new HostProcess().Run("QXR500", ToWatchSettings.Take(8).Concat(new[] { "wait 8", "tap Skip", "wait 3", "back", "wait 2" })
                 .Concat(ToWatchSettings.Skip(9)).Concat(new[] { "tap Tutorial", "wait 2" }).ToArray());
             Assert.Contains(app.Screens, s => HostProcess.PageOf(s) == "WalkthroughPageQXR500" && s.Contains("Skip"));
             Assert.Contains(app.Screens, s => HostProcess.PageOf(s) == "HomePageQXR500");
             AssertShown(app, "WalkthroughPageQXR500", "Expand your watch", "Image: cmn_barbutton_back");
+        }
+
+        [Fact]
+        public void Job23_WalkthroughsLastButtonAsksForTheCalendarAndOpensTheAccountsWhenAllowed()
+        {
+            var app = new HostProcess().Run("QXR500", ToWatchSettings.Take(8).Concat(new[] { "wait 8", "tap ATView_Page1", "tap Start", "wait 3" }).ToArray());
+            Assert.Contains(app.Screens, s => s.Contains("(the app asks for android.permission.READ_CALENDAR, android.permission.WRITE_CALENDAR)"));
+            Assert.Equal("SettingsAccountPageQXR500", HostProcess.PageOf(app.Last));
         }
 
         [Fact]

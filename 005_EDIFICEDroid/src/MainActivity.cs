@@ -486,8 +486,8 @@ namespace EDIFICE.Droid
 		}
 
         /// <summary>
-        /// Like RequestPermissions, the callback is kept only when a request is actually made, and
-        /// it replaces any pending one.
+        /// The callback runs with the system's permission result, or at once when every permission
+        /// is already granted; a pending one is replaced.
         /// </summary>
         public void RequestCalendarPermissions(Action resultCallback)
         {
@@ -513,6 +513,7 @@ namespace EDIFICE.Droid
                         return;
                     }
                 }
+                OnRequestPermissionsResult(0, permissions, null);
             }
         }
 

@@ -7,7 +7,6 @@ using System.Linq;
 using System.Text;
 using Android.App;
 using Android.Content;
-using Android.Content.PM;
 using Android.Runtime;
 using CASIO_UI_Kit;
 using EDIFICE.Droid;
@@ -21,7 +20,7 @@ namespace AndroidHost
 	/// </summary>
 	public class HostApp
 	{
-		public const string Help = "commands: tap N|TEXT | type N TEXT | toggle N|TEXT | scroll N|TEXT | back | wait SECONDS | bluetooth on|off | timezone ZONE | quit";
+		public const string Help = "commands: tap N|TEXT | type N TEXT | toggle N|TEXT | scroll N|TEXT | back | wait SECONDS | bluetooth on|off | location on|off | permissions allow|deny | timezone ZONE | quit";
 
 		private static readonly TimeSpan Settle = TimeSpan.FromMilliseconds(500);
 
@@ -31,6 +30,8 @@ namespace AndroidHost
 		private readonly HashSet<Activity> mResumed = new HashSet<Activity>();
 		private readonly Dictionary<Activity, int> mAnsweredRequests = new Dictionary<Activity, int>();
 		private readonly Dictionary<Activity, int> mAnsweredResults = new Dictionary<Activity, int>();
+		private readonly List<(Activity activity, (string[] permissions, int requestCode) request)> mAskedPermissions = new List<(Activity, (string[], int))>();
+		private bool mDenyPermissions;
 		private readonly StringBuilder mNotes = new StringBuilder();
 		private readonly HostScreen mScreen = new HostScreen();
 
@@ -44,6 +45,9 @@ namespace AndroidHost
 			AddCommand("wait", args => MainQueue.RunFor(TimeSpan.FromSeconds(args.Length > 1 ? double.Parse(args[1], System.Globalization.CultureInfo.InvariantCulture) : 1)));
 			AddCommand("quit", args => Quit());
 			AddCommand("bluetooth", args => BluetoothSwitch.Set(args.Length < 2 || args[1].ToLowerInvariant() != "off"));
+			AddCommand("location", args => LocationSwitch.Set(args.Length < 2 || args[1].ToLowerInvariant() != "off"));
+			// How the user answers the app's permission requests from now on.
+			AddCommand("permissions", args => mDenyPermissions = args.Length > 1 && args[1].ToLowerInvariant() == "deny");
 			// The phone's date and time settings: its time zone (an IANA id, e.g. Asia/Tokyo).
 			AddCommand("timezone", args => Environment.SetEnvironmentVariable("TZ", args.Length > 1 ? args[1] : null));
 		}
@@ -122,6 +126,7 @@ namespace AndroidHost
 				command(words);
 				if (!HasQuit)
 				{
+					AnswerPermissionDialogs();
 					Run(Settle);
 				}
 			}
@@ -273,9 +278,10 @@ namespace AndroidHost
 			activity.PerformDestroy();
 			mAnsweredRequests.Remove(activity);
 			mAnsweredResults.Remove(activity);
+			mAskedPermissions.RemoveAll(asked => asked.activity == activity);
 		}
 
-		/// <summary>The user allows every permission the app asks for, as CheckSelfPermission already says.</summary>
+		/// <summary>Shows Android's dialog for each permission request (the user answers it with the next command), and answers the pickers.</summary>
 		private void AnswerPermissionRequests()
 		{
 			foreach (Activity activity in mActivities.ToList())
@@ -284,9 +290,9 @@ namespace AndroidHost
 				var requests = activity.PermissionRequests;
 				for (; answered < requests.Count; answered++)
 				{
-					var request = requests[answered];
 					mAnsweredRequests[activity] = answered + 1;
-					activity.OnRequestPermissionsResult(request.requestCode, request.permissions, request.permissions.Select(p => Permission.Granted).ToArray());
+					mNotes.AppendLine("(the app asks for " + string.Join(", ", requests[answered].permissions) + ")");
+					mAskedPermissions.Add((activity, requests[answered]));
 				}
 				mAnsweredResults.TryGetValue(activity, out answered);
 				var results = activity.ResultRequests;
@@ -302,6 +308,17 @@ namespace AndroidHost
 					}
 				}
 			}
+		}
+
+		/// <summary>The user answers the permission dialogs shown: allows, or denies while the phone switch says so.</summary>
+		private void AnswerPermissionDialogs()
+		{
+			foreach (var (activity, request) in mAskedPermissions)
+			{
+				mNotes.AppendLine(mDenyPermissions ? "(the user denies)" : "(the user allows)");
+				activity.PerformRequestPermissionsResult(request.requestCode, request.permissions, !mDenyPermissions);
+			}
+			mAskedPermissions.Clear();
 		}
 
 		/// <summary>Android's back key: a showing dialog is cancelled if it may be, else the front activity takes it.</summary>

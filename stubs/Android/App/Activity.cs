@@ -93,6 +93,21 @@ namespace Android.App
 		{
 		}
 
+		/// <summary>For the host: the user answered a request; Android keeps what was allowed and hands the result to the activity on the main thread.</summary>
+		public void PerformRequestPermissionsResult(int requestCode, string[] permissions, bool allowed)
+		{
+			var results = new Permission[permissions.Length];
+			for (int i = 0; i < permissions.Length; i++)
+			{
+				if (allowed)
+				{
+					ContextImpl.Process.Grant(permissions[i]);
+				}
+				results[i] = CheckSelfPermission(permissions[i]);
+			}
+			AndroidHost.MainQueue.Post(() => OnRequestPermissionsResult(requestCode, permissions, results));
+		}
+
 		protected virtual void OnCreate(Bundle savedInstanceState)
 		{
 			Application?.DispatchActivityEvent(c => c.OnActivityCreated(this, savedInstanceState));

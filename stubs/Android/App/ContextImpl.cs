@@ -115,8 +115,24 @@ namespace Android.App
 			}
 		}
 
-		/// <summary>Every permission the app asks for is granted on this phone.</summary>
-		public override Permission CheckSelfPermission(string permission) => Permission.Granted;
+		/// <summary>
+		/// A runtime permission is granted once the user allowed it (Activity.PerformRequestPermissionsResult).
+		/// Android keeps the grants on the phone's data partition, so they last across restarts.
+		/// </summary>
+		public override Permission CheckSelfPermission(string permission)
+		{
+			return File.Exists(GrantsFile) && Array.IndexOf(File.ReadAllLines(GrantsFile), permission) >= 0 ? Permission.Granted : Permission.Denied;
+		}
+
+		internal void Grant(string permission)
+		{
+			if (CheckSelfPermission(permission) != Permission.Granted)
+			{
+				File.AppendAllLines(GrantsFile, new[] { permission });
+			}
+		}
+
+		private static string GrantsFile => Path.Combine(Android.OS.Environment.DataDirectory.Path, "runtime-permissions");
 
 		public override void StartActivity(Intent intent)
 		{

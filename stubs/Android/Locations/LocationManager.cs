@@ -1,5 +1,6 @@
-// Stand-in for Mono.Android's Android.Locations: a LocationManager with GPS and network providers on
-// and no fix yet (a single-update request waits until RemoveUpdates).
+// Stand-in for Mono.Android's Android.Locations: a LocationManager with GPS and network providers, on
+// while the phone's location switch is (AndroidHost.LocationSwitch), and no fix yet (a single-update
+// request waits until RemoveUpdates).
 using System;
 using System.Collections.Generic;
 using Android.OS;
@@ -71,17 +72,23 @@ namespace Android.Locations
 		public const string GpsProvider = "gps";
 		public const string NetworkProvider = "network";
 
+		/// <summary>Broadcast when the providers are switched on or off.</summary>
+		public const string ProvidersChangedAction = "android.location.PROVIDERS_CHANGED";
+
+		/// <summary>The phone's location switch.</summary>
+		internal static bool SwitchedOn { get; set; } = true;
+
 		private readonly List<(string provider, ILocationListener listener)> mRequests = new List<(string, ILocationListener)>();
 
 		internal LocationManager()
 		{
 		}
 
-		public virtual bool IsLocationEnabled => true;
+		public virtual bool IsLocationEnabled => SwitchedOn;
 
-		public virtual bool IsProviderEnabled(string provider) => provider == GpsProvider || provider == NetworkProvider;
+		public virtual bool IsProviderEnabled(string provider) => SwitchedOn && (provider == GpsProvider || provider == NetworkProvider);
 
-		public virtual IList<string> GetProviders(bool enabledOnly) => new List<string> { GpsProvider, NetworkProvider };
+		public virtual IList<string> GetProviders(bool enabledOnly) => enabledOnly && !SwitchedOn ? new List<string>() : new List<string> { GpsProvider, NetworkProvider };
 
 		/// <summary>GPS for fine accuracy, the network provider otherwise.</summary>
 		public virtual string GetBestProvider(Criteria criteria, bool enabledOnly)
