@@ -12,6 +12,8 @@ namespace CASIO_Lib.Droid
         public void Init(Context aContext)
         {
             Library.Instance.Init();
+            // The phone's calendar, for the schedule timer.
+            new AndroidCalendar(aContext);
             // The phone's time zone is followed once location may be used (the app starts it
             // itself when the permission is first granted).
             if (aContext.CheckSelfPermission(Android.Manifest.Permission.AccessFineLocation) == Android.Content.PM.Permission.Granted)

@@ -333,6 +333,11 @@ namespace CASIO_Lib
                 WatchDataManager.Instance.Completed(aSuccess, aValue);
                 return;
             }
+            if (aTarget == WatchConstants.GattTarget.SCHEDULE_TIMER)
+            {
+                ScheduleTimerManager.Instance.Read(watch, aSuccess, aValue);
+                return;
+            }
             watch.RaiseUpdated(aTarget, aSuccess ? WatchConstants.GattResult.Success : WatchConstants.GattResult.Failure, aValue);
             if (aSuccess && aTarget == CHECK_TIME)
             {

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Text;
 using CASIO_Lib.Internal;
@@ -9,14 +10,16 @@ namespace CASIO_Lib
 {
     /// <summary>
     /// The schedule timer: today's events of the phone's calendar accounts, sent to the watch.
-    /// The phone's calendar is the platform's; none is given here, so it has no accounts or events.
+    /// The phone's calendar is the platform's (a NativeCalendar); without one there are no accounts or events.
     /// </summary>
     public class ScheduleTimerManager
     {
+        private const string FORMAT = "yyMMddHHmm";
+
         private static ScheduleTimerManager sInstance;
 
         private readonly Dictionary<string, LastUpdateScheduleTimerInfo> mLastUpdated = new Dictionary<string, LastUpdateScheduleTimerInfo>();
-        private readonly Dictionary<string, List<ScheduleTimerInfo>> mSending = new Dictionary<string, List<ScheduleTimerInfo>>();
+        private NativeCalendar mCalendar;
 
         public event EventHandler<OnScheduleUpdatedEventArgs> OnScheduleUpdated;
 
@@ -34,7 +37,7 @@ namespace CASIO_Lib
 
         public List<ScheduleTimerAccountInfo> GetAllAccounts()
         {
-            return new List<ScheduleTimerAccountInfo>();
+            return mCalendar?.GetAccounts() ?? new List<ScheduleTimerAccountInfo>();
         }
 
         /// <summary>The accounts chosen (all of them while IsCurrentAllAccounts).</summary>
@@ -52,7 +55,21 @@ namespace CASIO_Lib
         /// <summary>Today's events of the current accounts (times in UTC).</summary>
         public List<ScheduleTimerInfo> GetSchedules()
         {
-            return new List<ScheduleTimerInfo>();
+            var schedules = new List<ScheduleTimerInfo>();
+            if (mCalendar == null)
+            {
+                return schedules;
+            }
+            var ids = GetCurrentAccounts().Select(a => a.AccountID).ToList();
+            DateTime today = DateTime.Today;
+            foreach (var e in mCalendar.GetEvents(today.ToUniversalTime(), today.AddDays(1).ToUniversalTime()))
+            {
+                if (ids.Contains(e.AccountID))
+                {
+                    schedules.Add(new ScheduleTimerInfo { StartYYMMDDHHMM = e.Start.ToString(FORMAT, CultureInfo.InvariantCulture), EndYYMMDDHHMM = e.End.ToString(FORMAT, CultureInfo.InvariantCulture), Name = e.Title });
+                }
+            }
+            return schedules;
         }
 
         /// <summary>Sends today's events to the watch; OnScheduleUpdated tells the result.</summary>
@@ -64,10 +81,8 @@ namespace CASIO_Lib
                 OnScheduleUpdated?.Invoke(this, new OnScheduleUpdatedEventArgs(false));
                 return;
             }
-            var schedules = GetSchedules();
-            mSending[aIdentifier] = schedules;
             var text = new StringBuilder();
-            foreach (var schedule in schedules)
+            foreach (var schedule in GetSchedules())
             {
                 text.Append(schedule.StartYYMMDDHHMM).Append(',').Append(schedule.EndYYMMDDHHMM).Append(',').Append(schedule.Name).Append('\n');
             }
@@ -81,13 +96,29 @@ namespace CASIO_Lib
             return info;
         }
 
+        internal void Attach(NativeCalendar aCalendar)
+        {
+            mCalendar = aCalendar;
+        }
+
+        /// <summary>What the watch holds is read back once it is written.</summary>
         internal void Written(ConnectingWatch aWatch, bool aSuccess)
         {
-            if (aSuccess && mSending.TryGetValue(aWatch.Identifier, out var schedules))
+            if (!aSuccess || !aWatch.Link.Read(aWatch.Identifier, WatchConstants.GattTarget.SCHEDULE_TIMER, -1))
             {
-                mLastUpdated[aWatch.Identifier] = new LastUpdateScheduleTimerInfo { LastUpdate = DateTime.Now, LastScheduleInfoList = schedules };
+                OnScheduleUpdated?.Invoke(this, new OnScheduleUpdatedEventArgs(false));
             }
-            mSending.Remove(aWatch.Identifier);
+        }
+
+        /// <summary>The schedule read back from the watch: one "start,end,name" line each.</summary>
+        internal void Read(ConnectingWatch aWatch, bool aSuccess, byte[] aValue)
+        {
+            if (aSuccess)
+            {
+                var schedules = Encoding.UTF8.GetString(aValue).Split(new[] { '\n' }, StringSplitOptions.RemoveEmptyEntries).Select(line => line.Split(new[] { ',' }, 3))
+                    .Select(f => new ScheduleTimerInfo { StartYYMMDDHHMM = f[0], EndYYMMDDHHMM = f[1], Name = f[2] }).ToList();
+                mLastUpdated[aWatch.Identifier] = new LastUpdateScheduleTimerInfo { LastUpdate = DateTime.UtcNow, LastScheduleInfoList = schedules };
+            }
             OnScheduleUpdated?.Invoke(this, new OnScheduleUpdatedEventArgs(aSuccess));
         }
     }

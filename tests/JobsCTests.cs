@@ -101,21 +101,34 @@ namespace EDIFICE.Tests
             Assert.Equal("1:25'30", After(app.Last, "Image: qx_md1_basic_bg"));
         }
 
-        [Fact]
-        public void ScheduleTimerTurnedOnIsReadBackAndSyncNowSendsTheEmptyCalendar()
+        /// <summary>The phone's calendar: two accounts with events today, and one tomorrow.</summary>
+        private static readonly string[] Calendar =
         {
-            var app = new HostProcess().Run("QXR500", Then(PairR500,
+            $"calendar work {System.DateTime.Today:yyyy-MM-dd} 09:00 Standup", $"calendar home {System.DateTime.Today:yyyy-MM-dd} 18:00 Dinner",
+            $"calendar home {System.DateTime.Today.AddDays(1):yyyy-MM-dd} 10:00 Tomorrow",
+        };
+
+        // On the account page: all accounts off, then "work" off, so that only "home" is chosen, and sent.
+        private static readonly string[] ChooseHome = { "toggle 4", "toggle work", "tap Collaborate", "wait 4" };
+
+        [Fact]
+        public void ScheduleTimerTurnedOnIsReadBackAndSyncNowPutsTodaysEventsOfTheChosenAccountOnTheWatch()
+        {
+            var app = new HostProcess().Run("QXR500", Calendar.Concat(Then(PairR500,
                 "tap Utility A", "wait 2", "tap Schedule timer 2", "wait 3",
-                "tap Schedule set up", "wait 2",
                 "tap Schedule timer setting", "wait 3", "toggle 3", "tap Five minutes", "tap One hour", "tap Send setting to watch", "wait 5",
+                "back", "wait 2", "tap Account selection", "wait 3")).Concat(ChooseHome).Concat(new[] {
                 "back", "wait 2", "tap Sync now", "wait 5", "tap Schedule set up", "wait 3", "back", "wait 2",
-                "tap Schedule timer setting", "wait 3"));
+                "tap Schedule timer setting", "wait 3" }).ToArray());
             // Off at first: the rows that need the schedule timer take no touches.
             Assert.Contains(app.Screens, s => HostProcess.PageOf(s) == "SettingsScheduleTimerPageQXR500" && After(s, "Schedule timer setting") == "Off A");
             var menu = app.Screens.Last(s => HostProcess.PageOf(s) == "SettingsScheduleTimerPageQXR500");
             Assert.Equal("On A", After(menu, "Schedule timer setting"));
             Assert.Matches(@"LastUpdate: \w+\.\d+\.\d{4} \d+:\d\d", menu);
-            Assert.Contains(app.Screens, s => HostProcess.PageOf(s) == "SettingsCalendarInfoPageQXR500" && s.Contains("There is no schedule"));
+            var watch = app.Screens.Last(s => HostProcess.PageOf(s) == "SettingsCalendarInfoPageQXR500");
+            Assert.Equal("Dinner", After(watch, "18:00-19:00"));
+            Assert.DoesNotContain("Standup", watch);
+            Assert.DoesNotContain("Tomorrow", watch);
 
             Assert.Equal("SettingsScheduleTimerDetailPageQXR500", HostProcess.PageOf(app.Last));
             Assert.Equal("Switch: on", After(app.Last, "Schedule timer"));
@@ -123,12 +136,17 @@ namespace EDIFICE.Tests
         }
 
         [Fact]
-        public void CalendarAccountsAreReachedFromTheWatchSettingsAndTheEmptyListIsSaid()
+        public void CalendarAccountChosenInTheWatchSettingsIsKeptAfterARestart()
         {
-            var app = new HostProcess().Run("QXR500", Then(PairR500,
-                "tap cmn_barbutton_setting", "wait 3", "tap Connected watch", "wait 3", "tap Account selection", "wait 3"));
+            string[] open = { "tap cmn_barbutton_setting", "wait 3", "tap Connected watch", "wait 3", "tap Account selection", "wait 3" };
+            var app = new HostProcess().Run("QXR500", Calendar.Concat(PairR500).Concat(open).Concat(ChooseHome).ToArray());
+            Assert.Contains(app.Screens, s => HostProcess.PageOf(s) == "SettingsAccountPageQXR500" && s.Contains("row: work | Switch: on") && s.Contains("row: home | Switch: on"));
+
+            app.Run("QXR500", new[] { "wait 1" }.Concat(open).ToArray());
             Assert.Equal("SettingsAccountPageQXR500", HostProcess.PageOf(app.Last));
-            Assert.Contains("No accounts to choose from", app.Last);
+            Assert.Equal("Switch: off", After(app.Last, "All accounts"));
+            Assert.Contains("row: work | Switch: off", app.Last);
+            Assert.Contains("row: home | Switch: on", app.Last);
         }
     }
 }

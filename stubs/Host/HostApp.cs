@@ -21,7 +21,7 @@ namespace AndroidHost
 	/// </summary>
 	public class HostApp
 	{
-		public const string Help = "commands: tap N|TEXT | type N TEXT | toggle N|TEXT | scroll N|TEXT | back | wait SECONDS | bluetooth on|off | timezone ZONE | quit";
+		public const string Help = "commands: tap N|TEXT | type N TEXT | toggle N|TEXT | scroll N|TEXT | back | wait SECONDS | bluetooth on|off | timezone ZONE | calendar ACCOUNT YYYY-MM-DD HH:MM TITLE | quit";
 
 		private static readonly TimeSpan Settle = TimeSpan.FromMilliseconds(500);
 
@@ -46,6 +46,17 @@ namespace AndroidHost
 			AddCommand("bluetooth", args => BluetoothSwitch.Set(args.Length < 2 || args[1].ToLowerInvariant() != "off"));
 			// The phone's date and time settings: its time zone (an IANA id, e.g. Asia/Tokyo).
 			AddCommand("timezone", args => Environment.SetEnvironmentVariable("TZ", args.Length > 1 ? args[1] : null));
+			AddCommand("calendar", AddCalendarEvent);
+		}
+
+		/// <summary>The phone's calendar app: the user adds an event to an account (made if new) on a day at a time.</summary>
+		private static void AddCalendarEvent(string[] args)
+		{
+			if (args.Length < 5 || !DateTime.TryParseExact(args[2] + " " + args[3], "yyyy-MM-dd HH:mm", System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.None, out DateTime start))
+			{
+				throw new HostCommandException("calendar needs ACCOUNT YYYY-MM-DD HH:MM TITLE");
+			}
+			PhoneCalendar.AddEvent(args[1], start, string.Join(" ", args.Skip(4)));
 		}
 
 		public MyApplication Application { get; private set; }

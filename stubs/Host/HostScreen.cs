@@ -191,6 +191,10 @@ namespace AndroidHost
 			{
 				yield return label.FormattedText?.ToString() ?? label.Text;
 			}
+			if (element is Switch toggle)
+			{
+				yield return "Switch: " + (toggle.IsToggled ? "on" : "off");
+			}
 			foreach (Element child in ((IElementController)element).LogicalChildren)
 			{
 				foreach (string text in Texts(child))
@@ -418,9 +422,16 @@ namespace AndroidHost
 
 		public void Toggle(int number)
 		{
-			var toggle = Item(number).Element as Switch ?? throw new HostCommandException("item " + number + " is not a switch");
+			var item = Item(number);
+			// A list row's switch is the switch in its view.
+			var toggle = (item.Element is ViewCell cell ? SwitchIn(cell.View) : item.Element as Switch) ?? throw new HostCommandException("item " + number + " is not a switch");
 			CheckEnabled(toggle);
 			toggle.IsToggled = !toggle.IsToggled;
+		}
+
+		private static Switch SwitchIn(Element element)
+		{
+			return element as Switch ?? ((IElementController)element).LogicalChildren.Select(SwitchIn).FirstOrDefault(found => found != null);
 		}
 
 		/// <summary>A touch does not reach a view that is disabled, touch-transparent, or under a disabled or touch-transparent parent.</summary>

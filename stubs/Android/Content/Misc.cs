@@ -1,5 +1,6 @@
-// Stand-in for Mono.Android's smaller Android.Content types: ContentResolver, ClipData, dialog
-// interfaces, SyncRequest and the enums the app names.
+// Stand-in for Mono.Android's smaller Android.Content types: ContentResolver (its queries answered by
+// the phone's calendar, AndroidHost.PhoneCalendar), ClipData, dialog interfaces, SyncRequest and the
+// enums the app names.
 using System;
 using Android.OS;
 using Android.Runtime;
@@ -37,6 +38,16 @@ namespace Android.Content
 		public static void RequestSync(SyncRequest request)
 		{
 			Requested.Enqueue(request);
+		}
+
+		/// <summary>The rows the URI's provider answers; null when no provider has the URI's authority.</summary>
+		public Android.Database.ICursor Query(Android.Net.Uri uri, string[] projection, string selection, string[] selectionArgs, string sortOrder)
+		{
+			if (selection != null || sortOrder != null)
+			{
+				throw new NotSupportedException("the providers here take no selection or sort order");
+			}
+			return AndroidHost.PhoneCalendar.Query(uri, projection);
 		}
 	}
 

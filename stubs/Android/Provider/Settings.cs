@@ -1,6 +1,6 @@
 // Stand-in for Mono.Android's Android.Provider: the phone's settings (animations at normal speed,
-// location on at high accuracy, airplane mode off), the app may draw overlays; CalendarContract and
-// MediaStore names.
+// location on at high accuracy, airplane mode off), the app may draw overlays; CalendarContract (its
+// calendars and instances, answered by the phone's calendar, AndroidHost.PhoneCalendar) and MediaStore names.
 using System.Collections.Generic;
 using Android.Content;
 
@@ -57,6 +57,37 @@ namespace Android.Provider
 	public sealed class CalendarContract : Java.Lang.Object
 	{
 		public const string Authority = "com.android.calendar";
+
+		public sealed class Calendars : Java.Lang.Object
+		{
+			public static Android.Net.Uri ContentUri { get; } = Android.Net.Uri.Parse("content://" + Authority + "/calendars");
+
+			public static class InterfaceConsts
+			{
+				public const string Id = "_id";
+				public const string AccountName = "account_name";
+			}
+		}
+
+		public sealed class Instances : Java.Lang.Object
+		{
+			public const string Begin = "begin";
+			public const string End = "end";
+
+			public static Android.Net.Uri ContentUri { get; } = Android.Net.Uri.Parse("content://" + Authority + "/instances/when");
+
+			/// <summary>The instances of events that overlap begin..end (ms since 1970).</summary>
+			public static Android.Database.ICursor Query(ContentResolver cr, string[] projection, long begin, long end)
+			{
+				return cr.Query(Android.Net.Uri.Parse(ContentUri + "/" + begin + "/" + end), projection, null, null, null);
+			}
+
+			public static class InterfaceConsts
+			{
+				public const string CalendarId = "calendar_id";
+				public const string Title = "title";
+			}
+		}
 	}
 
 	public sealed class MediaStore : Java.Lang.Object
