@@ -6,6 +6,8 @@ namespace CASIO_Lib.Droid
     /// <summary>The library's start on Android, called once from the Application.</summary>
     public class AndroidLibrary
     {
+        private Android.Media.Ringtone mRingtone;
+
         public event EventHandler OnInitCompleted;
 
         /// <summary>Starts the library; OnInitCompleted is raised once it is ready.</summary>
@@ -18,7 +20,22 @@ namespace CASIO_Lib.Droid
             {
                 GTSManager.Instance.StartUpdate();
             }
+            FindMeManager.Instance.OnFindMeStateUpdated += (s, e) => Ring(aContext, e.Start);
             OnInitCompleted?.Invoke(this, EventArgs.Empty);
+        }
+
+        /// <summary>The phone rings with the phone finder's sound (empty: the default ringtone) while the watch asks.</summary>
+        private void Ring(Context aContext, bool aStart)
+        {
+            mRingtone?.Stop();
+            mRingtone = null;
+            if (aStart)
+            {
+                string sound = FindMeManager.Instance.SoundUri;
+                var uri = sound.Length > 0 ? Android.Net.Uri.Parse(sound) : Android.Media.RingtoneManager.GetDefaultUri(Android.Media.RingtoneType.Ringtone);
+                mRingtone = Android.Media.RingtoneManager.GetRingtone(aContext, uri);
+                mRingtone.Play();
+            }
         }
     }
 

@@ -176,7 +176,7 @@ namespace CASIO_Lib
             mSettingModeIdentifier = null;
         }
 
-        /// <summary>Sets the phone's time on the watch, then checks the watch's time again.</summary>
+        /// <summary>Sets the phone's home city, summer time and time on the watch, then checks the watch's time again.</summary>
         public void ForcedTimeAdjust(string aIdentifier)
         {
             var watch = FindWatch(aIdentifier);
@@ -185,6 +185,8 @@ namespace CASIO_Lib
                 return;
             }
             OnCurrentTimeStateUpdated?.Invoke(this, new OnCurrentTimeStateUpdatedEventArgs(watch, true, CurrentTimeStateUpdatedResult.Success));
+            City home = CityData.Instance.HTCity;
+            watch.WriteHTCity(home.CityNo, home.DstSetting);
             watch.Write(CHECK_TIME, -1, WatchTimeData.ToBytes(DateTimeOffset.Now));
         }
 
@@ -288,7 +290,8 @@ namespace CASIO_Lib
             {
                 return;
             }
-            // The home and world city come first; the link counts as up once they are known.
+            // The battery level and the home and world city come first; the link counts as up once the cities are known.
+            mNative.Read(aIdentifier, NativeBLEManager.BATTERY, -1);
             if (!mNative.Read(aIdentifier, WatchConstants.GattTarget.WT, -1))
             {
                 Connected(mWatch);
@@ -319,6 +322,10 @@ namespace CASIO_Lib
             if (aSuccess && aTarget == WatchConstants.GattTarget.WT)
             {
                 watch.SetCityData(aValue);
+            }
+            if (aSuccess && aTarget == NativeBLEManager.BATTERY)
+            {
+                watch.BatteryLevel = (WatchConstants.BatteryLevel)aValue[0];
             }
             if (watch.ConnectionState == ConnectionState.CONNECTING)
             {

@@ -40,8 +40,8 @@ namespace CASIO_Lib
 
         public WatchConstants.WatchModel WatchModel { get; }
 
-        /// <summary>No battery characteristic is read yet, so the level is not known.</summary>
-        public WatchConstants.BatteryLevel BatteryLevel => WatchConstants.BatteryLevel.Unknown;
+        /// <summary>The battery level read when the watch linked up (Unknown until then).</summary>
+        public WatchConstants.BatteryLevel BatteryLevel { get; internal set; } = WatchConstants.BatteryLevel.Unknown;
 
         public ConnectionState ConnectionState { get; internal set; } = ConnectionState.DISCONNECTED;
 

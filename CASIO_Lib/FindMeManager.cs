@@ -1,4 +1,5 @@
 using System;
+using CASIO_Lib.Internal;
 using CASIO_Lib.Native;
 
 namespace CASIO_Lib
@@ -10,8 +11,12 @@ namespace CASIO_Lib
 
         public event EventHandler<FindMeStateUpdateEventArgs> OnFindMeStateUpdated;
 
-        /// <summary>The sound the phone plays (a picked sound's uri; empty: the default sound).</summary>
-        public string SoundUri { get; set; } = "";
+        /// <summary>The sound the phone plays (a picked sound's uri; empty: the default sound), kept across starts.</summary>
+        public string SoundUri
+        {
+            get { return LibraryPreferences.Get("findme.sound", ""); }
+            set { LibraryPreferences.Set("findme.sound", value); }
+        }
 
         public static FindMeManager Instance => sInstance ?? (sInstance = new FindMeManager());
 

@@ -44,6 +44,15 @@ namespace EDIFICE.Tests
         }
 
         [Fact]
+        public void HomePageShowsTheBatteryLevelTheWatchHadWhenItLinkedUp()
+        {
+            var app = new HostProcess().Run("QXMD1", Then("battery Low", "connect", "wait 2", "connect", "wait 4"));
+
+            Assert.Contains("cmn_icon_battery_6", app.Screens[9]);  // Full, the watch's first level
+            Assert.Contains("cmn_icon_battery_2", app.Last);        // Low
+        }
+
+        [Fact]
         public void OtherModelsRowOpensTheWatchPlusStorePage()
         {
             var app = new HostProcess().Run("QXMD1", "scroll Web:", "tap Agree and continue", "wait 1", "tap EDIFICE models");

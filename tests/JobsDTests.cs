@@ -92,6 +92,16 @@ namespace EDIFICE.Tests
         }
 
         [Fact]
+        public void Job29_SyncNowAfterThePhonesZoneChangedSetsTheWatchsHomeCityToThePhones()
+        {
+            var app = new HostProcess();
+            app.Environment["TZ"] = "Etc/UTC";
+            app.Run("QXMD1", ToWatchSettings.Concat(new[] { "timezone Europe/Paris", "wait 31", "tap OK", "tap Time adjustment", "wait 2",
+                "tap Sync now", "wait 1", "tap [OK]", "wait 4", "tap OK", "back", "wait 2", "tap Summer time setting for home time", "wait 3" }).ToArray());
+            AssertShown(app, "SettingsHomeTimePage", "Paris");
+        }
+
+        [Fact]
         public void Job30_ConnectionTimeSentToTheWatchIsReadBack()
         {
             var app = Setting("QXMD1", "Set the time for connecting", "tap Ten min", "tap Send setting to watch");
@@ -133,10 +143,13 @@ namespace EDIFICE.Tests
         }
 
         [Fact]
-        public void Job35_PhoneFinderSoundPickedOnThePhoneIsShownAgain()
+        public void Job35_PhoneFinderSoundPickedIsShownAgainAndAfterARestartPlaysWhileTheWatchRings()
         {
             var app = Setting("QXMD1", "Phone finder settings", "tap Sound list", "wait 2");
             AssertShown(app, "SettingsPhoneFinderPage", "content://media/external/audio/media/1");
+
+            app.Run("QXMD1", "find", "wait 2", "find", "wait 1");
+            Assert.Matches(@"(?s)D/Ringtone: play content://media/external/audio/media/1\n.*D/Ringtone: stop", string.Concat(app.Screens));
         }
     }
 }

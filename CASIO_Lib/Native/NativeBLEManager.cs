@@ -17,6 +17,9 @@ namespace CASIO_Lib.Native
         /// <summary>Bulk data of the watch, one characteristic per WatchData (the index).</summary>
         public const WatchConstants.GattTarget WATCH_DATA = (WatchConstants.GattTarget)101;
 
+        /// <summary>The watch's battery level (value [0]: a WatchConstants.BatteryLevel); read only.</summary>
+        public const WatchConstants.GattTarget BATTERY = (WatchConstants.GattTarget)102;
+
         protected NativeBLEManager() : this(true)
         {
         }

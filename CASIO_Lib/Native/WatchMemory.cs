@@ -38,6 +38,7 @@ namespace CASIO_Lib.Native
             // The hands' home-position steps: nothing to move yet.
             Store(new WatchSettingForHandSet(new Dictionary<HandType, int>()));
             Write(NativeBLEManager.WATCH_DATA, (int)WatchData.StopWatch, new WatchDataForSplit(new List<WatchDataForSplit.Record>()).ToBytes());
+            Write(NativeBLEManager.BATTERY, -1, new[] { (byte)WatchConstants.BatteryLevel.Full });
         }
 
         /// <summary>Every (target, index) the watch has a value for.</summary>

@@ -40,7 +40,7 @@ namespace AndroidHost
 			watch.AddCommands(host.AddCommand);
 			host.Start(dataDir);
 			Console.WriteLine(host.Screen());
-			Console.WriteLine(HostApp.Help + " | watch: connect | find | stopwatch [LAP_MS ...] | watchtime MINUTES");
+			Console.WriteLine(HostApp.Help + " | watch: connect | find | stopwatch [LAP_MS ...] | watchtime MINUTES | battery LEVEL");
 			string line;
 			while (!host.HasQuit && host.Activity != null && (line = Console.ReadLine()) != null)
 			{

@@ -2,6 +2,7 @@
 // (AndroidHost.BluetoothPeripherals). It advertises "CASIO <model>", keeps the last bytes written per
 // characteristic and returns them on read (first the library's own encodings of default settings), and
 // sends what its buttons cause: connect, find phone, a stopwatch log ready to send, a time change.
+// It keeps its battery level, which a command changes.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -96,9 +97,15 @@ namespace SimulatedWatch
 			Send(CHECK_TIME, -1, mMemory.Read(CHECK_TIME, -1));
 		}
 
+		/// <summary>The battery runs down (or is charged): the phone reads the level when it links up.</summary>
+		public void SetBatteryLevel(WatchConstants.BatteryLevel level)
+		{
+			mMemory.Write(NativeBLEManager.BATTERY, -1, new[] { (byte)level });
+		}
+
 		/// <summary>
 		/// Adds the buttons as host commands: "connect", "find", "stopwatch [LAP_MS ...]",
-		/// "watchtime MINUTES" (moves the watch's clock).
+		/// "watchtime MINUTES" (moves the watch's clock), "battery LEVEL" (a BatteryLevel name, e.g. Low).
 		/// </summary>
 		public void AddCommands(Action<string, Action<string[]>> addCommand)
 		{
@@ -106,6 +113,7 @@ namespace SimulatedWatch
 			addCommand("find", args => PressFindPhone());
 			addCommand("stopwatch", args => PressSendStopwatchLog(args.Length > 1 ? args.Skip(1).Select(long.Parse).ToArray() : new long[] { 60000 }));
 			addCommand("watchtime", args => ChangeTime(TimeSpan.FromMinutes(args.Length > 1 ? double.Parse(args[1], CultureInfo.InvariantCulture) : 1)));
+			addCommand("battery", args => SetBatteryLevel(Enum.Parse<WatchConstants.BatteryLevel>(args[1], true)));
 		}
 
 		public void OnConnected(IBleCentral central)
