@@ -19,8 +19,6 @@ namespace CASIO_Lib
 
         private const string TAG = "BLEManager";
 
-        private const string NAME_PREFIX = "CASIO ";
-
         private const WatchConstants.GattTarget CHECK_TIME = WatchConstants.GattTarget.GATT_CLIENT_EVENT_CONFIG;
 
         private static BLEManager sInstance;
@@ -260,8 +258,7 @@ namespace CASIO_Lib
 
         internal void Discovered(string aIdentifier, string aName)
         {
-            if (aName == null || !aName.StartsWith(NAME_PREFIX, StringComparison.Ordinal)
-                || !Enum.TryParse(aName.Substring(NAME_PREFIX.Length), out WatchConstants.WatchModel model)
+            if (aName == null || !Enum.TryParse(aName, out WatchConstants.WatchModel model)
                 || (mWatch != null && mWatch.Identifier == aIdentifier))
             {
                 return;

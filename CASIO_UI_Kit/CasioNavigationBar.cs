@@ -14,6 +14,7 @@ namespace CASIO_UI_Kit
         public const string ThemeIndicatorColor = "CasioNavigationBar.Indicator";
         public const string ThemeLeftImageKey = "CasioNavigationBar.LeftImage";
         public const string ThemeRightImageKey = "CasioNavigationBar.RightImage";
+        public const string ThemeSettingsImageKey = "IMAGE_BARBUTTON_SETTING";
         public const string ThemeCancelTextKey = "CasioNavigationBar.CancelText";
 
         public event EventHandler LeftButtonTapped;
@@ -137,7 +138,7 @@ namespace CASIO_UI_Kit
         {
             mSettingsMode = visible;
             mRightLabel.Text = null;
-            mRightImage.Source = visible ? KitTheme.Theme?.GetImageString(ThemeRightImageKey) : null;
+            mRightImage.Source = visible ? KitTheme.Theme?.GetImageString(ThemeSettingsImageKey) : null;
             mRightImage.IsVisible = visible;
             mRightButton.IsVisible = visible;
         }

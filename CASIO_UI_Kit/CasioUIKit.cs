@@ -113,10 +113,10 @@ namespace CASIO_UI_Kit
 namespace CASIO_UI_Kit.Effects
 {
     /// <summary>
-    /// Names of the kit's effects, resolved by the platform as "CASIO_UI_Kit.{name}".
+    /// HomeWorldtimeCityInfoViewQXR510 names this namespace in a using and uses none of its types;
+    /// a namespace exists only with a type in it.
     /// </summary>
-    public static class EffectNames
+    internal static class EffectsNamespace
     {
-        public const string ResolutionGroup = "CASIO_UI_Kit";
     }
 }

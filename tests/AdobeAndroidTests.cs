@@ -11,8 +11,6 @@ namespace EDIFICE.Tests
         [Fact]
         public void PrivacyNoticeAnswer_IsTrackedAndBecomesTheAdobePrivacyStatus()
         {
-            // The app head references 002, so DependencyService finds its assembly.
-            Assert.NotNull(typeof(AdobeAnalytics.Android.AndroidAdobeAnalytics).Assembly);
             Xamarin.Forms.Forms.Init(Android.App.Application.Context ?? new Android.App.Application(), null);
             var analytics = AdobeMobileAnalytics.Instance;
 

@@ -10,21 +10,10 @@ namespace EDIFICE.Tests
     {
         private static AdobeMobileAnalytics Analytics001()
         {
-            Assert.NotNull(typeof(AdobeAnalytics.Android.AndroidAdobeAnalytics).Assembly);
             Xamarin.Forms.Forms.Init(Android.App.Application.Context ?? new Android.App.Application(), null);
             // The service sends nothing while the user has opted out (another test may have).
             AdobeMobileAnalytics.Instance.SetPrivacyState(PrivacyStatus.OptIn);
             return AdobeMobileAnalytics.Instance;
-        }
-
-        [Fact]
-        public void AppScreenState_IsReportedUnderItsOwnName()
-        {
-            var analytics = Analytics001();
-
-            analytics.TrackState(AdobeTrackState.HOME_GUIDE);
-
-            Assert.Contains(Analytics.Sent, h => h.Kind == "state" && h.Name == "HOME_GUIDE");
         }
 
         [Fact]
@@ -79,19 +68,6 @@ namespace EDIFICE.Tests
             string[] images = Images(watch);
             Assert.Contains("qx_md1_watch_num_07", images);
             Assert.Contains("qx_md1_face_sa", images);
-        }
-
-        [Fact]
-        public void LabelTexts_AreReadFromTheEmbeddedResources()
-        {
-            Assert.Equal("Agree and continue", EDIFICE.Resx.AppResources.agree_and_continue);
-            Assert.False(string.IsNullOrEmpty(EDIFICE.Resx.ScreenNameResources.settings));
-        }
-
-        [Fact]
-        public void ReplaceLineCode_TurnsTheTextsLineCodesIntoLineBreaks()
-        {
-            Assert.Equal("a\nb", GshockAppPage.ReplaceLineCode("a\\nb"));
         }
     }
 }

@@ -29,7 +29,7 @@ namespace EDIFICE.Tests
             log.Info.Clear();
             log.Level = CasioEventLogLevel.Error;
             log.Info["LifeCycle"] = "Crash";
-            log.Wathes.Add(new CasioEventLogWatchInfo { Identifier = "AA:BB", Name = "EQB-1000" });
+            log.Wathes.Add(new CasioEventLogWatchInfo { Identifier = "AA:BB", Name = "QXMD1" });
             logger.AddEventLog(log);
             Assert.True(File.Exists(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "CasioEventLog.log")));
 
@@ -40,7 +40,7 @@ namespace EDIFICE.Tests
             logger.LogLoaded -= loaded;
             Assert.StartsWith("Phone_14_EDIFICE_1.0\n", text);
             Assert.Contains("LifeCycle=Crash", text);
-            Assert.Contains("EQB-1000(AA:BB)", text);
+            Assert.Contains("QXMD1(AA:BB)", text);
             Assert.DoesNotContain("OnCreate", text);
 
             logger.LogLoaded += loaded;

@@ -32,7 +32,7 @@ namespace EDIFICE.Tests
             Assert.Contains(app.Screens, s => HostProcess.PageOf(s) == "BtOnGuidancePageQXMD1" && s.Contains("A new watch was found") && s.Contains(model));
             Assert.Contains(app.Screens, s => HostProcess.PageOf(s) == "ConnectingPageQXMD1");
             Assert.Equal("HomePage" + model, HostProcess.PageOf(app.Last));
-            foreach (string card in new[] { ". A\n", "Stopwatch", "World time big", "Utility A" })
+            foreach (string card in new[] { ". Guide\n", "Stopwatch", "World time", "Utility" })
             {
                 Assert.Contains(card, app.Last);
             }
@@ -81,10 +81,10 @@ namespace EDIFICE.Tests
             app.Run("QXN900", "tap cmn_barbutton_exchange", "wait 1", "tap Connect to new watch", "wait 1", "tap ECB10", "wait 1", "connect", "wait 2",
                 "tap Register the watch", "wait 3", "connect", "wait 4", "tap cmn_barbutton_exchange", "wait 1");
             Assert.Contains(app.Screens, s => HostProcess.PageOf(s) == "HomePageQXN900" && s.Contains("cmn_icon_battery"));
-            Assert.Contains("CASIO QXMD1", app.Last);
-            Assert.Contains("CASIO QXN900", app.Last);
+            Assert.Contains(". QXMD1\n", app.Last);
+            Assert.Contains(". QXN900\n", app.Last);
 
-            app.Run("QXN900", "tap cmn_barbutton_exchange", "wait 1", "tap CASIO QXMD1", "wait 2");
+            app.Run("QXN900", "tap cmn_barbutton_exchange", "wait 1", "tap QXMD1", "wait 2");
             Assert.Equal("HomePageQXN900", HostProcess.PageOf(app.Screens[0]));
             Assert.Equal("HomePageQXMD1", HostProcess.PageOf(app.Last));
 

@@ -32,38 +32,38 @@ namespace EDIFICE.Tests
         public void WorldTimeCityPickedAndSentIsShownOnTheHomeCardAndAfterARestart()
         {
             var app = new HostProcess().Run("QXMD1", Then(Pair,
-                "tap World time big", "wait 1", "tap cmn_cell_disclosure_indicator", "wait 3",
+                "tap World time", "wait 1", "tap cmn_cell_disclosure_indicator", "wait 3",
                 "type 9 lond", "tap London", "tap Set this city", "wait 10", "back", "wait 2"));
             Assert.Contains(app.Screens, s => HostProcess.PageOf(s) == "WorldtimePage" && s.Contains("World time was set"));
             Assert.Equal("HomePageQXMD1", HostProcess.PageOf(app.Last));
-            Assert.Equal("London", After(app.Last, "World time big"));
+            Assert.Equal("London", After(app.Last, "World time"));
 
-            app.Run("QXMD1", "wait 1", "tap World time big", "wait 1");
-            Assert.Equal("London", After(app.Last, "World time big"));
+            app.Run("QXMD1", "wait 1", "tap World time", "wait 1");
+            Assert.Equal("London", After(app.Last, "World time"));
         }
 
         [Fact]
         public void SwappingHomeAndWorldTimeIsSentToTheWatchAndKeptAfterARestartAndCancelKeepsThem()
         {
             var app = new HostProcess().Run("QXR500", Then(PairR500,
-                "tap World time big", "wait 1", "tap cmn_cell_disclosure_indicator", "wait 3",
+                "tap World time", "wait 1", "tap cmn_cell_disclosure_indicator", "wait 3",
                 "type 9 syd", "tap Sydney", "tap Set this city", "wait 10", "back", "wait 2",
                 "tap cmn_button_exchange_time", "wait 8", "tap Cancel", "wait 4",
                 "tap cmn_button_exchange_time", "wait 8", "tap Send setting to watch", "wait 8"));
             Assert.Contains(app.Screens, s => s.Contains("Switch between main time and world time"));
-            Assert.Equal("Sydney", After(app.Last, "Home time big"));
-            Assert.Equal("UTC", After(app.Last, "World time big"));
+            Assert.Equal("Sydney", After(app.Last, "Home time"));
+            Assert.Equal("UTC", After(app.Last, "World time"));
 
-            app.Run("QXR500", "wait 1", "tap World time big", "wait 1");
-            Assert.Equal("Sydney", After(app.Last, "Home time big"));
+            app.Run("QXR500", "wait 1", "tap World time", "wait 1");
+            Assert.Equal("Sydney", After(app.Last, "Home time"));
         }
 
         [Fact]
         public void AlarmsSetOnTheWatchAreListedAndReadBackAndATooLongNameIsRefused()
         {
             var app = new HostProcess().Run("QXMD1", Then(Pair,
-                "tap Utility A", "wait 1", "tap Alarm B", "wait 3",
-                "tap 3", "wait 2", "toggle 3", "type 5 Gym", "type 5 Nineteen characters", "tap Daily A",
+                "tap Utility", "wait 1", "tap Alarm", "wait 3",
+                "tap 3", "wait 2", "toggle 3", "type 5 Gym", "type 5 Nineteen characters", "tap Daily",
                 "type 11 07", "type 13 30", "tap Send setting to watch", "wait 5", "back", "wait 3",
                 "tap 8", "wait 2", "toggle 3", "type 11 22", "type 13 15", "tap Send setting to watch", "wait 5", "back", "wait 3",
                 "tap 4", "wait 3"));
@@ -74,17 +74,17 @@ namespace EDIFICE.Tests
             Assert.Equal("UtilityAlarmSettingPage", HostProcess.PageOf(app.Last));
             Assert.Contains("Switch: on", app.Last);
             Assert.Contains("Entry: Gym", app.Last);
-            Assert.Contains("Daily A, 7:30", app.Last);
+            Assert.Contains("Daily, 7:30", app.Last);
         }
 
         [Fact]
         public void TimeSignalTurnedOnIsSentAndShownOnTheCardAndOnTheReopenedPage()
         {
             var app = new HostProcess().Run("QXR500", Then(PairR500,
-                "tap Utility A", "wait 2", "tap Signal", "wait 3", "toggle 3", "tap Send setting to watch", "wait 4",
+                "tap Utility", "wait 2", "tap Signal", "wait 3", "toggle 3", "tap Send setting to watch", "wait 4",
                 "back", "wait 2", "tap Signal", "wait 3"));
             var card = app.Screens.Last(s => HostProcess.PageOf(s) == "HomePageQXR500");
-            Assert.Matches(@"\. Signal\r?\n.*\r?\n\s*\d+\. On A\r?\n", card);
+            Assert.Matches(@"\. Signal\r?\n.*\r?\n\s*\d+\. On\r?\n", card);
             Assert.Equal("UtilityTimeSignalPage", HostProcess.PageOf(app.Last));
             Assert.Contains("Switch: on", app.Last);
         }
@@ -93,8 +93,8 @@ namespace EDIFICE.Tests
         public void TimerSetOnTheWatchIsShownOnTheCardAndReadBack()
         {
             var app = new HostProcess().Run("QXR500", Then(PairR500,
-                "tap Utility A", "wait 2", "tap Timer B", "wait 3", "type 3 1", "type 5 25", "type 7 30",
-                "tap Send setting to watch", "wait 4", "back", "wait 2", "tap Timer B", "wait 3"));
+                "tap Utility", "wait 2", "tap Timer", "wait 3", "type 3 1", "type 5 25", "type 7 30",
+                "tap Send setting to watch", "wait 4", "back", "wait 2", "tap Timer", "wait 3"));
             var card = app.Screens.Last(s => HostProcess.PageOf(s) == "HomePageQXR500");
             Assert.Contains(". 1:25'30", card);
             Assert.Equal("UtilityTimerHMSPage", HostProcess.PageOf(app.Last));
@@ -105,15 +105,15 @@ namespace EDIFICE.Tests
         public void ScheduleTimerTurnedOnIsReadBackAndSyncNowSendsTheEmptyCalendar()
         {
             var app = new HostProcess().Run("QXR500", Then(PairR500,
-                "tap Utility A", "wait 2", "tap Schedule timer 2", "wait 3",
+                "tap Utility", "wait 2", "tap Schedule timer 2", "wait 3",
                 "tap Schedule set up", "wait 2",
                 "tap Schedule timer setting", "wait 3", "toggle 3", "tap Five minutes", "tap One hour", "tap Send setting to watch", "wait 5",
                 "back", "wait 2", "tap Sync now", "wait 5", "tap Schedule set up", "wait 3", "back", "wait 2",
                 "tap Schedule timer setting", "wait 3"));
             // Off at first: the rows that need the schedule timer take no touches.
-            Assert.Contains(app.Screens, s => HostProcess.PageOf(s) == "SettingsScheduleTimerPageQXR500" && After(s, "Schedule timer setting") == "Off A");
+            Assert.Contains(app.Screens, s => HostProcess.PageOf(s) == "SettingsScheduleTimerPageQXR500" && After(s, "Schedule timer setting") == "Off");
             var menu = app.Screens.Last(s => HostProcess.PageOf(s) == "SettingsScheduleTimerPageQXR500");
-            Assert.Equal("On A", After(menu, "Schedule timer setting"));
+            Assert.Equal("On", After(menu, "Schedule timer setting"));
             Assert.Matches(@"LastUpdate: \w+\.\d+\.\d{4} \d+:\d\d", menu);
             Assert.Contains(app.Screens, s => HostProcess.PageOf(s) == "SettingsCalendarInfoPageQXR500" && s.Contains("There is no schedule"));
 

@@ -112,7 +112,7 @@ namespace EDIFICE.Tests
             app.Environment["TZ"] = "Europe/Paris";
             app.Run("QXMD1", ToWatchSettings.Concat(new[] { "tap Summer time setting for home time", "wait 2", "tap Auto",
                 "tap Send setting to watch", "wait 4", "back", "wait 2", "tap Summer time setting for home time", "wait 3" }).ToArray());
-            AssertShown(app, "SettingsHomeTimePage", "Paris", "On A", "UTC+2");
+            AssertShown(app, "SettingsHomeTimePage", "Paris", ". On\n", "UTC+2");
         }
 
         [Fact]

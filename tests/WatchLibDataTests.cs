@@ -47,7 +47,7 @@ namespace EDIFICE.Tests
 
         [Theory]
         [MemberData(nameof(Settings))]
-        public void SettingReadBackFromWrittenBytesLosesOrChangesAField(string aName, IWatchSetting aSetting, Func<byte[], IWatchSetting> aDecode, Func<IWatchSetting, string> aFields)
+        public void SettingReadBackFromWrittenBytesKeepsEveryField(string aName, IWatchSetting aSetting, Func<byte[], IWatchSetting> aDecode, Func<IWatchSetting, string> aFields)
         {
             IWatchSetting decoded = aDecode(aSetting.ToBytes());
 
@@ -57,7 +57,7 @@ namespace EDIFICE.Tests
         }
 
         [Fact]
-        public void StopwatchLogDecodesWrongOrTakesAnEmptyLogAsValid()
+        public void StopwatchLogDecodesAndAnEmptyOrCutLogIsInvalid()
         {
             var record = new WatchDataForSplit.Record(new DateTime(2026, 5, 4, 7, 8, 9), new List<WatchDataForSplit.Record.Split>
             {
@@ -77,7 +77,7 @@ namespace EDIFICE.Tests
         }
 
         [Fact]
-        public void CityTimeIgnoresTheZoneSummerTimeOrTheCitysDstSetting()
+        public void CityTimeFollowsTheZoneSummerTimeAndTheCitysDstSetting()
         {
             DateTime july = new DateTime(2025, 7, 1, 12, 0, 0, DateTimeKind.Utc);
             DateTime january = new DateTime(2025, 1, 15, 12, 0, 0, DateTimeKind.Utc);
@@ -100,7 +100,7 @@ namespace EDIFICE.Tests
         }
 
         [Fact]
-        public void DstPeriodMissesTheZoneTransitions()
+        public void DstPeriodMatchesTheZoneTransitions()
         {
             DstPeriod newYork = CityData.Instance.GetCity(202).GetDstPeriod(2025);
             DstPeriod sydney = CityData.Instance.GetCity(28).GetDstPeriod(2025);
@@ -112,7 +112,7 @@ namespace EDIFICE.Tests
         }
 
         [Fact]
-        public void HandAnglesPointWrong()
+        public void HandAnglesPointAtTheTimeAndTheReferenceAtZero()
         {
             var angles = new HandAngles(new DateTime(2026, 1, 1, 15, 30, 45));
             var reference = new HandAngles(HandAngles.HWType.WorldTime);

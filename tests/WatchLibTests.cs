@@ -69,7 +69,7 @@ namespace EDIFICE.Tests
         }
 
         [Fact]
-        public void ScanConnectDisconnectDoesNotRaiseTheAppEventsInOrderOnTheMainThread()
+        public void ScanConnectDisconnectRaiseTheAppEventsInOrderOnTheMainThread()
         {
             ScanAndPair();
             mBLE.DisconnectWatch();
@@ -80,7 +80,7 @@ namespace EDIFICE.Tests
         }
 
         [Fact]
-        public void SettingWrittenToTheWatchIsNotReadBack()
+        public void SettingWrittenToTheWatchIsReadBack()
         {
             ScanAndPair();
             var watch = mBLE.ConnectingWatch;
@@ -99,7 +99,7 @@ namespace EDIFICE.Tests
         }
 
         [Fact]
-        public void RegistryIsLostOnRestartOrDeleteDoesNotUnpair()
+        public void RegistryOutlivesARestartAndDeleteUnpairs()
         {
             ScanAndPair();
             mBLE.DisconnectWatch();
@@ -120,7 +120,7 @@ namespace EDIFICE.Tests
         }
 
         [Fact]
-        public void PairedWatchIsNotReconnectedOrItsButtonsDoNotReachTheApp()
+        public void PairedWatchIsReconnectedAndItsButtonsReachTheApp()
         {
             ScanAndPair();
             mBLE.DisconnectWatch();
@@ -152,7 +152,7 @@ namespace EDIFICE.Tests
         }
 
         [Fact]
-        public void DemoModeHasNoVirtualWatchOrItDoesNotAnswer()
+        public void DemoModeVirtualWatchAnswersReadsUntilReset()
         {
             Library.Instance.SetRunningMode(RunningMode.DEMO_MODE, WatchConstants.WatchModel.QW_Q5001);
             var watch = mBLE.ConnectingWatch;

@@ -588,7 +588,7 @@ namespace EDIFICE
             mImageString = new Dictionary<string, string>
             {
                 { CasioNavigationBar.ThemeLeftImageKey, "cmn_barbutton_back" },
-                { CasioNavigationBar.ThemeRightImageKey, "cmn_barbutton_setting" },
+                { CasioNavigationBar.ThemeRightImageKey, null },
                 { CasioDemoEscapeButton.ThemeKey, "cmn_icon_close_demo" },
 
                 // send watch icon
@@ -735,10 +735,10 @@ namespace EDIFICE
         }
 
         /// <summary>
-        /// Several keys are present but mapped to null, such as the world city name bases, the
-        /// info top bar and the navigation bar background. The lookup succeeds for these keys and
-        /// returns null, so callers must treat null as "no image". A key that is missing
-        /// altogether still throws.
+        /// Several keys are present but mapped to null, such as the navigation bar right image, the
+        /// world city name bases, the info top bar and the navigation bar background. The lookup
+        /// succeeds for these keys and returns null, so callers must treat null as "no image". A
+        /// key that is missing altogether still throws.
         /// </summary>
         public override string GetImageString(string aThemeKey)
         {

@@ -4,6 +4,7 @@ using CASIO_Lib;
 using Xamarin.Forms;
 using static EDIFICE.GuideStyle;
 using static EDIFICE.GuideCategoryPage;
+using static CASIO_UI_Kit.DictionaryExtensions;
 
 namespace EDIFICE
 {

@@ -411,8 +411,9 @@ namespace EDIFICE
         }
 
         /// <summary>
-        /// Part categories. The order matters: the models test ranges of it (TimeP..FaceWeek,
-        /// TimeS..DateM1, FaceSecond..DateDot hold the LCD digit categories).
+        /// Part categories. The models' IsDigitalDigit test ranges of this order: FaceWeek..TimeDST,
+        /// TimeS..DateM1 and FaceSecond..DateDot hold the LCD digit categories; QXMD1's TimeP..FaceWeek
+        /// cannot hold FaceTime and FaceDate as well, since FaceWeek..TimeDST must hold them.
         /// </summary>
         public enum PartsCate
         {
@@ -432,15 +433,15 @@ namespace EDIFICE
             LCDDisplay,
             LCDBluetooth,
             TimeColon,
-            TimeDST,
             TimeP,
             TimeS,
+            FaceWeek,
             FaceSecond,
             FaceTime,
             FaceDate,
-            FaceWeek,
             DateDot,
             DateM1,
+            TimeDST,
             FunctionHand,
             HomeTime24hHand,
             HomeTimeHands,
@@ -1062,11 +1063,12 @@ namespace EDIFICE
 
         /// <summary>
         /// Registers the digits (in their slot of the digit array) and the summer-time mark of a
-        /// display mode.
+        /// display mode. A digit is a part with images to switch and a slot; the models'
+        /// IsDigitalDigit ranges cannot all hold on one order of PartsCate.
         /// </summary>
         protected virtual void AppendModeChangeDigitList(WatchMode aWatchMode, WParts aPart, CasioImage aImage)
         {
-            if (aPart.IsDigitalDigit && aPart.AltImages != null && aPart.DigitPos >= 0 && aPart.DigitPos < DigitalArraySize)
+            if (aPart.AltImages != null && aPart.DigitPos >= 0 && aPart.DigitPos < DigitalArraySize)
             {
                 if (!mModeChangeDigitArrayMap.TryGetValue(aWatchMode, out PartAndView[] digits))
                 {

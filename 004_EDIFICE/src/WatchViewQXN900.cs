@@ -947,9 +947,10 @@ namespace EDIFICE
 			/// </summary>
 			internal override bool IsDigitalDigit
 			{
-				// This relies on the declaration order of PartsCate: every category from TimeP
-				// through FaceWeek counts as an LCD digit, as on the other models.
-				get { return mPartsCategory == PartsCate.TimeP || (mPartsCategory >= PartsCate.TimeP && mPartsCategory <= PartsCate.FaceWeek); }
+				// This relies on the declaration order of PartsCate: every category from FaceWeek
+				// through TimeDST counts as an LCD digit. Reordering that enum changes which parts
+				// count.
+				get { return mPartsCategory == PartsCate.TimeP || (mPartsCategory >= PartsCate.FaceWeek && mPartsCategory <= PartsCate.TimeDST); }
 			}
 			
 			/// <summary>

@@ -54,7 +54,7 @@ namespace CASIO_Lib.Native
             Device.BeginInvokeOnMainThread(() => BLEManager.Instance.AdapterStateChanged(aState));
         }
 
-        /// <summary>A watch advertises; its name is "CASIO " and the model.</summary>
+        /// <summary>A watch advertises; its name is the model's name.</summary>
         protected void ReportDiscovered(string aIdentifier, string aName)
         {
             Device.BeginInvokeOnMainThread(() => BLEManager.Instance.Discovered(aIdentifier, aName));

@@ -49,7 +49,7 @@ namespace CasioEventLogger.Model
                         .ToList();
         }
 
-        /// <summary>One line of text, e.g. "2020-01-02 03:04:05.678 Info AppModel -> (none) Method=X; [EQB-1000(ab:cd)]".</summary>
+        /// <summary>One line of text, e.g. "2020-01-02 03:04:05.678 Info AppModel -> (none) Method=X; [QXMD1(ab:cd)]".</summary>
         public static string ToText(CasioEventLog log)
         {
             var sb = new StringBuilder();

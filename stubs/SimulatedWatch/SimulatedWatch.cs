@@ -1,5 +1,5 @@
 // Stand-in for the wrist watch (no watch is at hand here): a Bluetooth LE device in range of the host
-// (AndroidHost.BluetoothPeripherals). It advertises "CASIO <model>", keeps the last bytes written per
+// (AndroidHost.BluetoothPeripherals). It advertises its model's name, keeps the last bytes written per
 // characteristic and returns them on read (first the library's own encodings of default settings), and
 // sends what its buttons cause: connect, find phone, a stopwatch log ready to send, a time change.
 using System;
@@ -26,7 +26,7 @@ namespace SimulatedWatch
 		public SimulatedWatch(WatchConstants.WatchModel model, string address = "D0:3E:7D:00:00:01")
 		{
 			Model = model;
-			Name = "CASIO " + model;
+			Name = model.ToString();
 			Address = address;
 			foreach (var key in mMemory.Keys)
 			{
