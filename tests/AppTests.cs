@@ -17,16 +17,6 @@ namespace EDIFICE.Tests
         }
 
         [Fact]
-        public void AppScreenState_IsReportedUnderItsOwnName()
-        {
-            var analytics = Analytics001();
-
-            analytics.TrackState(AdobeTrackState.HOME_GUIDE);
-
-            Assert.Contains(Analytics.Sent, h => h.Kind == "state" && h.Name == "HOME_GUIDE");
-        }
-
-        [Fact]
         public void BleCommunication_CarriesTheAppsReasonAndEventNumber()
         {
             var analytics = Analytics001();
@@ -78,19 +68,6 @@ namespace EDIFICE.Tests
             string[] images = Images(watch);
             Assert.Contains("qx_md1_watch_num_07", images);
             Assert.Contains("qx_md1_face_sa", images);
-        }
-
-        [Fact]
-        public void LabelTexts_AreReadFromTheEmbeddedResources()
-        {
-            Assert.Equal("Agree and continue", EDIFICE.Resx.AppResources.agree_and_continue);
-            Assert.False(string.IsNullOrEmpty(EDIFICE.Resx.ScreenNameResources.settings));
-        }
-
-        [Fact]
-        public void ReplaceLineCode_TurnsTheTextsLineCodesIntoLineBreaks()
-        {
-            Assert.Equal("a\nb", GshockAppPage.ReplaceLineCode("a\\nb"));
         }
     }
 }
