@@ -33,7 +33,7 @@ namespace EDIFICE.Tests
         {
             var app = new HostProcess().Run("QXMD1", Then(Pair,
                 "tap World time", "wait 1", "tap cmn_cell_disclosure_indicator", "wait 3",
-                "type 9 lond", "tap London", "tap Set this city", "wait 10", "back", "wait 2"));
+                "type 9 lond", "tap London", "tap Set this city", "wait 6", "wait 4", "back", "wait 2"));
             Assert.Contains(app.Screens, s => HostProcess.PageOf(s) == "WorldtimePage" && s.Contains("World time was set"));
             Assert.Equal("HomePageQXMD1", HostProcess.PageOf(app.Last));
             Assert.Equal("London", After(app.Last, "World time"));
