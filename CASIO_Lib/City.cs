@@ -113,7 +113,9 @@ namespace CASIO_Lib
             DateTime? begin = null;
             DateTime? finish = null;
             bool previous = firstDst;
-            for (DateTime day = start.AddDays(1); day <= end; day = day.AddDays(1))
+            // A period that ends before it begins (south of the equator) ends in the next year:
+            // the walk goes on into that year for its end.
+            for (DateTime day = start.AddDays(1); day <= end || (finish < begin && day <= end.AddYears(1)); day = day.AddDays(1))
             {
                 bool dst = mTimeZoneInfo.IsDaylightSavingTime(day);
                 if (dst != previous)
@@ -124,7 +126,7 @@ namespace CASIO_Lib
                     {
                         begin = local;
                     }
-                    else if (!dst && finish == null)
+                    else if (!dst && (finish == null || finish < begin))
                     {
                         finish = local;
                     }

@@ -36,12 +36,6 @@ namespace CASIO_Lib
             QW_5000,
             QW_5001,
             QW_5002,
-            QW_Q5001,
-            QW_Q5002,
-            QW_Q5003M2,
-            QW_Q5003M3,
-            QW_Q5003P2,
-            QW_Q5003P3,
             WSDF20,
             WSDF30,
         }

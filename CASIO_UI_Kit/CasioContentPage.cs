@@ -32,6 +32,7 @@ namespace CASIO_UI_Kit
         private bool mStatusBarBackgroundVisible;
         private bool mSettingsNavigationEnabled;
         private bool mIsUserInteractionEnable = true;
+        // The alert of a page not in a navigation; in one, the alert is the navigation's (Alert).
         private AlertView mAlert;
 
         internal CasioNavigationPage mNavigation;
@@ -277,6 +278,26 @@ namespace CASIO_UI_Kit
         #region Alerts
 
         /// <summary>
+        /// The alert shown over the navigation: one at a time, whichever of its pages showed it,
+        /// so any of them closes it, also after the page that showed it has left the stack.
+        /// </summary>
+        private AlertView Alert
+        {
+            get { return mNavigation != null ? mNavigation.mAlert : mAlert; }
+            set
+            {
+                if (mNavigation != null)
+                {
+                    mNavigation.mAlert = value;
+                }
+                else
+                {
+                    mAlert = value;
+                }
+            }
+        }
+
+        /// <summary>
         /// Shows an alert over the page: title, message, an OK button and, when given, a cancel
         /// button. The task gives true for OK.
         /// </summary>
@@ -284,15 +305,15 @@ namespace CASIO_UI_Kit
         {
             DismissAlert();
             var completion = new TaskCompletionSource<bool>();
-            mAlert = new AlertView(title, message, ok, cancel, result =>
+            Alert = new AlertView(title, message, ok, cancel, result =>
             {
                 completion.TrySetResult(result);
                 DismissAlert();
             });
-            mAlert.Completion = completion;
+            Alert.Completion = completion;
             if (mNavigation != null)
             {
-                mNavigation.ShowOverlay(mAlert);
+                mNavigation.ShowOverlay(Alert);
             }
             return completion.Task;
         }
@@ -302,8 +323,8 @@ namespace CASIO_UI_Kit
         /// </summary>
         public void DismissAlert()
         {
-            AlertView alert = mAlert;
-            mAlert = null;
+            AlertView alert = Alert;
+            Alert = null;
             if (alert != null)
             {
                 alert.Navigation?.HideOverlay(alert);
@@ -311,7 +332,7 @@ namespace CASIO_UI_Kit
             }
         }
 
-        private class AlertView : AbsoluteLayout, ICasioOverlay
+        internal class AlertView : AbsoluteLayout, ICasioOverlay
         {
             public TaskCompletionSource<bool> Completion;
             public new CasioNavigationPage Navigation;

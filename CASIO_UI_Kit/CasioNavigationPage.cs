@@ -45,6 +45,8 @@ namespace CASIO_UI_Kit
         private readonly List<StackEntry> mStack = new List<StackEntry>();
         private readonly List<string> mHistory = new List<string>();
         private readonly List<ICasioOverlay> mOverlays = new List<ICasioOverlay>();
+        // The alert over the pages, whichever page showed it (CasioContentPage.ShowAlert).
+        internal CasioContentPage.AlertView mAlert;
         // Overlays whose Show took the user's input (a loading cover); hiding one gives it back.
         private readonly HashSet<ICasioOverlay> mInputTakers = new HashSet<ICasioOverlay>();
         private readonly AbsoluteLayout mRootLayout;

@@ -99,6 +99,14 @@ namespace EDIFICE.Tests
         }
 
         [Fact]
+        public void Job15_StopwatchModeReadFromTheWatchIsShownRightAfterPairing()
+        {
+            var app = new HostProcess().Run("QXMD1", Pair);
+            Assert.Equal("HomePageQXMD1", HostProcess.PageOf(app.Last));
+            Assert.Contains("Target time", app.Last);
+        }
+
+        [Fact]
         public void Job15_StopwatchModeIsWrittenToTheWatchAndReadBack()
         {
             var app = new HostProcess().Run("QXMD1", Commands(Pair, new[]

@@ -50,6 +50,16 @@ namespace EDIFICE.Tests
             AssertShown(app, "GuideTimeReceptionPageQXMD1", "Time is obtained from the smartphone");
         }
 
+        [Theory]
+        [InlineData("QXR500")]
+        [InlineData("QXR510")]
+        public void Job24_GuideCardsScheduleTimerSubGuideOpens(string model)
+        {
+            var app = new HostProcess().Run(model, ToWatchSettings.Take(8).Concat(new[]
+                { "wait 8", "tap Skip", "wait 3", "tap A", "wait 2", "tap View guide", "wait 2", "tap Schedule timer", "wait 2" }).ToArray());
+            AssertShown(app, "GuideScheduleTimerPage" + model, "is displayed on the LCD");
+        }
+
         [Fact]
         public void Job25_SettingsGearOpensTheConnectedWatchsSettingsWithTheRowsOfItsModel()
         {

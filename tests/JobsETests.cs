@@ -32,6 +32,15 @@ namespace EDIFICE.Tests
         }
 
         [Fact]
+        public void FindWhileDisconnectedLinksUpAndTheSecondFindClosesThePopupOverTheNewHomePage()
+        {
+            var app = new HostProcess().Run("QXMD1", Paired.Concat(new[] { "connect", "wait 2", "find", "wait 3", "find", "wait 3" }).ToArray());
+
+            Assert.Contains("Findme", Screen(app, 3));
+            Assert.DoesNotContain("Findme", app.Last);
+        }
+
+        [Fact]
         public void WatchTimeOutOfSyncIsFixedBySyncNowAndCancelStopsTheAlertForThatWatch()
         {
             const string alert = "Time is out of sync";

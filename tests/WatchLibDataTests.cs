@@ -107,7 +107,7 @@ namespace EDIFICE.Tests
 
             Assert.Equal((CityConstants.DstPeriodType.Period, new DateTime(2025, 3, 9), new DateTime(2025, 11, 2)),
                 (newYork.Type, newYork.Begin.Date, newYork.End.Date));
-            Assert.Equal((new DateTime(2025, 10, 5), new DateTime(2025, 4, 6)), (sydney.Begin.Date, sydney.End.Date));
+            Assert.Equal((new DateTime(2025, 10, 5), new DateTime(2026, 4, 5)), (sydney.Begin.Date, sydney.End.Date));
             Assert.Equal(CityConstants.DstPeriodType.NoDst, CityData.Instance.GetCity(281).GetDstPeriod(2025).Type);
         }
 

@@ -154,7 +154,7 @@ namespace EDIFICE.Tests
         [Fact]
         public void DemoModeHasNoVirtualWatchOrItDoesNotAnswer()
         {
-            Library.Instance.SetRunningMode(RunningMode.DEMO_MODE, WatchConstants.WatchModel.QW_Q5001);
+            Library.Instance.SetRunningMode(RunningMode.DEMO_MODE, WatchConstants.WatchModel.QXMD1);
             var watch = mBLE.ConnectingWatch;
             var replies = new List<UpdatedResponseEventArgs>();
             watch.OnUpdatedResponse += (s, e) => replies.Add(e);
@@ -164,7 +164,7 @@ namespace EDIFICE.Tests
             Library.Instance.ResetRunningMode();
 
             Assert.Equal("virtual_watch_identifier", watch.Identifier);
-            Assert.Equal(WatchConstants.WatchModel.QW_Q5001, watch.WatchModel);
+            Assert.Equal(WatchConstants.WatchModel.QXMD1, watch.WatchModel);
             Assert.Equal(ConnectionState.CONNECTED, watch.ConnectionState);
             Assert.Equal(new[] { WatchConstants.GattTarget.GATT_TIME_12_24, WatchConstants.GattTarget.STWSETTING }, replies.Where(r => r.Result == WatchConstants.GattResult.Success).Select(r => r.Target));
             Assert.Null(mBLE.ConnectingWatch);

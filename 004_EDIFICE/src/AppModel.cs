@@ -818,13 +818,13 @@ namespace EDIFICE
                         // appears: first the 12/24-hour setting, then the stopwatch target in
                         // Watch_OnUpdatedResponseWithSTW. The page is shown only once the last
                         // read succeeds.
-                        if (watch.WatchModel == WatchConstants.WatchModel.QW_Q5001 || watch.WatchModel == WatchConstants.WatchModel.QW_Q5002)
+                        if (watch.WatchModel == WatchConstants.WatchModel.QXMD1 || watch.WatchModel == WatchConstants.WatchModel.QXN900)
                         {
                             var connectingWatch = mBLEManager.ConnectingWatch;
                             connectingWatch.OnUpdatedResponse += Watch_OnUpdatedResponseWithSTW;
                             connectingWatch.ReadCharacteristic(WatchConstants.GattTarget.GATT_TIME_12_24);
                         }
-                        else if (watch.WatchModel == WatchConstants.WatchModel.QW_Q5003P2 || watch.WatchModel == WatchConstants.WatchModel.QW_Q5003M2 || watch.WatchModel == WatchConstants.WatchModel.QW_Q5003P3  || watch.WatchModel == WatchConstants.WatchModel.QW_Q5003M3 )
+                        else if (watch.WatchModel == WatchConstants.WatchModel.QXMD5 || watch.WatchModel == WatchConstants.WatchModel.QXR500 || watch.WatchModel == WatchConstants.WatchModel.QXR550  || watch.WatchModel == WatchConstants.WatchModel.QXR510 )
                         {
                             var connectingWatch = mBLEManager.ConnectingWatch;
                             connectingWatch.OnUpdatedResponse += Watch_OnUpdatedResponseBasic;
@@ -956,7 +956,7 @@ namespace EDIFICE
                         if (watch.Identifier == "virtual_watch_identifier")
                         {
                             AppSettings.Instance.InitializeStopwatchDataForDemoMode(true);
-                            App.Model.ChangeTheme(WatchConstants.WatchModel.QW_Q5001);
+                            App.Model.ChangeTheme(WatchConstants.WatchModel.QXMD1);
                             Navigation.Push(NewHomePage(true), CreateBackgroundView(true));
                         }
                         else
@@ -998,7 +998,7 @@ namespace EDIFICE
                         Log.Debug(string.Empty, $"AppModel.Watch_OnUpdatedResponseBasic 2");
 
                         AppSettings.Instance.InitializeStopwatchDataForDemoMode(false);
-                        App.Model.ChangeTheme(WatchConstants.WatchModel.QW_Q5003P2);
+                        App.Model.ChangeTheme(WatchConstants.WatchModel.QXMD5);
                         Navigation.Push(NewHomePage(true), CreateBackgroundView(true));
                         return;
                     }
@@ -1069,7 +1069,7 @@ namespace EDIFICE
                         // the only page below.
                         Navigation.RemoveAllBackgroundPages(() =>
                         {
-                            ChangeTheme(WatchConstants.WatchModel.QW_Q5001);
+                            ChangeTheme(WatchConstants.WatchModel.QXMD1);
                             Navigation.InsertPage(new ModelSelectPage(false), 0, background: CreateBackgroundView());
                             Navigation.Pop();
                         });
@@ -1746,7 +1746,7 @@ namespace EDIFICE
                         }
                         else
                         {
-                            ChangeTheme(WatchConstants.WatchModel.QW_Q5001);
+                            ChangeTheme(WatchConstants.WatchModel.QXMD1);
                             page = new ModelSelectPage(false);
                             Navigation.InsertPage(page, 0, background: AppModel.CreateBackgroundView(true));
                         }
@@ -2097,22 +2097,22 @@ namespace EDIFICE
 
         public static readonly WatchConstants.WatchModel[] TARGET_WATCH_MODELS = new WatchConstants.WatchModel[]
                 {
-                     WatchConstants.WatchModel.QW_Q5001,
-                     WatchConstants.WatchModel.QW_Q5002,
-                     WatchConstants.WatchModel.QW_Q5003P2 ,
-                     WatchConstants.WatchModel.QW_Q5003M2 ,
-                     WatchConstants.WatchModel.QW_Q5003P3,
-                     WatchConstants.WatchModel.QW_Q5003M3
+                     WatchConstants.WatchModel.QXMD1,
+                     WatchConstants.WatchModel.QXN900,
+                     WatchConstants.WatchModel.QXMD5 ,
+                     WatchConstants.WatchModel.QXR500 ,
+                     WatchConstants.WatchModel.QXR550,
+                     WatchConstants.WatchModel.QXR510
                 };
 
         public static readonly WatchConstants.WatchModel[] ENABLE_AIRDATA_MODELS = new WatchConstants.WatchModel[]
         {
-            WatchConstants.WatchModel.QW_Q5001,
-            WatchConstants.WatchModel.QW_Q5002,
-            WatchConstants.WatchModel.QW_Q5003P2 ,
-            WatchConstants.WatchModel.QW_Q5003M2 ,
-            WatchConstants.WatchModel.QW_Q5003P3,
-            WatchConstants.WatchModel.QW_Q5003M3
+            WatchConstants.WatchModel.QXMD1,
+            WatchConstants.WatchModel.QXN900,
+            WatchConstants.WatchModel.QXMD5 ,
+            WatchConstants.WatchModel.QXR500 ,
+            WatchConstants.WatchModel.QXR550,
+            WatchConstants.WatchModel.QXR510
         };
 
         public bool RequestDemoMode(CASIO_Lib.WatchConstants.WatchModel model)

@@ -226,9 +226,9 @@ namespace EDIFICE
 				vDetailItemLayout.IsVisible = false;
 				mDetailLayouts.Add(vCateId, vDetailItemLayout);
 
-				// A category with no entry in mGuideContent gives null here, and the next line
-				// throws.
-				GuideContent vContent = mGuideContent.GetValueOrDefault(vCateId);
+				// A category with no entry in mGuideContent (a sub-guide's shared layer) has no
+				// picture.
+				GuideContent vContent = mGuideContent.GetValueOrDefault(vCateId) ?? new GuideContent();
 
 				var vImageBackground = new CasioImage();
 				vImageBackground.Source = vContent.ImageSourceName;

@@ -179,7 +179,7 @@ namespace EDIFICE
             xx.AutomationId = "ATLabel_DetailLabel01";
             xx.Style = GuideStyle.GuideDescriptionStyle();  //スタイル設定前に種別するならStyleClass
             xx.HorizontalTextAlignment = TextAlignment.Start;
-            // Detail child 0. The index mapping in SetLabels depends on this Add order.
+            // Detail child 1 (after the picture). The index mapping in SetLabels depends on this Add order.
             mDetailLayouts[CateId.Detail].Children.Add(xx);
 
             // 説明2)メニューボタン長押しで表示モード切替
@@ -217,7 +217,7 @@ namespace EDIFICE
             zz.TitleHorizontalOptions = LayoutOptions.End;
             zz.DetailAutomationId = "ATLabel_Detail1View3Detail";
             zz.DetailHorizontalOptions = LayoutOptions.End;
-            // Detail1 child 0. The index mapping in SetLabels depends on this Add order.
+            // Detail1 child 1 (after the picture). The index mapping in SetLabels depends on this Add order.
             mDetailLayouts[CateId.Detail1].Children.Add(zz);
 
             // バルーン3　タップ領域：
@@ -271,7 +271,7 @@ namespace EDIFICE
             zz.TitleHorizontalOptions = LayoutOptions.End;
             zz.DetailAutomationId = "ATLabel_Detail2View3Detail";
             zz.DetailHorizontalOptions = LayoutOptions.End;
-            // Detail2 child 0. The index mapping in SetLabels depends on this Add order.
+            // Detail2 child 1 (after the picture). The index mapping in SetLabels depends on this Add order.
             mDetailLayouts[CateId.Detail2].Children.Add(zz);
 
             // バルーン3　タップ領域
@@ -314,33 +314,34 @@ namespace EDIFICE
             xx.HorizontalTextAlignment = TextAlignment.Start; //明示的にしないと右端揃えになります
             mDetailLayouts[CateId.Detail2].Children.Add(xx);
 
-            // These indexes depend on the exact order of the Children.Add calls above. Detail has
-            // six children (0 to 5), and Detail1 and Detail2 have seven each, in the order:
+            // These indexes depend on the exact order of the Children.Add calls above. Child 0 of
+            // each layout is its picture (GuideCategoryPage); then Detail has six children (1 to
+            // 6), and Detail1 and Detail2 have seven each (1 to 7), in the order:
             // select-view balloon, its tap area, connect balloon, its tap area, time-mode balloon,
             // its tap area, then the label. If an Add is reordered or inserted, the casts in
             // LayoutLabels throw InvalidCastException or pick up the wrong view.
-            mDetailLabels.Add(LabelId.Detail_LblInformation1, mDetailLayouts[CateId.Detail].Children[0]);
-            mDetailLabels.Add(LabelId.Detail_LblInformation2, mDetailLayouts[CateId.Detail].Children[1]);
-            mDetailLabels.Add(LabelId.Detail_BlnMode, mDetailLayouts[CateId.Detail].Children[2]);
-            mDetailLabels.Add(LabelId.Detail_BlnLight, mDetailLayouts[CateId.Detail].Children[3]);
-            mDetailLabels.Add(LabelId.Detail_BlnPhoneFinder, mDetailLayouts[CateId.Detail].Children[4]);
-            mDetailLabels.Add(LabelId.Detail_LblDescription, mDetailLayouts[CateId.Detail].Children[5]);
+            mDetailLabels.Add(LabelId.Detail_LblInformation1, mDetailLayouts[CateId.Detail].Children[1]);
+            mDetailLabels.Add(LabelId.Detail_LblInformation2, mDetailLayouts[CateId.Detail].Children[2]);
+            mDetailLabels.Add(LabelId.Detail_BlnMode, mDetailLayouts[CateId.Detail].Children[3]);
+            mDetailLabels.Add(LabelId.Detail_BlnLight, mDetailLayouts[CateId.Detail].Children[4]);
+            mDetailLabels.Add(LabelId.Detail_BlnPhoneFinder, mDetailLayouts[CateId.Detail].Children[5]);
+            mDetailLabels.Add(LabelId.Detail_LblDescription, mDetailLayouts[CateId.Detail].Children[6]);
 
-            mDetailLabels.Add(LabelId.Detail1_BlnSelectView, mDetailLayouts[CateId.Detail1].Children[0]);
-            mDetailLabels.Add(LabelId.Detail1_BlnConnect, mDetailLayouts[CateId.Detail1].Children[2]);
-            mDetailLabels.Add(LabelId.Detail1_BlnConnectTapArea, mDetailLayouts[CateId.Detail1].Children[3]);
-            mDetailLabels.Add(LabelId.Detail1_BlnTimeMode, mDetailLayouts[CateId.Detail1].Children[4]);
-            mDetailLabels.Add(LabelId.Detail1_BlnTimeModeTapArea, mDetailLayouts[CateId.Detail1].Children[5]);
-            mDetailLabels.Add(LabelId.Detail1_BlnSelectViewTapArea, mDetailLayouts[CateId.Detail1].Children[1]);
-            mDetailLabels.Add(LabelId.Detail1_LblScheduleRemain, mDetailLayouts[CateId.Detail1].Children[6]);
+            mDetailLabels.Add(LabelId.Detail1_BlnSelectView, mDetailLayouts[CateId.Detail1].Children[1]);
+            mDetailLabels.Add(LabelId.Detail1_BlnConnect, mDetailLayouts[CateId.Detail1].Children[3]);
+            mDetailLabels.Add(LabelId.Detail1_BlnConnectTapArea, mDetailLayouts[CateId.Detail1].Children[4]);
+            mDetailLabels.Add(LabelId.Detail1_BlnTimeMode, mDetailLayouts[CateId.Detail1].Children[5]);
+            mDetailLabels.Add(LabelId.Detail1_BlnTimeModeTapArea, mDetailLayouts[CateId.Detail1].Children[6]);
+            mDetailLabels.Add(LabelId.Detail1_BlnSelectViewTapArea, mDetailLayouts[CateId.Detail1].Children[2]);
+            mDetailLabels.Add(LabelId.Detail1_LblScheduleRemain, mDetailLayouts[CateId.Detail1].Children[7]);
 
-            mDetailLabels.Add(LabelId.Detail2_BlnSelectView, mDetailLayouts[CateId.Detail2].Children[0]);
-            mDetailLabels.Add(LabelId.Detail2_BlnSelectViewTapArea, mDetailLayouts[CateId.Detail2].Children[1]);
-            mDetailLabels.Add(LabelId.Detail2_BlnConnect, mDetailLayouts[CateId.Detail2].Children[2]);
-            mDetailLabels.Add(LabelId.Detail2_BlnConnectTapArea, mDetailLayouts[CateId.Detail2].Children[3]);
-            mDetailLabels.Add(LabelId.Detail2_BlnTimeMode, mDetailLayouts[CateId.Detail2].Children[4]);
-            mDetailLabels.Add(LabelId.Detail2_BlnTimeModeTapArea, mDetailLayouts[CateId.Detail2].Children[5]);
-            mDetailLabels.Add(LabelId.Detail2_LblScheduleStart, mDetailLayouts[CateId.Detail2].Children[6]);
+            mDetailLabels.Add(LabelId.Detail2_BlnSelectView, mDetailLayouts[CateId.Detail2].Children[1]);
+            mDetailLabels.Add(LabelId.Detail2_BlnSelectViewTapArea, mDetailLayouts[CateId.Detail2].Children[2]);
+            mDetailLabels.Add(LabelId.Detail2_BlnConnect, mDetailLayouts[CateId.Detail2].Children[3]);
+            mDetailLabels.Add(LabelId.Detail2_BlnConnectTapArea, mDetailLayouts[CateId.Detail2].Children[4]);
+            mDetailLabels.Add(LabelId.Detail2_BlnTimeMode, mDetailLayouts[CateId.Detail2].Children[5]);
+            mDetailLabels.Add(LabelId.Detail2_BlnTimeModeTapArea, mDetailLayouts[CateId.Detail2].Children[6]);
+            mDetailLabels.Add(LabelId.Detail2_LblScheduleStart, mDetailLayouts[CateId.Detail2].Children[7]);
         }
 
         protected override void LayoutLabels()

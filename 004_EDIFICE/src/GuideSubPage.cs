@@ -1,3 +1,5 @@
+using Xamarin.Forms;
+
 namespace EDIFICE
 {
     /// <summary>
@@ -16,6 +18,14 @@ namespace EDIFICE
         protected override WatchView.WatchMode[] WatchModes()
         {
             return new WatchView.WatchMode[] { WatchView.WatchMode.Default };
+        }
+
+        /// <summary>
+        /// No category bar: its categories are layers of one picture, not topics to pick.
+        /// </summary>
+        protected override AbsoluteLayout CategoryBarLayout()
+        {
+            return new AbsoluteLayout();
         }
 
         protected override double CategoryBarHeight()

@@ -25,7 +25,8 @@ namespace CASIO_Lib.Native
             Store(new WatchSettingForBasicData());
             Store(new WatchSettingForALMData());
             Store(new WatchSettingForTMRData());
-            Store(new WatchSettingForSTWTargetLastTimeData());
+            // The stopwatch is in one of its modes from the start: target time.
+            Store(new WatchSettingForSTWTargetLastTimeData { STWTargetLastTimeSetType = STWTargetLastTimeSetType.TargetTime });
             for (int no = 1; no <= COUNTDOWN_ALARM_COUNT; no++)
             {
                 Store(new WatchSettingForCountDownAlarmData(no));
