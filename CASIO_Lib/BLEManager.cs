@@ -10,8 +10,9 @@ namespace CASIO_Lib
     /// <summary>
     /// The connection to the watches: scan, connect and disconnect, the state machine of the link
     /// (DISCONNECTED, CONNECTING, CONNECTED) and why it was made, the registry of paired watches
-    /// (kept in the app's Realm), and the watch's time state. The platform side (NativeBLEManager)
-    /// reports on the main thread, and every event is raised there.
+    /// (kept in the app's Realm), the watch's time state, and the air-data update offered as a
+    /// registered watch links up. The platform side (NativeBLEManager) reports on the main thread,
+    /// and every event is raised there.
     /// </summary>
     public class BLEManager
     {
@@ -22,6 +23,11 @@ namespace CASIO_Lib
         private const string NAME_PREFIX = "CASIO ";
 
         private const WatchConstants.GattTarget CHECK_TIME = WatchConstants.GattTarget.GATT_CLIENT_EVENT_CONFIG;
+
+        private const int AIR_DATA_PART = 200;
+
+        /// <summary>The watch stores each part of air data before it takes the next.</summary>
+        private const int AIR_DATA_PART_INTERVAL = 40;
 
         private static BLEManager sInstance;
 
@@ -37,6 +43,8 @@ namespace CASIO_Lib
         private bool mReconnect;
         private bool mScanning;
         private string mSettingModeIdentifier;
+        private AirDataUpdate mAirDataUpdate;
+        private readonly List<Action> mHeldNotifications = new List<Action>();
 
         public event EventHandler<ConnectionStateUpdateEventArgs> OnConnectionStateUpdated;
 
@@ -203,16 +211,36 @@ namespace CASIO_Lib
             return mTimeStates.TryGetValue(aIdentifier, out var state) && state.DifferentHTCityOrDST;
         }
 
-        /// <summary>No air data (ROM, time zones) is ever offered here, so there is no ask to answer.</summary>
-        public void SetAirDataUpdateAskResult(string aIdentifier, AirData aAirData, bool aUpdate)
+        /// <summary>The answer to OnAirDataUpdateAsked: yes fetches the data and writes it to the watch in parts.</summary>
+        public async void SetAirDataUpdateAskResult(string aIdentifier, AirData aAirData, bool aUpdate)
         {
-            Log.Debug(TAG, "SetAirDataUpdateAskResult({0}, {1}, {2}): nothing asked", aIdentifier, aAirData, aUpdate);
+            Log.Debug(TAG, "SetAirDataUpdateAskResult({0}, {1}, {2})", aIdentifier, aAirData, aUpdate);
+            var update = mAirDataUpdate;
+            if (update == null || update.Watch.Identifier != aIdentifier || update.Kind != aAirData)
+            {
+                return;
+            }
+            update.Data = aUpdate ? await AirDataManager.Instance.Download(update.Watch.WatchModel, aAirData, update.Version) : null;
+            if (update != mAirDataUpdate)
+            {
+                return;
+            }
+            if (update.Data == null)
+            {
+                EndAirDataUpdate(false);
+                return;
+            }
+            AirDataProgress(update);
+            WriteAirDataPart(update);
         }
 
-        /// <summary>No air data write is ever in progress here.</summary>
         public void CancelAirDataUpdate(string aIdentifier, AirData aAirData)
         {
-            Log.Debug(TAG, "CancelAirDataUpdate({0}, {1}): nothing in progress", aIdentifier, aAirData);
+            Log.Debug(TAG, "CancelAirDataUpdate({0}, {1})", aIdentifier, aAirData);
+            if (mAirDataUpdate != null && mAirDataUpdate.Watch.Identifier == aIdentifier && mAirDataUpdate.Kind == aAirData)
+            {
+                EndAirDataUpdate(false);
+            }
         }
 
         /// <summary>The user's answer to a connection the watch waits for: connect it or let it go.</summary>
@@ -305,6 +333,10 @@ namespace CASIO_Lib
             mWatch = null;
             watch.ConnectionState = ConnectionState.DISCONNECTED;
             Log.Debug(TAG, "LinkDown({0})", aIdentifier);
+            if (mAirDataUpdate != null && mAirDataUpdate.Watch == watch)
+            {
+                EndAirDataUpdate(false);
+            }
             OnConnectionStateUpdated?.Invoke(this, new ConnectionStateUpdateEventArgs(watch, ConnectionState.DISCONNECTED, watch.KindOfConnection, false));
             UpdateScan();
         }
@@ -322,9 +354,15 @@ namespace CASIO_Lib
             }
             if (watch.ConnectionState == ConnectionState.CONNECTING)
             {
-                if (aTarget == WatchConstants.GattTarget.WT)
+                // A registered watch's link then looks for newer air data: the watch's versions, then the server's.
+                bool polling = watch.KindOfConnection == KindOfConnection.PARTTIME_POLLING || watch.KindOfConnection == KindOfConnection.SETTINGMODE_POLLING;
+                if (aTarget == WatchConstants.GattTarget.WT && (!polling || !mNative.Read(aIdentifier, NativeBLEManager.AIR_DATA, -1)))
                 {
                     Connected(watch);
+                }
+                else if (aTarget == NativeBLEManager.AIR_DATA)
+                {
+                    CheckAirData(watch, aSuccess ? aValue : null);
                 }
                 return;
             }
@@ -363,6 +401,11 @@ namespace CASIO_Lib
                 ScheduleTimerManager.Instance.Written(watch, aSuccess);
                 return;
             }
+            if (aTarget == NativeBLEManager.AIR_DATA)
+            {
+                AirDataPartWritten(aSuccess);
+                return;
+            }
             if (aSuccess && aTarget == WatchConstants.GattTarget.WT && value != null)
             {
                 watch.SetCityData(value);
@@ -374,6 +417,12 @@ namespace CASIO_Lib
         internal void Notified(string aIdentifier, WatchConstants.GattTarget aTarget, int aIndex, byte[] aValue)
         {
             var watch = FindWatch(aIdentifier);
+            if (watch != null && watch.ConnectionState == ConnectionState.CONNECTING)
+            {
+                // What the watch tells while its link comes up (the air-data check) is told once it is up.
+                mHeldNotifications.Add(() => Notified(aIdentifier, aTarget, aIndex, aValue));
+                return;
+            }
             if (watch == null || watch.ConnectionState != ConnectionState.CONNECTED)
             {
                 return;
@@ -439,6 +488,7 @@ namespace CASIO_Lib
         {
             mWatch = aWatch;
             mDiscovered.Remove(aWatch);
+            mHeldNotifications.Clear();
             aWatch.ConnectionState = ConnectionState.CONNECTING;
             aWatch.KindOfConnection = aKind;
             mKindOfConnection = aKind;
@@ -461,6 +511,93 @@ namespace CASIO_Lib
             }
             Log.Debug(TAG, "Connected({0}, {1})", aWatch.Identifier, aWatch.KindOfConnection);
             OnConnectionStateUpdated?.Invoke(this, new ConnectionStateUpdateEventArgs(aWatch, ConnectionState.CONNECTED, aWatch.KindOfConnection, false));
+            var held = mHeldNotifications.ToArray();
+            mHeldNotifications.Clear();
+            foreach (var notified in held)
+            {
+                notified();
+            }
+        }
+
+        /// <summary>Offers a kind of air data the server holds newer than the watch; else the link is up.</summary>
+        private async void CheckAirData(ConnectingWatch aWatch, byte[] aVersions)
+        {
+            var newer = aVersions == null ? null : await AirDataManager.Instance.FindNewer(aWatch.WatchModel, aVersions);
+            if (aWatch.ConnectionState != ConnectionState.CONNECTING)
+            {
+                return;
+            }
+            if (newer == null)
+            {
+                Connected(aWatch);
+                return;
+            }
+            mAirDataUpdate = new AirDataUpdate { Watch = aWatch, Kind = newer.Value.Kind, Version = newer.Value.Version };
+            aWatch.KindOfConnection = aWatch.KindOfConnection == KindOfConnection.SETTINGMODE_POLLING ? KindOfConnection.SETTINGMODE_AIRDATA : KindOfConnection.PARTTIME_AIRDATA;
+            mKindOfConnection = aWatch.KindOfConnection;
+            OnAirDataUpdateAsked?.Invoke(this, new OnAirDataUpdateAskedEventArgs(aWatch, newer.Value.Kind));
+        }
+
+        private void WriteAirDataPart(AirDataUpdate aUpdate)
+        {
+            int count = Math.Min(AIR_DATA_PART, aUpdate.Data.Length - aUpdate.Written);
+            if (!mNative.Write(aUpdate.Watch.Identifier, NativeBLEManager.AIR_DATA, (int)aUpdate.Kind, AirDataPart.ToBytes(aUpdate.Version, aUpdate.Data, aUpdate.Written, count)))
+            {
+                EndAirDataUpdate(false);
+            }
+        }
+
+        private void AirDataPartWritten(bool aSuccess)
+        {
+            var update = mAirDataUpdate;
+            if (update?.Data == null)
+            {
+                return;
+            }
+            if (!aSuccess)
+            {
+                EndAirDataUpdate(false);
+                return;
+            }
+            update.Written += Math.Min(AIR_DATA_PART, update.Data.Length - update.Written);
+            AirDataProgress(update);
+            if (update.Written >= update.Data.Length)
+            {
+                EndAirDataUpdate(true);
+                return;
+            }
+            Xamarin.Forms.Device.StartTimer(TimeSpan.FromMilliseconds(AIR_DATA_PART_INTERVAL), () =>
+            {
+                if (update == mAirDataUpdate)
+                {
+                    WriteAirDataPart(update);
+                }
+                return false;
+            });
+        }
+
+        private void AirDataProgress(AirDataUpdate aUpdate)
+        {
+            OnAirDataWriteProgressUpdated?.Invoke(this, new OnAirDataWriteProgressUpdatedEventArgs(aUpdate.Watch, aUpdate.Kind, aUpdate.Written * 100 / Math.Max(1, aUpdate.Data.Length)));
+        }
+
+        /// <summary>Ends the update, written or not (no, cancel, no data, a lost link); a link still coming up is then up.</summary>
+        private void EndAirDataUpdate(bool aWritten)
+        {
+            var update = mAirDataUpdate;
+            mAirDataUpdate = null;
+            if (aWritten)
+            {
+                OnAirDataUpdateCompleted?.Invoke(this, new OnAirDataUpdateCompletedEventArgs(update.Watch, update.Kind, true));
+            }
+            else
+            {
+                OnAirDataCannotUpdated?.Invoke(this, new OnAirDataCannotUpdatedEventArgs(update.Watch, update.Kind, AirDataCannotUpdatedReason.CannotCheckForUpdate));
+            }
+            if (update.Watch.ConnectionState == ConnectionState.CONNECTING)
+            {
+                Connected(update.Watch);
+            }
         }
 
         /// <summary>Compares the watch's time state with the phone's and tells the app.</summary>
@@ -543,6 +680,16 @@ namespace CASIO_Lib
             {
                 return realm.All<WatchRealmObject>().ToList().Select(r => new RegisteredWatch(r)).ToList();
             }
+        }
+
+        /// <summary>The air data offered at a link: its kind and version, then its data as it is written.</summary>
+        private sealed class AirDataUpdate
+        {
+            public ConnectingWatch Watch;
+            public AirData Kind;
+            public int Version;
+            public byte[] Data;
+            public int Written;
         }
     }
 }

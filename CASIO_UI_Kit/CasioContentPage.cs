@@ -283,7 +283,8 @@ namespace CASIO_UI_Kit
         public Task<bool> ShowAlert(string title, string message, string ok, string cancel = null)
         {
             DismissAlert();
-            var completion = new TaskCompletionSource<bool>();
+            // The caller goes on once the alert has closed, so an alert it shows then stays up.
+            var completion = new TaskCompletionSource<bool>(TaskCreationOptions.RunContinuationsAsynchronously);
             mAlert = new AlertView(title, message, ok, cancel, result =>
             {
                 completion.TrySetResult(result);

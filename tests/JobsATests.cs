@@ -93,6 +93,20 @@ namespace EDIFICE.Tests
         }
 
         [Fact]
+        public void PublishedNewerDataIsOfferedAtLinkUpWrittenWithProgressAndNotOfferedAgain()
+        {
+            var app = new HostProcess().Run("QXMD1", Then("publish TimeZoneRom 2"));
+            // After the restart the server still holds it; the watch's button links it up.
+            app.Run("QXMD1", "connect", "wait 2", "tap Yes", "wait 5", "tap Yes", "connect", "wait 1", "connect", "wait 3");
+
+            Assert.Contains("Do you want to update", app.Screens[2]);
+            Assert.Contains("Data transfer in progress", app.Screens[3]);
+            Assert.Contains("The time zone data was updated", app.Screens[4]);
+            Assert.DoesNotContain(app.Screens.Skip(6), s => s.Contains("Do you want to update"));
+            Assert.Equal("HomePageQXMD1", HostProcess.PageOf(app.Last));
+        }
+
+        [Fact]
         public void BluetoothOffShowsTheActivatePopupAndOnHidesItThenTheWatchReconnects()
         {
             var app = new HostProcess().Run("QXMD1", Then("bluetooth off", "wait 1", "bluetooth on", "wait 1", "connect", "wait 2"));

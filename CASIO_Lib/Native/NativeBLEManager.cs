@@ -17,6 +17,12 @@ namespace CASIO_Lib.Native
         /// <summary>Bulk data of the watch, one characteristic per WatchData (the index).</summary>
         public const WatchConstants.GattTarget WATCH_DATA = (WatchConstants.GattTarget)101;
 
+        /// <summary>
+        /// Air data the watch holds: index -1 reads the version of each AirData (int32 each, in the
+        /// enum's order); index (int)AirData takes that kind's data in parts, AirDataPart.
+        /// </summary>
+        public const WatchConstants.GattTarget AIR_DATA = (WatchConstants.GattTarget)102;
+
         protected NativeBLEManager() : this(true)
         {
         }

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 
 namespace CASIO_Lib.Native
 {
@@ -7,6 +8,7 @@ namespace CASIO_Lib.Native
     /// What a watch keeps: the last bytes written per (GattTarget, index), first the library's
     /// own encodings of default settings. The demo watch and the simulated watch keep one each.
     /// The time state (CHECK_TIME) is the watch's running clock: a write sets it, a read tells it.
+    /// Air data (AIR_DATA) comes in parts; a kind's data and version change once its last part is in.
     /// </summary>
     public class WatchMemory
     {
@@ -15,6 +17,8 @@ namespace CASIO_Lib.Native
         private const WatchConstants.GattTarget CHECK_TIME = WatchConstants.GattTarget.GATT_CLIENT_EVENT_CONFIG;
 
         private readonly Dictionary<(WatchConstants.GattTarget, int), byte[]> mValues = new Dictionary<(WatchConstants.GattTarget, int), byte[]>();
+
+        private readonly Dictionary<int, MemoryStream> mAirDataParts = new Dictionary<int, MemoryStream>();
 
         private TimeSpan mClockShift;
 
@@ -38,6 +42,13 @@ namespace CASIO_Lib.Native
             // The hands' home-position steps: nothing to move yet.
             Store(new WatchSettingForHandSet(new Dictionary<HandType, int>()));
             Write(NativeBLEManager.WATCH_DATA, (int)WatchData.StopWatch, new WatchDataForSplit(new List<WatchDataForSplit.Record>()).ToBytes());
+            // The data it left the factory with: version 0 of each kind.
+            var kinds = (AirData[])Enum.GetValues(typeof(AirData));
+            mValues[(NativeBLEManager.AIR_DATA, -1)] = new byte[4 * kinds.Length];
+            foreach (AirData kind in kinds)
+            {
+                mValues[(NativeBLEManager.AIR_DATA, (int)kind)] = new byte[0];
+            }
         }
 
         /// <summary>Every (target, index) the watch has a value for.</summary>
@@ -66,6 +77,11 @@ namespace CASIO_Lib.Native
                     mClockShift = time - DateTimeOffset.UtcNow;
                     mClockOffset = time.Offset;
                 }
+                if (aTarget == NativeBLEManager.AIR_DATA)
+                {
+                    WriteAirDataPart(aIndex, aValue);
+                    return;
+                }
                 mValues[(aTarget, aIndex)] = (byte[])aValue.Clone();
             }
         }
@@ -76,6 +92,26 @@ namespace CASIO_Lib.Native
             lock (mValues)
             {
                 mClockShift += aShift;
+            }
+        }
+
+        /// <summary>Adds a part (AirDataPart) to the kind's data; the first part starts it anew.</summary>
+        private void WriteAirDataPart(int aIndex, byte[] aValue)
+        {
+            if (BitConverter.ToInt32(aValue, 8) == 0)
+            {
+                mAirDataParts[aIndex] = new MemoryStream();
+            }
+            if (!mAirDataParts.TryGetValue(aIndex, out var data))
+            {
+                return;
+            }
+            data.Write(aValue, AirDataPart.HEADER, aValue.Length - AirDataPart.HEADER);
+            if (data.Length >= BitConverter.ToInt32(aValue, 4))
+            {
+                mAirDataParts.Remove(aIndex);
+                mValues[(NativeBLEManager.AIR_DATA, aIndex)] = data.ToArray();
+                Array.Copy(aValue, 0, mValues[(NativeBLEManager.AIR_DATA, -1)], 4 * aIndex, 4);
             }
         }
 
