@@ -20,6 +20,12 @@ namespace CASIO_Lib.Native
         /// <summary>The watch's battery level (value [0]: a WatchConstants.BatteryLevel); read only.</summary>
         public const WatchConstants.GattTarget BATTERY = (WatchConstants.GattTarget)102;
 
+        /// <summary>
+        /// Air data the watch holds: index -1 reads the version of each AirData (int32 each, in the
+        /// enum's order); index (int)AirData takes that kind's data in parts, AirDataPart.
+        /// </summary>
+        public const WatchConstants.GattTarget AIR_DATA = (WatchConstants.GattTarget)103;
+
         protected NativeBLEManager() : this(true)
         {
         }
