@@ -64,7 +64,7 @@ namespace EDIFICE.Tests
         public void Job24_GuideCardsScheduleTimerSubGuideOpens(string model)
         {
             var app = new HostProcess().Run(model, ToWatchSettings.Take(8).Concat(new[]
-                { "wait 8", "tap Skip", "wait 3", "tap A", "wait 2", "tap View guide", "wait 2", "tap Schedule timer", "wait 2" }).ToArray());
+                { "wait 8", "tap Skip", "wait 3", "back", "wait 2", "tap Guide", "wait 2", "tap View guide", "wait 2", "tap Schedule timer", "wait 2" }).ToArray());
             AssertShown(app, "GuideScheduleTimerPage" + model, "is displayed on the LCD");
         }
 
