@@ -11,7 +11,7 @@ namespace CASIO_Lib
             return aWatchModel.ToString();
         }
 
-        /// <summary>The model's name as it is written for people, e.g. "QXMD-9".</summary>
+        /// <summary>The model's name as it is written for people: an underscore in the enum name is a hyphen.</summary>
         public static string GetModelName(WatchConstants.WatchModel aWatchModel)
         {
             return aWatchModel.ToString().Replace('_', '-');
