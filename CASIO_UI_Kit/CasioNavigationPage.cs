@@ -214,8 +214,8 @@ namespace CASIO_UI_Kit
         }
 
         /// <summary>
-        /// Pops every page above the given one. A page pushed as not popable stays unless
-        /// forcePop is set.
+        /// Pops every page above the given one, a page pushed as not popable too: that only
+        /// keeps the user's back from it.
         /// </summary>
         public void PopTo(CasioContentPage page, bool animated, PageTransitionAnimationCreator animCreator = null, Action postPageAction = null, bool forcePop = false)
         {
@@ -228,10 +228,6 @@ namespace CASIO_UI_Kit
             if (index == mStack.Count - 1)
             {
                 postPageAction?.Invoke();
-                return;
-            }
-            if (!forcePop && mStack.Skip(index + 1).Any(e => e.NoPopable))
-            {
                 return;
             }
 

@@ -103,7 +103,7 @@ namespace EDIFICE.Tests
         }
 
         [Fact]
-        public void PublishedNewerDataIsOfferedAtLinkUpWrittenWithProgressAndNotOfferedAgain()
+        public void PublishedNewerDataIsOfferedAtLinkUpWrittenWithProgressNotOfferedAgainAndALinkLostInTheTransferReturnsHome()
         {
             var app = new HostProcess().Run("QXMD1", Then("publish TimeZoneRom 2"));
             // After the restart the server still holds it; the watch's button links it up.
@@ -114,6 +114,12 @@ namespace EDIFICE.Tests
             Assert.Contains("The time zone data was updated", app.Screens[4]);
             Assert.DoesNotContain(app.Screens.Skip(6), s => s.Contains("Do you want to update"));
             Assert.Equal("HomePageQXMD1", HostProcess.PageOf(app.Last));
+
+            // After a restart the watch holds version 0 again; Bluetooth off in the transfer ends the link.
+            app.Run("QXMD1", "connect", "wait 2", "tap Yes", "bluetooth off", "wait 2");
+            Assert.Contains("Data transfer in progress", app.Screens[3]);
+            Assert.Equal("HomePageQXMD1", HostProcess.PageOf(app.Last));
+            Assert.Contains("Activate Bluetooth for the device", app.Last);
         }
 
         [Fact]

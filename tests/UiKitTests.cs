@@ -163,18 +163,16 @@ namespace EDIFICE.Tests
         }
 
         [Fact]
-        public void Page_pushed_not_popable_stays_unless_pop_is_forced()
+        public void Page_pushed_not_popable_is_kept_from_the_back_button_only()
         {
             var a = Page("A");
             var nav = new CasioNavigationPage(a, new BoxView(), false);
             nav.Push(Page("B"), null, false, null, null, true);
 
-            nav.PopTo(a, false);
-            Assert.Equal(2, nav.CountPages);
             Assert.False(nav.SendBackButtonPressed());
             Assert.Equal(2, nav.CountPages);
 
-            nav.PopTo(a, false, forcePop: true);
+            nav.PopTo(a, false);
             Assert.Equal(1, nav.CountPages);
         }
 
