@@ -6,7 +6,7 @@ namespace EDIFICE.Tests
     public class AdobeAndroidTests
     {
         [Fact]
-        public void PrivacyNoticeAnswerReachesTheAnalyticsService_ThenRefusedMarketingOptsOut()
+        public void PrivacyNoticeAnswerReachesTheAnalyticsService_ThenRefusedMarketingOptsOutAlsoAfterARestart()
         {
             // Consent to the use of data, none to marketing (the notice's two optional checkboxes).
             var app = new HostProcess().Run("QXMD1", "scroll Web:", "tap personal data", "tap Agree and continue", "wait 1");
@@ -16,6 +16,11 @@ namespace EDIFICE.Tests
             string after = app.Log.Substring(app.Log.IndexOf("event102"));
             Assert.Contains("D/AndroidAdobeAnalytics: TrackState()", after);
             Assert.DoesNotContain("ADBMobile", after);
+
+            // The SDK keeps the opt-out across starts; the app sets it only when the notice is answered.
+            app.Run("QXMD1", "wait 1");
+            Assert.Contains("D/AndroidAdobeAnalytics: TrackState()", app.Log);
+            Assert.DoesNotContain("ADBMobile", app.Log);
         }
     }
 }

@@ -1,6 +1,9 @@
 // Stand-in for the Adobe Mobile SDK binding (Com.Adobe.Mobile): the analytics service keeps what it is
-// sent (Sent, for the host and tests), logs each hit to logcat, and answers the privacy status it was last set to.
+// sent (Sent, for the host and tests), logs each hit to logcat, and answers the privacy status it was last set to,
+// which it keeps in the app's data folder across starts.
 using System.Collections.Generic;
+using System.IO;
+using System.Linq;
 using Android.Content;
 using Android.Locations;
 
@@ -21,8 +24,14 @@ namespace Com.Adobe.Mobile
 
 	public class Config : Java.Lang.Object
 	{
-		/// <summary>The SDK's default before the app sets one: opted in.</summary>
-		public static MobilePrivacyStatus PrivacyStatus { get; set; } = MobilePrivacyStatus.MobilePrivacyStatusOptIn;
+		private static string PrivacyStatusPath => Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.Personal, System.Environment.SpecialFolderOption.Create), "ADBMobilePrivacyStatus");
+
+		/// <summary>The status last set, kept in the data folder; the SDK's default before the app sets one: opted in.</summary>
+		public static MobilePrivacyStatus PrivacyStatus
+		{
+			get => File.Exists(PrivacyStatusPath) ? new[] { MobilePrivacyStatus.MobilePrivacyStatusOptIn, MobilePrivacyStatus.MobilePrivacyStatusOptOut, MobilePrivacyStatus.MobilePrivacyStatusUnknown }.First(s => s.Name() == File.ReadAllText(PrivacyStatusPath)) : MobilePrivacyStatus.MobilePrivacyStatusOptIn;
+			set => File.WriteAllText(PrivacyStatusPath, value.Name());
+		}
 
 		public static Context Context { get; private set; }
 
