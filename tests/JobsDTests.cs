@@ -61,11 +61,12 @@ namespace EDIFICE.Tests
         [Theory]
         [InlineData("QXR500")]
         [InlineData("QXR510")]
-        public void Job24_GuideCardsScheduleTimerSubGuideOpens(string model)
+        public void Job24_GuideCardsScheduleTimerSubGuideOpensOnTheEndTimeAndSwitchesToTheNextStart(string model)
         {
             var app = new HostProcess().Run(model, ToWatchSettings.Take(8).Concat(new[]
-                { "wait 8", "tap Skip", "wait 3", "back", "wait 2", "tap Guide", "wait 2", "tap View guide", "wait 2", "tap Schedule timer", "wait 2" }).ToArray());
-            AssertShown(app, "GuideScheduleTimerPage" + model, "is displayed on the LCD");
+                { "wait 8", "tap Skip", "wait 3", "back", "wait 2", "tap Guide", "wait 2", "tap View guide", "wait 2", "tap Schedule timer", "wait 2", "tap ATControl_Detail11", "wait 1" }).ToArray());
+            Assert.Contains(app.Screens, s => HostProcess.PageOf(s) == "GuideScheduleTimerPage" + model && s.Contains("Button: ATControl_Detail11"));
+            AssertShown(app, "GuideScheduleTimerPage" + model, "is displayed on the LCD", "Button: ATControl_Detail21");
         }
 
         [Fact]

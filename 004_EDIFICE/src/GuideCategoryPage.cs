@@ -179,10 +179,11 @@ namespace EDIFICE
 
 			Content = InitializeContentLayout();
 
-			LayoutLabels();
 			// mCateSelectIndex is still 0 here, so the first category in Categories() shows
-			// without animation and without highlighting.
+			// without animation and without highlighting. LayoutLabels runs after it, so the
+			// layers a sub-guide shows there stay shown.
 			SwitchCategoryDetail(false);
+			LayoutLabels();
 
 			// The image backgrounds are only needed while building. They stay reachable through
 			// mDetailLayouts.
