@@ -29,11 +29,15 @@ namespace EDIFICE.Tests
         }
 
         [Fact]
-        public void WorldTimeCityPickedAndSentIsShownOnTheHomeCardAndAfterARestart()
+        public void WorldTimeCityPickedAndSentIsShownOnTheHomeCardAndAfterARestartAndNotPickedOrSearchedThroughAnAlert()
         {
             var app = new HostProcess().Run("QXMD1", Then(Pair,
                 "tap World time", "wait 1", "tap cmn_cell_disclosure_indicator", "wait 3",
+                "watchtime 30", "wait 1", "tap Tokyo", "type 9 syd", "tap Cancel", "wait 1",
                 "type 9 lond", "tap London", "tap Set this city", "wait 6", "wait 4", "back", "wait 2"));
+            var covered = app.Screens.Where(s => s.Contains("is covered; the tap reached AlertView")).ToList();
+            Assert.Equal(2, covered.Count);
+            Assert.All(covered, s => Assert.Matches(@" 1\. UTC\r?\n[\s\S]*Entry: \(Search city\)[\s\S]*row: Tokyo", s));
             Assert.Contains(app.Screens, s => HostProcess.PageOf(s) == "WorldtimePage" && s.Contains("World time was set"));
             Assert.Equal("HomePageQXMD1", HostProcess.PageOf(app.Last));
             Assert.Equal("London", After(app.Last, "World time"));

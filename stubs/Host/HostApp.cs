@@ -38,8 +38,8 @@ namespace AndroidHost
 		public HostApp()
 		{
 			AddCommand("tap", args => mNotes.Append(mScreen.Tap(Number(args)) is string note ? note + "\n" : string.Empty));
-			AddCommand("type", args => mScreen.Type(Number(args), string.Join(" ", args.Skip(2))));
-			AddCommand("toggle", args => mScreen.Toggle(Number(args)));
+			AddCommand("type", args => mNotes.Append(mScreen.Type(Number(args), string.Join(" ", args.Skip(2))) is string note ? note + "\n" : string.Empty));
+			AddCommand("toggle", args => mNotes.Append(mScreen.Toggle(Number(args)) is string note ? note + "\n" : string.Empty));
 			AddCommand("scroll", args => mScreen.Scroll(Number(args)));
 			AddCommand("back", args => Back());
 			AddCommand("wait", args => MainQueue.RunFor(TimeSpan.FromSeconds(args.Length > 1 ? double.Parse(args[1], System.Globalization.CultureInfo.InvariantCulture) : 1)));

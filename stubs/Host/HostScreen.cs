@@ -273,14 +273,15 @@ namespace AndroidHost
 				item.Sheet.Choose(item.Row);
 				return null;
 			}
-			if (item.List != null)
+			// A list row has no place of its own on the screen; the list's is taken.
+			Element target = Covering(item.List ?? item.Element) ?? item.Element;
+			if (item.List != null && target == item.Element)
 			{
 				CheckEnabled(item.List);
 				CheckEnabled(item.Element);
 				item.List.NotifyRowTapped(item.Row, (Cell)item.Element);
 				return null;
 			}
-			Element target = Covering(item.Element) ?? item.Element;
 			string note = target == item.Element ? null : "(item " + number + " is covered; the tap reached " + target.GetType().Name + ")";
 			Element handler = target;
 			while (handler != null && !TakesTaps(handler))
@@ -412,21 +413,33 @@ namespace AndroidHost
 			throw new HostCommandException("item " + number + " does not scroll");
 		}
 
-		public void Type(int number, string text)
+		/// <returns>The note of the tap when a view above the entry took the touch, else null.</returns>
+		public string Type(int number, string text)
 		{
 			var entry = Item(number).Element as Entry ?? throw new HostCommandException("item " + number + " is not an entry");
+			if (Covering(entry) != null)
+			{
+				return Tap(number);
+			}
 			CheckEnabled(entry);
 			entry.Text = text;
 			entry.SendCompleted();
+			return null;
 		}
 
-		public void Toggle(int number)
+		/// <returns>The note of the tap when a view above the switch took the touch, else null.</returns>
+		public string Toggle(int number)
 		{
 			var item = Item(number);
 			// A list row's switch is the switch in its view.
 			var toggle = (item.Element is ViewCell cell ? SwitchIn(cell.View) : item.Element as Switch) ?? throw new HostCommandException("item " + number + " is not a switch");
+			if (Covering(item.List ?? item.Element) != null)
+			{
+				return Tap(number);
+			}
 			CheckEnabled(toggle);
 			toggle.IsToggled = !toggle.IsToggled;
+			return null;
 		}
 
 		private static Switch SwitchIn(Element element)
