@@ -37,9 +37,9 @@ namespace AndroidHost
 
 		public HostApp()
 		{
-			AddCommand("tap", args => mNotes.Append(mScreen.Tap(Number(args)) is string note ? note + "\n" : string.Empty));
-			AddCommand("type", args => mNotes.Append(mScreen.Type(Number(args), string.Join(" ", args.Skip(2))) is string note ? note + "\n" : string.Empty));
-			AddCommand("toggle", args => mNotes.Append(mScreen.Toggle(Number(args)) is string note ? note + "\n" : string.Empty));
+			AddCommand("tap", args => Note(mScreen.Tap(Number(args))));
+			AddCommand("type", args => Note(mScreen.Type(Number(args), string.Join(" ", args.Skip(2)))));
+			AddCommand("toggle", args => Note(mScreen.Toggle(Number(args))));
 			AddCommand("scroll", args => mScreen.Scroll(Number(args)));
 			AddCommand("back", args => Back());
 			AddCommand("wait", args => MainQueue.RunFor(TimeSpan.FromSeconds(args.Length > 1 ? double.Parse(args[1], System.Globalization.CultureInfo.InvariantCulture) : 1)));
@@ -364,6 +364,15 @@ namespace AndroidHost
 		}
 
 		/// <summary>The item a command names: its number, or else the first item whose text holds the rest of the line.</summary>
+		/// <summary>Prints a command's note (a touch that a view above the item took) under the next screen.</summary>
+		private void Note(string note)
+		{
+			if (note != null)
+			{
+				mNotes.AppendLine(note);
+			}
+		}
+
 		private int Number(string[] args)
 		{
 			if (args.Length < 2)
