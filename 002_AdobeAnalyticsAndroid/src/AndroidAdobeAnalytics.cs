@@ -185,6 +185,21 @@ namespace AdobeAnalytics.Android
 
             LogD($"  use {provider}");
 
+            if (provider == null)
+            {
+                // 失敗計測
+                var failedContext = new Dictionary<string, Java.Lang.Object>();
+
+                failedContext.Add("get_condition", new Java.Lang.String("位置情報取得失敗"));
+                failedContext.Add("&&events", new Java.Lang.String("event117"));
+
+                Analytics.TrackAction(AdobeConstants.ACTION_FAILED_LOCATIONINFO, failedContext);
+
+                LogD("Failed TrackLocation(No Provider)");
+
+                return;
+            }
+
             // 1回のみの通知
             mLocationManager.RequestSingleUpdate(provider, this, Looper.MainLooper);
 
