@@ -194,7 +194,11 @@ namespace EDIFICE
 
 
 					// Display alert
-					bool ret = await CurrentPage.ShowAlert(
+					GshockAppPage page = CurrentPage;
+					if(page == null) {
+						return;
+					}
+					bool ret = await page.ShowAlert(
 						AppResources.time_is_out_of_sync,
 						AppResources.the_time_displayed_in_the_application_may_differ_depending_on_the_operation_of_the_watch,
 						AppResources.sync_now, AppResources.cancel);
