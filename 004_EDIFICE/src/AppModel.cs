@@ -293,7 +293,10 @@ namespace EDIFICE
 
                 mLocationManager.OnLocationManagerStateUpdated -= OnLocationManagerStateUpdated;
 
-                mNativeAppInterface.AppEventHandler -= MNativeAppInterface_AppEventHandler;
+                if (mNativeAppInterface != null)
+                {
+                    mNativeAppInterface.AppEventHandler -= MNativeAppInterface_AppEventHandler;
+                }
 
                 mAppTheme = null;
                 mNativeAppInterface = null;
@@ -816,8 +819,8 @@ namespace EDIFICE
 
                         // These two models read a chain of settings before the connected page
                         // appears: first the 12/24-hour setting, then the stopwatch target in
-                        // Watch_OnUpdatedResponseWithSTW. The page is shown only once the last
-                        // read succeeds.
+                        // Watch_OnUpdatedResponseWithSTW. The page is shown once the last read
+                        // succeeds, or as soon as a read in the chain fails.
                         if (watch.WatchModel == WatchConstants.WatchModel.QXMD1 || watch.WatchModel == WatchConstants.WatchModel.QXN900)
                         {
                             var connectingWatch = mBLEManager.ConnectingWatch;
@@ -971,6 +974,17 @@ namespace EDIFICE
                     var connectingPage = CurrentPage as ConnectingPage;
                     connectingPage?.ShowConnectedPage(mKindOfConnection);
                 }
+            }
+            else if (e.Target == WatchConstants.GattTarget.GATT_TIME_12_24 || e.Target == WatchConstants.GattTarget.STWSETTING)
+            {
+                // A failed read ends the chain, so the ConnectingPage still moves on.
+                var watch = mBLEManager.ConnectingWatch;
+                if (watch != null)
+                {
+                    watch.OnUpdatedResponse -= Watch_OnUpdatedResponseWithSTW;
+                }
+                var connectingPage = CurrentPage as ConnectingPage;
+                connectingPage?.ShowConnectedPage(mKindOfConnection);
             }
         }
 
@@ -1962,12 +1976,12 @@ namespace EDIFICE
         public GshockAppPage FindPage(Type typeOfPage)
         {
 
-            // Searches from the top of the stack down. Only strict subclasses of typeOfPage match,
-            // never the exact type.
+            // Searches from the top of the stack down. The exact type or a subclass of typeOfPage
+            // matches.
             for (int i = Navigation.CountPages - 1; i >= 0; i--)
             {
                 var checkPage = Navigation.PageAt(i);
-                if(checkPage.GetType().GetTypeInfo().IsSubclassOf(typeOfPage))
+                if(checkPage.GetType().Equals(typeOfPage) || checkPage.GetType().GetTypeInfo().IsSubclassOf(typeOfPage))
                 {
                     return (GshockAppPage)(checkPage as GshockAppPage);
                 }
