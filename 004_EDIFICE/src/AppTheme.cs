@@ -278,8 +278,8 @@ namespace EDIFICE
         {
             // Keys shared with mBackgroundColor, such as COLOR_SEND_BUTTON, COLOR_POPUP and
             // COLOR_GUIDE_CATE_ON, describe the text of the same element that the other table
-            // colours behind it. COLOR_POPUP is (51, 51, 51) in both tables, so popup text drawn
-            // on its own background can't be seen.
+            // colours behind it. COLOR_POPUP text is white, drawn over a (51, 51, 51) popup
+            // background.
             mTextColor = new Dictionary<string, Color>
             {
                 { CasioLabel.ThemeKey, Color.White },
@@ -332,7 +332,7 @@ namespace EDIFICE
                 { CasioSearchBar.ThemePlaceholderColorKey, Color.FromRgba(255, 255, 255, 76) },
 
                 // popup text
-                { COLOR_POPUP, Color.FromRgb(51, 51, 51) },
+                { COLOR_POPUP, Color.White },
 
 
                 // world : group title text
