@@ -134,7 +134,7 @@ namespace EDIFICE
             IDependencyUtils utils = DependencyService.Get<IDependencyUtils>();
             // The rows are rebuilt on every Update, so calling it again replaces the list instead
             // of appending duplicates.
-            await Task.Run(() => {
+            await Device.InvokeOnMainThreadAsync(() => {
                 mConnectWatchList.Children.Clear();
                 mConnectWatchList.Children.Add(new CasioSeparator { Color = LINECOLOR});
                 foreach(var watch in mRegisteredWatches) {
@@ -283,7 +283,7 @@ namespace EDIFICE
         /// <param name="aLayout">Layout.</param>
         private async Task ShowLayoutAnimation(AbsoluteLayout aLayout)
         {
-            await Task.Run(
+            await Device.InvokeOnMainThreadAsync(
                 () => {
                     if(aLayout != null) {
                         var animation = new Animation();
@@ -312,7 +312,7 @@ namespace EDIFICE
 
         private async Task HideLayoutAnimation(AbsoluteLayout aLayout)
         {
-            await Task.Run(
+            await Device.InvokeOnMainThreadAsync(
                 () => {
                     if(aLayout != null) {
                         var animation = new Animation();
