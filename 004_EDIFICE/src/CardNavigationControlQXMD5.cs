@@ -371,10 +371,10 @@ namespace EDIFICE
                 mCardAnimationName = null;
             }
 
-            // Clamps the requested index; note CardIndex is set from the unclamped index.
+            // Clamps the requested index; CardIndex is set from the clamped index.
             var newIndex = Math.Max(0, Math.Min(index, (uint)CardItems.Count - 1));
 			var prevIndex = CardIndex;
-			CardIndex = index;
+			CardIndex = newIndex;
 
             if (force) {
                 var nextCard = CardItems[(int)CardIndex];
