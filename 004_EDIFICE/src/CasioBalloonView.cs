@@ -180,7 +180,7 @@ namespace EDIFICE
                 animation.Commit(this, ANIMATION_HANDLE, 16, ANIMATION_DURATION, Easing.Linear,
                                  (arg1, arg2) =>
                                  {
-                                     if (mRepeating)
+                                     if (mRepeating && !arg2)
                                      {
                                          StartAnimationIfNecessary();
                                      }
