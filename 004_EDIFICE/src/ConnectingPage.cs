@@ -224,7 +224,6 @@ namespace EDIFICE
 
 			AbsoluteLayout.SetLayoutFlags(dataTransferInProgress, AbsoluteLayoutFlags.XProportional);
 			AbsoluteLayout.SetLayoutBounds(dataTransferInProgress, new Rectangle(0.5, 63, AbsoluteLayout.AutoSize, AbsoluteLayout.AutoSize));
-			mLayoutAirData.Children.Add(dataTransferInProgress);
 
             return new AbsoluteLayout()
             {
