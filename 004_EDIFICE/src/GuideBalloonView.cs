@@ -742,7 +742,7 @@ namespace EDIFICE
                     }
                     //Detail
                     detail_width = GetLabelWidth(mDetail) + GetMarginWidth(mDetail)
-                                   + LINE_SPACING + ARROW_WIDTH + OUT_MARGIN;
+                                   + LINE_SPACING + ARROW_WIDTH + OUT_MARGIN * 2;
                     //親幅を超える場合
                     if (detail_width > balloon_width)
                     {
@@ -750,7 +750,7 @@ namespace EDIFICE
                                             - GetMarginWidth(mDetail)
                                             - LINE_SPACING
                                             - ARROW_WIDTH
-                                            - OUT_MARGIN;
+                                            - OUT_MARGIN * 2;
                     }
                     break;
 
