@@ -601,8 +601,8 @@ namespace EDIFICE
 
             // ライト
             var balLight = (GuideBalloonView)mDetailLabels.GetValueOrDefault(LabelId.WatchMode_BlnLight);
-            var balLightWidth = balnMode.GetWidth();
-            var balLightHeight = balnMode.GetHeight();
+            var balLightWidth = balLight.GetWidth();
+            var balLightHeight = balLight.GetHeight();
             // Fixed offsets put this balloon relative to the watch face itself rather than at the
             // shared label offsets.
             position = ToScreenPositonTopRight(watchTopY, 107, 134, balLightWidth, balLightHeight);
