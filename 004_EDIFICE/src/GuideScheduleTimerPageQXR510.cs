@@ -394,7 +394,7 @@ namespace EDIFICE
 
             var fontSize = lblInformation1.FontSize;
             pt = new Point(0, 35);
-            AbsoluteLayout.SetLayoutFlags(lblInformation1, AbsoluteLayoutFlags.YProportional);
+            AbsoluteLayout.SetLayoutFlags(lblInformation1, AbsoluteLayoutFlags.WidthProportional);
             AbsoluteLayout.SetLayoutBounds(lblInformation1, new Rectangle(pt.X, pt.Y, 1, AbsoluteLayout.AutoSize));
 
             // The height is measured at full screen width. The second label starts at 35 plus that
@@ -402,7 +402,7 @@ namespace EDIFICE
             var information1Height = mUtil.GetHeight2(lblInformation1, screenWidth);
             lblInformation2.FontSize = fontSize;
             pt = new Point(0, 35 + information1Height + BOX_BOX_SPACING);
-            AbsoluteLayout.SetLayoutFlags(lblInformation2, AbsoluteLayoutFlags.YProportional);
+            AbsoluteLayout.SetLayoutFlags(lblInformation2, AbsoluteLayoutFlags.WidthProportional);
             AbsoluteLayout.SetLayoutBounds(lblInformation2, new Rectangle(pt.X, pt.Y, 1, AbsoluteLayout.AutoSize));
 
             // 説明文3
