@@ -269,6 +269,7 @@ namespace EDIFICE
             else
             {
                 // 指定したデバイスがリストに残っていない場合は、最終接続デバイスを取得する
+                IWatch previousWatch = Watch;
                 Watch = BLEManager.Instance.RegisteredWatches.Find(
                     (obj) => obj.Identifier == Watch.Identifier);
 
@@ -276,9 +277,9 @@ namespace EDIFICE
                 // 最近接続した時計デバイスを表示するようにする。
                 if (Watch == null)
                 {
-                    // LastConnectedWatch may itself be null, and later code reads Watch.WatchModel
-                    // without a null check.
-                    Watch = BLEManager.Instance.LastConnectedWatch;
+                    // LastConnectedWatch may itself be null; the previously shown watch is kept then,
+                    // because later code reads Watch.WatchModel without a null check.
+                    Watch = BLEManager.Instance.LastConnectedWatch ?? previousWatch;
                 }
             }
 
