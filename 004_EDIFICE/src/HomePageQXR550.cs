@@ -254,6 +254,10 @@ namespace EDIFICE
                             }
                         });
                     }
+                    else
+                    {
+                        Device.BeginInvokeOnMainThread(() => IsUserInteractionEnable = true);
+                    }
                 });
             }
             // Returns true even when the walkthrough was already shown, so the caller stops
