@@ -1061,7 +1061,7 @@ namespace EDIFICE
                     }), true);
                 }
             }
-            return true;
+            return false;
         }
 
         /// <summary>
