@@ -665,9 +665,8 @@ namespace EDIFICE
                     });
                 }
             }
-            // Returning true keeps the timer repeating. Later ticks do nothing once the overlay
-            // has been cleared.
-            return true;
+            // Returning false stops the timer after this single tick.
+            return false;
         }
 
         private void OnLogImportCompleted()
