@@ -827,6 +827,7 @@ namespace EDIFICE
 		
             IWatch aWatch = mWatchProvider.GetWatch();
             if (aWatch is ConnectingWatch) {
+                mScheduleView.IsEnable = true;
                 mScheduleButton.IsEnabled = true;
                 mAlarmButton1.IsEnabled = true;
                 mAlarmButton2.IsEnabled = true;
