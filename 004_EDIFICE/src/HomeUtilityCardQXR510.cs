@@ -383,6 +383,7 @@ namespace EDIFICE
             IWatch watch = mWatchProvider.GetWatch();
             if (watch is ConnectingWatch)
             {
+                mScheduleView.IsEnable = true;
                 mScheduleButton.IsEnabled = true;
                 mAlarmButton1.IsEnabled = true;
                 mAlarmButton2.IsEnabled = true;
