@@ -769,9 +769,9 @@ namespace EDIFICE
 
             // Adobe Analytics
             AdobeAnalytics.AdobeMobileAnalytics analytics = AdobeAnalytics.AdobeMobileAnalytics.Instance;
-            // ht and wt stay null when no watch is connected, so this line needs both cities to be
-            // present.
-            analytics.ActionStartWorldTimeSetting( ht.CityName, wt.CityName );
+            // ht and wt stay null when no watch is connected, and wt is null without world time
+            // data, so either city may be absent here.
+            analytics.ActionStartWorldTimeSetting( ht?.CityName, wt?.CityName );
 
             // Watchと接続中で、スワップ中でない場合のみ表示可能。
             if ( !IsInSwapCity && Watch is ConnectingWatch )
@@ -810,9 +810,9 @@ namespace EDIFICE
 
             // Adobe Analytics
             AdobeAnalytics.AdobeMobileAnalytics analytics = AdobeAnalytics.AdobeMobileAnalytics.Instance;
-            // This uses the same cities as above, which must be non-null before the connection
+            // This uses the same cities as above, which may be null before the connection
             // check below runs.
-            analytics.ActionStartWorldTimeSwitching( ht.CityName, wt.CityName );
+            analytics.ActionStartWorldTimeSwitching( ht?.CityName, wt?.CityName );
 
             ConnectingWatch watch_ = mWatchProvider.GetWatch() as ConnectingWatch;
             if ( watch_ != null )
@@ -895,8 +895,8 @@ namespace EDIFICE
                 {
                     Dictionary<string, string> data = new Dictionary<string, string>();
                     // watch may be null if the connection dropped before the response arrived.
-                    data.Add( "after_ht_city", watch.HTCity.CityName );
-                    data.Add( "after_wt_city", watch.WTCity.CityName );
+                    data.Add( "after_ht_city", watch?.HTCity.CityName );
+                    data.Add( "after_wt_city", watch?.WTCity.CityName );
 
                     analytics.ActionSuccessBLECommunication( null, "event118" );
                     analytics.TrackState( AdobeAnalytics.AdobeTrackState.BLEHTWTSwap, data );
@@ -1026,8 +1026,8 @@ namespace EDIFICE
                 mFadedInViews.Clear();
                 mFadedOutViews.Clear();
                 mTranslatedViews.Clear();
-                // Only while connected does this re-register clocks and restore input and the
-                // description area. Otherwise they stay as they are until the next revert.
+                // Only while connected does this re-register clocks. Input and the description
+                // area are restored in either case.
                 if ( watch != null )
                 {
                     CardNavigation.WatchView.AdjustHomeCity( watch.HTCity );
@@ -1037,21 +1037,21 @@ namespace EDIFICE
                     CardNavigation.RegisterClock( mHtInfoView, watch.HTCity );
                     CardNavigation.RegisterClock( mWtInfoView, watch.WTCity );
                     CardNavigation.StartClockUpdater();
-
-                    // スワップ情報を破棄
-                    mHtCityForSwap = null;
-                    mWtCityForSwap = null;
-
-                    // 説明エリアを非表示にする
-                    mMaskView.IsVisible = false;
-                    mCancelButton.IsVisible = false;
-                    mMessageLabel.IsVisible = false;
-                    mMaskView.TranslationY = 0;
-                    CardNavigation.Owner.IsUserInteractionEnable = true;
-
-                    // タブ切り替えによる横移動を再び有効にする
-                    CardNavigation.IsFlickEnable = true;
                 }
+
+                // スワップ情報を破棄
+                mHtCityForSwap = null;
+                mWtCityForSwap = null;
+
+                // 説明エリアを非表示にする
+                mMaskView.IsVisible = false;
+                mCancelButton.IsVisible = false;
+                mMessageLabel.IsVisible = false;
+                mMaskView.TranslationY = 0;
+                CardNavigation.Owner.IsUserInteractionEnable = true;
+
+                // タブ切り替えによる横移動を再び有効にする
+                CardNavigation.IsFlickEnable = true;
 
                 // 秒針の運針を再開する
                 CardNavigation.StartWatchMoveAnimationTimer();
@@ -1083,12 +1083,19 @@ namespace EDIFICE
                 sw.Start();
 
                 // 撮影が完了するのを待つ
-                await task;
+                string capturedPath = null;
+                try
+                {
+                    capturedPath = await task;
+                }
+                catch ( Exception )
+                {
+                }
 
                 // メインスレッドで続きを実行する
                 Device.BeginInvokeOnMainThread( () =>
                 {
-                    string captureFilePath = task.Result;
+                    string captureFilePath = capturedPath;
 
                     // アニメーション作る
                     if ( captureFilePath != null )
@@ -1196,6 +1203,11 @@ namespace EDIFICE
                             CardNavigation.IsFlickEnable = true;
                             CardNavigation.StartWatchMoveAnimationTimer();
                         }, 20 );
+                    }
+                    else
+                    {
+                        RevertViewsAfterSwapAnimation();
+                        this.CardNavigation.Owner.IsUserInteractionEnable = true;
                     }
                 } );
             } );
