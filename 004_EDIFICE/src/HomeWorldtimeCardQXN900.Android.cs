@@ -649,8 +649,8 @@ namespace EDIFICE
 			}
 
 			var amAnalytics = AdobeAnalytics.AdobeMobileAnalytics.Instance;
-			// Cities are read here without a null check, before the connection check below.
-			amAnalytics.ActionStartWorldTimeSetting(htCity.CityName, wtCity.CityName);
+			// A city that is not known is reported as null, before the connection check below.
+			amAnalytics.ActionStartWorldTimeSetting(htCity?.CityName, wtCity?.CityName);
 
 			// ワールドタイムページ遷移
 			if (!IsInSwapCity && this.Watch is ConnectingWatch)
@@ -924,7 +924,7 @@ namespace EDIFICE
 				await imageSaveTask;
 
 				// The capture ends on a worker thread; views may only be touched on the main
-				// thread. If the path is null no animation runs and input stays disabled.
+				// thread. If the path is null the views are reverted at once and input is enabled.
 				Device.BeginInvokeOnMainThread(() =>
 				{
 					var path = imageSaveTask.Result;
@@ -1058,6 +1058,11 @@ namespace EDIFICE
 							},
 							20);
 
+					}
+					else
+					{
+						RevertViewsAfterSwapAnimation();
+						CardNavigation.Owner.IsUserInteractionEnable = true;
 					}
 				});
 			});
