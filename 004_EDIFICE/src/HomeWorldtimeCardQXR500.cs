@@ -131,8 +131,8 @@ namespace EDIFICE
 			base.SwipeAnimDuration = SWIPE_ANIM_DURATION;
 			base.PageShowAnimDuration = PAGE_SHOW_ANIM_DURATION;
 			base.PageHideAnimDuration = PAGE_HIDE_ANIM_DURATION;
-			// Handler for time-state updates; it uses Watch.Identifier, so Watch must be non-null
-			// when it fires.
+			// Handler for time-state updates; it compares against Watch.Identifier and does nothing
+			// when there is no watch.
 			mBLEManager.OnCurrentTimeStateUpdated += BLEManager_OnCurrentTimeStateUpdated;
 			mDateCreated = DateTime.UtcNow;
 			InitContent();
@@ -650,9 +650,9 @@ namespace EDIFICE
 				}
 			}
 			AdobeAnalytics.AdobeMobileAnalytics instance = AdobeAnalytics.AdobeMobileAnalytics.Instance;
-			// city and city2 stay null without a watch, so this line needs a watch with both
-			// cities set.
-			instance.ActionStartWorldTimeSetting(city.CityName, city2.CityName);
+			// city and city2 stay null without a watch, and a missing name is then passed as
+			// null.
+			instance.ActionStartWorldTimeSetting(city?.CityName, city2?.CityName);
 			// Settings only open while not swapping and while a watch is connected.
 			if (!IsInSwapCity && Watch is ConnectingWatch)
 			{
@@ -699,8 +699,8 @@ namespace EDIFICE
 				}
 			}
 			AdobeAnalytics.AdobeMobileAnalytics instance = AdobeAnalytics.AdobeMobileAnalytics.Instance;
-			// Same need for both cities as in MWorldtimeButton_Clicked.
-			instance.ActionStartWorldTimeSwitching(city.CityName, city2.CityName);
+			// A missing city name is passed as null, as in MWorldtimeButton_Clicked.
+			instance.ActionStartWorldTimeSwitching(city?.CityName, city2?.CityName);
 			if (mWatchProvider.GetWatch() is ConnectingWatch connectingWatch2)
 			{
 				// A watch that cannot swap gets an alert; otherwise the preview starts only if
@@ -802,7 +802,7 @@ namespace EDIFICE
 		private void BLEManager_OnCurrentTimeStateUpdated(object sender, OnCurrentTimeStateUpdatedEventArgs e)
 		{
 			// Only a successful, finished time-state update for the watch shown here is handled.
-			string identifier = Watch.Identifier;
+			string identifier = Watch?.Identifier;
 			if (!(e.Watch.Identifier != identifier) && !e.Start && e.Result == CurrentTimeStateUpdatedResult.Success && Watch is ConnectingWatch connectingWatch)
 			{
 				// Stop the clock updater while replacing clock providers, and start it again only
@@ -930,15 +930,15 @@ namespace EDIFICE
 					CardNavigation.RegisterClock(mHtInfoView, new RawTimeProvider(connectingWatch.HTCity));
 					CardNavigation.RegisterClock(mWtInfoView, new RawTimeProvider(connectingWatch.WTCity));
 					CardNavigation.StartClockUpdater();
-					mHtCityForSwap = null;
-					mWtCityForSwap = null;
-					mMaskView.IsVisible = false;
-					mCancelButton.IsVisible = false;
-					mMessageLabel.IsVisible = false;
-					mMaskView.TranslationY = 0.0;
-					homePage.IsUserInteractionEnable = true;
-					CardNavigation.IsFlickEnable = true;
 				}
+				mHtCityForSwap = null;
+				mWtCityForSwap = null;
+				mMaskView.IsVisible = false;
+				mCancelButton.IsVisible = false;
+				mMessageLabel.IsVisible = false;
+				mMaskView.TranslationY = 0.0;
+				homePage.IsUserInteractionEnable = true;
+				CardNavigation.IsFlickEnable = true;
 				CardNavigation.StartWatchMoveAnimationTimer();
 			}, 30u);
 		}
@@ -959,11 +959,26 @@ namespace EDIFICE
 			{
 				Stopwatch stopwatch = new Stopwatch();
 				stopwatch.Start();
-				await task;
+				string captured = null;
+				try
+				{
+					captured = await task;
+				}
+				catch (Exception ex)
+				{
+					Log.Debug("", "HomeWorldtimeCardQXR500.CaptureScreen failed: {0}", ex.Message);
+				}
 				Device.BeginInvokeOnMainThread(delegate
 				{
-					string result = task.Result;
-					// If the capture fails, nothing runs and user interaction stays disabled.
+					string result = captured;
+					// If the capture fails, the views are reset at once and user interaction is
+					// enabled again.
+					if (result == null)
+					{
+						RevertViewsAfterSwapAnimation();
+						CardNavigation.Owner.IsUserInteractionEnable = true;
+						return;
+					}
 					if (result != null)
 					{
 						stopwatch.Stop();
