@@ -1023,7 +1023,11 @@ namespace EDIFICE
         /// <param name="e">イベント引数</param>
         private void BLEManager_OnCurrentTimeStateUpdated(object sender, Native.OnCurrentTimeStateUpdatedEventArgs e)
         {
-            // Watch is dereferenced without a null check on every event from the manager.
+            // Events from the manager are ignored while no watch is provided or registered.
+            if (Watch is null)
+            {
+                return;
+            }
             var id = Watch.Identifier;
 
             if (e.Watch.Identifier == id)
@@ -1272,8 +1276,10 @@ namespace EDIFICE
                     // キャプチャ画像が得られなかった場合
                     if (path is null)
                     {
-                        // If the capture fails the method returns with input still disabled and
-                        // the swap lists intact; nothing else here re-enables input.
+                        // If the capture fails the views are restored without animation and
+                        // input is enabled again.
+                        RevertViewsAfterSwapAnimation();
+                        CardNavigation.Owner.IsUserInteractionEnable = true;
                         return;
                     }
 
