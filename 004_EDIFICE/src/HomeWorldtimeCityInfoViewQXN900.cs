@@ -212,9 +212,9 @@ namespace EDIFICE
             if (!(width >= 0) || mLastDate == DateView.Text) return;
             var infoAreaBeginPos = mIsHometime ? INFO_AREA_WIDTH + 8 : 0;
             var dateMeasureWidth = DependencyService.Get<IDependencyUtils>().GetMeasureText(DateView);
-            // This centres over half of the given width instead of INFO_AREA_WIDTH. Here x comes
-            // from (width / 2 - measured) / 2 plus the area start.
-            var x = (width / 2 - dateMeasureWidth) / 2 + infoAreaBeginPos;
+            // This centres the measured date inside INFO_AREA_WIDTH. Here x comes
+            // from (INFO_AREA_WIDTH - measured) / 2 plus the area start.
+            var x = (INFO_AREA_WIDTH - dateMeasureWidth) / 2 + infoAreaBeginPos;
             var dateBounds = new Rectangle(x, 1, AutoSize, AutoSize);
             AbsoluteLayout.SetLayoutFlags(DateView, AbsoluteLayoutFlags.WidthProportional);  // For FA-172 bug fixing to center date on clock display.
             AbsoluteLayout.SetLayoutBounds(DateView, dateBounds);
