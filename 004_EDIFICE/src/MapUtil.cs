@@ -23,6 +23,8 @@ namespace EDIFICE
                 // Example: 35.6895 gives fminute 41.37, so the result is N35°41′22.2″. Seconds are
                 // rounded to one decimal, and the # format drops a trailing .0.
                 double _second = Math.Round( ( fminute - _minute ) * 60, 1 );
+                if( _second >= 60 ) { _second = 0; _minute++; }
+                if( _minute >= 60 ) { _minute = 0; fdegree++; }
 
                 return string.Format( "N{0}°{1:#0}′{2:#0.#}″", fdegree, _minute, _second );
             }
@@ -35,6 +37,8 @@ namespace EDIFICE
 
                 double _minute = Math.Truncate( fminute );
                 double _second = Math.Round( ( fminute - _minute ) * 60, 1 );
+                if( _second >= 60 ) { _second = 0; _minute++; }
+                if( _minute >= 60 ) { _minute = 0; fdegree--; }
 
                 // The degrees are negated so the hemisphere letter carries the sign.
                 return string.Format( "S{0}°{1:#0}′{2:#0.#}″", -fdegree, _minute, _second );
@@ -54,6 +58,8 @@ namespace EDIFICE
 
                 double _minute = Math.Truncate( fminute );
                 double _second = Math.Round( ( fminute - _minute ) * 60, 1 );
+                if( _second >= 60 ) { _second = 0; _minute++; }
+                if( _minute >= 60 ) { _minute = 0; fdegree++; }
 
                 return string.Format( "E{0}°{1:#0}′{2:#0.#}″", fdegree, _minute, _second );
             }
@@ -65,6 +71,8 @@ namespace EDIFICE
 
                 double _minute = Math.Truncate( fminute );
                 double _second = Math.Round( ( fminute - _minute ) * 60, 1 );
+                if( _second >= 60 ) { _second = 0; _minute++; }
+                if( _minute >= 60 ) { _minute = 0; fdegree--; }
 
                 return string.Format( "W{0}°{1:#0}′{2:#0.#}″", -fdegree, _minute, _second );
             }
