@@ -152,6 +152,8 @@ namespace EDIFICE.Tests
             Assert.Equal("Switch: off", After(app.Last, "All accounts"));
             Assert.Contains("row: work | Switch: off", app.Last);
             Assert.Contains("row: home | Switch: on", app.Last);
+            // Nothing is pending, so there is nothing to send.
+            Assert.DoesNotContain("Collaborate", app.Last);
         }
     }
 }

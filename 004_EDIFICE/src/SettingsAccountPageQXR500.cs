@@ -467,9 +467,9 @@ namespace EDIFICE
             {
                 mLabelDescription.Text = AppResources.select_the_account_to_be_linked;
                 mLayoutAccount.IsVisible = true;
-                // Visibility is set directly here. Whether the button is shown afterwards is
-                // decided by the mSettingButtonVisible animation path.
-                mSendWatchButton.IsVisible = true;
+                // Visibility is kept in step with mSettingButtonVisible here. Whether the button is
+                // shown afterwards is decided by the mSettingButtonVisible animation path.
+                mSendWatchButton.IsVisible = mSettingButtonVisible;
 
                 var state = manager.IsCurrentAllAccounts;
                 mAllAccountSwitch.IsToggled = state;
