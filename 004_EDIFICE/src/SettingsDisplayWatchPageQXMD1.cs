@@ -111,12 +111,8 @@ namespace EDIFICE
 
             if (e.Result == WatchConstants.GattResult.Success)
             {
-                // The data object is built only once. Later reads reuse it and do not parse
-                // e.Value again.
-                if (mBasicData == null)
-                {
-                    mBasicData = new WatchSettingForBasicData(e.Value);
-                }
+                // The data object is rebuilt from e.Value on every successful read.
+                mBasicData = new WatchSettingForBasicData(e.Value);
 
                 mSelectIsSet24H = mBasicData.IsSet24H;
                 mSelectDateOrder = mBasicData.DateOrder;
@@ -233,9 +229,12 @@ namespace EDIFICE
         /// </summary>
         protected override void OnDisappearingStarted()
         {
-            lineDisplayTime.Clicked -= lineDisplayTime_Clicked;
-            lineDateOrder.Clicked -= lineDateOrder_Clicked;
-            lineWeekLanguage.Clicked -= lineWeekLanguage_Clicked;
+            if (lineDisplayTime != null)
+            {
+                lineDisplayTime.Clicked -= lineDisplayTime_Clicked;
+                lineDateOrder.Clicked -= lineDateOrder_Clicked;
+                lineWeekLanguage.Clicked -= lineWeekLanguage_Clicked;
+            }
             if (mWatch != null)
             {
                 mWatch.OnUpdatedResponse -= Watch_OnUpdatedResponse;
