@@ -47,7 +47,7 @@ namespace EDIFICE
             base.OnAppearingStarted();
 
             // When there is no connection, no layout is built. OnAppearingFinished then returns to
-            // the home page only if no watch was ever stored.
+            // the home page.
             if (App.Model.IsConnected)
             {
                 mWatch = CASIO_Lib.BLEManager.Instance.ConnectingWatch;
@@ -71,9 +71,9 @@ namespace EDIFICE
             }
             else
             {
-                // If a watch reference remains from an earlier appearance, the page stays as it is
-                // instead of navigating away.
-                if (mWatch == null)
+                // If a watch reference remains from an earlier appearance and the layout is built,
+                // the page stays as it is instead of navigating away.
+                if (mWatch == null || this.Content == null)
                 {
                     App.Model.BackToHomePage();
                 }
@@ -88,11 +88,9 @@ namespace EDIFICE
 
             if (e.Result == CASIO_Lib.WatchConstants.GattResult.Success)
             {   // ready to receive data.
-                // Only the first successful read builds the data object from e.Value. Later
-                // successful reads keep the existing object and ignore e.Value, so the values
-                // shown come from the object the last send wrote into.
-                if (mBasicData == null)
-                {   // first, it is a instance of value.
+                // Every successful read builds the data object from e.Value, so the values shown
+                // come from what the watch currently has.
+                {   // it is a instance of value.
                     mBasicData = new CASIO_Lib.WatchSettingForBasicData(e.Value);
                 }
 
@@ -169,6 +167,10 @@ namespace EDIFICE
                 mBasicData.IsSet24H = mSelectIsSet24H;
                 mBasicData.DateOrder = mSelectDateOrder;
                 mBasicData.WeekLanguage = mSelectWeekLanguage;
+                mChangeIsSet24H = mSelectIsSet24H;
+                mChangeDateOrder = mSelectDateOrder;
+                mChangeWeekLanguage = mSelectWeekLanguage;
+                UpdateData();
             }
 
             AdobeAnalytics.AdobeMobileAnalytics analytics = AdobeAnalytics.AdobeMobileAnalytics.Instance;
