@@ -87,12 +87,9 @@ namespace EDIFICE
             }
             else
             {
-                // mWatch is null only if the page never appeared while connected. If it is already
-                // set, the page stays and relies on the caller.
-                if (mWatch == null)
-                {
-                    App.Model.BackToHomePage();
-                }
+                // No layout is built while disconnected, so the page always goes back to the home
+                // page.
+                App.Model.BackToHomePage();
                 return;
             }
         }
@@ -110,12 +107,8 @@ namespace EDIFICE
 
             if (e.Result == WatchConstants.GattResult.Success)
             {
-                // Only the first successful read builds the data object; later successful reads
-                // keep the existing one and its values.
-                if (mBasicData == null)
-                {
-                    mBasicData = new WatchSettingForBasicData(e.Value);
-                }
+                // Every successful read builds the data object from the values just read.
+                mBasicData = new WatchSettingForBasicData(e.Value);
 
                 mSelectIsSet24H = mBasicData.IsSet24H;
                 mSelectDateOrder = mBasicData.DateOrder;
@@ -196,6 +189,7 @@ namespace EDIFICE
                 mBasicData.IsSet24H = mSelectIsSet24H;
                 mBasicData.DateOrder = mSelectDateOrder;
                 mBasicData.WeekLanguage = mSelectWeekLanguage;
+                AppSettings.Instance.SetIsSet24H(mWatch.Identifier, mSelectIsSet24H);
             }
 
             var analytics = AdobeMobileAnalytics.Instance;
