@@ -227,7 +227,7 @@ namespace EDIFICE {
 				mBasicData.SKDTMRNotification	= mChangeSKDTMRNotification ;
 			
 				// This subscribes once per click. The handler removes itself once the loading
-				// overlay's hide request runs.
+				// overlay's hide request runs, or at once when no overlay remains.
 				mWatch.OnWriteResponse			+= Watch_OnWriteResponse ;
 				mWatch.WriteCharacteristic( mBasicData) ;
 				
@@ -401,6 +401,8 @@ namespace EDIFICE {
 					
 					await DisplayWriteResponseAlert( e.Result);
 				}, success);
+			} else {
+				mWatch.OnWriteResponse		-= Watch_OnWriteResponse;
 			}
 		}
 
