@@ -66,9 +66,12 @@ namespace EDIFICE
 
         public override void Dispose()
         {
-            // mButtonSyncNow exists only after InitLayout has run, so Dispose expects the layout
-            // to have been built.
-            mButtonSyncNow.Clicked -= ButtonSyncNow_Clicked;
+            // mButtonSyncNow exists only after InitLayout has run, so the layout may not have
+            // been built.
+            if (mButtonSyncNow != null)
+            {
+                mButtonSyncNow.Clicked -= ButtonSyncNow_Clicked;
+            }
             if (mWatch != null)
             {
                 mWatch.OnUpdatedResponse -= Watch_OnUpdatedResponse;
@@ -573,7 +576,7 @@ namespace EDIFICE
         /// </summary>
         protected override bool OnBackButtonPressed()
         {
-            mBLEManager.ConnectingWatch.ReadCharacteristic(CHECK_TIME);
+            mBLEManager.ConnectingWatch?.ReadCharacteristic(CHECK_TIME);
             return base.OnBackButtonPressed();
         }
 
