@@ -140,5 +140,17 @@ namespace EDIFICE.Tests
             app.Run("QXN900", "wait 6");
             Assert.Contains("5.793km", app.Last);
         }
+
+        [Fact]
+        public void Job16_LeftDistancePageNoLongerHandlesTheWatchsResponses()
+        {
+            var app = new HostProcess().Run("QXMD1", Commands(Pair, new[]
+            {
+                "tap Speedometer", "wait 3", "back", "wait 2", "tap Stopwatch mode", "wait 3", "tap Target time", "wait 1",
+                "toggle 6", "wait 1", "type 9 01", "type 11 20", "tap Send setting to watch", "wait 5",
+            }));
+            // One write, one success: the distance page left before must not report it too.
+            Assert.Single(app.Log.Split('\n'), l => l.Contains("action = BLE通信成功"));
+        }
     }
 }

@@ -129,6 +129,13 @@ namespace EDIFICE
             Log.Debug("", "StopwatchDistanceSettingPageQXMD1.OnAppearingStarted()");
             base.OnAppearingStarted();
 
+            if (mWatch != null) {
+                mWatch.OnUpdatedResponse -= Watch_OnUpdatedResponse;
+                mWatch.OnWriteResponse -= Watch_OnWriteResponse;
+                mWatch.OnUpdatedResponse += Watch_OnUpdatedResponse;
+                mWatch.OnWriteResponse += Watch_OnWriteResponse;
+            }
+
             switch (mDisplayMode) {
 			// The Initial case runs only on the first appearance. Later appearances fall into the
 			// other cases, because TransitViewMode has already moved the page out of Initial.
@@ -186,6 +193,11 @@ namespace EDIFICE
             // Unfocusing here makes the Unfocused handler reformat the text before the page goes
             // away.
             mDistanceEntry.Unfocus();
+
+            if (mWatch != null) {
+                mWatch.OnUpdatedResponse -= Watch_OnUpdatedResponse;
+                mWatch.OnWriteResponse -= Watch_OnWriteResponse;
+            }
 
             base.OnDisappearingStarted();
         }
