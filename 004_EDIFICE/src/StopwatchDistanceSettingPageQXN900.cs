@@ -103,6 +103,14 @@ namespace EDIFICE
 
 			base.OnAppearingStarted();
 
+			if (mWatch != null)
+			{
+				mWatch.OnUpdatedResponse -= Watch_OnUpdatedResponse;
+				mWatch.OnWriteResponse -= Watch_OnWriteResponse;
+				mWatch.OnUpdatedResponse += Watch_OnUpdatedResponse;
+				mWatch.OnWriteResponse += Watch_OnWriteResponse;
+			}
+
 			switch (mDisplayMode)
 			{
 				case DisplayMode.Initial:
@@ -165,6 +173,12 @@ namespace EDIFICE
 			// Focus is dropped before leaving so that the Unfocused handler reformats the entry
 			// first.
 			mDistanceEntry.Unfocus();
+
+			if (mWatch != null)
+			{
+				mWatch.OnUpdatedResponse -= Watch_OnUpdatedResponse;
+				mWatch.OnWriteResponse -= Watch_OnWriteResponse;
+			}
 
 			base.OnDisappearingStarted();
 		}
