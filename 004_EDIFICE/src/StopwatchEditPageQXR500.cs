@@ -706,6 +706,7 @@ namespace EDIFICE {
 
 			// The value runs from 1 to 0. The footer moves from wherever it is now (for example,
 			// part way through a hide) to a translation of 0, which is fully shown.
+			this.mFooterAnimations = new Animation();
 			CasioAnimUtils.AddAnimation(this.mFooterAnimations, lCallback, aAnimLength, 0, aAnimLength, 1, 0, Easing.CubicOut);
 			this.mFooterAnimationName = this.StartAnimation(this.mFooterAnimations, aAnimLength, null, () => {
 				this.mFooterAnimationName = null;
@@ -739,6 +740,7 @@ namespace EDIFICE {
 
 			// The value runs from 0 to 1. TranslationY moves to aFinalYPos, which is
 			// DELETE_BUTTON_HEIGHT and pushes the footer below the bottom edge.
+			this.mFooterAnimations = new Animation();
 			CasioAnimUtils.AddAnimation(this.mFooterAnimations, lCallback, aAnimLength, 0, aAnimLength, 0, 1, Easing.CubicIn);
 			this.mFooterAnimationName = this.StartAnimation(this.mFooterAnimations, aAnimLength, null, () => {
 				this.mFooterAnimationName = null;
