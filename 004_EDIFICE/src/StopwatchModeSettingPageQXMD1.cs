@@ -153,8 +153,11 @@ namespace EDIFICE
         /// </summary>
         ~StopwatchModeSettingPageQXMD1()
         {
-            Content = null;
-            DisposeView();
+            Device.BeginInvokeOnMainThread(() =>
+            {
+                Content = null;
+                DisposeView();
+            });
         }
 
         protected override void OnAppearingStarted()
