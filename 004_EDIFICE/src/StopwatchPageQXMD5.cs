@@ -715,11 +715,12 @@ namespace EDIFICE
 
             // The animation runs over the full length, with v going from 1.0 to 0 and a cubic
             // ease-out.
-            CasioAnimUtils.AddAnimation(mFooterAnimations, callback, aAnimLength, 0.0, aAnimLength, 1.0, 0, Easing.CubicOut);
+            Animation footerAnimation = new Animation();
+            CasioAnimUtils.AddAnimation(footerAnimation, callback, aAnimLength, 0.0, aAnimLength, 1.0, 0, Easing.CubicOut);
 
             // The finished callback clears the name, so only an animation that is still running
             // can later be aborted or matched in OnAnimationAborted.
-            mFooterAnimationName = StartAnimation(mFooterAnimations, aAnimLength, null, () => { mFooterAnimationName = null; });
+            mFooterAnimationName = StartAnimation(footerAnimation, aAnimLength, null, () => { mFooterAnimationName = null; });
         }
 
         /**
@@ -769,9 +770,10 @@ namespace EDIFICE
             };
 
             // v goes from 0 to 1.0 over the full length, with a cubic ease-in.
-            CasioAnimUtils.AddAnimation(mFooterAnimations, callback, aAnimLength, 0.0, aAnimLength, 0.0, 1.0, Easing.CubicIn);
+            Animation footerAnimation = new Animation();
+            CasioAnimUtils.AddAnimation(footerAnimation, callback, aAnimLength, 0.0, aAnimLength, 0.0, 1.0, Easing.CubicIn);
 
-            mFooterAnimationName = StartAnimation(mFooterAnimations, aAnimLength, null, () => { mFooterAnimationName = null; });
+            mFooterAnimationName = StartAnimation(footerAnimation, aAnimLength, null, () => { mFooterAnimationName = null; });
         }
 
         /**
