@@ -497,6 +497,7 @@ namespace EDIFICE
 				aFooter.TranslationY = v * startY;
 			};
 
+			mFooterAnimations = new Animation();
 			CasioAnimUtils.AddAnimation(mFooterAnimations, animation, aAnimLength, 0, aAnimLength, 1, 0, Easing.CubicOut);
 
 			mFooterAnimationName = StartAnimation(mFooterAnimations, aAnimLength, null, () =>
@@ -552,6 +553,7 @@ namespace EDIFICE
 				aFooter.TranslationY = v * aFinalYPos;
 			};
 
+			mFooterAnimations = new Animation();
 			CasioAnimUtils.AddAnimation(mFooterAnimations, animation, aAnimLength, 0, aAnimLength, 0, 1, Easing.CubicIn);
 
 			mFooterAnimationName = StartAnimation(mFooterAnimations, aAnimLength, null, () =>
