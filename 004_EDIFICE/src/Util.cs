@@ -51,6 +51,7 @@ namespace EDIFICE
         public event EventHandler Elapsed;
         volatile bool mIsRunning = false;
         volatile bool mBusy  = false;
+        volatile int mGeneration = 0;
 
         /// <summary>
         /// If an Elapsed handler is still running, the tick is skipped. The volatile flag guards
@@ -74,14 +75,15 @@ namespace EDIFICE
 
         /// <summary>
         /// The first tick fires at once, and after that one fires every WaitTime ms until Stop or
-        /// Dispose clears mIsRunning. The loop only notices the change after the current delay
+        /// Dispose clears mIsRunning, or a later Start replaces the loop. The loop only notices the change after the current delay
         /// ends.
         /// </summary>
         public async void Start()
         {
             mBusy = false;
             mIsRunning = true;
-            while (mIsRunning) {
+            int generation = ++mGeneration;
+            while (mIsRunning && generation == mGeneration) {
                 OnTimerElapsed();
                 await Task.Delay(WaitTime);
             }
