@@ -540,9 +540,8 @@ namespace EDIFICE
         protected override void OnAppearingFinished()
         {
             base.OnAppearingFinished();
-            // When the watch is not connected, the page only leaves if no watch was taken in
-            // OnAppearingStarted. A page that already had a watch stays on screen with its current
-            // rows.
+            // When the watch is not connected, the page leaves, as no watch was taken in
+            // OnAppearingStarted.
             if(!App.Model.IsConnected)
             {
                 if(null == mWatch)
@@ -703,9 +702,10 @@ namespace EDIFICE
         protected override void OnDisappearingFinished()
         {
             base.OnDisappearingFinished();
-            // The content is dropped when the page disappears. InitLayout builds fresh rows on the
-            // next appearing, and the data is read again from the watch.
+            // The content and the watch are dropped when the page disappears. InitLayout builds
+            // fresh rows on the next appearing, and the data is read again from the watch.
             Content = null;
+            mWatch = null;
         }
         #region Layout
 
