@@ -978,9 +978,14 @@ namespace EDIFICE
                     ShowButtonAnimation(mSendWatchButton, mAnimFlag);
                 }
             }
+            else
+            {
+                mWatch.OnUpdatedResponse -= Watch_OnUpdatedResponse;
+                mReadCharacteristicFlags = 0;
+            }
 
-            // On a failed response the bit is never cleared, so this block is skipped and the
-            // overlay stays until the page disappears.
+            // On a failed response the flags are cleared and the handler detached, so this block
+            // runs once and shows the result for the failure.
             if (mReadCharacteristicFlags == 0)
             {
                 if (mWriteFlag)
@@ -1082,9 +1087,24 @@ namespace EDIFICE
             {
                 //Send Analytics.
                 var analytics = AdobeMobileAnalytics.Instance;
-                // A failed write leaves its bit set, so the read-back never starts and the loading
-                // overlay remains until the page disappears.
+                // A failed write leaves its bit set, so the read-back never starts; the overlay is
+                // hidden and the write result is shown instead.
                 analytics.ActionFailedBLECommunication();
+
+                // 腕時計と接続解除
+                mWatch.OnWriteResponse -= Watch_OnWriteResponse;
+
+                if (mLoadingOverlay != null)
+                {
+                    mLoadingOverlay.RequestHide(async () =>
+                    {
+                        Navigation.HideOverlay(mLoadingOverlay);
+                        mLoadingOverlay = null;
+
+                        await DisplayWriteResponseAlert(e.Result);
+
+                    }, false);
+                }
             }
         }
         #endregion
