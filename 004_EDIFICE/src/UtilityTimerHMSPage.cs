@@ -65,9 +65,9 @@ namespace EDIFICE
             }
             else
             {
-                // When not connected, no content is built and mWatch is not set.
-                // OnAppearingFinished then goes home only if no watch was kept from an earlier
-                // appearance.
+                // When not connected, no content is built and mWatch is cleared.
+                // OnAppearingFinished then goes home.
+                mWatch = null;
                 return;
             }
 
@@ -223,8 +223,7 @@ namespace EDIFICE
 
             if (!App.Model.IsConnected)
             {
-                // A watch kept from an earlier appearance means the page stays where it is after a
-                // disconnect.
+                // No watch is kept while disconnected, so the page goes home.
                 if ( mWatch == null )
                 {
                     App.Model.BackToHomePage(null, null, false);
@@ -260,7 +259,7 @@ namespace EDIFICE
             }
 
             // picker でスピンが残留しないように、あえて unfocus にする
-            mPickerView.Unfocus();
+            mPickerView?.Unfocus();
             // The base call comes last, after the overlay and picker have been cleaned up.
             base.OnDisappearingStarted();
         }
