@@ -151,9 +151,9 @@ namespace EDIFICE
                     FontAttributes      = FontAttributes.Bold,
                 };
                 Children.Add(titleLabel);
-                // XProportional with X 0 and width 1 makes the title span the full card width,
-                // while Y stays in absolute points.
-                AbsoluteLayout.SetLayoutFlags(titleLabel, AbsoluteLayoutFlags.XProportional);
+                // XProportional and WidthProportional with X 0 and width 1 make the title span the
+                // full card width, while Y stays in absolute points.
+                AbsoluteLayout.SetLayoutFlags(titleLabel, AbsoluteLayoutFlags.XProportional | AbsoluteLayoutFlags.WidthProportional);
                 AbsoluteLayout.SetLayoutBounds(titleLabel, new Rectangle(0, headerHeight, 1, AbsoluteLayout.AutoSize));
 
                 // Description
@@ -169,10 +169,10 @@ namespace EDIFICE
                     Margin              = new Thickness(15, 0),
                 };
                 Children.Add(summaryLabel);
-                // With PositionProportional, a Y of height * 0.73 is read as a proportion, not as
-                // points, so it only lands inside the 0..1 range while height is below about 1.37.
+                // With only X proportional, the X of 0.5 centres the label while the Y of
+                // height * 0.73 is read as points.
                 var secondTitleY = height * 0.73;
-                AbsoluteLayout.SetLayoutFlags(summaryLabel, AbsoluteLayoutFlags.PositionProportional);
+                AbsoluteLayout.SetLayoutFlags(summaryLabel, AbsoluteLayoutFlags.XProportional);
                 AbsoluteLayout.SetLayoutBounds(summaryLabel, new Rectangle(0.5, secondTitleY, AbsoluteLayout.AutoSize, AbsoluteLayout.AutoSize));
             }
 
@@ -274,7 +274,7 @@ namespace EDIFICE
                     FontAttributes          = FontAttributes.Bold,
                 };
                 Children.Add(titleLabel);
-                AbsoluteLayout.SetLayoutFlags(titleLabel, AbsoluteLayoutFlags.XProportional);
+                AbsoluteLayout.SetLayoutFlags(titleLabel, AbsoluteLayoutFlags.XProportional | AbsoluteLayoutFlags.WidthProportional);
                 AbsoluteLayout.SetLayoutBounds(titleLabel, new Rectangle(0, headerHeight, 1, AbsoluteLayout.AutoSize));
 
                 // Description
@@ -291,7 +291,7 @@ namespace EDIFICE
                 };
                 Children.Add(summaryLabel);
                 var secondTitleY = height * 0.73;
-                AbsoluteLayout.SetLayoutFlags(summaryLabel, AbsoluteLayoutFlags.PositionProportional);
+                AbsoluteLayout.SetLayoutFlags(summaryLabel, AbsoluteLayoutFlags.XProportional);
                 AbsoluteLayout.SetLayoutBounds(summaryLabel, new Rectangle(0.5, secondTitleY, AbsoluteLayout.AutoSize, AbsoluteLayout.AutoSize));
             }
 
