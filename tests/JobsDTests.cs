@@ -43,6 +43,14 @@ namespace EDIFICE.Tests
         }
 
         [Fact]
+        public void Job23_Qxr550WalkthroughDrawsItsArtworkOverTheBlackBackdrop()
+        {
+            var app = new HostProcess().Run("QXR550", ToWatchSettings.Take(8).Concat(new[] { "wait 8" }).ToArray());
+            string walkthrough = app.Screens.Last(s => HostProcess.PageOf(s) == "WalkthroughPageQXR550");
+            Assert.True(walkthrough.IndexOf("qx_r500_walkthrough_bg_01_black") < walkthrough.IndexOf("qx_r550_walkthrough_bg_01\n"));
+        }
+
+        [Fact]
         public void Job23_WalkthroughsLastButtonAsksForTheCalendarAndOpensTheAccountsWhenAllowed()
         {
             var app = new HostProcess().Run("QXR500", ToWatchSettings.Take(8).Concat(new[] { "wait 8", "tap ATView_Page1", "tap Start", "wait 3" }).ToArray());

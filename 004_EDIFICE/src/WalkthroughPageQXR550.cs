@@ -94,9 +94,9 @@ namespace EDIFICE
                     Source = "qx_r500_walkthrough_bg_01_black",
                     Aspect = Aspect.AspectFill
                 };
-                // Added after bg, so this full-size black layer is drawn over it; child order sets
-                // the stacking.
-                Children.Add(square);
+                // Inserted before bg, so this full-size black layer is drawn behind it; child order
+                // sets the stacking.
+                Children.Insert(0, square);
                 AbsoluteLayout.SetLayoutFlags(square, AbsoluteLayoutFlags.SizeProportional);
                 AbsoluteLayout.SetLayoutBounds(square, new Rectangle(0, 0, 1, 1));
                 // QR-550用テキストバック
