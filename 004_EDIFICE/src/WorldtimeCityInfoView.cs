@@ -312,9 +312,9 @@ namespace EDIFICE
             var dstSize = 12;
 
             // The timezone label is raised by the DST icon height from the clock's baseline, using
-            // descents, so that its text sits on the clock baseline; this reads mClockView.Bounds,
-            // which is the bounds from the last layout pass, not clockBounds.
-            var tzY = mClockView.Bounds.Bottom - clockDescent - dstSize + tzDecent;
+            // descents, so that its text sits on the clock baseline; the clock bottom is taken from
+            // clockBounds and the clock's measured height at its current font size.
+            var tzY = clockBounds.Y + mClockView.Measure(clockWidth, double.PositiveInfinity).Request.Height - clockDescent - dstSize + tzDecent;
             Rectangle tzBounds = new Rectangle(clockBounds.Right + TIMEZONE_LEFT_MARGIN, tzY, timezoneWidth, AbsoluteLayout.AutoSize);
             AbsoluteLayout.SetLayoutBounds(mTimezoneLabel, tzBounds);
             // Centres the 12 pt DST icon vertically on the timezone text; for example, with an 11
@@ -366,7 +366,7 @@ namespace EDIFICE
             var tzFontSize = theme.GetSize(AppTheme.SIZE_WORLD_INFO_TIMEZONE);
             var dstSize = 12;
 
-            var tzY = mClockView.Bounds.Bottom - clockDescent - dstSize + tzDecent;
+            var tzY = clockBounds.Y + mClockView.Measure(clockWidth, double.PositiveInfinity).Request.Height - clockDescent - dstSize + tzDecent;
             Rectangle tzBounds = new Rectangle(clockBounds.Right + TIMEZONE_LEFT_MARGIN, tzY, timezoneWidth, AbsoluteLayout.AutoSize);
             AbsoluteLayout.SetLayoutBounds(mTimezoneLabel, tzBounds);
             var dstY = tzY - (dstSize - tzFontSize) / 2.0;
