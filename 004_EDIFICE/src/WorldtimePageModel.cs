@@ -311,10 +311,9 @@ namespace EDIFICE
                     // Keeps the "loaded" notification at least 2000 ms after ReadWTCity was
                     // issued. For example, a reply after 600 ms waits another 1400 ms, and a reply
                     // after 2500 ms gives a negative delay and notifies at once. The timer is set
-                    // only in LoadWorldtime, so if no read was started, subtracting
-                    // DateTime.MaxValue gives a large negative span and the notification is
+                    // only in LoadWorldtime, so if no read was started, the notification is
                     // immediate.
-                    var delay = (int)(2000.0 - ellapsed.TotalMilliseconds);
+                    var delay = (mReadWTCityInvokedTime == DateTime.MaxValue) ? 0 : (int)(2000.0 - ellapsed.TotalMilliseconds);
                     if (delay > 0)
                     {
                         Task.Run(async () => {
