@@ -741,13 +741,13 @@ namespace EDIFICE.Droid
 
         Task<string> IDependencyUtils.CaptureScreen(string filename)
         {
-            return Task.Run(() =>
+            return Task.Run(async () =>
             {
                 Android.Content.Context context = Application.Context;
                 var file = new File(context.GetDir("drawing_cache", FileCreationMode.Private), filename);
                 string absoluteFilepath = file.AbsolutePath;
 
-                Device.BeginInvokeOnMainThread(() =>
+                await Device.InvokeOnMainThreadAsync(() =>
                 {
                     var activity = Xamarin.Forms.Forms.Context as Activity;
                     double density = context.Resources.DisplayMetrics.Density;
