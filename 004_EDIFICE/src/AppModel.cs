@@ -995,7 +995,7 @@ namespace EDIFICE
             if (e.Result == WatchConstants.GattResult.Success)
             {
                 var watch = mBLEManager.ConnectingWatch;
-                // Only a successful 12/24-hour response removes this handler. A failed response or
+                // A 12/24-hour response removes this handler, also a failed one. A failed response or
                 // another target skips straight to showing the connected page below.
                 if (watch != null && e.Target == WatchConstants.GattTarget.GATT_TIME_12_24)
                 {
@@ -1017,6 +1017,10 @@ namespace EDIFICE
                         return;
                     }
                 }
+            }
+            else if (e.Target == WatchConstants.GattTarget.GATT_TIME_12_24 && mBLEManager.ConnectingWatch != null)
+            {
+                mBLEManager.ConnectingWatch.OnUpdatedResponse -= Watch_OnUpdatedResponseBasic;
             }
 
             // Reached after a normal read and also after a failed one, so the ConnectingPage
