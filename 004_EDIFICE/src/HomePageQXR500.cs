@@ -286,6 +286,10 @@ namespace EDIFICE
                         });
 
                     }
+                    else
+                    {
+                        Device.BeginInvokeOnMainThread(() => IsUserInteractionEnable = true);
+                    }
                 });
             }
             // True also when the walkthrough was already shown or the push is still pending.

@@ -271,7 +271,7 @@ namespace EDIFICE
 
                 // Runs off the UI thread, polling every 50 ms for up to 10 s until this page is
                 // the only page on the stack. If the stack never settles, no walkthrough is pushed
-                // and interaction stays disabled.
+                // and interaction is enabled again.
                 Task.Run(async () =>
                 {
                     // タイムアウトまで待つ
@@ -309,6 +309,10 @@ namespace EDIFICE
                                 IsUserInteractionEnable = true;
                             }
                         });
+                    }
+                    else
+                    {
+                        Device.BeginInvokeOnMainThread(() => IsUserInteractionEnable = true);
                     }
                 });
             }
