@@ -682,7 +682,7 @@ namespace EDIFICE
 				}
 			}
 			var amAnalytics = AdobeAnalytics.AdobeMobileAnalytics.Instance;
-			amAnalytics.ActionStartWorldTimeSwitching(htCity.CityName, wtCity.CityName);
+			amAnalytics.ActionStartWorldTimeSwitching(htCity?.CityName, wtCity?.CityName);
 			var watch = mWatchProvider.GetWatch() as ConnectingWatch;
 			if (watch != null)
 			{
@@ -748,9 +748,9 @@ namespace EDIFICE
 				{
 
 					var dic = new Dictionary<string, string>();
-					// watch is only checked for null above, not here.
-					dic.Add("after_ht_city", watch.HTCity.CityName);
-					dic.Add("after_wt_city", watch.WTCity.CityName);
+					// watch may be null if the connection dropped before the response arrived.
+					dic.Add("after_ht_city", watch?.HTCity.CityName);
+					dic.Add("after_wt_city", watch?.WTCity.CityName);
 					avAnalytics.ActionSuccessBLECommunication(null, "event118");
 					avAnalytics.TrackState(AdobeAnalytics.AdobeTrackState.HomeCityWorldCityUpdateChanged, dic);
 				}
@@ -875,8 +875,8 @@ namespace EDIFICE
 				mFadedOutViews.Clear();
 				mTranslatedViews.Clear();
 
-				// The cleanup in this block only runs when a ConnectingWatch is present;
-				// StartWatchMoveAnimationTimer always runs.
+				// Clocks are registered again only when a ConnectingWatch is present; the rest of
+				// the cleanup and StartWatchMoveAnimationTimer always run.
 				if (watchHolder != null)
 				{
 					CardNavigation.WatchView.AdjustHomeCity(watchHolder.HTCity);
@@ -884,15 +884,15 @@ namespace EDIFICE
 					CardNavigation.RegisterClock(mHtInfoView, watchHolder.HTCity);
 					CardNavigation.RegisterClock(mWtInfoView, watchHolder.WTCity);
 					CardNavigation.StartClockUpdater();
-					mHtCityForSwap = null;
-					mWtCityForSwap = null;
-					mMaskView.IsVisible = false;
-					mCancelButton.IsVisible = false;
-					mMessageLabel.IsVisible = false;
-					mMaskView.TranslationY = 0.0;
-					CardNavigation.Owner.IsUserInteractionEnable = true;
-					CardNavigation.IsFlickEnable = true;
 				}
+				mHtCityForSwap = null;
+				mWtCityForSwap = null;
+				mMaskView.IsVisible = false;
+				mCancelButton.IsVisible = false;
+				mMessageLabel.IsVisible = false;
+				mMaskView.TranslationY = 0.0;
+				CardNavigation.Owner.IsUserInteractionEnable = true;
+				CardNavigation.IsFlickEnable = true;
 
 				CardNavigation.StartWatchMoveAnimationTimer();
 			},
@@ -921,13 +921,19 @@ namespace EDIFICE
 				var sw = new Stopwatch();
 				sw.Start();
 
-				await imageSaveTask;
+				string path = null;
+				try
+				{
+					path = await imageSaveTask;
+				}
+				catch (Exception)
+				{
+				}
 
 				// The capture ends on a worker thread; views may only be touched on the main
 				// thread. If the path is null the views are reverted at once and input is enabled.
 				Device.BeginInvokeOnMainThread(() =>
 				{
-					var path = imageSaveTask.Result;
 					if (path != null)
 					{
 						sw.Stop();
