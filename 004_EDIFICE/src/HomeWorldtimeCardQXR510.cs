@@ -834,9 +834,9 @@ namespace EDIFICE
             }
 
             var analytics = AdobeAnalytics.AdobeMobileAnalytics.Instance;
-            // htCity and wtCity stay null when there is no watch, so this call dereferences null
-            // in that case.
-            analytics.ActionStartWorldTimeSetting(htCity.CityName, wtCity.CityName);
+            // htCity and wtCity stay null when there is no watch, and a missing name is then
+            // passed as null.
+            analytics.ActionStartWorldTimeSetting(htCity?.CityName, wtCity?.CityName);
 
             // 切替中以外で接続状態ならワールドタイムページに遷移
             if (!IsInSwapCity && watch is ConnectingWatch)
@@ -890,7 +890,7 @@ namespace EDIFICE
             }
 
             var analytics = AdobeAnalytics.AdobeMobileAnalytics.Instance;
-            analytics.ActionStartWorldTimeSwitching(htCity.CityName, wtCity.CityName);
+            analytics.ActionStartWorldTimeSwitching(htCity?.CityName, wtCity?.CityName);
 
             var cw2 = mWatchProvider.GetWatch() as ConnectingWatch;
 
@@ -990,8 +990,8 @@ namespace EDIFICE
                 if (e.Result == WatchConstants.GattResult.Success)
                 {
                     Dictionary<string, string> contextData = new Dictionary<string, string>();
-                    contextData.Add("after_ht_city", watch.HTCity.CityName);
-                    contextData.Add("after_wt_city", watch.WTCity.CityName);
+                    contextData.Add("after_ht_city", watch?.HTCity.CityName);
+                    contextData.Add("after_wt_city", watch?.WTCity.CityName);
 
                     analytics.ActionSuccessBLECommunication(null, "event118");
                     analytics.TrackState(AdobeAnalytics.AdobeTrackState.WorldTimeConfirm, contextData);
@@ -1218,20 +1218,20 @@ namespace EDIFICE
 
                         // 自動更新の再開
                         CardNavigation.StartClockUpdater();
-
-                        mHtCityForSwap = null;
-                        mWtCityForSwap = null;
-
-                        mMaskView.IsVisible = false;
-                        mCancelButton.IsVisible = false;
-                        mMessageLabel.IsVisible = false;
-
-                        mMaskView.TranslationY = 0;
-
-                        homePage.IsUserInteractionEnable = true;
-
-                        CardNavigation.IsFlickEnable = true;
                     }
+
+                    mHtCityForSwap = null;
+                    mWtCityForSwap = null;
+
+                    mMaskView.IsVisible = false;
+                    mCancelButton.IsVisible = false;
+                    mMessageLabel.IsVisible = false;
+
+                    mMaskView.TranslationY = 0;
+
+                    homePage.IsUserInteractionEnable = true;
+
+                    CardNavigation.IsFlickEnable = true;
 
                     // Restarts the watch-side hand timer that ExecuteSwapHtWtAnimation stopped; it
                     // runs whether or not a watch is connected.
@@ -1266,12 +1266,18 @@ namespace EDIFICE
                 sw.Start();
 
                 // 画面キャプチャの完了を待つ
-                await task;
+                string path = null;
+                try
+                {
+                    path = await task;
+                }
+                catch (Exception)
+                {
+                }
 
                 // キャプチャ完了後にメインスレッドでアニメーションを行う
                 Device.BeginInvokeOnMainThread(() =>
                 {
-                    var path = task.Result;
 
                     // キャプチャ画像が得られなかった場合
                     if (path is null)
