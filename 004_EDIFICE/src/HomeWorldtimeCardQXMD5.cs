@@ -670,9 +670,9 @@ namespace EDIFICE
             }
             // AA : 行動ログ
             var am = AdobeMobileAnalytics.Instance;
-            // htCity and wtCity are null when no watch is present, and then this line throws
-            // before the page is pushed.
-            am.ActionStartWorldTimeSetting(htCity.CityName, wtCity.CityName);
+            // htCity and wtCity are null when no watch is present, and a missing name is then
+            // passed as null.
+            am.ActionStartWorldTimeSetting(htCity?.CityName, wtCity?.CityName);
             //
             if (!IsInSwapCity && Watch as ConnectingWatch !=null)
             {
@@ -706,8 +706,8 @@ namespace EDIFICE
             }
             // AA : 行動ログ
             var am = AdobeMobileAnalytics.Instance;
-            // Throws here when no watch is present, for the same reason as the world time button.
-            am.ActionStartWorldTimeSwitching(htCity.CityName, wtCity.CityName);
+            // A missing city name is passed as null, as for the world time button.
+            am.ActionStartWorldTimeSwitching(htCity?.CityName, wtCity?.CityName);
             //
 			ConnectingWatch watch = mWatchProvider.GetWatch() as ConnectingWatch;
 			if (watch != null)
@@ -772,9 +772,9 @@ namespace EDIFICE
 				if (e.Result == WatchConstants.GattResult.Success)
 				{
 					var eVars = new Dictionary<string, string>();
-					// watch is dereferenced here even when the earlier cast gave null.
-					eVars.Add("after_ht_city", watch.HTCity.CityName);
-					eVars.Add("after_wt_city", watch.WTCity.CityName);
+					// watch may be null if the connection dropped before the response arrived.
+					eVars.Add("after_ht_city", watch?.HTCity.CityName);
+					eVars.Add("after_wt_city", watch?.WTCity.CityName);
 					am.ActionSuccessBLECommunication(null, "event118");
 					am.TrackState(AdobeAnalytics.AdobeTrackState.SEND_WORLDTIME_CONFIRM, eVars);
 				}
@@ -869,8 +869,8 @@ namespace EDIFICE
 				mFadedOutViews.Clear();
 				mTranslatedViews.Clear();
 
-				// User interaction and flick are re-enabled only when a ConnectingWatch is still
-				// present.
+				// Clocks are registered again only when a ConnectingWatch is still present; user
+				// interaction and flick are re-enabled in either case.
 				if (watch != null)
 				{
 					CardNavigation.WatchView.AdjustHomeCity(watch.HTCity);
@@ -878,17 +878,17 @@ namespace EDIFICE
 					CardNavigation.RegisterClock(mHtInfoView, watch.HTCity);
 					CardNavigation.RegisterClock(mWtInfoView, watch.WTCity);
 					CardNavigation.StartClockUpdater();
-
-                    mHtCityForSwap = null;
-                    mWtCityForSwap = null;
-                    mMaskView.IsVisible = false;
-                    mCancelButton.IsVisible = false;
-                    mMessageLabel.IsVisible = false;
-                    mMaskView.TranslationY = 0;
-
-                    CardNavigation.Owner.IsUserInteractionEnable = true;
-                    CardNavigation.IsFlickEnable = true;
                 }
+
+                mHtCityForSwap = null;
+                mWtCityForSwap = null;
+                mMaskView.IsVisible = false;
+                mCancelButton.IsVisible = false;
+                mMessageLabel.IsVisible = false;
+                mMaskView.TranslationY = 0;
+
+                CardNavigation.Owner.IsUserInteractionEnable = true;
+                CardNavigation.IsFlickEnable = true;
 
 				CardNavigation.StartWatchMoveAnimationTimer();
 			}, 30);
@@ -909,7 +909,7 @@ namespace EDIFICE
 
 			// The screen is captured before the views reset, and the capture is then shown over
 			// them as mCancelView and faded out. This makes the cancel look like a cross-fade. If
-			// the capture returns null, nothing resets and user interaction stays disabled.
+			// the capture fails, the views are reset at once and user interaction is enabled.
 			Task<String> _task = Xamarin.Forms.DependencyService.Get<IDependencyUtils>().CaptureScreen("worldtime_cencel.png");
 
 			Task.Run(async () =>
@@ -917,7 +917,14 @@ namespace EDIFICE
 				Stopwatch sw = new Stopwatch();
 				sw.Start();
 
-				String captureFileName = await _task;
+				String captureFileName = null;
+				try
+				{
+					captureFileName = await _task;
+				}
+				catch (Exception)
+				{
+				}
 
 				Xamarin.Forms.Device.BeginInvokeOnMainThread(() =>
 				{
@@ -1016,6 +1023,11 @@ namespace EDIFICE
 				            CardNavigation.StartWatchMoveAnimationTimer();
 				        }, 20);
                     }
+				    else
+				    {
+				        RevertViewsAfterSwapAnimation();
+				        CardNavigation.Owner.IsUserInteractionEnable = true;
+				    }
 				});
 			});
 		}
