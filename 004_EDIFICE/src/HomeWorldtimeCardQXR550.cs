@@ -522,9 +522,8 @@ namespace EDIFICE
             }
 
             var adobeAnalytics = AdobeMobileAnalytics.Instance;
-            // Both cities are dereferenced without a null check, so this handler assumes a known
-            // watch that has both cities.
-            adobeAnalytics.ActionStartWorldTimeSetting(htCity.CityName, wtCity.CityName);
+            // A city that is not known is passed as null.
+            adobeAnalytics.ActionStartWorldTimeSetting(htCity?.CityName, wtCity?.CityName);
 
             // The world-time page opens only outside swap mode and only for a connected watch.
             // Analytics still records the tap in every case.
@@ -563,9 +562,9 @@ namespace EDIFICE
                 }
             }
             var adobeAnalytics = AdobeMobileAnalytics.Instance;
-            // Cities are dereferenced without a null check, the same as in
+            // A city that is not known is passed as null, the same as in
             // MWorldtimeButton_Clicked.
-            adobeAnalytics.ActionStartWorldTimeSwitching(htCity.CityName, wtCity.CityName);
+            adobeAnalytics.ActionStartWorldTimeSwitching(htCity?.CityName, wtCity?.CityName);
 
             ConnectingWatch watch = mWatchProvider.GetWatch() as ConnectingWatch;
             if (watch != null)
@@ -638,10 +637,9 @@ namespace EDIFICE
                 if (e.Result == WatchConstants.GattResult.Success)
                 {
                     Dictionary<string, string> events = new Dictionary<string, string>();
-                    // These dereference the watch without a null check, so they assume it is still
-                    // connected when the response arrives.
-                    events.Add("after_ht_city", watch.HTCity.CityName);
-                    events.Add("after_wt_city", watch.WTCity.CityName);
+                    // watch may be null if the connection dropped before the response arrived.
+                    events.Add("after_ht_city", watch?.HTCity.CityName);
+                    events.Add("after_wt_city", watch?.WTCity.CityName);
                     adobe.ActionSuccessBLECommunication(null, "event118");
                     adobe.TrackState(AdobeAnalytics.AdobeTrackState.ViewWorldtimeSend, events);
                 }
@@ -757,8 +755,8 @@ namespace EDIFICE
 
                 ConnectingWatch watch = mWatchProvider.GetWatch() as ConnectingWatch;
 
-                // The cleanup below depends on a connected watch. Without one, user interaction
-                // and flicking stay disabled.
+                // Only the clocks depend on a connected watch. User interaction and flicking are
+                // enabled again in either case.
                 if (watch != null)
                 {
                     // The face and clocks are taken back from the watch, not from the snapshots,
@@ -769,16 +767,16 @@ namespace EDIFICE
                     CardNavigation.RegisterClock(mHtInfoView, watch.HTCity);
                     CardNavigation.RegisterClock(mWtInfoView, watch.WTCity);
                     CardNavigation.StartClockUpdater();
-
-                    mHtCityForSwap = null;
-                    mWtCityForSwap = null;
-                    mMaskView.IsVisible = false;
-                    mCancelButton.IsVisible = false;
-                    mMessageLabel.IsVisible = false;
-                    mMaskView.TranslationY = 0;
-                    homePage.IsUserInteractionEnable = true;
-                    CardNavigation.IsFlickEnable = true;
                 }
+
+                mHtCityForSwap = null;
+                mWtCityForSwap = null;
+                mMaskView.IsVisible = false;
+                mCancelButton.IsVisible = false;
+                mMessageLabel.IsVisible = false;
+                mMaskView.TranslationY = 0;
+                homePage.IsUserInteractionEnable = true;
+                CardNavigation.IsFlickEnable = true;
 
                 CardNavigation.StartWatchMoveAnimationTimer();
             }, 30);
@@ -807,14 +805,19 @@ namespace EDIFICE
                 Stopwatch stopwatch = new Stopwatch();
                 stopwatch.Start();
 
-                await cancelAnimationStartTask;
+                string cancelViewImg = null;
+                try
+                {
+                    cancelViewImg = await cancelAnimationStartTask;
+                }
+                catch (Exception)
+                {
+                }
 
                 Device.BeginInvokeOnMainThread(() =>
                 {
-                    var cancelViewImg = cancelAnimationStartTask.Result;
-
-                    // If the capture returns null, nothing runs and user interaction stays
-                    // disabled.
+                    // If the capture fails, the views are reset at once and user interaction is
+                    // enabled again.
                     if (cancelViewImg != null)
                     {
                         stopwatch.Stop();
@@ -904,6 +907,11 @@ namespace EDIFICE
                             CardNavigation.IsFlickEnable = true;
                             CardNavigation.StartWatchMoveAnimationTimer();
                         }, 20);
+                    }
+                    else
+                    {
+                        RevertViewsAfterSwapAnimation();
+                        CardNavigation.Owner.IsUserInteractionEnable = true;
                     }
                 });
             });
