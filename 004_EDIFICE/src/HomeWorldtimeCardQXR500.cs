@@ -769,16 +769,16 @@ namespace EDIFICE
 				if (e.Result == WatchConstants.GattResult.Success)
 				{
 					// City names are read after the write, so they hold the swapped home and world
-					// cities.
+					// cities; the watch may be gone if the connection dropped before the response.
 					Dictionary<string, string> trackStateData = new Dictionary<string, string>
 					{
 						{
 							"after_ht_city",
-							connectingWatch.HTCity.CityName
+							connectingWatch?.HTCity.CityName
 						},
 						{
 							"after_wt_city",
-							connectingWatch.WTCity.CityName
+							connectingWatch?.WTCity.CityName
 						}
 					};
 					instance.ActionSuccessBLECommunication(null, "event118");
