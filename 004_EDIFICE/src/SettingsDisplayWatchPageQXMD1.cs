@@ -81,12 +81,9 @@ namespace EDIFICE
 
             if (!App.Model.IsConnected)
             {
-                // mWatch is only null when the page never saw a connection. A page that did
-                // connect and lost it stays as it is.
-                if (mWatch == null)
-                {
-                    App.Model.BackToHomePage(null, null, false);
-                }
+                // No layout is built while disconnected, so the page always goes back to the home
+                // page.
+                App.Model.BackToHomePage(null, null, false);
                 return;
             }
             mLoadingOverlay = new LoadingOverlay();
@@ -185,6 +182,7 @@ namespace EDIFICE
                 mBasicData.IsSet24H = mSelectIsSet24H;
                 mBasicData.DateOrder = mSelectDateOrder;
                 mBasicData.WeekLanguage = mSelectWeekLanguage;
+                AppSettings.Instance.SetIsSet24H(mWatch.Identifier, mSelectIsSet24H);
             }
             var analytics = AdobeMobileAnalytics.Instance;
             if (e.Result == WatchConstants.GattResult.Success)

@@ -170,6 +170,7 @@ namespace EDIFICE
                 mChangeIsSet24H = mSelectIsSet24H;
                 mChangeDateOrder = mSelectDateOrder;
                 mChangeWeekLanguage = mSelectWeekLanguage;
+                AppSettings.Instance.SetIsSet24H(mWatch.Identifier, mSelectIsSet24H);
                 UpdateData();
             }
 
