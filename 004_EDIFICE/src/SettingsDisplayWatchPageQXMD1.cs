@@ -158,7 +158,7 @@ namespace EDIFICE
             }
 
             // The send button is hidden on both success and failure. On failure the pending picks
-            // are not reset, so the next row change compares against the old baseline again.
+            // are reset to the watch's values and shown again.
             if (mSettingButtonVisible)
             {
                 HideSettingButtonAnimation(mSendWatchButton);
@@ -182,7 +182,11 @@ namespace EDIFICE
                 mBasicData.IsSet24H = mSelectIsSet24H;
                 mBasicData.DateOrder = mSelectDateOrder;
                 mBasicData.WeekLanguage = mSelectWeekLanguage;
+                mChangeIsSet24H = mSelectIsSet24H;
+                mChangeDateOrder = mSelectDateOrder;
+                mChangeWeekLanguage = mSelectWeekLanguage;
                 AppSettings.Instance.SetIsSet24H(mWatch.Identifier, mSelectIsSet24H);
+                UpdateData();
             }
             var analytics = AdobeMobileAnalytics.Instance;
             if (e.Result == WatchConstants.GattResult.Success)
