@@ -954,8 +954,7 @@ namespace EDIFICE
         }
 
         /// <summary>
-        /// Timer callback for demo mode. Returning true keeps the timer repeating. Later ticks do
-        /// nothing once the overlay has been cleared by the hide callback.
+        /// Timer callback for demo mode. Returning false stops the timer after this single tick.
         /// </summary>
         private bool OnWatchDataTransmitCompletedForDemo()
         {
@@ -974,7 +973,7 @@ namespace EDIFICE
                 }
             }
 
-            return true;
+            return false;
         }
 
         /// <summary>
