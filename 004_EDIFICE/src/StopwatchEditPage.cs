@@ -983,6 +983,7 @@ namespace EDIFICE
                 aFooter.TranslationY = v * startY;
             };
 
+            mFooterAnimations = new Animation();
             mFooterAnimations.AddAnimation(
                 operation,
                 aAnimLength,
@@ -1042,6 +1043,7 @@ namespace EDIFICE
             // matches its own height.
             Action<double> operation = value => { aFooter.TranslationY = value * aFinalYPos; };
 
+            mFooterAnimations = new Animation();
             mFooterAnimations.AddAnimation(
                 operation,
                 aAnimLength,

@@ -1622,6 +1622,7 @@ namespace EDIFICE
 				aFooter.TranslationY = v * startY;
 			};
 
+			mFooterAnimations = new Animation();
 			CasioAnimUtils.AddAnimation( mFooterAnimations, update, aAnimLength, 0, aAnimLength, 1, 0, Easing.CubicOut );
 
 			mFooterAnimationName = StartAnimation( mFooterAnimations, aAnimLength, null, () =>
@@ -1678,6 +1679,7 @@ namespace EDIFICE
 				aFooter.TranslationY = v * aFinalYPos;
 			};
 			
+			mFooterAnimations = new Animation();
 			CasioAnimUtils.AddAnimation( mFooterAnimations, update, aAnimLength, 0, aAnimLength, 0, 1, Easing.CubicIn );
 
 			mFooterAnimationName = StartAnimation( mFooterAnimations, aAnimLength, null, () =>

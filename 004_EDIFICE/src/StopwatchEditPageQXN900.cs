@@ -806,6 +806,7 @@ namespace EDIFICE
                 aFooter.TranslationY = v * startY;
             };
 
+            mFooterAnimations = new Animation();
             CasioAnimUtils.AddAnimation(mFooterAnimations, callback,
                                 (double)aAnimLength, 0,
                                 (double)aAnimLength, 1,
@@ -847,6 +848,7 @@ namespace EDIFICE
                 aFooter.TranslationY = v * aFinalYPos;
             };
 
+            mFooterAnimations = new Animation();
             CasioAnimUtils.AddAnimation(mFooterAnimations, callback,
                             (double)aAnimLength, 0,
                             (double)aAnimLength, 0,

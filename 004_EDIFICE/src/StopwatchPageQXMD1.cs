@@ -741,6 +741,7 @@ namespace EDIFICE
                 aFooter.TranslationY = v * startY;
             };
 
+            mFooterAnimations = new Animation();
             CasioAnimUtils.AddAnimation(mFooterAnimations, fade, aAnimLength, 0, aAnimLength, 1, 0, Easing.CubicOut);
 
             mFooterAnimationName = StartAnimation(mFooterAnimations, aAnimLength, null, () =>
@@ -786,8 +787,9 @@ namespace EDIFICE
                 aFooter.TranslationY = v * aFinalYPos;
             };
 
-            // The same Animation object is reused for both directions. Any earlier one is aborted
-            // just before, and this adds the new child to it.
+            // Each run gets a new Animation, so no child of an aborted run is replayed. Any earlier
+            // one is aborted just before.
+            mFooterAnimations = new Animation();
             CasioAnimUtils.AddAnimation(mFooterAnimations, fade, aAnimLength, 0, aAnimLength, 0, 1, Easing.CubicIn);
 
             mFooterAnimationName = StartAnimation(mFooterAnimations, aAnimLength, null, () =>

@@ -573,6 +573,7 @@ namespace EDIFICE
                 aFooter.TranslationY = v * startY;
             };
             // アニメーションを作成する
+			mFooterAnimations = new Xamarin.Forms.Animation();
 			CasioAnimUtils.AddAnimation(mFooterAnimations, ShowFooterCallback,
                                   aAnimLength,
                                   0, aAnimLength,
@@ -635,6 +636,7 @@ namespace EDIFICE
                 aFooter.TranslationY = v * aFinalYPos;
             };
             // アニメーションを作成する
+			mFooterAnimations = new Xamarin.Forms.Animation();
 			CasioAnimUtils.AddAnimation(mFooterAnimations, HideFooterCallback,
                                   aAnimLength,
                                   0, aAnimLength,
