@@ -149,11 +149,10 @@ namespace EDIFICE
                     Margin = new Thickness(15, 0)
                 };
                 Children.Add(vDescriptionLabel);
-                // With PositionProportional, only X is proportional (0.5 centres the label). Y
-                // stays absolute, so the label's top sits 180 units below the card's vertical
-                // middle.
+                // With only X proportional, 0.5 centres the label. Y stays absolute, so the
+                // label's top sits 180 units below the card's vertical middle.
                 double vDescBottomPosY = aHeight * 0.5 + 180;
-                AbsoluteLayout.SetLayoutFlags(vDescriptionLabel, AbsoluteLayoutFlags.PositionProportional);
+                AbsoluteLayout.SetLayoutFlags(vDescriptionLabel, AbsoluteLayoutFlags.XProportional);
                 AbsoluteLayout.SetLayoutBounds(vDescriptionLabel, new Rectangle(0.5, vDescBottomPosY, AbsoluteLayout.AutoSize, AbsoluteLayout.AutoSize));
             }
             public override void MNextButton_Handler()
@@ -267,7 +266,7 @@ namespace EDIFICE
                 };
                 Children.Add(vDescriptionLabel);
                 double vDescBottomPosY = aHeight * 0.5 + 180;
-                AbsoluteLayout.SetLayoutFlags(vDescriptionLabel, AbsoluteLayoutFlags.PositionProportional);
+                AbsoluteLayout.SetLayoutFlags(vDescriptionLabel, AbsoluteLayoutFlags.XProportional);
                 AbsoluteLayout.SetLayoutBounds(vDescriptionLabel, new Rectangle(0.5, vDescBottomPosY, AbsoluteLayout.AutoSize, AbsoluteLayout.AutoSize));
             }
             /// <summary>
