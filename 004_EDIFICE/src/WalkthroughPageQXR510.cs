@@ -103,14 +103,14 @@ namespace EDIFICE
                 AbsoluteLayout.SetLayoutFlags(vCardBackground, AbsoluteLayoutFlags.None);
                 AbsoluteLayout.SetLayoutBounds(vCardBackground, new Rectangle(0, vWalkthroughY, aWidth, vImageFitHeight));
 
-                // Added after the artwork, so this full-card layer is drawn over it and before the
-                // text image.
+                // Inserted before the artwork, so this full-card layer is drawn behind it, as on the
+                // second card.
                 CasioImage vCardTextBackground = new CasioImage
                 {
                     Source = "qx_r500_walkthrough_bg_01_black",
                     Aspect = Aspect.Fill
                 };
-                Children.Add(vCardTextBackground);
+                Children.Insert(0, vCardTextBackground);
                 AbsoluteLayout.SetLayoutFlags(vCardTextBackground, AbsoluteLayoutFlags.All);
                 AbsoluteLayout.SetLayoutBounds(vCardTextBackground, new Rectangle(0, 0, 1, 1));
 
