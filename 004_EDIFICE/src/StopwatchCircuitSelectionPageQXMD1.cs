@@ -67,8 +67,11 @@ namespace EDIFICE
 		 */
 		~StopwatchCircuitSelectionPageQXMD1()
 		{
-			Content	= null;
-			DisposeView();
+			Device.BeginInvokeOnMainThread(() =>
+			{
+				Content	= null;
+				DisposeView();
+			});
 		}
 
 		

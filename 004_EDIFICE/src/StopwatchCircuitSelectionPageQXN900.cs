@@ -69,11 +69,14 @@ namespace EDIFICE
         /// </summary>
         ~StopwatchCircuitSelectionPageQXN900()
         {
-            // ********
-            // * View *
-            // ********
-            Content = null;
-            DisposeView();
+            Device.BeginInvokeOnMainThread(() =>
+            {
+                // ********
+                // * View *
+                // ********
+                Content = null;
+                DisposeView();
+            });
         }
         #endregion
 

@@ -107,14 +107,16 @@ namespace EDIFICE
         /// </summary>
         ~StopwatchDistanceSettingPageQXMD1()
         {
-            // Views and handlers are released here because the page holds event subscriptions on
-            // the watch.
-            Content = null;
-            DisposeView();
+            // Views and handlers are released here, the views on the main thread.
+            Device.BeginInvokeOnMainThread(() =>
+            {
+                Content = null;
+                DisposeView();
 
-            if (NavigationBar != null) {
-                NavigationBar.RightButtonTapped -= NavigationBar_RightButtonTapped;
-            }
+                if (NavigationBar != null) {
+                    NavigationBar.RightButtonTapped -= NavigationBar_RightButtonTapped;
+                }
+            });
 
             mCircuitList = null;
 

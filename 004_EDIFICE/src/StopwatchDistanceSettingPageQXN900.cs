@@ -81,13 +81,16 @@ namespace EDIFICE
 		~StopwatchDistanceSettingPageQXN900()
 		{
 			// 後始末
-			Content = null;
-			DisposeView();
-
-			if (NavigationBar != null)
+			Device.BeginInvokeOnMainThread(() =>
 			{
-				NavigationBar.RightButtonTapped -= NavigationBar_RightButtonTapped;
-			}
+				Content = null;
+				DisposeView();
+
+				if (NavigationBar != null)
+				{
+					NavigationBar.RightButtonTapped -= NavigationBar_RightButtonTapped;
+				}
+			});
 			mCircuitList = null;
 
 			if (mWatch != null)
