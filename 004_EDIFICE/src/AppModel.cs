@@ -799,7 +799,7 @@ namespace EDIFICE
 
             AppSettings.Instance.AddWatchInfo(watch.Identifier);
 
-            var aaa = AdobeAnalytics.AdobeMobileAnalytics.Instance;
+            var analytics = AdobeAnalytics.AdobeMobileAnalytics.Instance;
             var isSelectedOptionAdobeAnalytics = mLibrary.PrivacySetting.OptionAdobeAnalytics;
 
             switch (kindOfConnection)
@@ -815,7 +815,7 @@ namespace EDIFICE
                         // raw argument. FIRSTPAIRING and PARTTIME_POLLING are reported as
                         // CONFIRMED, and every other kind in this group as NEW.
                         var kind = mKindOfConnection == KindOfConnection.FIRSTPAIRING || mKindOfConnection == KindOfConnection.PARTTIME_POLLING ? AdobeAnalytics.KindOfConnection.CONFIRMED : AdobeAnalytics.KindOfConnection.NEW;
-                        aaa.ActionFinishBLEConnection(kind, isSelectedOptionAdobeAnalytics);
+                        analytics.ActionFinishBLEConnection(kind, isSelectedOptionAdobeAnalytics);
 
                         // These two models read a chain of settings before the connected page
                         // appears: first the 12/24-hour setting, then the stopwatch target in
@@ -850,14 +850,14 @@ namespace EDIFICE
                         Log.Debug(string.Empty, $"AppModel.OnConnectedToWatch 3| Watch={watch.ModelName}, Kind={kindOfConnection}");
                         // Find operations are always sent to analytics as selected, whatever the
                         // privacy option says.
-                        aaa.ActionFinishBLEConnection(AdobeAnalytics.KindOfConnection.AST, true);
+                        analytics.ActionFinishBLEConnection(AdobeAnalytics.KindOfConnection.AST, true);
                         break;
                     }
                 case KindOfConnection.ALWAYS_AIRDATA:
                 case KindOfConnection.CONFIRMED_AIRDATA:
                     {
                         Log.Debug(string.Empty, $"AppModel.OnConnectedToWatch 4| Watch={watch.ModelName}, Kind={kindOfConnection}");
-                        aaa.ActionFinishBLEConnection(AdobeAnalytics.KindOfConnection.RETURN, isSelectedOptionAdobeAnalytics);
+                        analytics.ActionFinishBLEConnection(AdobeAnalytics.KindOfConnection.RETURN, isSelectedOptionAdobeAnalytics);
                     }
                     break;
             }
@@ -913,9 +913,9 @@ namespace EDIFICE
         /// </summary>
         private async void OnFindMeState()
         {
-            var aaa = AdobeAnalytics.AdobeMobileAnalytics.Instance;
+            var analytics = AdobeAnalytics.AdobeMobileAnalytics.Instance;
             var isSelectedOptionAdobeAnalytics = mLibrary.PrivacySetting.OptionAdobeAnalytics;
-            aaa.ActionFinishBLEConnection(AdobeAnalytics.KindOfConnection.FindMe, isSelectedOptionAdobeAnalytics);
+            analytics.ActionFinishBLEConnection(AdobeAnalytics.KindOfConnection.FindMe, isSelectedOptionAdobeAnalytics);
             await ShowFindMePopup();
         }
 
@@ -1058,8 +1058,8 @@ namespace EDIFICE
             // Find-mode connections are left out of the failed-connection analytics.
             if (mKindOfConnection != KindOfConnection.PARTTIME_ASTFIND && mKindOfConnection != KindOfConnection.SETTINGMODE_ASTFIND)
             {
-                var aaa = AdobeAnalytics.AdobeMobileAnalytics.Instance;
-                aaa.ActionFailedBLEConnection();
+                var analytics = AdobeAnalytics.AdobeMobileAnalytics.Instance;
+                analytics.ActionFailedBLEConnection();
             }
 
             if (mIsConnectingWatchRegistered)
