@@ -175,50 +175,50 @@ namespace EDIFICE
 
             // 説明ラベル作成
             // 説明1)LCDにタイマー残量及びスケジュール時刻が表示出来る
-            var xx = new CasioLabel() { Text = AppResources.guide_the_current_scheduled_end_time_or_the_next_scheduled_start_time_is_displayed_on_the_lcd };
-            xx.AutomationId = "ATLabel_DetailLabel01";
-            xx.Style = GuideStyle.GuideDescriptionStyle();  //スタイル設定前に種別するならStyleClass
-            xx.HorizontalTextAlignment = TextAlignment.Start;
+            var label = new CasioLabel() { Text = AppResources.guide_the_current_scheduled_end_time_or_the_next_scheduled_start_time_is_displayed_on_the_lcd };
+            label.AutomationId = "ATLabel_DetailLabel01";
+            label.Style = GuideStyle.GuideDescriptionStyle();  //スタイル設定前に種別するならStyleClass
+            label.HorizontalTextAlignment = TextAlignment.Start;
             // Detail child 1 (after the picture). The index mapping in SetLabels depends on this Add order.
-            mDetailLayouts[CateId.Detail].Children.Add(xx);
+            mDetailLayouts[CateId.Detail].Children.Add(label);
 
             // 説明2)メニューボタン長押しで表示モード切替
-            xx = new CasioLabel() { Text = AppResources.guide_use_the_function_hand_to_indicate_the_remaining_time_minutes };
-            xx.AutomationId = "ATLabel_DetailLabel02";
-            xx.Style = GuideStyle.GuideDescriptionStyle();  //スタイル設定前に種別するならStyleClass
-            xx.HorizontalTextAlignment = TextAlignment.Start;
-            mDetailLayouts[CateId.Detail].Children.Add(xx);
+            label = new CasioLabel() { Text = AppResources.guide_use_the_function_hand_to_indicate_the_remaining_time_minutes };
+            label.AutomationId = "ATLabel_DetailLabel02";
+            label.Style = GuideStyle.GuideDescriptionStyle();  //スタイル設定前に種別するならStyleClass
+            label.HorizontalTextAlignment = TextAlignment.Start;
+            mDetailLayouts[CateId.Detail].Children.Add(label);
 
             // バルーン1(モードボタン短押し／機能)
-            var yy = new GuideBalloonView(GuideBalloonView.WinType.TitleAndLinkNone) { Title = AppResources.guide_short_press, TitleAutomationId = "ATLabel_DetailView1Title", TitleHorizontalOptions = LayoutOptions.Start, Detail = AppResources.guide_mode, DetailAutomationId = "ATLabel_DetailView1Detail", DetailHorizontalOptions = LayoutOptions.Start };
+            var balloon = new GuideBalloonView(GuideBalloonView.WinType.TitleAndLinkNone) { Title = AppResources.guide_short_press, TitleAutomationId = "ATLabel_DetailView1Title", TitleHorizontalOptions = LayoutOptions.Start, Detail = AppResources.guide_mode, DetailAutomationId = "ATLabel_DetailView1Detail", DetailHorizontalOptions = LayoutOptions.Start };
             // The mode balloon is placed relative to the left offset and -98, and keeps its
             // measured size through AutoSize.
-            mDetailLayouts[CateId.Detail].Children.Add(yy);
+            mDetailLayouts[CateId.Detail].Children.Add(balloon);
 
             // バルーン2(ライトボタン短押し／機能) 
-            yy = new GuideBalloonView(GuideBalloonView.WinType.TitleAndLinkNone) { Title = AppResources.guide_short_press, TitleAutomationId = "ATLabel_DetailView2Title", TitleHorizontalOptions = LayoutOptions.Start, Detail = AppResources.guide_illumination, DetailAutomationId = "ATLabel_DetailView2Detail", DetailHorizontalOptions = LayoutOptions.Start };
-            mDetailLayouts[CateId.Detail].Children.Add(yy);
+            balloon = new GuideBalloonView(GuideBalloonView.WinType.TitleAndLinkNone) { Title = AppResources.guide_short_press, TitleAutomationId = "ATLabel_DetailView2Title", TitleHorizontalOptions = LayoutOptions.Start, Detail = AppResources.guide_illumination, DetailAutomationId = "ATLabel_DetailView2Detail", DetailHorizontalOptions = LayoutOptions.Start };
+            mDetailLayouts[CateId.Detail].Children.Add(balloon);
 
             // バルーン4(ライトボタン５秒長押し／機能) 
-            yy = new GuideBalloonView(GuideBalloonView.WinType.TitleAndLinkNone) { Title = AppResources.guide_hold_5s, TitleAutomationId = "ATLabel_DetailView4Title", TitleHorizontalOptions = LayoutOptions.End, Detail = AppResources.guide_phone_finder, DetailAutomationId = "ATLabel_DetailView4Detail", DetailHorizontalOptions = LayoutOptions.End };
-            mDetailLayouts[CateId.Detail].Children.Add(yy);
+            balloon = new GuideBalloonView(GuideBalloonView.WinType.TitleAndLinkNone) { Title = AppResources.guide_hold_5s, TitleAutomationId = "ATLabel_DetailView4Title", TitleHorizontalOptions = LayoutOptions.End, Detail = AppResources.guide_phone_finder, DetailAutomationId = "ATLabel_DetailView4Detail", DetailHorizontalOptions = LayoutOptions.End };
+            mDetailLayouts[CateId.Detail].Children.Add(balloon);
 
             // 説明2)メニューボタン長押しで表示モード切替
-            xx = new CasioLabel() { Text = GshockAppPage.ReplaceLineCode(AppResources.guide_current_time_remaining_minutes + "\n" + AppResources.guide_over_indicated_when_the_scheduled_time_is_expected_to_exceed_120_minutes) };
-            xx.AutomationId = "ATLabel_DetailLabel1";
-            xx.Style = GuideStyle.GuideLabelStyle();  //スタイル設定前に種別するならStyleClass
-            xx.HorizontalTextAlignment = TextAlignment.Start;
-            mDetailLayouts[CateId.Detail].Children.Add(xx);
+            label = new CasioLabel() { Text = GshockAppPage.ReplaceLineCode(AppResources.guide_current_time_remaining_minutes + "\n" + AppResources.guide_over_indicated_when_the_scheduled_time_is_expected_to_exceed_120_minutes) };
+            label.AutomationId = "ATLabel_DetailLabel1";
+            label.Style = GuideStyle.GuideLabelStyle();  //スタイル設定前に種別するならStyleClass
+            label.HorizontalTextAlignment = TextAlignment.Start;
+            mDetailLayouts[CateId.Detail].Children.Add(label);
 
             // Detail1
             // バルーン3(ライト / 表示切替) 70 - 90
-            var zz = new GuideBalloonWithState(AppResources.guide_switch_display, states, 0);
-            zz.TitleAutomationId = "ATLabel_Detail1View3Title";
-            zz.TitleHorizontalOptions = LayoutOptions.End;
-            zz.DetailAutomationId = "ATLabel_Detail1View3Detail";
-            zz.DetailHorizontalOptions = LayoutOptions.End;
+            var stateBalloon = new GuideBalloonWithState(AppResources.guide_switch_display, states, 0);
+            stateBalloon.TitleAutomationId = "ATLabel_Detail1View3Title";
+            stateBalloon.TitleHorizontalOptions = LayoutOptions.End;
+            stateBalloon.DetailAutomationId = "ATLabel_Detail1View3Detail";
+            stateBalloon.DetailHorizontalOptions = LayoutOptions.End;
             // Detail1 child 1 (after the picture). The index mapping in SetLabels depends on this Add order.
-            mDetailLayouts[CateId.Detail1].Children.Add(zz);
+            mDetailLayouts[CateId.Detail1].Children.Add(stateBalloon);
 
             // バルーン3　タップ領域：
             {
@@ -230,8 +230,8 @@ namespace EDIFICE
             }
 
             // バルーン5)コネクト機能
-            yy = new GuideBalloonView(GuideBalloonView.WinType.TitleAndLinkNext) { Title = AppResources.guide_hold_2s, TitleAutomationId = "ATLabel_Detail1View5Title", TitleHorizontalOptions = LayoutOptions.Start, Detail = AppResources.guide_connection, DetailAutomationId = "ATLabel_Detail1View5Detail", DetailHorizontalOptions = LayoutOptions.StartAndExpand };
-            mDetailLayouts[CateId.Detail1].Children.Add(yy);
+            balloon = new GuideBalloonView(GuideBalloonView.WinType.TitleAndLinkNext) { Title = AppResources.guide_hold_2s, TitleAutomationId = "ATLabel_Detail1View5Title", TitleHorizontalOptions = LayoutOptions.Start, Detail = AppResources.guide_connection, DetailAutomationId = "ATLabel_Detail1View5Detail", DetailHorizontalOptions = LayoutOptions.StartAndExpand };
+            mDetailLayouts[CateId.Detail1].Children.Add(balloon);
 
             // バルーン5) タップ領域
             {
@@ -244,8 +244,8 @@ namespace EDIFICE
             }
 
             // バルーン6)機能選択ボタン短押し
-            yy = new GuideBalloonView(GuideBalloonView.WinType.TitleAndLinkNext) { Title = AppResources.guide_short_press, TitleAutomationId = "ATLabel_Detail1View6Title", TitleHorizontalOptions = LayoutOptions.Start, Detail = AppResources.guide_time_mode, DetailAutomationId = "ATLabel_Detail1View6Detail", DetailHorizontalOptions = LayoutOptions.Start };
-            mDetailLayouts[CateId.Detail1].Children.Add(yy);
+            balloon = new GuideBalloonView(GuideBalloonView.WinType.TitleAndLinkNext) { Title = AppResources.guide_short_press, TitleAutomationId = "ATLabel_Detail1View6Title", TitleHorizontalOptions = LayoutOptions.Start, Detail = AppResources.guide_time_mode, DetailAutomationId = "ATLabel_Detail1View6Detail", DetailHorizontalOptions = LayoutOptions.Start };
+            mDetailLayouts[CateId.Detail1].Children.Add(balloon);
 
             // バルーン6) タップ領域
             {
@@ -258,21 +258,21 @@ namespace EDIFICE
             }
 
             // 説明3)現在のスケジュール開始時刻
-            xx = new CasioLabel() { Text = AppResources.guide_current_scheduled_end_time };
-            xx.AutomationId = "ATLabel_Detail1Label2";
-            xx.Style = GuideStyle.GuideLabelStyle();  //スタイル設定前に種別するならStyleClass
-            xx.HorizontalTextAlignment = TextAlignment.Start; //明示的にしないと右端揃えになります
-            mDetailLayouts[CateId.Detail1].Children.Add(xx);
+            label = new CasioLabel() { Text = AppResources.guide_current_scheduled_end_time };
+            label.AutomationId = "ATLabel_Detail1Label2";
+            label.Style = GuideStyle.GuideLabelStyle();  //スタイル設定前に種別するならStyleClass
+            label.HorizontalTextAlignment = TextAlignment.Start; //明示的にしないと右端揃えになります
+            mDetailLayouts[CateId.Detail1].Children.Add(label);
 
             // Detail2
             // バルーン3(ライト / 表示切替) 70 - 90
-            zz = new GuideBalloonWithState(AppResources.guide_switch_display, states, 1);
-            zz.TitleAutomationId = "ATLabel_Detail2View3Title";
-            zz.TitleHorizontalOptions = LayoutOptions.End;
-            zz.DetailAutomationId = "ATLabel_Detail2View3Detail";
-            zz.DetailHorizontalOptions = LayoutOptions.End;
+            stateBalloon = new GuideBalloonWithState(AppResources.guide_switch_display, states, 1);
+            stateBalloon.TitleAutomationId = "ATLabel_Detail2View3Title";
+            stateBalloon.TitleHorizontalOptions = LayoutOptions.End;
+            stateBalloon.DetailAutomationId = "ATLabel_Detail2View3Detail";
+            stateBalloon.DetailHorizontalOptions = LayoutOptions.End;
             // Detail2 child 1 (after the picture). The index mapping in SetLabels depends on this Add order.
-            mDetailLayouts[CateId.Detail2].Children.Add(zz);
+            mDetailLayouts[CateId.Detail2].Children.Add(stateBalloon);
 
             // バルーン3　タップ領域
             {
@@ -284,8 +284,8 @@ namespace EDIFICE
             }
 
             // バルーン5)コネクト機能
-            yy = new GuideBalloonView(GuideBalloonView.WinType.TitleAndLinkNext) { Title = AppResources.guide_hold_2s, TitleAutomationId = "ATLabel_Detail2View5Title", TitleHorizontalOptions = LayoutOptions.Start, Detail = AppResources.guide_connection, DetailAutomationId = "ATLabel_Detail2View5Detail", DetailHorizontalOptions = LayoutOptions.StartAndExpand };
-            mDetailLayouts[CateId.Detail2].Children.Add(yy);
+            balloon = new GuideBalloonView(GuideBalloonView.WinType.TitleAndLinkNext) { Title = AppResources.guide_hold_2s, TitleAutomationId = "ATLabel_Detail2View5Title", TitleHorizontalOptions = LayoutOptions.Start, Detail = AppResources.guide_connection, DetailAutomationId = "ATLabel_Detail2View5Detail", DetailHorizontalOptions = LayoutOptions.StartAndExpand };
+            mDetailLayouts[CateId.Detail2].Children.Add(balloon);
 
             // バルーン5) タップ領域
             {
@@ -296,8 +296,8 @@ namespace EDIFICE
             }
 
             // バルーン6)機能選択ボタン短押し
-            yy = new GuideBalloonView(GuideBalloonView.WinType.TitleAndLinkNext) { Title = AppResources.guide_short_press, TitleAutomationId = "ATLabel_Detail2View6Title", TitleHorizontalOptions = LayoutOptions.Start, Detail = AppResources.guide_time_mode, DetailAutomationId = "ATLabel_Detail2View6Detail", DetailHorizontalOptions = LayoutOptions.Start };
-            mDetailLayouts[CateId.Detail2].Children.Add(yy);
+            balloon = new GuideBalloonView(GuideBalloonView.WinType.TitleAndLinkNext) { Title = AppResources.guide_short_press, TitleAutomationId = "ATLabel_Detail2View6Title", TitleHorizontalOptions = LayoutOptions.Start, Detail = AppResources.guide_time_mode, DetailAutomationId = "ATLabel_Detail2View6Detail", DetailHorizontalOptions = LayoutOptions.Start };
+            mDetailLayouts[CateId.Detail2].Children.Add(balloon);
 
             // バルーン6) タップ領域
             {
@@ -308,11 +308,11 @@ namespace EDIFICE
             }
 
             // 説明3)次のスケジュール開始時刻(点滅)
-            xx = new CasioLabel() { Text = AppResources.guide_next_scheduled_start_time };
-            xx.AutomationId = "ATLabel_Detail2Label2";
-            xx.Style = GuideStyle.GuideLabelStyle();  //スタイル設定前に種別するならStyleClass
-            xx.HorizontalTextAlignment = TextAlignment.Start; //明示的にしないと右端揃えになります
-            mDetailLayouts[CateId.Detail2].Children.Add(xx);
+            label = new CasioLabel() { Text = AppResources.guide_next_scheduled_start_time };
+            label.AutomationId = "ATLabel_Detail2Label2";
+            label.Style = GuideStyle.GuideLabelStyle();  //スタイル設定前に種別するならStyleClass
+            label.HorizontalTextAlignment = TextAlignment.Start; //明示的にしないと右端揃えになります
+            mDetailLayouts[CateId.Detail2].Children.Add(label);
 
             // These indexes depend on the exact order of the Children.Add calls above. Child 0 of
             // each layout is its picture (GuideCategoryPage); then Detail has six children (1 to
