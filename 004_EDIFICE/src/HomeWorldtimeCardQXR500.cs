@@ -277,12 +277,12 @@ namespace EDIFICE
 			IDependencyUtils dependencyUtils = DependencyService.Get<IDependencyUtils>();
 			Log.Debug("", "HomeWorldtimeCardQXR500.LayoutContents({0}, {1})", parentWidth, parentHeight);
 			base.LayoutContents(parentWidth, parentHeight);
-			double bODY_WIDTH = CardNavigation.WatchView.BODY_WIDTH;
-			double bODY_HEIGHT = CardNavigation.WatchView.BODY_HEIGHT;
-			double x = (parentWidth - bODY_WIDTH) / 2.0;
+			double watchWidth = CardNavigation.WatchView.BODY_WIDTH;
+			double watchHeight = CardNavigation.WatchView.BODY_HEIGHT;
+			double x = (parentWidth - watchWidth) / 2.0;
 			// The watch is centered at 33% of the screen height below the status bar.
-			double y = CasioViewConstants.STATUS_BAR_HEIGHT + 0.33 * SCREEN_HEIGHT - bODY_HEIGHT / 2.0;
-			base.WatchBounds = new Rectangle(x, y, bODY_WIDTH, bODY_HEIGHT);
+			double y = CasioViewConstants.STATUS_BAR_HEIGHT + 0.33 * SCREEN_HEIGHT - watchHeight / 2.0;
+			base.WatchBounds = new Rectangle(x, y, watchWidth, watchHeight);
 			// Top of the 165-high city panels, 62 above the bottom edge.
 			double num = parentHeight - 62.0 - 165.0;
 			double widthRequest = 169.0;
@@ -1108,7 +1108,7 @@ namespace EDIFICE
 			mTranslatedViews.Add(mSendButton);
 			// Total preview length in ms; every segment below is given as start/end ms divided by
 			// this, so changing it moves all the timing.
-			uint num = 6500u;
+			uint all = 6500u;
 			Animation animation = new Animation();
 			// Swapping is only reached for a connected watch; the clones keep the cities from
 			// before the swap for the preview and for putting things back.
@@ -1117,9 +1117,9 @@ namespace EDIFICE
 			mHtCityForSwap = watch.HTCity.Clone;
 			// Until 3500 ms the second hand follows the live home time; the hand sweep starts at
 			// this point, and the sweep start times are shifted by the same amount.
-			double num2 = 3500.0;
+			double saveTime = 3500.0;
 			int sec = -1;
-			animation.Add(0.0 / (double)num, num2 / (double)num, new Animation(delegate(double v)
+			animation.Add(0.0 / (double)all, saveTime / (double)all, new Animation(delegate(double v)
 			{
 				// Redraws only when the home second changes, so the world view and second hand
 				// move once per second rather than every frame.
@@ -1131,7 +1131,7 @@ namespace EDIFICE
 					watchView.AdjustHand(HandType.Second, sec * 6);
 				}
 			}, 0.0, 1.0));
-			animation.Add(200.0 / (double)num, 800.0 / (double)num, new Animation(delegate(double o)
+			animation.Add(200.0 / (double)all, 800.0 / (double)all, new Animation(delegate(double o)
 			{
 				homePage.NavigationBar.Opacity = o;
 				homePage.TitleImage.Opacity = o;
@@ -1147,7 +1147,7 @@ namespace EDIFICE
 				CardNavigation.TabFocusBg.Opacity = CardNavigationControlQXR500.TAB_BG_OPACITY * o;
 				CardNavigation.ChangeTabOpacity(o);
 			}, 1.0, 0.0));
-			animation.Add(200.0 / (double)num, 800.0 / (double)num, new Animation(delegate(double o)
+			animation.Add(200.0 / (double)all, 800.0 / (double)all, new Animation(delegate(double o)
 			{
 				watchView.BodyImage.Opacity = o;
 			}, 1.0, 0.5));
@@ -1157,20 +1157,20 @@ namespace EDIFICE
 			// The watch moves down from its normal 0.33 screen height to 0.45; the distance is
 			// taken from WatchBounds, which LayoutContents sets.
 			double animationEndMovingPiont = CasioViewConstants.STATUS_BAR_HEIGHT + 0.45 * SCREEN_HEIGHT - watchView.BODY_HEIGHT / 2.0;
-			animation.Add(500.0 / (double)num, 1500.0 / (double)num, new Animation(delegate(double y)
+			animation.Add(500.0 / (double)all, 1500.0 / (double)all, new Animation(delegate(double y)
 			{
 				watchView.TranslationY = mWatchTransYBeforeSwap + y;
 			}, 0.0, animationEndMovingPiont - base.WatchBounds.Y, Easing.CubicOut));
-			double num3 = 148.0;
+			double elementWidth = 148.0;
 			// Centers the world caption in the 148-wide left half, moving it by the difference
 			// from where it is now.
-			double num4 = (num3 - mWtInfoView.Caption.Width) / 2.0;
-			double end = num4 - mWtInfoView.Caption.X;
-			animation.Add(500.0 / (double)num, 1500.0 / (double)num, new Animation(delegate(double x)
+			double diff = (elementWidth - mWtInfoView.Caption.Width) / 2.0;
+			double end = diff - mWtInfoView.Caption.X;
+			animation.Add(500.0 / (double)all, 1500.0 / (double)all, new Animation(delegate(double x)
 			{
 				mWtInfoView.Caption.TranslationX = x;
 			}, 0.0, end, Easing.CubicOut));
-			animation.Add(500.0 / (double)num, 1500.0 / (double)num, new Animation(delegate(double o)
+			animation.Add(500.0 / (double)all, 1500.0 / (double)all, new Animation(delegate(double o)
 			{
 				mCancelButton.Opacity = o;
 				mMessageLabel.Opacity = o;
@@ -1178,13 +1178,13 @@ namespace EDIFICE
 			}, 0.0, 1.0));
 			// 148 plus the 8 gap: one panel width, so the two city labels, dates and clocks trade
 			// places.
-			double num5 = num3 + 8.0;
-			animation.Add(1800.0 / (double)num, 2500.0 / (double)num, new Animation(delegate(double x)
+			double elementWidthWithMargin = elementWidth + 8.0;
+			animation.Add(1800.0 / (double)all, 2500.0 / (double)all, new Animation(delegate(double x)
 			{
 				mWtInfoView.CityNameLabel.TranslationX = x;
 				mHtInfoView.CityNameLabel.TranslationX = 0.0 - x;
-			}, 0.0, num5, Easing.CubicOut));
-			animation.Add(1800.0 / (double)num, 2500.0 / (double)num, new Animation(delegate(double v)
+			}, 0.0, elementWidthWithMargin, Easing.CubicOut));
+			animation.Add(1800.0 / (double)all, 2500.0 / (double)all, new Animation(delegate(double v)
 			{
 				// The world label fades from (52,113,234) to white while the home label goes the
 				// opposite way; Min keeps each channel at 255 or below.
@@ -1197,19 +1197,19 @@ namespace EDIFICE
 				mWtInfoView.CityNameLabel.TextColor = Color.FromRgb(red, green, blue);
 				mHtInfoView.CityNameLabel.TextColor = Color.FromRgb(red2, green2, blue2);
 			}, 0.0, 1.0, Easing.CubicOut));
-			animation.Add(2000.0 / (double)num, 2700.0 / (double)num, new Animation(delegate(double x)
+			animation.Add(2000.0 / (double)all, 2700.0 / (double)all, new Animation(delegate(double x)
 			{
 				mWtInfoView.DateView.TranslationX = x;
 				mWtInfoView.ClockView.TranslationX = x;
 				mHtInfoView.DateView.TranslationX = 0.0 - x;
 				mHtInfoView.ClockView.TranslationX = 0.0 - x;
-			}, 0.0, num5, Easing.CubicOut));
-			DateTime dateTime = mHtCityForSwap.CityTimeInfo.DateTime.AddMilliseconds(num2);
-			DateTime dateTime2 = mWtCityForSwap.CityTimeInfo.DateTime.AddMilliseconds(num2);
+			}, 0.0, elementWidthWithMargin, Easing.CubicOut));
+			DateTime htTime = mHtCityForSwap.CityTimeInfo.DateTime.AddMilliseconds(saveTime);
+			DateTime wtTime = mWtCityForSwap.CityTimeInfo.DateTime.AddMilliseconds(saveTime);
 			// Each city's time of day in seconds, read 3500 ms ahead because that is where the
 			// hand sweep starts, plus 6 more. Example: 10:15:30 becomes 36930 + 6 = 36936.
-			int htSeconds = dateTime.Hour * 60 * 60 + dateTime.Minute * 60 + dateTime.Second + 6;
-			int wtSeconds = dateTime2.Hour * 60 * 60 + dateTime2.Minute * 60 + dateTime2.Second + 6;
+			int htSeconds = htTime.Hour * 60 * 60 + htTime.Minute * 60 + htTime.Second + 6;
+			int wtSeconds = wtTime.Hour * 60 * 60 + wtTime.Minute * 60 + wtTime.Second + 6;
 			// Forward distance from the home time to the world time, wrapped into 0..86399 so the
 			// hands only run forward. Example: home 23:00, world 01:00 gives -79200 + 86400 = 7200
 			// seconds.
@@ -1228,34 +1228,34 @@ namespace EDIFICE
 				wtMovingSeconds += 86400;
 			}
 			HandType hourHand = watchView.Is24HourClock ? HandType.Hour24 : HandType.Hour12World;
-			animation.Add(num2 / (double)num, 4500.0 / (double)num, new Animation(delegate(double v)
+			animation.Add(saveTime / (double)all, 4500.0 / (double)all, new Animation(delegate(double v)
 			{
 				// Home hands go from the home time toward the world time; angles are 6 degrees per
 				// second or minute and 30 degrees per hour on a 12-hour face. Example: 37800 s
 				// (10:30) puts the minute hand at 180 and the hour hand at 315.
-				double num6 = (double)(htSeconds + (double)htMovingSeconds * v) % 86400.0;
+				double htSecond = (double)(htSeconds + (double)htMovingSeconds * v) % 86400.0;
 				double angle = (double)(htSeconds + htSecondHandMoving * v) % 60.0 * 6.0;
-				double angle2 = num6 / 60.0 % 60.0 * 6.0;
-				double angle3 = num6 / 60.0 / 60.0 % 12.0 * 30.0;
+				double angle2 = htSecond / 60.0 % 60.0 * 6.0;
+				double angle3 = htSecond / 60.0 / 60.0 % 12.0 * 30.0;
 				watchView.AdjustHand(HandType.Second, angle);
 				watchView.AdjustHand(HandType.MinHome, angle2);
 				watchView.AdjustHand(HandType.Hour12Home, angle3);
 				// World hands go the other way, toward the home time, and get raw seconds, minutes
 				// and hours rather than degrees.
-				double num7 = (double)(wtSeconds + (double)wtMovingSeconds * v) % 86400.0;
-				double num8 = num7 / 60.0 % 60.0;
-				double num9 = num7 / 60.0 / 60.0;
-				watchView.AdjustHand(HandType.SecHand, num7 % 60.0);
-				watchView.AdjustHand(HandType.MinWorld, num8);
-				watchView.AdjustHand(hourHand, num9);
+				double wtSecond = (double)(wtSeconds + (double)wtMovingSeconds * v) % 86400.0;
+				double wtMin = wtSecond / 60.0 % 60.0;
+				double wtHour = wtSecond / 60.0 / 60.0;
+				watchView.AdjustHand(HandType.SecHand, wtSecond % 60.0);
+				watchView.AdjustHand(HandType.MinWorld, wtMin);
+				watchView.AdjustHand(hourHand, wtHour);
 			}, 0.0, 1.0, Easing.CubicInOut, delegate
 			{
 				watchView.AdjustHomeCity(mWtCityForSwap);
 				watchView.AdjustWorldCity(mHtCityForSwap);
-				mHtInfoView.Update(dateTime);
-				mWtInfoView.Update(dateTime2);
+				mHtInfoView.Update(htTime);
+				mWtInfoView.Update(wtTime);
 			}));
-			animation.Add(4800.0 / (double)num, 5400.0 / (double)num, new Animation(delegate(double t)
+			animation.Add(4800.0 / (double)all, 5400.0 / (double)all, new Animation(delegate(double t)
 			{
 				// (1 - cos 2πt) / 2 rises from 0 to 1 at t = 0.5 and back to 0, giving one smooth
 				// flash.
@@ -1267,13 +1267,13 @@ namespace EDIFICE
 				watchView.FlashHands(0.0);
 				watchView.FlashFace(0.0);
 			}));
-			animation.Add(5800.0 / (double)num, 6500.0 / (double)num, new Animation(delegate(double y)
+			animation.Add(5800.0 / (double)all, 6500.0 / (double)all, new Animation(delegate(double y)
 			{
 				mSendButton.TranslationY = y;
 			}, 0.0, 0.0 - mSendButton.Height, Easing.CubicOut));
 			// When the preview ends, input comes back but card flicking stays off until Send or
 			// Cancel finishes.
-			mSwapAnimName = homePage.StartAnimation(animation, num, null, delegate
+			mSwapAnimName = homePage.StartAnimation(animation, all, null, delegate
 			{
 				mSwapAnimName = null;
 				homePage.IsUserInteractionEnable = true;
