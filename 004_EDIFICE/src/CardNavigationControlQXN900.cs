@@ -199,11 +199,11 @@ namespace EDIFICE
                 // animTime = 6, so about six spring steps are owed in total.
                 double animTime = (now.TimeOfDay.TotalMilliseconds - mWatchAnimationTime) * 60 / 1000;
                 double animCountLog = (double)mWatchAnimationCount;
-                double tmp = animTime - animCountLog;
+                double owedSteps = animTime - animCountLog;
 
                 // Catches up on the spring steps owed since the last tick. That keeps the spring's
                 // speed independent of how often the timer fires.
-                for (int i = 0; i < tmp; i++)
+                for (int i = 0; i < owedSteps; i++)
                 {
                     var move = mSpring.Move(watchDx * p, watchDy * p);
                     // The spring output is relative to the previous card. Adding the previous

@@ -576,24 +576,24 @@ namespace EDIFICE
                 // to two digits. Example: 1 min 3.25 s gives "1’03.250".
                 if (lDiffTime.Minutes != 0)
                 {
-                    string tmp = "";
+                    string appendZero = "";
                     if (lSeconds.Length < 2)
                     {
-                        tmp += "0";
+                        appendZero += "0";
                     }
-                    lResultTime = lMinutes + "’" + tmp + lResultTime;
+                    lResultTime = lMinutes + "’" + appendZero + lResultTime;
                 }
 
                 // The hours part is added the same way, padding minutes to two digits. Example: 1
                 // h 2 min 3.25 s gives "1;02’03.250". Days are never shown.
                 if (lDiffTime.Hours != 0)
                 {
-                    string tmp = "";
+                    string appendZero = "";
                     if (lMinutes.Length < 2)
                     {
-                        tmp += "0";
+                        appendZero += "0";
                     }
-                    lResultTime = lHours + ";" + tmp + lResultTime;
+                    lResultTime = lHours + ";" + appendZero + lResultTime;
                 }
                 // Zero counts as positive, so identical laps show "+0.000".
                 if (lDiffTime.TotalMilliseconds >= 0)
