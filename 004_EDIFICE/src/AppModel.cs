@@ -1687,10 +1687,10 @@ namespace EDIFICE
             // If the home page is already on top it is only refreshed, with no navigation.
             HomePage homePage = CurrentPage as HomePage;
 
-            if (homePage == (HomePage)null)
+            if (homePage == null)
             {
                 homePage = FindHomePage();
-                if (homePage == (HomePage)null)
+                if (homePage == null)
                 {
                     // Without a watch argument, this falls back to the last connected watch. If
                     // neither exists and no home page is in the stack, nothing happens and
@@ -1987,7 +1987,7 @@ namespace EDIFICE
                 var checkPage = Navigation.PageAt(i);
                 if(checkPage.GetType().Equals(typeOfPage) || checkPage.GetType().GetTypeInfo().IsSubclassOf(typeOfPage))
                 {
-                    return (GshockAppPage)(checkPage as GshockAppPage);
+                    return checkPage as GshockAppPage;
                 }
             }
             return null;
@@ -2006,7 +2006,7 @@ namespace EDIFICE
                 bool isParentType = checkPage.GetType().GetTypeInfo().IsSubclassOf(typeOfPage);
                 if (isTypeEqual || isParentType)
                 {
-                    return (GshockAppPage)(checkPage as GshockAppPage);
+                    return checkPage as GshockAppPage;
                 }
 
             }

@@ -108,7 +108,7 @@ namespace EDIFICE
                     DesignFont = CasioLabel.HELVETICA_NEUE_BOLD,
                     VerticalTextAlignment = TextAlignment.Center,
                     HorizontalTextAlignment = TextAlignment.Center,
-                    FontSize = (double)CardNavigationControl.TAB_TEXT_SIZE,
+                    FontSize = CardNavigationControl.TAB_TEXT_SIZE,
                 };
                 tabTitleAutomationIdCount++;
                 item.TabTitleWidth = MeasureLabelWidth(label);
@@ -198,7 +198,7 @@ namespace EDIFICE
                 // Converts the elapsed time into 60 frames per second. For example, after 100 ms,
                 // animTime = 6, so about six spring steps are owed in total.
                 double animTime = (now.TimeOfDay.TotalMilliseconds - mWatchAnimationTime) * 60 / 1000;
-                double animCountLog = (double)mWatchAnimationCount;
+                double animCountLog = mWatchAnimationCount;
                 double owedSteps = animTime - animCountLog;
 
                 // Catches up on the spring steps owed since the last tick. That keeps the spring's

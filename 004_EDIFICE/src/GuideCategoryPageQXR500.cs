@@ -1954,7 +1954,7 @@ namespace EDIFICE
 		// 下部ボタンを押したら確認後にWebサイトを開く
 		private async void OpenSite_Clicked(object aSender, EventArgs aArg)
 		{
-			string caption = (string)AppResources.display_dordario_site;
+			string caption = AppResources.display_dordario_site;
 
 			// Cancelling returns before analytics, so only confirmed openings are tracked.
 			bool select_ok = await this.DisplayAlert(null, caption, AppResources.ok, AppResources.cancel);

@@ -16,7 +16,7 @@ namespace EDIFICE
             ExpandContentToNavigationBar = true;
             SettingsNavigationEnabled = true;
 
-            Content = (View)InitContent();
+            Content = InitContent();
         }
 
         protected override void OnAppearingStarted()

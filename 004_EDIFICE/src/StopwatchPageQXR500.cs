@@ -147,7 +147,7 @@ namespace EDIFICE
 
 			// 8 above, the target label height (23), and 16 below: 47 in total.
 			// InfoView.UpdateContent lays out its rows using this same height.
-			var infoAreaHeight = (int)(8 + targetTimeViewHeight + 16);
+			var infoAreaHeight = 8 + targetTimeViewHeight + 16;
 			mInfoView = new InfoView { Margin = new Thickness(0, 0, 15, 0) };
 			AbsoluteLayout.SetLayoutFlags(mInfoView, AbsoluteLayoutFlags.XProportional);
 			AbsoluteLayout.SetLayoutBounds(mInfoView, new Rectangle(1, topY, AbsoluteLayout.AutoSize, infoAreaHeight));

@@ -149,7 +149,7 @@ namespace EDIFICE
                     Group = (int)item.WTGroupNo,
                     CityNo = (int)item.CityNo,
                     CityName = item.CityName,
-                    Timezone = (int)timezone,
+                    Timezone = timezone,
                     Latitude = item.Latitude,
                     Longitude = item.Longitude,
                 };
