@@ -272,8 +272,7 @@ namespace EDIFICE
             CultureInfo provider = CultureInfo.InvariantCulture;
             // The invariant culture keeps this fixed year/month/day 24-hour pattern and its
             // separators the same whatever the device locale is.
-            var dateItem = dateTime.ToString("yyyy/MM/dd HH:mm", provider);
-            return dateItem;
+            return dateTime.ToString("yyyy/MM/dd HH:mm", provider);
         }
 
         protected override void OnAppearingStarted()

@@ -1444,8 +1444,7 @@ namespace EDIFICE
             {
                 // "n3" uses the current culture, so the group and decimal separators follow the
                 // device locale.
-                string ret = aDistance.ToString("n3");
-                return ret;
+                return aDistance.ToString("n3");
             }
         }
     }
