@@ -578,8 +578,8 @@ namespace EDIFICE
                 // value v (0..24 per second) runs a fading band around the ring. Example: segment
                 // 3 at v = 5 gives cycle 2, move 2*80/24 ≈ 6.7, alpha 80 - 13.3 ≈ 66.7, opacity
                 // (20+66.7)/100 ≈ 0.87.
-                double cycle = (24 - aOffsetVal + v) % 24;
-                double move = cycle * range / 24;
+                double cycle = (IMAGE_NUM - aOffsetVal + v) % IMAGE_NUM;
+                double move = cycle * range / IMAGE_NUM;
                 // Alpha falls twice as fast as move rises, so it reaches zero at cycle 12 and is
                 // clamped there; the half of the ring behind the band stays at the 20% floor set
                 // by ALPHA_MIN_RANGE.
@@ -591,7 +591,7 @@ namespace EDIFICE
                 mImage[aParts].Opacity = out_alpha / ALPHA_MAX_RANGE;
             };
 
-            AnimUtils.AddLoopAnimation(aAnimation, update, ANIM_CONNECTING_MAX_TIME, 0, 1000, 1000, 0, 24, Easing.Linear);
+            AnimUtils.AddLoopAnimation(aAnimation, update, ANIM_CONNECTING_MAX_TIME, 0, 1000, 1000, 0, IMAGE_NUM, Easing.Linear);
         }
 
         /// <summary>
