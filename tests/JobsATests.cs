@@ -4,7 +4,7 @@ using Xunit;
 namespace EDIFICE.Tests
 {
     /// <summary>
-    /// Onboarding and connection jobs (jobs.md §2, A and 41), each run from the program's start:
+    /// Onboarding and connection jobs, each run from the program's start:
     /// pairing, the home page per model, the other app, reconnecting, switching watches, Bluetooth.
     /// </summary>
     public class JobsATests
@@ -26,7 +26,7 @@ namespace EDIFICE.Tests
         [InlineData("QXR550", "tap Start")]
         public void PairingAWatchOfEachModelEndsOnItsHomePageWithItsCards(string model, params string[] closeWalkthrough)
         {
-            // QXR500, QXR510 and QXR550 show their walkthrough over the new home page first (job 23);
+            // QXR500, QXR510 and QXR550 show their walkthrough over the new home page first;
             // on QXR500/QXR510 it opens the calendar accounts once calendar access is allowed.
             var app = new HostProcess().Run(model, Then(closeWalkthrough.Append("wait 1").ToArray()));
 

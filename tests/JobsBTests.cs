@@ -3,7 +3,7 @@ using Xunit;
 
 namespace EDIFICE.Tests
 {
-    /// <summary>The stopwatch card's jobs (10-16), run from the program's start as a user would.</summary>
+    /// <summary>The stopwatch card's jobs, run from the program's start as a user would.</summary>
     public class JobsBTests
     {
         /// <summary>First run: privacy notice, model row, the watch's connect button, the popup's OK, home.</summary>

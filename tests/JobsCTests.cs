@@ -5,7 +5,7 @@ using Xunit;
 namespace EDIFICE.Tests
 {
     /// <summary>
-    /// World time (jobs 17, 18) and the utility card (jobs 19-22, 36), run from the program's start:
+    /// World time and the utility card, run from the program's start:
     /// privacy notice, model row, the watch's connect button, the popup's OK, then the home page.
     /// </summary>
     public class JobsCTests

@@ -4,7 +4,7 @@ using Xunit;
 namespace EDIFICE.Tests
 {
     /// <summary>
-    /// Jobs 23-35 (help, and the connected watch's settings): each setting is changed, sent, the
+    /// Help and the connected watch's settings: each setting is changed, sent, the
     /// page left and opened again, and the page shows what it read back from the watch.
     /// </summary>
     public class JobsDTests

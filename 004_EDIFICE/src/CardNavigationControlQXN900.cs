@@ -505,7 +505,7 @@ namespace EDIFICE
                     InitTransitionAnimations(CardIndex, PrevCardIndex, true);
                     nextCard.AnimatePageCard(0.0);
 
-                    // issue 1062: .anim の再生タイミング整理前に ClockUpdater.UpdateClocks(); を InitializeTabLayout の前に行う
+                    // .anim の再生タイミング整理前に ClockUpdater.UpdateClocks(); を InitializeTabLayout の前に行う
                     InitializeTabLayout(mWidth, mHeight, false);
 
                     nextCard.SetElementVisibilities(IsVisibleCardContent, false);
@@ -560,7 +560,7 @@ namespace EDIFICE
                     InitTransitionAnimations(CardIndex, prevCardIndex, true);
                     nextCard.AnimatePageCard(0.0);
 
-                    // issue 1062: .anim の再生タイミング整理前に ClockUpdater.UpdateClocks(); を InitializeTabLayout の前に行う
+                    // .anim の再生タイミング整理前に ClockUpdater.UpdateClocks(); を InitializeTabLayout の前に行う
                     InitializeTabLayout(mWidth, mHeight, false);
 
                     nextCard.SetElementVisibilities(IsVisibleCardContent, false);
