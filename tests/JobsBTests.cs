@@ -26,7 +26,7 @@ namespace EDIFICE.Tests
         private static string All(HostProcess app) => string.Join("\n", app.Screens);
 
         [Fact]
-        public void Job10_ImportedStopwatchLogIsKeptAfterRestartAndImportNeedsTheWatch()
+        public void ImportedStopwatchLogIsKeptAfterRestartAndImportNeedsTheWatch()
         {
             var app = new HostProcess().Run("QXMD1", Commands(Pair, ImportThreeLaps));
             Assert.Contains("01'02\"00", app.Last);
@@ -40,7 +40,7 @@ namespace EDIFICE.Tests
         }
 
         [Fact]
-        public void Job11_LastDataShowsLapsSplitsAndAllData()
+        public void LastDataShowsLapsSplitsAndAllData()
         {
             var app = new HostProcess().Run("QXMD1", Commands(Pair, ImportThreeLaps, new[]
             {
@@ -54,7 +54,7 @@ namespace EDIFICE.Tests
         }
 
         [Fact]
-        public void Job12_DeletedStopwatchLogStaysDeletedAfterRestart()
+        public void DeletedStopwatchLogStaysDeletedAfterRestart()
         {
             var app = new HostProcess().Run("QXMD1", Commands(Pair, ImportThreeLaps, new[]
             {
@@ -70,7 +70,7 @@ namespace EDIFICE.Tests
         }
 
         [Fact]
-        public void Job13_EditedTitleTargetTimeAndRemovedLapAreKeptAfterRestart()
+        public void EditedTitleTargetTimeAndRemovedLapAreKeptAfterRestart()
         {
             var app = new HostProcess().Run("QXMD1", Commands(Pair, ImportThreeLaps, new[]
             {
@@ -86,7 +86,7 @@ namespace EDIFICE.Tests
         }
 
         [Fact]
-        public void Job14_CsvButtonSharesTheLogAsCsvText()
+        public void CsvButtonSharesTheLogAsCsvText()
         {
             var app = new HostProcess().Run("QXMD1", Commands(Pair, ImportThreeLaps, new[]
             {
@@ -99,7 +99,7 @@ namespace EDIFICE.Tests
         }
 
         [Fact]
-        public void Job15_StopwatchModeReadFromTheWatchIsShownRightAfterPairing()
+        public void StopwatchModeReadFromTheWatchIsShownRightAfterPairing()
         {
             var app = new HostProcess().Run("QXMD1", Pair);
             Assert.Equal("HomePageQXMD1", HostProcess.PageOf(app.Last));
@@ -107,7 +107,7 @@ namespace EDIFICE.Tests
         }
 
         [Fact]
-        public void Job15_StopwatchModeIsWrittenToTheWatchAndReadBack()
+        public void StopwatchModeIsWrittenToTheWatchAndReadBack()
         {
             var app = new HostProcess().Run("QXMD1", Commands(Pair, new[]
             {
@@ -126,7 +126,7 @@ namespace EDIFICE.Tests
         }
 
         [Fact]
-        public void Job16_CircuitDistanceIsWrittenToTheWatchAndKept()
+        public void CircuitDistanceIsWrittenToTheWatchAndKept()
         {
             var app = new HostProcess().Run("QXN900", Commands(Pair, new[]
             {
@@ -142,7 +142,7 @@ namespace EDIFICE.Tests
         }
 
         [Fact]
-        public void Job16_LeftDistancePageNoLongerHandlesTheWatchsResponses()
+        public void LeftDistancePageNoLongerHandlesTheWatchsResponses()
         {
             var app = new HostProcess().Run("QXMD1", Commands(Pair, new[]
             {

@@ -33,7 +33,7 @@ namespace EDIFICE.Tests
         }
 
         [Fact]
-        public void Job23_WalkthroughShowsOnceWhenTheWatchIsFirstConnectedAndAgainFromTheTutorialRow()
+        public void WalkthroughShowsOnceWhenTheWatchIsFirstConnectedAndAgainFromTheTutorialRow()
         {
             var app = new HostProcess().Run("QXR500", ToWatchSettings.Take(8).Concat(new[] { "wait 8", "tap Skip", "wait 3", "back", "wait 2" })
                 .Concat(ToWatchSettings.Skip(9)).Concat(new[] { "tap Tutorial", "wait 2" }).ToArray());
@@ -43,7 +43,7 @@ namespace EDIFICE.Tests
         }
 
         [Fact]
-        public void Job23_Qxr550WalkthroughDrawsItsArtworkOverTheBlackBackdrop()
+        public void Qxr550WalkthroughDrawsItsArtworkOverTheBlackBackdrop()
         {
             var app = new HostProcess().Run("QXR550", ToWatchSettings.Take(8).Concat(new[] { "wait 8" }).ToArray());
             string walkthrough = app.Screens.Last(s => HostProcess.PageOf(s) == "WalkthroughPageQXR550");
@@ -51,7 +51,7 @@ namespace EDIFICE.Tests
         }
 
         [Fact]
-        public void Job23_WalkthroughsLastButtonAsksForTheCalendarAndOpensTheAccountsWhenAllowed()
+        public void WalkthroughsLastButtonAsksForTheCalendarAndOpensTheAccountsWhenAllowed()
         {
             var app = new HostProcess().Run("QXR500", ToWatchSettings.Take(8).Concat(new[] { "wait 8", "tap ATView_Page1", "tap Start", "wait 3" }).ToArray());
             Assert.Contains(app.Screens, s => s.Contains("(the app asks for android.permission.READ_CALENDAR, android.permission.WRITE_CALENDAR)"));
@@ -59,7 +59,7 @@ namespace EDIFICE.Tests
         }
 
         [Fact]
-        public void Job24_ViewGuideOpensTheWatchsOperationGuideAndItsSubGuide()
+        public void ViewGuideOpensTheWatchsOperationGuideAndItsSubGuide()
         {
             var app = new HostProcess().Run("QXMD1", ToWatchSettings.Take(5).Concat(new[] { "tap View guide", "wait 2", "tap Time adjustment", "wait 2" }).ToArray());
             Assert.Contains(app.Screens, s => HostProcess.PageOf(s) == "GuideCategoryPageQXMD1" && s.Contains("Phone finder"));
@@ -69,7 +69,7 @@ namespace EDIFICE.Tests
         [Theory]
         [InlineData("QXR500")]
         [InlineData("QXR510")]
-        public void Job24_GuideCardsScheduleTimerSubGuideOpensOnTheEndTimeAndSwitchesToTheNextStart(string model)
+        public void GuideCardsScheduleTimerSubGuideOpensOnTheEndTimeAndSwitchesToTheNextStart(string model)
         {
             var app = new HostProcess().Run(model, ToWatchSettings.Take(8).Concat(new[]
                 { "wait 8", "tap Skip", "wait 3", "back", "wait 2", "tap Guide", "wait 2", "tap View guide", "wait 2", "tap Schedule timer", "wait 2", "tap ATControl_Detail11", "wait 1" }).ToArray());
@@ -78,7 +78,7 @@ namespace EDIFICE.Tests
         }
 
         [Fact]
-        public void Job25_SettingsGearOpensTheConnectedWatchsSettingsWithTheRowsOfItsModel()
+        public void SettingsGearOpensTheConnectedWatchsSettingsWithTheRowsOfItsModel()
         {
             var app = new HostProcess().Run("QXMD5", ToWatchSettings);
             AssertShown(app, "SettingsConnectedWatchPageQXMD5", "Set the operation sound", "Phone finder settings");
@@ -86,7 +86,7 @@ namespace EDIFICE.Tests
         }
 
         [Fact]
-        public void Job26_DisplaySettingsSentToTheWatchAreReadBack()
+        public void DisplaySettingsSentToTheWatchAreReadBack()
         {
             var app = Setting("QXMD1", "Watch display settings",
                 "tap Display 12h", "tap [Display 24h]", "tap Year month day", "tap [Day month year]", "tap English", "tap [French]",
@@ -95,21 +95,21 @@ namespace EDIFICE.Tests
         }
 
         [Fact]
-        public void Job27_AutoLightAndDurationSentToTheWatchAreReadBack()
+        public void AutoLightAndDurationSentToTheWatchAreReadBack()
         {
             var app = Setting("QXMD1", "Light settings", "toggle Switch: off", "tap S 3", "tap Send setting to watch");
             AssertShown(app, "SettingsLightPage", "Switch: on", "Image: cmn_cell_check\n  8. S 3");
         }
 
         [Fact]
-        public void Job28_OperationSoundSentToTheWatchIsReadBack()
+        public void OperationSoundSentToTheWatchIsReadBack()
         {
             var app = Setting("QXMD1", "Set the operation sound", "toggle Switch: off", "tap Send setting to watch");
             AssertShown(app, "SettingsOperationSoundPage", "Switch: on");
         }
 
         [Fact]
-        public void Job29_SyncNowAdjustsTheDriftedWatchAndTheWeeklyCheckSwitchIsKept()
+        public void SyncNowAdjustsTheDriftedWatchAndTheWeeklyCheckSwitchIsKept()
         {
             // The watch's drift first raises its own alert, which covers the page.
             var app = Setting("QXMD1", "Time adjustment", "watchtime 30", "tap Cancel", "tap Sync now", "wait 1", "tap [OK]", "wait 4");
@@ -120,7 +120,7 @@ namespace EDIFICE.Tests
         }
 
         [Fact]
-        public void Job29_SyncNowAfterThePhonesZoneChangedSetsTheWatchsHomeCityToThePhones()
+        public void SyncNowAfterThePhonesZoneChangedSetsTheWatchsHomeCityToThePhones()
         {
             var app = new HostProcess();
             app.Environment["TZ"] = "Etc/UTC";
@@ -130,21 +130,21 @@ namespace EDIFICE.Tests
         }
 
         [Fact]
-        public void Job30_ConnectionTimeSentToTheWatchIsReadBack()
+        public void ConnectionTimeSentToTheWatchIsReadBack()
         {
             var app = Setting("QXMD1", "Set the time for connecting", "tap Ten min", "tap Send setting to watch");
             AssertShown(app, "SettingsConnectTimePage", "Image: cmn_cell_check\n  6. Ten min");
         }
 
         [Fact]
-        public void Job31_PowerSavingSentToTheWatchIsReadBack()
+        public void PowerSavingSentToTheWatchIsReadBack()
         {
             var app = Setting("QXMD1", "Power saving settings", "toggle Switch: off", "tap Send setting to watch");
             AssertShown(app, "SettingsPowerSavesPage", "Switch: on");
         }
 
         [Fact]
-        public void Job32_HomeCitySummerTimeSentToTheWatchIsReadBack()
+        public void HomeCitySummerTimeSentToTheWatchIsReadBack()
         {
             var app = new HostProcess();
             app.Environment["TZ"] = "Europe/Paris";
@@ -154,7 +154,7 @@ namespace EDIFICE.Tests
         }
 
         [Fact]
-        public void Job33_HandHomePositionsAreSentAndThePageCloses()
+        public void HandHomePositionsAreSentAndThePageCloses()
         {
             var app = new HostProcess().Run("QXMD1", ToWatchSettings.Concat(new[] { "tap Adjusting the home positions", "wait 2",
                 "tap Image: cmn_zure_btn1", "wait 1", "tap Button: ATButton_Fore", "tap Send setting to watch", "wait 3" }).ToArray());
@@ -164,14 +164,14 @@ namespace EDIFICE.Tests
         }
 
         [Fact]
-        public void Job34_DistanceUnitIsKeptForTheWatch()
+        public void DistanceUnitIsKeptForTheWatch()
         {
             var app = Setting("QXMD1", "Unit setting", "tap mi");
             AssertShown(app, "SettingsDistanceUnitPage", "Image: cmn_cell_check\n  6. mi");
         }
 
         [Fact]
-        public void Job35_PhoneFinderSoundPickedIsShownAgainAndAfterARestartPlaysWhileTheWatchRings()
+        public void PhoneFinderSoundPickedIsShownAgainAndAfterARestartPlaysWhileTheWatchRings()
         {
             var app = Setting("QXMD1", "Phone finder settings", "tap Sound list", "wait 2");
             AssertShown(app, "SettingsPhoneFinderPage", "content://media/external/audio/media/1");
