@@ -3,7 +3,7 @@ using Xunit;
 
 namespace EDIFICE.Tests
 {
-    /// <summary>The stopwatch card's jobs (10-16), run from the program's start as a user would.</summary>
+    /// <summary>The stopwatch card's jobs, run from the program's start as a user would.</summary>
     public class JobsBTests
     {
         /// <summary>First run: privacy notice, model row, the watch's connect button, the popup's OK, home.</summary>
@@ -26,7 +26,7 @@ namespace EDIFICE.Tests
         private static string All(HostProcess app) => string.Join("\n", app.Screens);
 
         [Fact]
-        public void Job10_ImportedStopwatchLogIsKeptAfterRestartAndImportNeedsTheWatch()
+        public void ImportedStopwatchLogIsKeptAfterRestartAndImportNeedsTheWatch()
         {
             var app = new HostProcess().Run("QXMD1", Commands(Pair, ImportThreeLaps));
             Assert.Contains("01'02\"00", app.Last);
@@ -40,7 +40,7 @@ namespace EDIFICE.Tests
         }
 
         [Fact]
-        public void Job11_LastDataShowsLapsSplitsAndAllData()
+        public void LastDataShowsLapsSplitsAndAllData()
         {
             var app = new HostProcess().Run("QXMD1", Commands(Pair, ImportThreeLaps, new[]
             {
@@ -54,7 +54,7 @@ namespace EDIFICE.Tests
         }
 
         [Fact]
-        public void Job12_DeletedStopwatchLogStaysDeletedAfterRestart()
+        public void DeletedStopwatchLogStaysDeletedAfterRestart()
         {
             var app = new HostProcess().Run("QXMD1", Commands(Pair, ImportThreeLaps, new[]
             {
@@ -70,7 +70,7 @@ namespace EDIFICE.Tests
         }
 
         [Fact]
-        public void Job13_EditedTitleTargetTimeAndRemovedLapAreKeptAfterRestart()
+        public void EditedTitleTargetTimeAndRemovedLapAreKeptAfterRestart()
         {
             var app = new HostProcess().Run("QXMD1", Commands(Pair, ImportThreeLaps, new[]
             {
@@ -86,7 +86,7 @@ namespace EDIFICE.Tests
         }
 
         [Fact]
-        public void Job14_CsvButtonSharesTheLogAsCsvText()
+        public void CsvButtonSharesTheLogAsCsvText()
         {
             var app = new HostProcess().Run("QXMD1", Commands(Pair, ImportThreeLaps, new[]
             {
@@ -99,7 +99,7 @@ namespace EDIFICE.Tests
         }
 
         [Fact]
-        public void Job15_StopwatchModeReadFromTheWatchIsShownRightAfterPairing()
+        public void StopwatchModeReadFromTheWatchIsShownRightAfterPairing()
         {
             var app = new HostProcess().Run("QXMD1", Pair);
             Assert.Equal("HomePageQXMD1", HostProcess.PageOf(app.Last));
@@ -107,7 +107,7 @@ namespace EDIFICE.Tests
         }
 
         [Fact]
-        public void Job15_StopwatchModeIsWrittenToTheWatchAndReadBack()
+        public void StopwatchModeIsWrittenToTheWatchAndReadBack()
         {
             var app = new HostProcess().Run("QXMD1", Commands(Pair, new[]
             {
@@ -126,7 +126,7 @@ namespace EDIFICE.Tests
         }
 
         [Fact]
-        public void Job16_CircuitDistanceIsWrittenToTheWatchAndKept()
+        public void CircuitDistanceIsWrittenToTheWatchAndKept()
         {
             var app = new HostProcess().Run("QXN900", Commands(Pair, new[]
             {
@@ -139,6 +139,18 @@ namespace EDIFICE.Tests
 
             app.Run("QXN900", "wait 6");
             Assert.Contains("5.793km", app.Last);
+        }
+
+        [Fact]
+        public void LeftDistancePageNoLongerHandlesTheWatchsResponses()
+        {
+            var app = new HostProcess().Run("QXMD1", Commands(Pair, new[]
+            {
+                "tap Speedometer", "wait 3", "back", "wait 2", "tap Stopwatch mode", "wait 3", "tap Target time", "wait 1",
+                "toggle 6", "wait 1", "type 9 01", "type 11 20", "tap Send setting to watch", "wait 5",
+            }));
+            // One write, one success: the distance page left before must not report it too.
+            Assert.Single(app.Log.Split('\n'), l => l.Contains("action = BLE通信成功"));
         }
     }
 }
