@@ -973,12 +973,6 @@ namespace EDIFICE
 					string result = captured;
 					// If the capture fails, the views are reset at once and user interaction is
 					// enabled again.
-					if (result == null)
-					{
-						RevertViewsAfterSwapAnimation();
-						CardNavigation.Owner.IsUserInteractionEnable = true;
-						return;
-					}
 					if (result != null)
 					{
 						stopwatch.Stop();
@@ -1063,6 +1057,11 @@ namespace EDIFICE
 							CardNavigation.IsFlickEnable = true;
 							CardNavigation.StartWatchMoveAnimationTimer();
 						}, 20u);
+					}
+					else
+					{
+						RevertViewsAfterSwapAnimation();
+						CardNavigation.Owner.IsUserInteractionEnable = true;
 					}
 				});
 			});
