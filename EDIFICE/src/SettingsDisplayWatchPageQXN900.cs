@@ -90,9 +90,7 @@ namespace EDIFICE
             {   // ready to receive data.
                 // Every successful read builds the data object from e.Value, so the values shown
                 // come from what the watch currently has.
-                {   // it is a instance of value.
-                    mBasicData = new CASIO_Lib.WatchSettingForBasicData(e.Value);
-                }
+                mBasicData = new CASIO_Lib.WatchSettingForBasicData(e.Value);
 
                 // The "Select" fields hold what the watch is known to have, and the "Change"
                 // fields hold what the user has picked but not sent. Starting both from the same
