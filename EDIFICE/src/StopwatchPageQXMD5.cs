@@ -77,8 +77,6 @@ namespace EDIFICE
         private string mFooterAnimationName = null;
         private bool mFooterVisible = false;
 
-        private readonly Animation mFooterAnimations = new Animation();
-
         protected override string ScreenNameForAnalytics
         {
             get { return ScreenNameResources.sr_stw_log_detail; }
