@@ -75,8 +75,8 @@ namespace EDIFICE
 
         /// <summary>
         /// The first tick fires at once, and after that one fires every WaitTime ms until Stop or
-        /// Dispose clears mIsRunning, or a later Start replaces the loop. The loop only notices the change after the current delay
-        /// ends.
+        /// Dispose clears mIsRunning, or a later Start replaces the loop. The loop only notices the
+        /// change after the current delay ends.
         /// </summary>
         public async void Start()
         {
