@@ -839,9 +839,8 @@ namespace EDIFICE
 			
                 SetDataRetrievalState(DataRetrievalState.NoData);
                 ConnectingWatch cw = aWatch as ConnectingWatch;
-                // The handler is removed once the timer response arrives or an unexpected target
-                // comes in. It is not removed on a failed read, so a failed read leaves it
-                // attached.
+                // The handler is removed once the timer response arrives, an unexpected target
+                // comes in or the alarm or timer read fails.
                 cw.OnUpdatedResponse += ConnectingWatch_OnUpdatedResponse;
                 cw.ReadCharacteristic(ALARM_TYPE);
             } else {
@@ -922,13 +921,16 @@ namespace EDIFICE
         }
 
         /// <summary>
-        /// Responses that are not successful are ignored, with no change of state. The rows then
-        /// stay in no-data.
+        /// Responses that are not successful change no state. The rows then stay in no-data, and
+        /// a failed alarm or timer read ends the sequence and removes the handler.
         /// </summary>
         private void ConnectingWatch_OnUpdatedResponse(object sender, UpdatedResponseEventArgs e)
         {
             ConnectingWatch cw = mWatchProvider.GetWatch() as ConnectingWatch;
             if (e.Result != GattResult.Success) {
+                if (cw != null && (e.Target == ALARM_TYPE || e.Target == TIMER_TYPE)) {
+                    cw.OnUpdatedResponse -= ConnectingWatch_OnUpdatedResponse;
+                }
                 return;
             }
             switch (e.Target) {
