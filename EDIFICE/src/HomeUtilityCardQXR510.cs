@@ -395,8 +395,8 @@ namespace EDIFICE
                 // read alarm setting
                 SetDataRetrievalState(DataRetrievalState.NoData);
                 ConnectingWatch connectingWatch = watch as ConnectingWatch;
-                // The handler is added on every appearance. It removes itself after the timer read
-                // or an unexpected target. Responses that are not OK leave it attached.
+                // The handler is added on every appearance. It removes itself after the timer read,
+                // an unexpected target or a failed alarm or timer read.
                 connectingWatch.OnUpdatedResponse += ConnectingWatch_OnUpdatedResponse;
                 // Only the alarm block is requested here. The timer read is chained from the
                 // handler once the alarm response arrives, so the two reads never overlap.
@@ -489,8 +489,8 @@ namespace EDIFICE
             // The watch is fetched again on each response because the connection can drop between
             // the alarm read and the timer read.
             ConnectingWatch connectingWatch = mWatchProvider.GetWatch() as ConnectingWatch;
-            // A response that is not OK is ignored: the state does not change and no further read
-            // is issued.
+            // A response that is not OK changes no state and issues no further read. A failed
+            // alarm or timer read ends the sequence, so the handler detaches.
             if (e.Result == WatchConstants.GattResult.Success)
             {
                 switch (e.Target)
@@ -549,6 +549,10 @@ namespace EDIFICE
                         }
                         break;
                 }
+            }
+            else if (connectingWatch != null && (e.Target == ALARM_TYPE || e.Target == TIMER_TYPE))
+            {
+                connectingWatch.OnUpdatedResponse -= ConnectingWatch_OnUpdatedResponse;
             }
         }
 
