@@ -361,9 +361,9 @@ namespace EDIFICE
 			double utcTextSize = currentTheme.GetSize(AppTheme.SIZE_WORLD_INFO_TIMEZONE);
 			double utcLabelHeight = 12;
 			// This sets the UTC label's bottom by the clock's baseline, not its box. The clock
-			// descent is removed and the label's own descent is added back. It relies on
-			// mClockView.Bounds, which hold the size from the latest layout pass.
-			double utcY = mClockView.Bounds.Bottom - fontDescent + baseDescent - utcLabelHeight;
+			// descent is removed and the label's own descent is added back. The clock's bottom
+			// comes from clockRect and the clock's measured height.
+			double utcY = clockRect.Y + mClockView.Measure(maxClockWidth, double.PositiveInfinity).Request.Height - fontDescent + baseDescent - utcLabelHeight;
 			// The label sits 15 to the right of the widest possible clock, so it does not move as
 			// the digits change.
 			Rectangle utcLabelRect = new Rectangle(clockRect.Right + 15, utcY, utcTextWidth, utcTextSize);
@@ -398,9 +398,9 @@ namespace EDIFICE
 			AbsoluteLayout.SetLayoutBounds(mSummertimeRange,CheckBoxRect1);
 
 			double button_baseDescent = mUtil.GetFontMetricsDescent(mSummertimeRange.DesignFont,mSummertimeRange.FontSize);
-			// This aligns the button's bottom with the range label's baseline. It reads the
-			// label's laid-out Bounds, so it uses the position from the last layout pass.
-			double buttonTop = mSummertimeRange.Bounds.Bottom - button_baseDescent - BUTTON_HEIGHT;
+			// This aligns the button's bottom with the range label's baseline. The label's bottom
+			// comes from CheckBoxRect1 and the label's measured height.
+			double buttonTop = CheckBoxRect1.Y + mSummertimeRange.Measure(mWidth, double.PositiveInfinity).Request.Height - button_baseDescent - BUTTON_HEIGHT;
 			// The button is right-aligned: it leaves a 15 margin and uses a width of 75.
 			// WidthRequest was set to the constructor width.
 			Rectangle rectSummertimeButton = new Rectangle(WidthRequest-15-75, buttonTop, AbsoluteLayout.AutoSize,AbsoluteLayout.AutoSize);
