@@ -332,6 +332,10 @@ namespace EDIFICE
 				mSelectSwStatus		= mBasicData.EnabledAutoLight;
 				mSelectLightTime	= mBasicData.LightTime;
 			}
+			else
+			{
+				AppSettings.Instance.SetIsEnabledAutoLight( mWatch.Identifier, mSelectSwStatus );
+			}
 			
 			// Analytics を設定する.
 			var	lAdobe	= AdobeMobileAnalytics.Instance;
