@@ -330,6 +330,10 @@ namespace EDIFICE
 
                 savedData = true;
             }
+            else
+            {
+                AppSettings.Instance.SetIsEnabledAutoLight(mWatch.Identifier, mSelectSwStatus);
+            }
 
             AdobeMobileAnalytics analytics = AdobeMobileAnalytics.Instance;
             if (e.Result == WatchConstants.GattResult.Success)
