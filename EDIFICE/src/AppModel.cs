@@ -1587,9 +1587,9 @@ namespace EDIFICE
                 // The callback is copied and cleared before it runs, so it may start another
                 // write. Only one callback is held, and a second write before completion replaces
                 // the first callback.
-                Action<bool> tmp = mPrivacySettingFinished;
+                Action<bool> finished = mPrivacySettingFinished;
                 mPrivacySettingFinished = null;
-                tmp(e.Success);
+                finished(e.Success);
             }
         }
 
