@@ -43,8 +43,8 @@ namespace EDIFICE
             AbsoluteLayout.SetLayoutFlags(mWatchView, AbsoluteLayoutFlags.XProportional);
             // Centres the watch body vertically on aReferenceY, so a body height of 300 puts its
             // top at aReferenceY - 150.
-            var y1 = aReferenceY - mWatchView.BODY_HEIGHT / 2;
-            AbsoluteLayout.SetLayoutBounds(mWatchView, new Rectangle(0.5, y1, AbsoluteLayout.AutoSize, AbsoluteLayout.AutoSize));
+            var vWatchY = aReferenceY - mWatchView.BODY_HEIGHT / 2;
+            AbsoluteLayout.SetLayoutBounds(mWatchView, new Rectangle(0.5, vWatchY, AbsoluteLayout.AutoSize, AbsoluteLayout.AutoSize));
 
             mGuideImage = new CasioImage()
             {
@@ -55,8 +55,8 @@ namespace EDIFICE
             AbsoluteLayout.SetLayoutFlags(mGuideImage, AbsoluteLayoutFlags.XProportional);
             // The guide image is 260 high, so subtracting half of it, 130, centres it on
             // aReferenceY.
-            var y2 = aReferenceY - 130;
-            AbsoluteLayout.SetLayoutBounds(mGuideImage, new Rectangle(0.5, y2, AbsoluteLayout.AutoSize, AbsoluteLayout.AutoSize));
+            var vGuideImageY = aReferenceY - 130;
+            AbsoluteLayout.SetLayoutBounds(mGuideImage, new Rectangle(0.5, vGuideImageY, AbsoluteLayout.AutoSize, AbsoluteLayout.AutoSize));
 
             var touch1 = new CasioImageButton()
             {
@@ -91,8 +91,8 @@ namespace EDIFICE
             AbsoluteLayout.SetLayoutFlags(mTouchUpper, AbsoluteLayoutFlags.XProportional);
             // The upper row's bottom edge sits 128 above the reference line, because the buttons
             // are 42 high.
-            var y3 = aReferenceY - 128 - 42;
-            AbsoluteLayout.SetLayoutBounds(mTouchUpper, new Rectangle(0.5, y3 , AbsoluteLayout.AutoSize, AbsoluteLayout.AutoSize));
+            var vTouchUpperY = aReferenceY - 128 - 42;
+            AbsoluteLayout.SetLayoutBounds(mTouchUpper, new Rectangle(0.5, vTouchUpperY , AbsoluteLayout.AutoSize, AbsoluteLayout.AutoSize));
 
             var touch3 = new CasioImageButton()
             {
@@ -127,8 +127,8 @@ namespace EDIFICE
             AbsoluteLayout.SetLayoutFlags(mTouchLower, AbsoluteLayoutFlags.XProportional);
             // The lower row's top edge sits 128 below the reference line, mirroring the upper row
             // about aReferenceY.
-            var y4 = aReferenceY + 128;
-            AbsoluteLayout.SetLayoutBounds(mTouchLower, new Rectangle(0.5, y4, AbsoluteLayout.AutoSize, AbsoluteLayout.AutoSize));
+            var vTouchLowerY = aReferenceY + 128;
+            AbsoluteLayout.SetLayoutBounds(mTouchLower, new Rectangle(0.5, vTouchLowerY, AbsoluteLayout.AutoSize, AbsoluteLayout.AutoSize));
 
             mBackButton = new CasioImageButton()
             {
