@@ -719,9 +719,9 @@ namespace EDIFICE
             // Old, Get Active tab bounds
             {
                 CardItem prevItem = CardItems[(int)CardIndex];
-                double width2 = prevItem.TabTitleWidth + TAB_TAP_MARGIN * 2;
-                double height2 = prevItem.TabTitleHeight + TAB_TAP_MARGIN * 2;
-                activeBounds = new Rectangle((width - width2) / 2, centerPos - height2 / 2, width2, height2);
+                double tabWidth = prevItem.TabTitleWidth + TAB_TAP_MARGIN * 2;
+                double tabHeight = prevItem.TabTitleHeight + TAB_TAP_MARGIN * 2;
+                activeBounds = new Rectangle((width - tabWidth) / 2, centerPos - tabHeight / 2, tabWidth, tabHeight);
             }
 
             // Aperture animation
@@ -748,9 +748,9 @@ namespace EDIFICE
                 CasioLabel prevTab = Tabs[i] as CasioLabel;
                 prevTab.TextColor = UNFOCUS_COLOR;
 
-                double width2 = prevItem.TabTitleWidth + TAB_TAP_MARGIN * 2;
-                double height2 = prevItem.TabTitleHeight + TAB_TAP_MARGIN * 2;
-                activeBounds = new Rectangle(activeBounds.Left - (tabItemMargin - TAB_TAP_MARGIN * 2) - width2, centerPos - height2 / 2, width2, height2);
+                double tabWidth = prevItem.TabTitleWidth + TAB_TAP_MARGIN * 2;
+                double tabHeight = prevItem.TabTitleHeight + TAB_TAP_MARGIN * 2;
+                activeBounds = new Rectangle(activeBounds.Left - (tabItemMargin - TAB_TAP_MARGIN * 2) - tabWidth, centerPos - tabHeight / 2, tabWidth, tabHeight);
                 AbsoluteLayout.SetLayoutBounds((View)prevTab, activeBounds);
                 prevTab.TranslationX = 0;
             }
@@ -763,9 +763,9 @@ namespace EDIFICE
                 CasioLabel nextTab = Tabs[i] as CasioLabel;
                 nextTab.TextColor = UNFOCUS_COLOR;
 
-                double width2 = nextItem.TabTitleWidth + TAB_TAP_MARGIN * 2;
-                double height2 = nextItem.TabTitleHeight + TAB_TAP_MARGIN * 2;
-                activeBounds = new Rectangle(activeBounds.Right + (tabItemMargin - TAB_TAP_MARGIN * 2), centerPos - height2 / 2, width2, height2);
+                double tabWidth = nextItem.TabTitleWidth + TAB_TAP_MARGIN * 2;
+                double tabHeight = nextItem.TabTitleHeight + TAB_TAP_MARGIN * 2;
+                activeBounds = new Rectangle(activeBounds.Right + (tabItemMargin - TAB_TAP_MARGIN * 2), centerPos - tabHeight / 2, tabWidth, tabHeight);
 
                 AbsoluteLayout.SetLayoutBounds((View)nextTab, activeBounds);
                 nextTab.TranslationX = 0;
