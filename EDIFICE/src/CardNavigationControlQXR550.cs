@@ -615,32 +615,32 @@ namespace EDIFICE
 				// gap before the previous one starts.
 				for (int i = (int)CardIndex - 1; i >= 0; i--)
 				{
-					CardItem item2 = CardItems[i];
-					View tab2 = Tabs[i];
-					label = (CasioLabel)tab2;
+					CardItem prevItem = CardItems[i];
+					View prevTab = Tabs[i];
+					label = (CasioLabel)prevTab;
 					label.TextColor = UNFOCUS_COLOR;
 
-					var tabWidth = item2.TabTitleWidth + TAB_TAP_MARGIN * 2;
-					var tabHeight = item2.TabTitleHeight + TAB_TAP_MARGIN * 2;
+					var tabWidth = prevItem.TabTitleWidth + TAB_TAP_MARGIN * 2;
+					var tabHeight = prevItem.TabTitleHeight + TAB_TAP_MARGIN * 2;
 					tabRect = new Rectangle(tabRect.Left - (space - TAB_TAP_MARGIN * 2) - tabWidth, tabY - tabHeight / 2, tabWidth, tabHeight);
-					AbsoluteLayout.SetLayoutBounds(tab2, tabRect);
-					tab2.TranslationX = 0;
+					AbsoluteLayout.SetLayoutBounds(prevTab, tabRect);
+					prevTab.TranslationX = 0;
 				}
 			}
 			tabRect = curTabRect;
 			// Tabs to the right are placed left to right, starting from the current tab.
 			for (int i = (int)CardIndex + 1; i < CardItems.Count; i++)
 			{
-				CardItem item2 = CardItems[i];
-				View tab2 = Tabs[i];
-				var label = (CasioLabel)tab2;
+				CardItem nextItem = CardItems[i];
+				View nextTab = Tabs[i];
+				var label = (CasioLabel)nextTab;
 				label.TextColor = UNFOCUS_COLOR;
 
-				var tabWidth = item2.TabTitleWidth + TAB_TAP_MARGIN * 2;
-				var tabHeight = item2.TabTitleHeight + TAB_TAP_MARGIN * 2;
+				var tabWidth = nextItem.TabTitleWidth + TAB_TAP_MARGIN * 2;
+				var tabHeight = nextItem.TabTitleHeight + TAB_TAP_MARGIN * 2;
 				tabRect = new Rectangle(tabRect.Right + (space - TAB_TAP_MARGIN * 2), tabY - tabHeight / 2, tabWidth, tabHeight);
-				AbsoluteLayout.SetLayoutBounds(tab2, tabRect);
-				tab2.TranslationX = 0;
+				AbsoluteLayout.SetLayoutBounds(nextTab, tabRect);
+				nextTab.TranslationX = 0;
 			}
 
 			// A one-pixel line along the top of the tab bar.
