@@ -125,13 +125,13 @@ namespace EDIFICE
 
 			// Where the next tab will sit once the strip has finished sliding. The focus bar
 			// targets this rectangle.
-			Rectangle nextTab2 = nextTab.Bounds.Offset(mTabDx, 0);
+			Rectangle tabOffsetBounds = nextTab.Bounds.Offset(mTabDx, 0);
 
 			double tabFocusMargin = 20;
-			Rectangle nextTabRect3 = new Rectangle(
-				nextTab2.X - tabFocusMargin,
+			Rectangle borderBounds = new Rectangle(
+				tabOffsetBounds.X - tabFocusMargin,
 				TabBorder.Y - 0.5,
-				nextTab2.Width + tabFocusMargin * 2,
+				tabOffsetBounds.Width + tabFocusMargin * 2,
 				2);
 
 			// The watch is always laid out at card 1's bounds, and every card's position is
@@ -269,7 +269,7 @@ namespace EDIFICE
 
 			// The focus bar stays centred and only its width is interpolated, from the current
 			// width to the next tab's width plus 20 on each side.
-			double diffTabFocusWidth = nextTabRect3.Width - TabFocus.Width;
+			double diffTabFocusWidth = borderBounds.Width - TabFocus.Width;
 			double prevTabFocusWidth = TabFocus.Width;
 			CardAnimation tabFocusRectAnim = new CardAnimation(
 				0.0, 400.0 / SwipeAnimDuration, (p) =>
