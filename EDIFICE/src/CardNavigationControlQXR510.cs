@@ -129,8 +129,6 @@ namespace EDIFICE
 			// where the previous one sat, e.g. a next tab 80 units to the right gives -80.
 			this.mTabDx = -(dRect1.Center.X - sRect1.Center.X);
 			var dRect2 = nextTab.Bounds.Offset (this.mTabDx, 0);
-			// Unused here; only dRect2 and dRect5 feed the animations below.
-			var dRect3 = new Rectangle (dRect2.X + TAB_TAP_MARGIN, dRect2.Y + TAB_TAP_MARGIN, dRect2.Width - TAB_TAP_MARGIN * 2, dRect2.Height - TAB_TAP_MARGIN * 2);
 			var dRect4 = 20.0;
 			// Target underline: the shifted tab widened by 20 on each side, 2 high, centred on the
 			// tab border line; its width drives the focus width animation.
