@@ -123,16 +123,16 @@ namespace EDIFICE
 			// Tab.
 			var prevTab = this.Tabs [(int)aPrevCardIndex];
 			var nextTab = this.Tabs [(int)aCardIndex];
-			var sRect1 = prevTab.Bounds;
-			var dRect1 = nextTab.Bounds;
+			var prevBounds = prevTab.Bounds;
+			var nextBounds = nextTab.Bounds;
 			// Tabs slide by the negative gap between tab centres, which brings the next tab to
 			// where the previous one sat, e.g. a next tab 80 units to the right gives -80.
-			this.mTabDx = -(dRect1.Center.X - sRect1.Center.X);
-			var dRect2 = nextTab.Bounds.Offset (this.mTabDx, 0);
-			var dRect4 = 20.0;
+			this.mTabDx = -(nextBounds.Center.X - prevBounds.Center.X);
+			var tabOffsetBounds = nextTab.Bounds.Offset (this.mTabDx, 0);
+			var borderLength = 20.0;
 			// Target underline: the shifted tab widened by 20 on each side, 2 high, centred on the
 			// tab border line; its width drives the focus width animation.
-			var dRect5 = new Rectangle (dRect2.X - dRect4, this.TabBorder.Y - 0.5, dRect2.Width + dRect4 * 2, 2);
+			var borderBounds = new Rectangle (tabOffsetBounds.X - borderLength, this.TabBorder.Y - 0.5, tabOffsetBounds.Width + borderLength * 2, 2);
 
 			// Card 1's watch bounds are the fixed layout base for the watch view here and in
 			// InitializeLayout and UpdateWatchPosition, so at least two cards are required or this
@@ -246,7 +246,7 @@ namespace EDIFICE
 			AddSwipeCardAnimation (tabColorAnimation);
 
 			// Focused area of the tab.
-			double diffTabFocusWidth = dRect5.Width - TabFocus.Width;
+			double diffTabFocusWidth = borderBounds.Width - TabFocus.Width;
 			var prevTabFocusWidth = this.TabFocus.Width;
 			var animTabFocus = new CardAnimation (0, 400.0 / this.SwipeAnimDuration, (double aPos) => {
 				var nextwidth = prevTabFocusWidth + diffTabFocusWidth * aPos;
