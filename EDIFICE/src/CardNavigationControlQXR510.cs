@@ -155,11 +155,11 @@ namespace EDIFICE
 				// number of 60 Hz steps due since the start callback, e.g. 50 ms gives 3 steps.
 				// Each step advances the spring once, so motion speed does not depend on how often
 				// this callback runs.
-				var v1 = (now.TimeOfDay.TotalMilliseconds - this.mWatchAnimationTime) * 60.0 / 1000;
+				var currentWatchAnimationCount = (now.TimeOfDay.TotalMilliseconds - this.mWatchAnimationTime) * 60.0 / 1000;
 				// Only steps not yet applied are run; the count starts at 1 in the start callback
 				// because that callback already moved the spring once.
-				var v2 = v1 - this.mWatchAnimationCount;
-				for (int i = 0; i < v2; i++) {
+				var addOn = currentWatchAnimationCount - this.mWatchAnimationCount;
+				for (int i = 0; i < addOn; i++) {
 					var res = mSpring.Move (watchDx * aPos, watchDy * aPos);
 					// The watch view is laid out at card 1's watch bounds, so the spring result is
 					// offset by the gap from card 1 to the previous card to place it relative to
