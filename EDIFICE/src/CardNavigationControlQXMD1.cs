@@ -302,8 +302,8 @@ namespace EDIFICE
                     var moveWidth = prevTabFocusWidth + (diffTabFocusWidth * p);
                     var reloc = new Rectangle((this.Width - moveWidth) / 2, TabFocus.Y, moveWidth, TabFocus.Height);
                     AbsoluteLayout.SetLayoutBounds(TabFocus, reloc);
-                    var reloc2 = new Rectangle(reloc.Location, new Size(reloc.Width, TAB_HEIGHT));
-                    AbsoluteLayout.SetLayoutBounds(TabFocusBg, reloc2);
+                    var bgBounds = new Rectangle(reloc.Location, new Size(reloc.Width, TAB_HEIGHT));
+                    AbsoluteLayout.SetLayoutBounds(TabFocusBg, bgBounds);
                 }, 0, 1, Easing.Linear, null, null, true);
             AddSwipeCardAnimation(tabMoveAnimation);
             if (!aNotAnimate)
