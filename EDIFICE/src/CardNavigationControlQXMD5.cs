@@ -260,8 +260,8 @@ namespace EDIFICE
                 // width to the target.
                 var rect = new Rectangle((Width - w) / 2, TabFocus.Y, w, TabFocus.Height);
                 AbsoluteLayout.SetLayoutBounds(TabFocus, rect);
-                var f = new Rectangle(rect.Location, new Size(rect.Width, TAB_HEIGHT));
-                AbsoluteLayout.SetLayoutBounds(TabFocusBg, f);
+                var bgBounds = new Rectangle(rect.Location, new Size(rect.Width, TAB_HEIGHT));
+                AbsoluteLayout.SetLayoutBounds(TabFocusBg, bgBounds);
             }, 0, 1, Easing.Linear, null, null, true);
             AddSwipeCardAnimation(animFocus);
 
@@ -689,8 +689,8 @@ namespace EDIFICE
 				2
 			);
 			AbsoluteLayout.SetLayoutBounds( TabFocus, focusRect );
-            var f = new Rectangle(focusRect.Location, new Size(focusRect.Width, TAB_HEIGHT));
-            AbsoluteLayout.SetLayoutBounds( TabFocusBg, f );
+            var bgBounds = new Rectangle(focusRect.Location, new Size(focusRect.Width, TAB_HEIGHT));
+            AbsoluteLayout.SetLayoutBounds( TabFocusBg, bgBounds );
 		}
 	}
 }
