@@ -253,8 +253,8 @@ namespace EDIFICE
 				var newRect = new Rectangle ((this.Width - nextwidth) / 2, this.TabFocus.Y, nextwidth, this.TabFocus.Height);
 				AbsoluteLayout.SetLayoutBounds (this.TabFocus, newRect);
 
-				var newRect2 = new Rectangle (newRect.Location, new Size (newRect.Width, TAB_HEIGHT));
-				AbsoluteLayout.SetLayoutBounds (this.TabFocusBg, newRect2);
+				var bgBounds = new Rectangle (newRect.Location, new Size (newRect.Width, TAB_HEIGHT));
+				AbsoluteLayout.SetLayoutBounds (this.TabFocusBg, bgBounds);
 			}, 0, 1, Easing.Linear, null, null, true);
 			AddSwipeCardAnimation (animTabFocus);
 
@@ -605,8 +605,8 @@ namespace EDIFICE
 
 			var gradientRect = new Rectangle (tabFocusRect.X - 20, tabLineRect.Y - 0.5, tabFocusRect.Width + 40, 2);
 			AbsoluteLayout.SetLayoutBounds (TabFocus, gradientRect);
-			var rect2 = new Rectangle (gradientRect.Location, new Size (gradientRect.Width, TAB_HEIGHT));
-			AbsoluteLayout.SetLayoutBounds (TabFocusBg, rect2);
+			var bgBounds = new Rectangle (gradientRect.Location, new Size (gradientRect.Width, TAB_HEIGHT));
+			AbsoluteLayout.SetLayoutBounds (TabFocusBg, bgBounds);
 		}
 	}
 }
