@@ -488,7 +488,7 @@ namespace EDIFICE
         #endregion
 
 
-        //CTQ5632-932Android#6修正(ネイティブ機能「DateFormat.get~」でSDK21のみに短縮形式日時の月が表示されない対策)
+        //ネイティブ機能「DateFormat.get~」でSDK21のみに短縮形式日時の月が表示されない対策
         private static readonly CultureInfo CULTUREINFO_US = new CultureInfo("en-US");
         /// <summary>
         /// Individual lap durations. They are summed into cumulative split times when the demo log

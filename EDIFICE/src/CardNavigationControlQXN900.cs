@@ -489,7 +489,7 @@ namespace EDIFICE
             }
             else
             {
-                // hand limit 等の挙動を改善 #616 対応
+                // hand limit 等の挙動を改善
                 if (CardIndex == prevCardIndex)
                 {
                     CardItem nextCard = CardItems[(int)CardIndex];
@@ -638,7 +638,7 @@ namespace EDIFICE
             {
                 View tab = Tabs[i];
                 
-                // tab のスライドで error 発生中の対応 #1417
+                // tab のスライドで error 発生中の対応
                 tab.Opacity = aOpacity;
             }
         }

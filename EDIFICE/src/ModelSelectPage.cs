@@ -389,7 +389,7 @@ namespace EDIFICE
         }
 
         #region[Timer]
-        const int CONNECTION_WAIT_TIMER = 600000; // 600000msec(=600sec=10min)で無限ループを強制タイムアウトさせる.（ #22933 対策）
+        const int CONNECTION_WAIT_TIMER = 600000; // 600000msec(=600sec=10min)で無限ループを強制タイムアウトさせる.
 
         /// <summary>
         /// Does nothing if a timer is already running, so repeated appearances never stack timers.
