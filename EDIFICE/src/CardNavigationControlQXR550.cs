@@ -382,7 +382,7 @@ namespace EDIFICE
 			}
 
 			// Holds the index from before the change, i.e. the card being left.
-			uint nextCardIndex = CardIndex;
+			uint prevCardIndex = CardIndex;
 			CardIndex = index;
 
 			// A forced switch skips the page animation. The old card is closed immediately and
@@ -390,10 +390,10 @@ namespace EDIFICE
 			if (force)
 			{
 				CardItem nextCard = CardItems[(int)CardIndex];
-				CardItem prevCard = CardItems[(int)nextCardIndex];
+				CardItem prevCard = CardItems[(int)prevCardIndex];
 				// When the index is unchanged, the current card is not told that it is
 				// disappearing.
-				if (CardIndex != nextCardIndex)
+				if (CardIndex != prevCardIndex)
 				{
 					prevCard.OnDisappearingStarted(false);
 					prevCard.OnDisappearingFinished();
@@ -413,7 +413,7 @@ namespace EDIFICE
 			{
 				// Same index but not forced: the current card is shown again with its page
 				// animation, and the stored PrevCardIndex is hidden.
-				if (CardIndex == nextCardIndex)
+				if (CardIndex == prevCardIndex)
 				{
 					CardItem nextCard = CardItems[(int)CardIndex];
 					CardItem prevCard = CardItems[(int)PrevCardIndex];
@@ -456,11 +456,11 @@ namespace EDIFICE
 				else
 				{
 					CardItem nextCard = CardItems[(int)CardIndex];
-					CardItem prevCard = CardItems[(int)nextCardIndex];
+					CardItem prevCard = CardItems[(int)prevCardIndex];
 					nextCard.SetElementEnabled(true);
 					nextCard.OnAppearingStarted(false);
 					Log.Debug("", "***** nextCard.OnAppearingStarted() :" + CardIndex);
-					InitTransitionAnimations(CardIndex, nextCardIndex, true);
+					InitTransitionAnimations(CardIndex, prevCardIndex, true);
 					nextCard.AnimatePageCard(0);
 					InitializeTabLayout(mWidth, mHeight, false);
 					nextCard.SetElementVisibilities(IsVisibleCardContent, false);
