@@ -353,16 +353,16 @@ namespace EDIFICE
 			// The clamped value is unused; CardIndex takes the raw index, so callers must pass an
 			// index inside the card range.
 			uint clampedIndex = Math.Max (0, Math.Min (index, (uint)(CardItems.Count - 1)));
-			uint tmpCardIndex = CardIndex;
+			uint prevCardIndex = CardIndex;
 
 			CardIndex = index;
 			// A forced switch lays out at once with no animation. The old card still gets its
 			// disappearing calls when the index changes.
 			if (force) {
 				CardItem nextCard = CardItems [(int)CardIndex];
-				CardItem prevCard = CardItems [(int)tmpCardIndex];
+				CardItem prevCard = CardItems [(int)prevCardIndex];
 
-				if (CardIndex != tmpCardIndex) {
+				if (CardIndex != prevCardIndex) {
 					// Close the screen once first.
 					// Need to notify the current screen that the screen will change.
 					// Otherwise, the current screen on mute may continue to do so.
@@ -384,8 +384,8 @@ namespace EDIFICE
 			}
 
 			// Same index: the show animation is replayed. PrevCardIndex is hidden here, not the
-			// card at tmpCardIndex.
-			if (CardIndex == tmpCardIndex) {
+			// card at prevCardIndex.
+			if (CardIndex == prevCardIndex) {
 				CardItem nextCard = CardItems [(int)CardIndex];
 				CardItem prevCard = CardItems [(int)PrevCardIndex];
 
@@ -426,16 +426,16 @@ namespace EDIFICE
 				return;
 			}
 
-			// CardIndex != tmpCardIndex.
+			// CardIndex != prevCardIndex.
 			{
 				CardItem nextCard = CardItems [(int)CardIndex];
-				CardItem prevCard = CardItems [(int)tmpCardIndex];
+				CardItem prevCard = CardItems [(int)prevCardIndex];
 
 				nextCard.SetElementEnabled (true);
 				nextCard.OnAppearingStarted (false);
 
 				CASIO_Lib.Log.Debug ("", "***** nextCard.OnAppearingStarted() :" + CardIndex);
-				InitTransitionAnimations (CardIndex, tmpCardIndex, true);
+				InitTransitionAnimations (CardIndex, prevCardIndex, true);
 				nextCard.AnimatePageCard (0);
 				InitializeTabLayout (mWidth, mHeight, false);
 				nextCard.SetElementVisibilities (IsVisibleCardContent);
