@@ -551,7 +551,7 @@ namespace EDIFICE
 			mHeight = height;
 
 			// A swipe must cross half the width to count as a page flip.
-			FlickThreshold = (float)((double)width / 2);
+			FlickThreshold = (float)(width / 2);
 
 			// 背景
 			var bgW = BackgroundImageSize.Width / BackgroundImageSize.Height * height;
