@@ -738,7 +738,7 @@ namespace EDIFICE
             CasioLabel tab = Tabs[(int)CardIndex] as CasioLabel;
             tab.TextColor = FOCUS_COLOR;
             tab.Opacity = 1.0;
-            AbsoluteLayout.SetLayoutBounds((View)tab, activeBounds);
+            AbsoluteLayout.SetLayoutBounds(tab, activeBounds);
             tab.TranslationX = 0;
 
             // Prev item の座標調整
@@ -751,7 +751,7 @@ namespace EDIFICE
                 double tabWidth = prevItem.TabTitleWidth + TAB_TAP_MARGIN * 2;
                 double tabHeight = prevItem.TabTitleHeight + TAB_TAP_MARGIN * 2;
                 activeBounds = new Rectangle(activeBounds.Left - (tabItemMargin - TAB_TAP_MARGIN * 2) - tabWidth, centerPos - tabHeight / 2, tabWidth, tabHeight);
-                AbsoluteLayout.SetLayoutBounds((View)prevTab, activeBounds);
+                AbsoluteLayout.SetLayoutBounds(prevTab, activeBounds);
                 prevTab.TranslationX = 0;
             }
 
@@ -767,7 +767,7 @@ namespace EDIFICE
                 double tabHeight = nextItem.TabTitleHeight + TAB_TAP_MARGIN * 2;
                 activeBounds = new Rectangle(activeBounds.Right + (tabItemMargin - TAB_TAP_MARGIN * 2), centerPos - tabHeight / 2, tabWidth, tabHeight);
 
-                AbsoluteLayout.SetLayoutBounds((View)nextTab, activeBounds);
+                AbsoluteLayout.SetLayoutBounds(nextTab, activeBounds);
                 nextTab.TranslationX = 0;
             }
 
