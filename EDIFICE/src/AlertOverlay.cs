@@ -207,7 +207,7 @@ namespace EDIFICE
 
 			public SimpleButton(string aText, Color aTextColor, string aAutoID)
 			{
-				CasioTheme theme = (CasioTheme)App.Model.AppTheme();
+				CasioTheme theme = App.Model.AppTheme();
 
 				Children.Add(ButtonLabel = new CasioLabel
 				{
