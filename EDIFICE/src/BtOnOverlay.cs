@@ -233,7 +233,7 @@ namespace EDIFICE
             // The panel is anchored to the bottom of the overlay, and TranslationY starts at its
             // own height so it begins fully off-screen until ShowLayoutAnimation slides it up.
             AbsoluteLayout.SetLayoutBounds(mAnimItemLayout, new Rectangle(0, HeightRequest - mAnimItemHeight, AbsoluteLayout.AutoSize, AbsoluteLayout.AutoSize));
-            ((AbsoluteLayout)this).Children.Add(mAnimItemLayout);
+            Children.Add(mAnimItemLayout);
             await ShowLayoutAnimation(mAnimItemLayout);
         }
 
@@ -289,14 +289,14 @@ namespace EDIFICE
                         var animation = new Animation();
 
                         //背景
-                        ((VisualElement)aLayout).Opacity = 0;
-                        Action<double> pAlfaCallback = (double v) => { ((VisualElement)aLayout).Opacity = v; };
+                        aLayout.Opacity = 0;
+                        Action<double> pAlfaCallback = (double v) => { aLayout.Opacity = v; };
                         // Opacity and position change over the window from 50 to 200 of the 500
                         // timeline, and both tracks are committed under one handle.
                         AnimUtils.AddAnimation(animation, pAlfaCallback, ANIM_MAX_TIME, 50, 200, 0, 1.0, Easing.Linear);
 
                         // Y軸座標
-                        Action<double> pYCallback = (double v) => { ((VisualElement)aLayout).TranslationY = v; };
+                        Action<double> pYCallback = (double v) => { aLayout.TranslationY = v; };
                         AnimUtils.AddAnimation(animation, pYCallback, ANIM_MAX_TIME, 50, 200, mAnimItemHeight, 0.0, Easing.Linear);
 
                         // 動作開始.
@@ -318,12 +318,12 @@ namespace EDIFICE
                         var animation = new Animation();
 
                         //背景
-                        ((VisualElement)aLayout).Opacity = 1.0;
-                        Action<double> pAlfaCallback = (double v) => { ((VisualElement)aLayout).Opacity = v; };
+                        aLayout.Opacity = 1.0;
+                        Action<double> pAlfaCallback = (double v) => { aLayout.Opacity = v; };
                         AnimUtils.AddAnimation(animation, pAlfaCallback, ANIM_MAX_TIME, 50, 200, 1.0, 0, Easing.Linear);
 
                         // Y軸座標
-                        Action<double> pYCallback = (double v) => { ((VisualElement)aLayout).TranslationY = v; };
+                        Action<double> pYCallback = (double v) => { aLayout.TranslationY = v; };
                         // This is the reverse of the show animation: the panel slides down by its
                         // full height while it fades out.
                         AnimUtils.AddAnimation(animation, pYCallback, ANIM_MAX_TIME, 50, 200, 0.0, mAnimItemHeight, Easing.Linear);
