@@ -315,7 +315,7 @@ namespace EDIFICE
                 uint prevCardHideAnimDuration = prevCard.PageHideAnimDuration;
                 Xamarin.Forms.Animation anim = new Xamarin.Forms.Animation();
                 anim.Add(0, 1, new Xamarin.Forms.Animation(
-                    (Action<double>)((double p) =>
+                    ((double p) =>
                     {
                         prevCard.AnimatePageCard(p);
                     }), 0, 1, Easing.Linear, () =>
@@ -450,7 +450,7 @@ namespace EDIFICE
                     ClockUpdater.UpdateClocks();
                     Xamarin.Forms.Animation anim = new Xamarin.Forms.Animation();
                     anim.Add(0, 1, new Xamarin.Forms.Animation(
-                        (Action<double>)((double p) =>
+                        ((double p) =>
                         {
                             nextCard.AnimatePageCard(p);
                         }), 0, 1, Easing.Linear, () =>
@@ -487,7 +487,7 @@ namespace EDIFICE
                     ClockUpdater.UpdateClocks();
                     Xamarin.Forms.Animation anim = new Xamarin.Forms.Animation();
                     anim.Add(0, 1, new Xamarin.Forms.Animation(
-                        (Action<double>)((double p) =>
+                        ((double p) =>
                         {
                             nextCard.AnimatePageCard(p);
                         }), 0, 1, Easing.Linear, () =>
