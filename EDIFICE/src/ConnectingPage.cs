@@ -343,8 +343,7 @@ namespace EDIFICE
 			// Any global alert already open is dismissed first so the consent dialog is the one
 			// the user answers.
 			DismissGlobalAlert();
-            bool confirm = await DisplayAlert( AppResources.do_you_want_to_update, message, AppResources.yes, AppResources.no);
-            return confirm;
+            return await DisplayAlert( AppResources.do_you_want_to_update, message, AppResources.yes, AppResources.no);
 
         }
 
