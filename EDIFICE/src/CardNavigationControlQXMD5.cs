@@ -153,12 +153,12 @@ namespace EDIFICE
             // tracking the finger exactly.
             mSpring = new Spring(0.06, 5.0 / 10.0, 0, 0);
             mWatchAnimation = new CardAnimation(0, 400.0 / SwipeAnimDuration, (p) => {
-                var count = DateTime.Now.TimeOfDay.TotalMilliseconds;
+                var now = DateTime.Now.TimeOfDay.TotalMilliseconds;
                 // Converts elapsed milliseconds into 60 Hz ticks; the spring is stepped once per
                 // tick missed since the last call, so its motion does not depend on how often the
                 // timer fires.
-                var C = (count - mWatchAnimationTime) * 60f / 1000;
-                var steps = C - mWatchAnimationCount;
+                var curWatchAnimationCount = (now - mWatchAnimationTime) * 60f / 1000;
+                var steps = curWatchAnimationCount - mWatchAnimationCount;
                 for (int i = 0; i < steps; i++) {
                     var point = mSpring.Move(watchDx * p, watchDy * p);
                     // The spring works in offsets from the previous card; adding prev minus card 1
