@@ -234,15 +234,15 @@ namespace EDIFICE
             mKindOfConnection = mBLEManager.KindOfConnection;
 
             // The splash background clears the recorded background before the first page is built.
-            View tmpView = CreateSplashBackgroundView();
+            View background = CreateSplashBackgroundView();
 
             if (mSaveData == null)
             {
-                mNavigation = new CasioNavigationPage(new SplashPage(), tmpView, true);
+                mNavigation = new CasioNavigationPage(new SplashPage(), background, true);
             }
             else
             {
-                mNavigation = new CasioNavigationPage(mSaveData, tmpView);
+                mNavigation = new CasioNavigationPage(mSaveData, background);
             }
 
             // Pops are delayed by 100 ms.
