@@ -400,8 +400,8 @@ namespace EDIFICE
 
 				uint duration = nextCard.PageShowAnimDuration;
 				ClockUpdater.UpdateClocks ();
-				Animation a = new Animation ();
-				a.Add (0, 1, new Animation (delegate (double aPos) {
+				Animation animation = new Animation ();
+				animation.Add (0, 1, new Animation (delegate (double aPos) {
 					nextCard.AnimatePageCard (aPos);
 				}, 0, 1, Easing.Linear
 					, () => {
@@ -422,7 +422,7 @@ namespace EDIFICE
 						}
 					}
 				));
-				mCardAnimationName = Owner.StartAnimation (a, duration, Easing.Linear);
+				mCardAnimationName = Owner.StartAnimation (animation, duration, Easing.Linear);
 				return;
 			}
 
@@ -443,8 +443,8 @@ namespace EDIFICE
 
 				uint duration = nextCard.PageShowAnimDuration;
 				ClockUpdater.UpdateClocks ();
-				Animation a = new Animation ();
-				a.Add (0, 1, new Animation (delegate (double aPos) {
+				Animation animation = new Animation ();
+				animation.Add (0, 1, new Animation (delegate (double aPos) {
 					nextCard.AnimatePageCard (aPos);
 				}, 0, 1, Easing.Linear
 					, () => {
@@ -461,7 +461,7 @@ namespace EDIFICE
 						}
 					}
 				));
-				mCardAnimationName = Owner.StartAnimation (a, duration, Easing.Linear);
+				mCardAnimationName = Owner.StartAnimation (animation, duration, Easing.Linear);
 			}
 		}
 
