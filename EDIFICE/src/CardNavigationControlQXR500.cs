@@ -144,8 +144,8 @@ namespace EDIFICE
                 // gives 3 frames. The loop then steps the spring once per frame not yet applied,
                 // which keeps the motion tied to wall-clock time even when timer ticks are late or
                 // bunched.
-                double m = (now.TimeOfDay.TotalMilliseconds - mWatchAnimationTime) * 60 / 1000;
-                double count = m - mWatchAnimationCount;
+                double currentWatchAnimationCount = (now.TimeOfDay.TotalMilliseconds - mWatchAnimationTime) * 60 / 1000;
+                double count = currentWatchAnimationCount - mWatchAnimationCount;
                 // count can be fractional; the loop runs while i is below it, so a partial frame
                 // counts as a whole step and the counter can run one frame ahead.
                 for (int i = 0; i < count; i++)
