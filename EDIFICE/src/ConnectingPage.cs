@@ -103,8 +103,8 @@ namespace EDIFICE
             AbsoluteLayout.SetLayoutFlags(mLogo, AbsoluteLayoutFlags.XProportional);
             AbsoluteLayout.SetLayoutBounds(mLogo, new Rectangle(0.5, offset, 56, 56));
 
-            // This value equals half of CIRCLE_HEIGHT, so it centres the 125-unit ring on centerY.
-            offset = centerY - 125/2.0;
+            // This centres the ring on centerY.
+            offset = centerY - CIRCLE_HEIGHT/2.0;
 
             // base view
 			mLoadingLayout = new AbsoluteLayout();
