@@ -188,17 +188,17 @@ namespace EDIFICE
 			var imageMargin = 15 * (this.Owner.Navigation.ContentsArea.Width / 320.0);
 			var assetRatio = BackgroundImageSize.Width / BackgroundImageSize.Height;
 			var imageWidth = this.Owner.Navigation.ContentsArea.Height * assetRatio;
-			double wx;
+			double backgroundLeft;
 			// The background image is wider than the screen and is spread evenly over the cards,
 			// so card i shifts it by i times (image width - screen width) / (count - 1). With one
 			// card the image is centred, which also avoids dividing by zero.
 			if (this.CardItems.Count > 1)
-				wx = -((imageWidth - this.Owner.Navigation.ContentsArea.Width) / (this.CardItems.Count - 1)) * this.CardIndex;
+				backgroundLeft = -((imageWidth - this.Owner.Navigation.ContentsArea.Width) / (this.CardItems.Count - 1)) * this.CardIndex;
 			else
-				wx = (this.Owner.Navigation.ContentsArea.Width - imageWidth) / 2;
+				backgroundLeft = (this.Owner.Navigation.ContentsArea.Width - imageWidth) / 2;
 			// The animation moves TranslationX from 0 to this offset; InitializeLayout later sets
 			// the final X and clears TranslationX to 0.
-			var dx = wx - this.BackgroundView.X;
+			var dx = backgroundLeft - this.BackgroundView.X;
 			var backgroundAnimation = new CardAnimation (0, 400.0 / this.SwipeAnimDuration, (double aPos) => {
 				this.BackgroundView.TranslationX = aPos;
 			}, 0, dx, Easing.CubicOut, null, null, false);
@@ -513,12 +513,12 @@ namespace EDIFICE
 			var assetRatio = BackgroundImageSize.Width / BackgroundImageSize.Height;
 			var imageWidth = height * assetRatio;	// Single image width.
 
-			double bx;
+			double backgroundLeft;
 			if (this.CardItems.Count > 1)
-				bx = -((imageWidth - width) / (this.CardItems.Count - 1)) * this.CardIndex;
+				backgroundLeft = -((imageWidth - width) / (this.CardItems.Count - 1)) * this.CardIndex;
 			else
-				bx = (width - imageWidth) / 2;
-			var backgroundRect = new Rectangle (bx, 0, imageWidth, height);
+				backgroundLeft = (width - imageWidth) / 2;
+			var backgroundRect = new Rectangle (backgroundLeft, 0, imageWidth, height);
 			AbsoluteLayout.SetLayoutBounds (this.BackgroundView, backgroundRect);
 			// Clears the translation left by the swipe background animation, since the final X is
 			// now in the layout bounds.
