@@ -186,7 +186,7 @@ namespace EDIFICE
 			// The background is scaled to the content height, so its on-screen width is height ×
 			// 960/568.
 			double imageAsp = BackgroundImageSize.Width / BackgroundImageSize.Height;
-			double viewHeight = Owner.Navigation.ContentsArea.Height * imageAsp;
+			double backgroundImageWidth = Owner.Navigation.ContentsArea.Height * imageAsp;
 			double bgX;
 			if (CardItems.Count > 1)
 			{
@@ -194,12 +194,12 @@ namespace EDIFICE
 				// card to its right edge at the last. For example, a height of 500 gives a width
 				// of about 845. With a view 320 wide and three cards, each step is (845−320)/2 =
 				// 262.5, so card 2 sits at −525.
-				bgX = -((viewHeight - Owner.Navigation.ContentsArea.Width) / (CardItems.Count - 1)) * CardIndex;
+				bgX = -((backgroundImageWidth - Owner.Navigation.ContentsArea.Width) / (CardItems.Count - 1)) * CardIndex;
 			}
 			else
 			{
 				// With a single card there is nothing to pan, so the image is centred.
-				bgX = (Owner.Navigation.ContentsArea.Width - viewHeight) / 2;
+				bgX = (Owner.Navigation.ContentsArea.Width - backgroundImageWidth) / 2;
 			}
 			// Animated through TranslationX from the current layout X. InitializeLayout later
 			// moves the offset into the layout bounds and resets the translation to 0.
@@ -534,17 +534,17 @@ namespace EDIFICE
 			FlickThreshold = (float)(width / 2);
 
 			double imageAsp = BackgroundImageSize.Width / BackgroundImageSize.Height;
-			double viewHeight = height * imageAsp;
+			double backgroundImageWidth = height * imageAsp;
 			double bgX;
 			if (CardItems.Count > 1)
 			{
-				bgX = -((viewHeight - width) / (CardItems.Count - 1)) * CardIndex;
+				bgX = -((backgroundImageWidth - width) / (CardItems.Count - 1)) * CardIndex;
 			}
 			else
 			{
-				bgX = (width - viewHeight) / 2;
+				bgX = (width - backgroundImageWidth) / 2;
 			}
-			Rectangle bgRect = new Rectangle(bgX, 0, viewHeight, height);
+			Rectangle bgRect = new Rectangle(bgX, 0, backgroundImageWidth, height);
 			AbsoluteLayout.SetLayoutBounds(BackgroundView, bgRect);
 			BackgroundView.TranslationX = 0;
 
