@@ -82,9 +82,9 @@ namespace EDIFICE
             // The logo centre sits 44% down the contents area below the status bar. With a 600
             // contents height this is status bar + 264; the ring top is 62.5 above that and the
             // label 92.5 below.
-            var tlogoh = CASIO_UI_Kit.CasioViewConstants.STATUS_BAR_HEIGHT + CONTENTS_AREA_HEIGHT * 0.44;
-            var tloadingh = tlogoh - CIRCLE_HEIGHT / 2.0;
-            var _labelh = tlogoh + CIRCLE_HEIGHT / 2.0 + 30;
+            var centerY = CASIO_UI_Kit.CasioViewConstants.STATUS_BAR_HEIGHT + CONTENTS_AREA_HEIGHT * 0.44;
+            var tloadingh = centerY - CIRCLE_HEIGHT / 2.0;
+            var _labelh = centerY + CIRCLE_HEIGHT / 2.0 + 30;
             // まっててねラベル
             mLabelWait = new CASIO_UI_Kit.CasioLabel()
             {
@@ -112,8 +112,8 @@ namespace EDIFICE
                 Margin = new Thickness( 0, 0, 0, 0 ),
             };
             SetLayoutFlags( mLogo, AbsoluteLayoutFlags.XProportional );
-            // A 56 by 56 logo placed 28 above tlogoh so that it is centred on the ring.
-            SetLayoutBounds( mLogo, new Rectangle( 0.5, tlogoh - 28, 56, 56 ) );
+            // A 56 by 56 logo placed 28 above centerY so that it is centred on the ring.
+            SetLayoutBounds( mLogo, new Rectangle( 0.5, centerY - 28, 56, 56 ) );
             Children.Add( mLogo );
 
 
