@@ -193,19 +193,19 @@ namespace EDIFICE
             AbsoluteLayout.SetLayoutFlags(scroll, AbsoluteLayoutFlags.WidthProportional);
             AbsoluteLayout.SetLayoutBounds(scroll, new Rectangle(0, startPos, 1, listHeight));
 
-            var test = new CasioLabel {
+            var labelNote = new CasioLabel {
                 AutomationId = "ATLabel_Note",
                 Margin = new Thickness(15, 0),
                 FontSize = 11,
                 TextColor = Color.FromHex("#7B828F"),
                 Text = AppResources.select_the_watch_to_connect_and_display_it_in_the_app_screen
             };
-            AbsoluteLayout.SetLayoutFlags(test, AbsoluteLayoutFlags.PositionProportional);
-            AbsoluteLayout.SetLayoutBounds(test, new Rectangle(0.5, 0.5, AbsoluteLayout.AutoSize, AbsoluteLayout.AutoSize));
+            AbsoluteLayout.SetLayoutFlags(labelNote, AbsoluteLayoutFlags.PositionProportional);
+            AbsoluteLayout.SetLayoutBounds(labelNote, new Rectangle(0.5, 0.5, AbsoluteLayout.AutoSize, AbsoluteLayout.AutoSize));
 
             var back = new AbsoluteLayout {
                 AutomationId = "ATView_Popup",
-                Children = { test }
+                Children = { labelNote }
             };
             double backStartPos = startPos + listHeight;
 
