@@ -258,20 +258,20 @@ namespace EDIFICE
             // Animates from the current X to the target, as a translation. InitializeLayout later
             // moves the bounds and resets TranslationX to 0.
             double dx = bgImageXTarget - BackgroundView.X;
-            CardAnimation animation1 = new CardAnimation(0.0D, 400.0D / (double)SwipeAnimDuration, new Action<double>((x) =>
+            CardAnimation backgroundImageAnimation = new CardAnimation(0.0D, 400.0D / (double)SwipeAnimDuration, new Action<double>((x) =>
             {
                 BackgroundView.TranslationX = x;
             }), 0.0D, dx, Easing.CubicOut);
-            AddSwipeCardAnimation(animation1);
+            AddSwipeCardAnimation(backgroundImageAnimation);
 
-            CardAnimation animation2 = new CardAnimation(0.0D, 400.0D / (double)SwipeAnimDuration, new Action<double>((x) =>
+            CardAnimation tabAnimation = new CardAnimation(0.0D, 400.0D / (double)SwipeAnimDuration, new Action<double>((x) =>
             {
                 foreach (View tab in Tabs)
                 {
                     tab.TranslationX = x;
                 }
             }), 0.0D, mTabDx, Easing.CubicInOut);
-            AddSwipeCardAnimation(animation2);
+            AddSwipeCardAnimation(tabAnimation);
 
 # endregion
 #region ---------- Tab ----------
