@@ -222,11 +222,11 @@ namespace EDIFICE
 
             // バルーン3　タップ領域：
             {
-                var aa = new CasioCompoundControl();
-                aa.AutomationId = "ATControl_Detail11";
+                var tapArea = new CasioCompoundControl();
+                tapArea.AutomationId = "ATControl_Detail11";
                 // Tapping switches to Detail2.
-                aa.Clicked += SwitchViewTapArea1_Clicked;
-                mDetailLayouts[CateId.Detail1].Children.Add(aa);
+                tapArea.Clicked += SwitchViewTapArea1_Clicked;
+                mDetailLayouts[CateId.Detail1].Children.Add(tapArea);
             }
 
             // バルーン5)コネクト機能
@@ -235,12 +235,12 @@ namespace EDIFICE
 
             // バルーン5) タップ領域
             {
-                var aa = new CasioCompoundControl();
-                aa.AutomationId = "ATControl_Detail12";
+                var tapArea = new CasioCompoundControl();
+                tapArea.AutomationId = "ATControl_Detail12";
                 // The connect tap areas in both views share this handler, which opens the
                 // Bluetooth connection guide.
-                aa.Clicked += LongPressArea_Clicked;
-                mDetailLayouts[CateId.Detail1].Children.Add(aa);
+                tapArea.Clicked += LongPressArea_Clicked;
+                mDetailLayouts[CateId.Detail1].Children.Add(tapArea);
             }
 
             // バルーン6)機能選択ボタン短押し
@@ -249,12 +249,12 @@ namespace EDIFICE
 
             // バルーン6) タップ領域
             {
-                var aa = new CasioCompoundControl();
-                aa.AutomationId = "ATControl_Detail13";
+                var tapArea = new CasioCompoundControl();
+                tapArea.AutomationId = "ATControl_Detail13";
                 // The time-mode tap areas in both views share this handler, which passes no
                 // destination page.
-                aa.Clicked += ShortPressArea_Clicked;
-                mDetailLayouts[CateId.Detail1].Children.Add(aa);
+                tapArea.Clicked += ShortPressArea_Clicked;
+                mDetailLayouts[CateId.Detail1].Children.Add(tapArea);
             }
 
             // 説明3)現在のスケジュール開始時刻
@@ -276,11 +276,11 @@ namespace EDIFICE
 
             // バルーン3　タップ領域
             {
-                var aa = new CasioCompoundControl();
-                aa.AutomationId = "ATControl_Detail21";
+                var tapArea = new CasioCompoundControl();
+                tapArea.AutomationId = "ATControl_Detail21";
                 // Tapping switches back to Detail1.
-                aa.Clicked += SwitchViewTapArea2_Clicked;
-                mDetailLayouts[CateId.Detail2].Children.Add(aa);
+                tapArea.Clicked += SwitchViewTapArea2_Clicked;
+                mDetailLayouts[CateId.Detail2].Children.Add(tapArea);
             }
 
             // バルーン5)コネクト機能
@@ -289,10 +289,10 @@ namespace EDIFICE
 
             // バルーン5) タップ領域
             {
-                var aa = new CasioCompoundControl();
-                aa.AutomationId = "ATControl_Detail22";
-                aa.Clicked += LongPressArea_Clicked;
-                mDetailLayouts[CateId.Detail2].Children.Add(aa);
+                var tapArea = new CasioCompoundControl();
+                tapArea.AutomationId = "ATControl_Detail22";
+                tapArea.Clicked += LongPressArea_Clicked;
+                mDetailLayouts[CateId.Detail2].Children.Add(tapArea);
             }
 
             // バルーン6)機能選択ボタン短押し
@@ -301,10 +301,10 @@ namespace EDIFICE
 
             // バルーン6) タップ領域
             {
-                var aa = new CasioCompoundControl();
-                aa.AutomationId = "ATControl_Detail23";
-                aa.Clicked += ShortPressArea_Clicked;
-                mDetailLayouts[CateId.Detail2].Children.Add(aa);
+                var tapArea = new CasioCompoundControl();
+                tapArea.AutomationId = "ATControl_Detail23";
+                tapArea.Clicked += ShortPressArea_Clicked;
+                mDetailLayouts[CateId.Detail2].Children.Add(tapArea);
             }
 
             // 説明3)次のスケジュール開始時刻(点滅)
