@@ -346,11 +346,11 @@ namespace EDIFICE
 
         protected override void LayoutLabels()
         {
-            // The name says left, but this is the watch centre Y with the navigation bar height
-            // taken off (CalcWatchTopYpos with height 0). Every balloon and label below is placed
-            // from this shared reference through the GuideCategoryPage helpers, so changing it
-            // moves all callouts together.
-            var watchLeft = CalcWatchTopYpos(WatchCenterY, 0);
+            // With height 0, CalcWatchTopYpos gives the watch centre Y with the navigation bar
+            // height taken off. Every balloon and label below is placed from this shared
+            // reference through the GuideCategoryPage helpers, so changing it moves all callouts
+            // together.
+            var watchTopY = CalcWatchTopYpos(WatchCenterY, 0);
 
             Point queryPosition;
             var fullWidth = App.Model.Navigation.ContentsArea.Width;
@@ -359,7 +359,7 @@ namespace EDIFICE
             // The font is shrunk or grown to fit the full content width, within the 2 to 9 limits
             // passed here, before its size and height are read.
             GshockAppPage.FitFontSize(labelDescription1, fullWidth, 2, 9, false);
-            var lddFontSize = labelDescription1.FontSize;
+            var fontSize = labelDescription1.FontSize;
             queryPosition = new Point(0.0, 34.0);
             AbsoluteLayout.SetLayoutFlags(labelDescription1, AbsoluteLayoutFlags.WidthProportional);
             AbsoluteLayout.SetLayoutBounds(
@@ -368,19 +368,19 @@ namespace EDIFICE
             );
             // The measured height of the first description, at full width, decides where the
             // second description starts.
-            var lddHeight = mUtil.GetHeight2(labelDescription1, fullWidth);
+            var information1Height = mUtil.GetHeight2(labelDescription1, fullWidth);
 
             // 説明2)メニューボタン長押しで表示モード切替
             var labelDescription2 = (CasioLabel)mDetailLabels[LabelId.Detail_LblInformation2];
             // Both descriptions share the font size fitted for the first one, so they read at the
             // same size.
-            labelDescription2.FontSize = lddFontSize;
+            labelDescription2.FontSize = fontSize;
             // The second description starts 2 below the first. For example, a first label height
             // of 40 gives Y = 34 + 40 + 2 = 76.
             queryPosition = new Point(
                 0.0,
                 34.0 +
-                lddHeight +
+                information1Height +
                 2
             );
             AbsoluteLayout.SetLayoutFlags(labelDescription2, AbsoluteLayoutFlags.WidthProportional);
@@ -395,7 +395,7 @@ namespace EDIFICE
             double balloonMode_width = balloon_Mode.GetWidth(); //補正推定値100
             double balloonMode_height = balloon_Mode.GetHeight();
             var balloonPosition_Mode = GuideCategoryPage.ToScreenPositonTopLeft(
-                watchLeft,
+                watchTopY,
                 LABEL_OFFSET_LEFT,
                 -98,
                 balloonMode_width,
@@ -412,7 +412,7 @@ namespace EDIFICE
             balloon_Light.SetWidth(balloonLight_width);
             var balloonLight_height = balloon_Light.GetHeight();
             var balloonPosition_Light = GuideCategoryPage.ToScreenPositonTopLeft(
-                watchLeft,
+                watchTopY,
                 14,
                 LABEL_OFFSET_TOP,
                 balloonLight_width,
@@ -435,7 +435,7 @@ namespace EDIFICE
             // Anchored by its bottom-right corner. The connect and time-mode balloons stack above
             // it from this corner.
             var balloonPh_Positon = GuideCategoryPage.ToScreenPositonBottomRight(
-                watchLeft,
+                watchTopY,
                 LABEL_OFFSET_RIGHT,
                 LABEL_OFFSET_BOTTOM,
                 balloonPh_width,
@@ -457,7 +457,7 @@ namespace EDIFICE
             // the layout bounds.
             var ldd3_height = mUtil.GetHeight2(labelDescription3, ldd3_width);
             queryPosition = GuideCategoryPage.ToScreenPositonTopLeft(
-                watchLeft,
+                watchTopY,
                 106,
                 -142,
                 ldd3_width,
@@ -484,7 +484,7 @@ namespace EDIFICE
             var balloonRot_height = balloon_rotate_1.GetHeight();
             // Anchored by its top-right corner, 171 from the reference.
             var balloonRot_Position = GuideCategoryPage.ToScreenPositonTopRight(
-                watchLeft,
+                watchTopY,
                 LABEL_OFFSET_RIGHT,
                 171,
                 balloonRot_width,
@@ -524,7 +524,7 @@ namespace EDIFICE
             // phone-finder height of 30, the offset is 196 - 30 - 2 = 164. balloonPh_height must
             // therefore be measured earlier in this method.
             var balloonConn_Positon = GuideCategoryPage.ToScreenPositonBottomRight(
-                watchLeft,
+                watchTopY,
                 LABEL_OFFSET_RIGHT,
                 LABEL_OFFSET_BOTTOM - balloonPh_height - BOX_BOX_SPACING,
                 balloonConn_width,
@@ -562,7 +562,7 @@ namespace EDIFICE
             // 4 of spacing. For example, with heights of 30 and 30, the offset is 196 - 30 - 30 -
             // 4 = 132.
             var balloonModTm_Positon = GuideCategoryPage.ToScreenPositonBottomRight(
-                watchLeft,
+                watchTopY,
                 LABEL_OFFSET_RIGHT,
                 LABEL_OFFSET_BOTTOM - balloonPh_height - balloonConn_height - 4,
                 balloonModTm_width,
@@ -597,7 +597,7 @@ namespace EDIFICE
             // The height is measured at the 90 width, which is also used in the layout bounds.
             var labelSchedule_height = mUtil.GetHeight2(labelSchedule_1, labelSchedule_width);
             queryPosition = GuideCategoryPage.ToScreenPositonTopLeft(
-                watchLeft,
+                watchTopY,
                 LABEL_OFFSET_LEFT,
                 LABEL_OFFSET_TOP,
                 labelSchedule_width,
@@ -624,7 +624,7 @@ namespace EDIFICE
             // The position is computed from the Detail1 width and height values, so this balloon
             // lands at the same place as the Detail1 balloon.
             var balloonRotate_2_Position = GuideCategoryPage.ToScreenPositonTopRight(
-                watchLeft,
+                watchTopY,
                 LABEL_OFFSET_RIGHT,
                 171,
                 balloonRot_width,
@@ -660,7 +660,7 @@ namespace EDIFICE
             // Same stacking as Detail1, so the connect balloon lands in the same place in both
             // views.
             var balloonConn_2_Positon = GuideCategoryPage.ToScreenPositonBottomRight(
-                watchLeft,
+                watchTopY,
                 LABEL_OFFSET_RIGHT,
                 LABEL_OFFSET_BOTTOM - balloonPh_height - BOX_BOX_SPACING,
                 balloonConn_2_width,
@@ -695,7 +695,7 @@ namespace EDIFICE
             double balloonModTm_2_height = balloon_mode_2.GetHeight();
             // Same stacking as Detail1, using the Detail2 connect height.
             var balloonModTm_2_Positon = GuideCategoryPage.ToScreenPositonBottomRight(
-                watchLeft,
+                watchTopY,
                 LABEL_OFFSET_RIGHT,
                 LABEL_OFFSET_BOTTOM - balloonPh_height - balloonConn_2_height - 4,
                 balloonModTm_2_width,
@@ -730,7 +730,7 @@ namespace EDIFICE
             // The position is computed from the Detail1 label's width and height values, so both
             // schedule labels share one position.
             queryPosition = GuideCategoryPage.ToScreenPositonTopLeft(
-                watchLeft,
+                watchTopY,
                 LABEL_OFFSET_LEFT,
                 LABEL_OFFSET_TOP,
                 labelSchedule_width,
