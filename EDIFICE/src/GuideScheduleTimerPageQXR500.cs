@@ -381,7 +381,7 @@ namespace EDIFICE
                 0.0,
                 34.0 +
                 information1Height +
-                2
+                BOX_BOX_SPACING
             );
             AbsoluteLayout.SetLayoutFlags(labelDescription2, AbsoluteLayoutFlags.WidthProportional);
             AbsoluteLayout.SetLayoutBounds(
