@@ -161,7 +161,7 @@ namespace EDIFICE
         {
             // The order matters: index 0 (end time) is the state shown by the Detail1 balloon and
             // index 1 (start time) is the state shown by the Detail2 balloon.
-            string[] day = { Resx.AppResources.guide_current_scheduled_end_time, Resx.AppResources.guide_next_scheduled_start_time };
+            string[] states = { Resx.AppResources.guide_current_scheduled_end_time, Resx.AppResources.guide_next_scheduled_start_time };
 
             var information1 = new CasioLabel
             {
@@ -223,8 +223,8 @@ namespace EDIFICE
             };
             mDetailLayouts[CateId.Detail].Children.Add(description);
 
-            // State index 0 selects day[0], the current scheduled end time.
-            var balloon5 = new GuideBalloonWithState(Resx.AppResources.guide_switch_display, day, 0)
+            // State index 0 selects states[0], the current scheduled end time.
+            var balloon5 = new GuideBalloonWithState(Resx.AppResources.guide_switch_display, states, 0)
             {
                 TitleAutomationId       = "ATLabel_Detail1View3Title",
                 TitleHorizontalOptions  = LayoutOptions.End,
@@ -285,8 +285,8 @@ namespace EDIFICE
             };
             mDetailLayouts[CateId.Detail1].Children.Add(detailDescription1);
 
-            // State index 1 selects day[1], the next scheduled start time.
-            var balloon8 = new GuideBalloonWithState(Resx.AppResources.guide_switch_display, day, 1)
+            // State index 1 selects states[1], the next scheduled start time.
+            var balloon8 = new GuideBalloonWithState(Resx.AppResources.guide_switch_display, states, 1)
             {
                 TitleAutomationId       = "ATLabel_Detail2View3Title",
                 TitleHorizontalOptions  = LayoutOptions.End,
