@@ -471,12 +471,12 @@ namespace EDIFICE
             AbsoluteLayout.SetLayoutFlags(balloon1, AbsoluteLayoutFlags.None);
             AbsoluteLayout.SetLayoutBounds(balloon1, new Rectangle(pt.X, pt.Y, AbsoluteLayout.AutoSize, AbsoluteLayout.AutoSize));
 
-            var label1              = mDetailLabels.GetValueOrDefault(LabelId.Detail1_BlnSelectViewTapArea);
+            var tapArea1            = mDetailLabels.GetValueOrDefault(LabelId.Detail1_BlnSelectViewTapArea);
             // The tap area covers only the title row of the switch balloon, at the same origin, so
             // only the title part responds to taps.
-            var label1Height        = balloon1.GetTitleHeight();
-            AbsoluteLayout.SetLayoutFlags(label1, AbsoluteLayoutFlags.None);
-            AbsoluteLayout.SetLayoutBounds(label1, new Rectangle(pt.X, pt.Y, balloon1Width, label1Height));
+            var tapArea1Height      = balloon1.GetTitleHeight();
+            AbsoluteLayout.SetLayoutFlags(tapArea1, AbsoluteLayoutFlags.None);
+            AbsoluteLayout.SetLayoutBounds(tapArea1, new Rectangle(pt.X, pt.Y, balloon1Width, tapArea1Height));
 
             var balloon2              = (GuideBalloonView)mDetailLabels.GetValueOrDefault(LabelId.Detail1_BlnConnect);
             var balloon2Width         = balloon2.GetWidth();
@@ -488,11 +488,11 @@ namespace EDIFICE
             AbsoluteLayout.SetLayoutFlags(balloon2, AbsoluteLayoutFlags.None);
             AbsoluteLayout.SetLayoutBounds(balloon2, new Rectangle(pt.X, pt.Y, AbsoluteLayout.AutoSize, AbsoluteLayout.AutoSize));
 
-            var label2 = mDetailLabels.GetValueOrDefault(LabelId.Detail1_BlnConnectTapArea);
-            AbsoluteLayout.SetLayoutFlags(label2, AbsoluteLayoutFlags.None);
+            var tapArea2 = mDetailLabels.GetValueOrDefault(LabelId.Detail1_BlnConnectTapArea);
+            AbsoluteLayout.SetLayoutFlags(tapArea2, AbsoluteLayoutFlags.None);
             // The tap area has the same origin and size as the balloon, so the whole balloon is
             // tappable.
-            AbsoluteLayout.SetLayoutBounds(label2, new Rectangle(pt.X, pt.Y, balloon2Width, balloon2Height));
+            AbsoluteLayout.SetLayoutBounds(tapArea2, new Rectangle(pt.X, pt.Y, balloon2Width, balloon2Height));
 
             var balloon3              = (GuideBalloonView)mDetailLabels.GetValueOrDefault(LabelId.Detail1_BlnTimeMode);
             var balloon3Width         = balloon3.GetWidth();
@@ -503,9 +503,9 @@ namespace EDIFICE
 
             AbsoluteLayout.SetLayoutFlags(balloon3, AbsoluteLayoutFlags.None);
             AbsoluteLayout.SetLayoutBounds(balloon3, new Rectangle(pt.X, pt.Y, AbsoluteLayout.AutoSize, AbsoluteLayout.AutoSize));
-            var label3 = mDetailLabels.GetValueOrDefault(LabelId.Detail1_BlnTimeModeTapArea);
-            AbsoluteLayout.SetLayoutFlags(label3, AbsoluteLayoutFlags.None);
-            AbsoluteLayout.SetLayoutBounds(label3, new Rectangle(pt.X, pt.Y, balloon3Width, balloon3Height));
+            var tapArea3 = mDetailLabels.GetValueOrDefault(LabelId.Detail1_BlnTimeModeTapArea);
+            AbsoluteLayout.SetLayoutFlags(tapArea3, AbsoluteLayoutFlags.None);
+            AbsoluteLayout.SetLayoutBounds(tapArea3, new Rectangle(pt.X, pt.Y, balloon3Width, balloon3Height));
 
             var detailDescription          = (CasioLabel)mDetailLabels.GetValueOrDefault(LabelId.Detail1_LblScheduleRemain);
             double detailDescriptionWidth  = 90;
@@ -527,10 +527,10 @@ namespace EDIFICE
             AbsoluteLayout.SetLayoutFlags(balloon4, AbsoluteLayoutFlags.None);
             AbsoluteLayout.SetLayoutBounds(balloon4, new Rectangle(pt.X, pt.Y, AbsoluteLayout.AutoSize, AbsoluteLayout.AutoSize));
 
-            var label4              = mDetailLabels.GetValueOrDefault(LabelId.Detail2_BlnSelectViewTapArea);
-            var label4Height        = balloon4.GetTitleHeight();
-            AbsoluteLayout.SetLayoutFlags(label4, AbsoluteLayoutFlags.None);
-            AbsoluteLayout.SetLayoutBounds(label4, new Rectangle(pt.X, pt.Y, balloon4Width, label4Height));
+            var tapArea4            = mDetailLabels.GetValueOrDefault(LabelId.Detail2_BlnSelectViewTapArea);
+            var tapArea4Height      = balloon4.GetTitleHeight();
+            AbsoluteLayout.SetLayoutFlags(tapArea4, AbsoluteLayoutFlags.None);
+            AbsoluteLayout.SetLayoutBounds(tapArea4, new Rectangle(pt.X, pt.Y, balloon4Width, tapArea4Height));
 
             var balloon5              = (GuideBalloonView)mDetailLabels.GetValueOrDefault(LabelId.Detail2_BlnConnect);
             var balloon5Width         = balloon5.GetWidth();
@@ -541,9 +541,9 @@ namespace EDIFICE
             AbsoluteLayout.SetLayoutFlags(balloon5, AbsoluteLayoutFlags.None);
             AbsoluteLayout.SetLayoutBounds(balloon5, new Rectangle(pt.X, pt.Y, AbsoluteLayout.AutoSize, AbsoluteLayout.AutoSize));
 
-            var label5 = mDetailLabels.GetValueOrDefault(LabelId.Detail2_BlnConnectTapArea);
-            AbsoluteLayout.SetLayoutFlags(label5, AbsoluteLayoutFlags.None);
-            AbsoluteLayout.SetLayoutBounds(label5, new Rectangle(pt.X, pt.Y, balloon5Width, balloon5Height));
+            var tapArea5 = mDetailLabels.GetValueOrDefault(LabelId.Detail2_BlnConnectTapArea);
+            AbsoluteLayout.SetLayoutFlags(tapArea5, AbsoluteLayoutFlags.None);
+            AbsoluteLayout.SetLayoutBounds(tapArea5, new Rectangle(pt.X, pt.Y, balloon5Width, balloon5Height));
 
             var balloon6              = (GuideBalloonView)mDetailLabels.GetValueOrDefault(LabelId.Detail2_BlnTimeMode);
             var balloon6Width         = balloon6.GetWidth();
@@ -555,9 +555,9 @@ namespace EDIFICE
             AbsoluteLayout.SetLayoutFlags(balloon6, AbsoluteLayoutFlags.None);
             AbsoluteLayout.SetLayoutBounds(balloon6, new Rectangle(pt.X, pt.Y, AbsoluteLayout.AutoSize, AbsoluteLayout.AutoSize));
 
-            var label6 = mDetailLabels.GetValueOrDefault(LabelId.Detail2_BlnTimeModeTapArea);
-            AbsoluteLayout.SetLayoutFlags(label6, AbsoluteLayoutFlags.None);
-            AbsoluteLayout.SetLayoutBounds(label6, new Rectangle(pt.X, pt.Y, balloon6Width, balloon6Height));
+            var tapArea6 = mDetailLabels.GetValueOrDefault(LabelId.Detail2_BlnTimeModeTapArea);
+            AbsoluteLayout.SetLayoutFlags(tapArea6, AbsoluteLayoutFlags.None);
+            AbsoluteLayout.SetLayoutBounds(tapArea6, new Rectangle(pt.X, pt.Y, balloon6Width, balloon6Height));
 
             var detailDescription2           = (CasioLabel)mDetailLabels.GetValueOrDefault(LabelId.Detail2_LblScheduleStart);
             var detailDescription2Width      = 90d;
