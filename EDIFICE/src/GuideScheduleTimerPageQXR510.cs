@@ -482,7 +482,7 @@ namespace EDIFICE
             var balloon2Width         = balloon2.GetWidth();
             var balloon2Height        = balloon2.GetHeight();
             pt = GuideCategoryPage.ToScreenPositonBottomRight(watchTopY, LABEL_OFFSET_RIGHT,
-                                                              LABEL_OFFSET_BOTTOM - balloonPhoneHeight - 2,
+                                                              LABEL_OFFSET_BOTTOM - balloonPhoneHeight - BOX_BOX_SPACING,
                                                               balloon2Width, balloon2Height);
 
             AbsoluteLayout.SetLayoutFlags(balloon2, AbsoluteLayoutFlags.None);
@@ -536,7 +536,7 @@ namespace EDIFICE
             var balloon5Width         = balloon5.GetWidth();
             var balloon5Height        = balloon5.GetHeight();
             pt = GuideCategoryPage.ToScreenPositonBottomRight(watchTopY, LABEL_OFFSET_RIGHT,
-                                                              LABEL_OFFSET_BOTTOM - balloonPhoneHeight - 2,
+                                                              LABEL_OFFSET_BOTTOM - balloonPhoneHeight - BOX_BOX_SPACING,
                                                               balloon5Width, balloon5Height);
             AbsoluteLayout.SetLayoutFlags(balloon5, AbsoluteLayoutFlags.None);
             AbsoluteLayout.SetLayoutBounds(balloon5, new Rectangle(pt.X, pt.Y, AbsoluteLayout.AutoSize, AbsoluteLayout.AutoSize));
