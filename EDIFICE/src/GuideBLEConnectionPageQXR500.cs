@@ -181,10 +181,10 @@ namespace EDIFICE
                 AbsoluteLayout.SetLayoutBounds(view, new Rectangle(pos.X, pos.Y,
                     1,
                     AbsoluteLayout.AutoSize));
-                var listHeight = mUtil.GetHeight2(view, detailWidth);
+                var informationHeight = mUtil.GetHeight2(view, detailWidth);
                 // Watch centre Y: 35 top margin, the measured information text, then 216 from its
                 // bottom to the watch centre. With a 100 high text, detailY = 351.
-                detailY = 35 + listHeight + 216;
+                detailY = 35 + informationHeight + 216;
             }
 
             // Watch
@@ -212,10 +212,10 @@ namespace EDIFICE
                 connectingHeight = mUtil.GetHeight2(view, -1);
                 // Step labels use offsets measured upward from the watch centre, so larger
                 // LABEL_OFFSET_TOP values sit higher on screen.
-                var local2 = GuideCategoryPage.ToScreenPositonTopLeft(detailY, LABEL_OFFSET_LEFT, LABEL_OFFSET_TOP, width, connectingHeight);
+                var pos = GuideCategoryPage.ToScreenPositonTopLeft(detailY, LABEL_OFFSET_LEFT, LABEL_OFFSET_TOP, width, connectingHeight);
                 AbsoluteLayout.SetLayoutFlags(view, AbsoluteLayoutFlags.None);
                 AbsoluteLayout.SetLayoutBounds(view, new Rectangle(
-                    local2.X, local2.Y,
+                    pos.X, pos.Y,
                     AbsoluteLayout.AutoSize, AbsoluteLayout.AutoSize));
             }
 
@@ -242,17 +242,17 @@ namespace EDIFICE
                 var view = (CasioLabel)mDetailLabels.GetValueOrDefault(LabelId.LblDescription1);
                 // One extra unit of width to keep the measured text from wrapping differently than
                 // when it is drawn.
-                var detail1WidthC = GuideCategoryPage.GetWidth(view) + 1;
-                description1Height = mUtil.GetHeight2(view, detail1WidthC);
+                var description1Width = GuideCategoryPage.GetWidth(view) + 1;
+                description1Height = mUtil.GetHeight2(view, description1Width);
                 // Description goes below the step label: subtracting the label height and the
                 // spacing moves it down in local coordinates.
-                var offsetTop2 = LABEL_OFFSET_TOP - connectingHeight - LABEL_SPACING;
+                var descriptionTop = LABEL_OFFSET_TOP - connectingHeight - LABEL_SPACING;
 
-                var pos2 = GuideCategoryPage.ToScreenPositonTopLeft(detailY, LABEL_OFFSET_LEFT, offsetTop2, detail1WidthC, description1Height);
+                var pos = GuideCategoryPage.ToScreenPositonTopLeft(detailY, LABEL_OFFSET_LEFT, descriptionTop, description1Width, description1Height);
                 AbsoluteLayout.SetLayoutFlags(view, AbsoluteLayoutFlags.None);
                 AbsoluteLayout.SetLayoutBounds(view, new Rectangle(
-                    pos2.X, pos2.Y,
-                    contentWidth - pos2.X, AbsoluteLayout.AutoSize));
+                    pos.X, pos.Y,
+                    contentWidth - pos.X, AbsoluteLayout.AutoSize));
             }
 
             // Connected
@@ -267,10 +267,10 @@ namespace EDIFICE
                 connectedTop = LABEL_OFFSET_TOP - connectingHeight - LABEL_SPACING -
                     description1Height - BOX_BOX_SPACING;
 
-                var pos2 = GuideCategoryPage.ToScreenPositonTopLeft(detailY, LABEL_OFFSET_LEFT, connectedTop, width, connectedHeight);
+                var pos = GuideCategoryPage.ToScreenPositonTopLeft(detailY, LABEL_OFFSET_LEFT, connectedTop, width, connectedHeight);
                 AbsoluteLayout.SetLayoutFlags(view, AbsoluteLayoutFlags.None);
                 AbsoluteLayout.SetLayoutBounds(view, new Rectangle(
-                    pos2.X, pos2.Y,
+                    pos.X, pos.Y,
                     AbsoluteLayout.AutoSize, AbsoluteLayout.AutoSize));
             }
 
@@ -294,16 +294,16 @@ namespace EDIFICE
             // Description
             {
                 var view = (CasioLabel)mDetailLabels.GetValueOrDefault(LabelId.LblDescription2);
-                var detail1WidthC2 = GuideCategoryPage.GetWidth(view) + 1;
-                var v3 = mUtil.GetHeight2(view, detail1WidthC2);
+                var description2Width = GuideCategoryPage.GetWidth(view) + 1;
+                var description2Height = mUtil.GetHeight2(view, description2Width);
                 // Second description placed below the connected label with the same 12 spacing.
-                var offsetTop2 = connectedTop - connectedHeight - LABEL_SPACING;
+                var descriptionTop = connectedTop - connectedHeight - LABEL_SPACING;
 
-                var pos2 = GuideCategoryPage.ToScreenPositonTopLeft(detailY, LABEL_OFFSET_LEFT, offsetTop2, detail1WidthC2, v3);
+                var pos = GuideCategoryPage.ToScreenPositonTopLeft(detailY, LABEL_OFFSET_LEFT, descriptionTop, description2Width, description2Height);
                 AbsoluteLayout.SetLayoutFlags(view, AbsoluteLayoutFlags.None);
                 AbsoluteLayout.SetLayoutBounds(view, new Rectangle(
-                    pos2.X, pos2.Y,
-                    contentWidth - pos2.X, AbsoluteLayout.AutoSize));
+                    pos.X, pos.Y,
+                    contentWidth - pos.X, AbsoluteLayout.AutoSize));
             }
 
             // Cleared after use, so a second LayoutLabels call would throw on the null dictionary
