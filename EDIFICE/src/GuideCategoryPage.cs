@@ -380,9 +380,8 @@ namespace EDIFICE
 			// subtract the item width plus a 1-point margin, so the item's right edge ends at
 			// centre + aX - 1.
 			double centerX = App.Model.Navigation.ContentsArea.Width / 2;
-			double b = aYOffset;
 			double x = centerX + aX - (aSizeWidth) - POSITION_RIGHT_MARGIN;
-			double y = b - (aY);
+			double y = aYOffset - (aY);
 			return new Point(x, y);
 		}
 		/// <summary>
@@ -391,60 +390,53 @@ namespace EDIFICE
 		internal static Point ToScreenPositonTopLeft(double aYOffset, double aX, double aY, double aSizeWidth, double aSizeHeight)
 		{
 			double centerX = App.Model.Navigation.ContentsArea.Width / 2;
-			double b = aYOffset;
 			double x = centerX - (aX);
-			double y = b - (aY);
+			double y = aYOffset - (aY);
 			return new Point(x, y);
 		}
 		internal static Point ToScreenPositonBottomRight(double aYOffset, double aX, double aY, double aSizeWidth)
 		{
 			double centerX = App.Model.Navigation.ContentsArea.Width / 2;
-			double b = aYOffset;
 			double x = centerX + aX - (aSizeWidth) - POSITION_RIGHT_MARGIN;
-			double y = b + (aY);
+			double y = aYOffset + (aY);
 			return new Point(x, y);
 		}
 		internal static Point ToScreenPositonBottomRight(double aYOffset, double aX, double aY, double aSizeWidth, double aSizeHeight)
 		{
 			double centerX = App.Model.Navigation.ContentsArea.Width / 2;
-			double b = aYOffset;
 			double x = centerX + aX - (aSizeWidth) - POSITION_RIGHT_MARGIN;
 			// The item sits above the point, with its bottom edge at aYOffset + aY.
-			double y = b + (aY) - (aSizeHeight);
+			double y = aYOffset + (aY) - (aSizeHeight);
 			return new Point(x, y);
 		}
 		internal static Point ToScreenPositonBottomLeft(double aYOffset, double aX, double aY, double aSizeWidth)
 		{
 			double centerX = App.Model.Navigation.ContentsArea.Width / 2;
-			double b = aYOffset;
 			double x = centerX - (aX);
-			double y = b + (aY);
+			double y = aYOffset + (aY);
 			return new Point(x, y);
 		}
 		internal static Point ToScreenPositonBottomLeft(double aYOffset, double aX, double aY, double aSizeWidth, double aSizeHeight)
 		{
 			double centerX = App.Model.Navigation.ContentsArea.Width / 2;
-			double b = aYOffset;
 			double x = centerX - (aX);
-			double y = b + (aY) - (aSizeHeight);
+			double y = aYOffset + (aY) - (aSizeHeight);
 			return new Point(x, y);
 		}
 		internal static Point ToScreenPositonBottomCenter(double aYOffset, double aX, double aY, double aSizeWidth)
 		{
 			double centerX = App.Model.Navigation.ContentsArea.Width / 2;
-			double b = aYOffset;
 			// Centres the item horizontally on centre + aX. For example, width 40 and aX 10 on a
 			// 320-wide area give 160 + 10 - 20 = 150.
 			double x = centerX + aX - ((aSizeWidth) / 2);
-			double y = b + (aY);
+			double y = aYOffset + (aY);
 			return new Point(x, y);
 		}
 		internal static Point ToScreenPositonBottomCenter(double aYOffset, double aX, double aY, double aSizeWidth, double aSizeHeight)
 		{
 			double centerX = App.Model.Navigation.ContentsArea.Width / 2;
-			double b = aYOffset;
 			double x = centerX + aX - ((aSizeWidth) / 2);
-			double y = b + (aY) - (aSizeHeight);
+			double y = aYOffset + (aY) - (aSizeHeight);
 			return new Point(x, y);
 		}
 
