@@ -207,9 +207,9 @@ namespace EDIFICE
 			AbsoluteLayout.SetLayoutBounds(vBackground, new Rectangle(0, 0, 1, 1));
 
 			//カテゴリーレイアウト
-			AbsoluteLayout vCategoryBor = CategoryBarLayout();
-			AbsoluteLayout.SetLayoutFlags(vCategoryBor, AbsoluteLayoutFlags.WidthProportional);
-			AbsoluteLayout.SetLayoutBounds(vCategoryBor, new Rectangle(0, 0, 1, vCategoryBarHeight));
+			AbsoluteLayout vCategoryBar = CategoryBarLayout();
+			AbsoluteLayout.SetLayoutFlags(vCategoryBar, AbsoluteLayoutFlags.WidthProportional);
+			AbsoluteLayout.SetLayoutBounds(vCategoryBar, new Rectangle(0, 0, 1, vCategoryBarHeight));
 
 			//内容詳細を表示するレイアウト
 			double vDetailViewHeight = DetailViewHeight();
@@ -258,7 +258,7 @@ namespace EDIFICE
 			vLayout.HorizontalOptions = LayoutOptions.FillAndExpand;
 			vLayout.VerticalOptions = LayoutOptions.FillAndExpand;
 			vLayout.Children.Add(vBackground);
-			vLayout.Children.Add(vCategoryBor);
+			vLayout.Children.Add(vCategoryBar);
 			vLayout.Children.Add(vScrollView);
 
 			return vLayout;
@@ -270,7 +270,7 @@ namespace EDIFICE
 			// カテゴリ 行列の数
 			int vColumn = CategoryBarColumn();
 			int vRow = CategoryBarRow();
-			int vLayout = vColumn * vRow;
+			int vCellCount = vColumn * vRow;
 
 			double vCategoryViewWidth = 1 / (double)vColumn;
 			double vCategoryViewHeight = 1 / (double)vRow;
@@ -313,7 +313,7 @@ namespace EDIFICE
 				vCheckbox.Children.Add(vLabel);
 				//アイテム毎のRectangle
 				double vOriginX = 0, vOriginY = 0;
-				if (vItemCounter < vLayout)
+				if (vItemCounter < vCellCount)
 				{
 					if (vColumn > 1)
 					{
