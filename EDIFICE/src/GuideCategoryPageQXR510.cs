@@ -305,9 +305,9 @@ namespace EDIFICE
 				CasioSeparator separator = new CasioSeparator();
 				// Three horizontal lines at proportional Y 0, 0.5 and 1 draw the top edge, the mid
 				// line and the bottom edge.
-				double x = (double)i / row;
+				double y = (double)i / row;
 				AbsoluteLayout.SetLayoutFlags(separator, AbsoluteLayoutFlags.YProportional | AbsoluteLayoutFlags.WidthProportional);
-				AbsoluteLayout.SetLayoutBounds(separator, new Rectangle(0.0, x, 1.0, 0.5));
+				AbsoluteLayout.SetLayoutBounds(separator, new Rectangle(0.0, y, 1.0, 0.5));
 				categoryBar.Children.Add(separator);
 			}
 			
