@@ -1969,22 +1969,22 @@ namespace EDIFICE
 			HideCategorySelector();
 			// The target is looked up by id, not by a fixed index, so reordering mCategories keeps
 			// the cycle working. Removing an id from the list would give -1.
-			var i = mCategories.IndexOf(CateId.WatchMode2);
+			var index = mCategories.IndexOf(CateId.WatchMode2);
 			// HideCategorySelector runs first so the selector is closed before the category
 			// changes.
-			SwitchCategory(i, false);
+			SwitchCategory(index, false);
 		}
 		void SwitchViewTapArea2_Clicked(object aSender, EventArgs aArg)
 		{
 			HideCategorySelector();
-			var i = mCategories.IndexOf(CateId.WatchMode3);
-			SwitchCategory(i, false);
+			var index = mCategories.IndexOf(CateId.WatchMode3);
+			SwitchCategory(index, false);
 		}
 		void SwitchViewTapArea3_Clicked(object aSender, EventArgs aArg)
 		{
 			HideCategorySelector();
-			var i = mCategories.IndexOf(CateId.WatchMode1);
-			SwitchCategory(i, false);
+			var index = mCategories.IndexOf(CateId.WatchMode1);
+			SwitchCategory(index, false);
 		}
 		async void OpenSite_Clicked(object aSender, EventArgs aArg)
 		{
