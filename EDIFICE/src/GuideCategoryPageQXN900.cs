@@ -258,9 +258,9 @@ namespace EDIFICE
             // DataRecall2 is the seventh item in a 3-column by 2-row bar. This places it with
             // proportional bounds in the right column of the top row: x 1.0, y 0.0, one third of
             // the width and half of the height.
-            var secondLine1 = mCategoryItems.GetValueOrDefault(CateId.DataRecall2);
-            AbsoluteLayout.SetLayoutFlags(secondLine1, AbsoluteLayoutFlags.All);
-            AbsoluteLayout.SetLayoutBounds(secondLine1, new Rectangle(1.0, 0.0, 1.0 / 3.0, 0.5));
+            var control = mCategoryItems.GetValueOrDefault(CateId.DataRecall2);
+            AbsoluteLayout.SetLayoutFlags(control, AbsoluteLayoutFlags.All);
+            AbsoluteLayout.SetLayoutBounds(control, new Rectangle(1.0, 0.0, 1.0 / 3.0, 0.5));
 
             return layout;
         }
@@ -1062,11 +1062,11 @@ namespace EDIFICE
             AbsoluteLayout.SetLayoutFlags(balSelectView, AbsoluteLayoutFlags.None);
             AbsoluteLayout.SetLayoutBounds(balSelectView, new Rectangle(position.X, position.Y, AbsoluteLayout.AutoSize, AbsoluteLayout.AutoSize));
             // 表示切替方法タップエリア
-            var secondLine2BlnView2TapArea = mDetailLabels.GetValueOrDefault(LabelId.DataRecall2_BlnSelectViewTapArea);
+            var balSelectViewTapArea = mDetailLabels.GetValueOrDefault(LabelId.DataRecall2_BlnSelectViewTapArea);
             var balSelectViewTitleHeight = balSelectView.GetTitleHeight(); // タイトル部分
-            AbsoluteLayout.SetLayoutFlags(secondLine2BlnView2TapArea, AbsoluteLayoutFlags.None);
+            AbsoluteLayout.SetLayoutFlags(balSelectViewTapArea, AbsoluteLayoutFlags.None);
             // Same title-only tap area as in DataRecall1, but it switches back the other way.
-            AbsoluteLayout.SetLayoutBounds(secondLine2BlnView2TapArea, new Rectangle(position.X, position.Y, balSelectViewWidth, balSelectViewTitleHeight));
+            AbsoluteLayout.SetLayoutBounds(balSelectViewTapArea, new Rectangle(position.X, position.Y, balSelectViewWidth, balSelectViewTitleHeight));
 
             // 接続・時刻調整
             var balConnect = (GuideBalloonView)mDetailLabels.GetValueOrDefault(LabelId.DataRecall2_BlnConnect);
