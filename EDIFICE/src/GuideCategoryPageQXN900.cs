@@ -260,7 +260,7 @@ namespace EDIFICE
             // the width and half of the height.
             var control = mCategoryItems.GetValueOrDefault(CateId.DataRecall2);
             AbsoluteLayout.SetLayoutFlags(control, AbsoluteLayoutFlags.All);
-            AbsoluteLayout.SetLayoutBounds(control, new Rectangle(1.0, 0.0, 1.0 / 3.0, 0.5));
+            AbsoluteLayout.SetLayoutBounds(control, new Rectangle(1.0, 0.0, 1.0 / CATEGORY_BAR_COLUMN, 0.5));
 
             return layout;
         }
