@@ -108,7 +108,7 @@ namespace EDIFICE
             {
                 // All balloons are right-aligned so they share a right edge with the bottom-right
                 // anchor used in layout.
-                GuideBalloonView grvw = new GuideBalloonView(GuideBalloonView.WinType.TitleAndLinkNone)
+                GuideBalloonView balloonTimeAdjustment = new GuideBalloonView(GuideBalloonView.WinType.TitleAndLinkNone)
                 {
                     Title                   = EDIFICE.Resx.AppResources.guide_hold_0_5s_b,
                     TitleAutomationId       = "ATLabel_DetailView1Title",
@@ -117,9 +117,9 @@ namespace EDIFICE
                     DetailAutomationId      = "ATLabel_DetailView1Detail",
                     DetailHorizontalOptions = Xamarin.Forms.LayoutOptions.End,
                 };
-                mDetailLayouts[GuideCategoryPage.CateId.Detail].Children.Add(grvw);
+                mDetailLayouts[GuideCategoryPage.CateId.Detail].Children.Add(balloonTimeAdjustment);
 
-                GuideBalloonView bluv = new GuideBalloonView(GuideBalloonView.WinType.TitleAndLinkNone)
+                GuideBalloonView balloonConnect = new GuideBalloonView(GuideBalloonView.WinType.TitleAndLinkNone)
                 {
                     Title                   = EDIFICE.Resx.AppResources.guide_hold_2s_d,
                     TitleAutomationId       = "ATLabel_DetailView2Title",
@@ -128,9 +128,9 @@ namespace EDIFICE
                     DetailAutomationId      = "ATLabel_DetailView2Detail",
                     DetailHorizontalOptions = Xamarin.Forms.LayoutOptions.End,
                 };
-                mDetailLayouts[GuideCategoryPage.CateId.Detail].Children.Add(bluv);
+                mDetailLayouts[GuideCategoryPage.CateId.Detail].Children.Add(balloonConnect);
 
-                GuideBalloonView repv = new GuideBalloonView(GuideBalloonView.WinType.TitleAndLinkNone)
+                GuideBalloonView balloonPhoneFinder = new GuideBalloonView(GuideBalloonView.WinType.TitleAndLinkNone)
                 {
                     Title                   = EDIFICE.Resx.AppResources.guide_hold_4s,
                     TitleAutomationId       = "ATLabel_DetailView3Title",
@@ -139,7 +139,7 @@ namespace EDIFICE
                     DetailAutomationId      = "ATLabel_DetailView3Detail",
                     DetailHorizontalOptions = Xamarin.Forms.LayoutOptions.End,
                 };
-                mDetailLayouts[GuideCategoryPage.CateId.Detail].Children.Add(repv);
+                mDetailLayouts[GuideCategoryPage.CateId.Detail].Children.Add(balloonPhoneFinder);
 
                 CASIO_UI_Kit.CasioLabel label = new CASIO_UI_Kit.CasioLabel()
                 {
@@ -152,9 +152,9 @@ namespace EDIFICE
 
                 // LayoutLabels reads these keys back and casts each one to its concrete type, so
                 // each key must map to the matching view type.
-                mDetailLabels.Add(LabelId.BlnTimeAdjustment, grvw);
-                mDetailLabels.Add(LabelId.BlnConnect,        bluv);
-                mDetailLabels.Add(LabelId.BlnPhoneFinder,    repv);
+                mDetailLabels.Add(LabelId.BlnTimeAdjustment, balloonTimeAdjustment);
+                mDetailLabels.Add(LabelId.BlnConnect,        balloonConnect);
+                mDetailLabels.Add(LabelId.BlnPhoneFinder,    balloonPhoneFinder);
                 mDetailLabels.Add(LabelId.LblDisconnect,     label);
             }
         }
@@ -175,52 +175,52 @@ namespace EDIFICE
             //Give item
             //--------------------
             {
-                GuideBalloonView repv = (GuideBalloonView)mDetailLabels.GetValueOrDefault(LabelId.BlnPhoneFinder);
+                GuideBalloonView balloonPhoneFinder = (GuideBalloonView)mDetailLabels.GetValueOrDefault(LabelId.BlnPhoneFinder);
                 // Balloon sizes are measured before they are positioned, because the bottom-right
                 // anchor needs the real width and height.
-                double repvWidth      = repv.GetWidth();
-                double repvHeight     = repv.GetHeight();
+                double balloonPhoneFinderWidth  = balloonPhoneFinder.GetWidth();
+                double balloonPhoneFinderHeight = balloonPhoneFinder.GetHeight();
 
                 // The phone-finder balloon is placed first because it sits lowest; the two
                 // balloons above depend on its measured height.
-                position              = GuideCategoryPage.ToScreenPositonBottomRight(watchY, LABEL_OFFSET_RIGHT, labelOffsetBottom, repvWidth, repvHeight);
-                Xamarin.Forms.AbsoluteLayout.SetLayoutFlags(repv, Xamarin.Forms.AbsoluteLayoutFlags.None);
-                Xamarin.Forms.AbsoluteLayout.SetLayoutBounds(repv, new Xamarin.Forms.Rectangle(position.X, position.Y,
+                position              = GuideCategoryPage.ToScreenPositonBottomRight(watchY, LABEL_OFFSET_RIGHT, labelOffsetBottom, balloonPhoneFinderWidth, balloonPhoneFinderHeight);
+                Xamarin.Forms.AbsoluteLayout.SetLayoutFlags(balloonPhoneFinder, Xamarin.Forms.AbsoluteLayoutFlags.None);
+                Xamarin.Forms.AbsoluteLayout.SetLayoutBounds(balloonPhoneFinder, new Xamarin.Forms.Rectangle(position.X, position.Y,
                                                                                                      Xamarin.Forms.AbsoluteLayout.AutoSize, Xamarin.Forms.AbsoluteLayout.AutoSize));
 
-                GuideBalloonView bluv = (GuideBalloonView)mDetailLabels.GetValueOrDefault(LabelId.BlnConnect);
-                double bluvWidth      = bluv.GetWidth();
-                double bluvHeight     = bluv.GetHeight();
+                GuideBalloonView balloonConnect = (GuideBalloonView)mDetailLabels.GetValueOrDefault(LabelId.BlnConnect);
+                double balloonConnectWidth  = balloonConnect.GetWidth();
+                double balloonConnectHeight = balloonConnect.GetHeight();
 
                 // The balloons stack upward from the bottom anchor. Each one moves up by the
                 // height of the balloon below it plus the spacing. For example, with a first
                 // balloon 40 high the offset becomes 191 - (3 + 40) = 148.
-                labelOffsetBottom    -= (BOX_BOX_SPACING + repvHeight);
-                position              = GuideCategoryPage.ToScreenPositonBottomRight(watchY, LABEL_OFFSET_RIGHT, labelOffsetBottom, bluvWidth, bluvHeight);
-                Xamarin.Forms.AbsoluteLayout.SetLayoutFlags(bluv, Xamarin.Forms.AbsoluteLayoutFlags.None);
-                Xamarin.Forms.AbsoluteLayout.SetLayoutBounds(bluv, new Xamarin.Forms.Rectangle(position.X, position.Y,
+                labelOffsetBottom    -= (BOX_BOX_SPACING + balloonPhoneFinderHeight);
+                position              = GuideCategoryPage.ToScreenPositonBottomRight(watchY, LABEL_OFFSET_RIGHT, labelOffsetBottom, balloonConnectWidth, balloonConnectHeight);
+                Xamarin.Forms.AbsoluteLayout.SetLayoutFlags(balloonConnect, Xamarin.Forms.AbsoluteLayoutFlags.None);
+                Xamarin.Forms.AbsoluteLayout.SetLayoutBounds(balloonConnect, new Xamarin.Forms.Rectangle(position.X, position.Y,
                                                                                                      Xamarin.Forms.AbsoluteLayout.AutoSize, Xamarin.Forms.AbsoluteLayout.AutoSize));
 
-                GuideBalloonView grvw = (GuideBalloonView)mDetailLabels.GetValueOrDefault(LabelId.BlnTimeAdjustment);
-                double grvwWidth      = grvw.GetWidth();
-                double grvwHeight     = grvw.GetHeight();
+                GuideBalloonView balloonTimeAdjustment = (GuideBalloonView)mDetailLabels.GetValueOrDefault(LabelId.BlnTimeAdjustment);
+                double balloonTimeAdjustmentWidth  = balloonTimeAdjustment.GetWidth();
+                double balloonTimeAdjustmentHeight = balloonTimeAdjustment.GetHeight();
 
                 // This balloon is shifted by the connect balloon's height, so the layout order
                 // must stay phone finder, then connect, then time adjustment.
-                labelOffsetBottom    -= (BOX_BOX_SPACING + bluvHeight);
-                position              = GuideCategoryPage.ToScreenPositonBottomRight(watchY, LABEL_OFFSET_RIGHT, labelOffsetBottom, grvwWidth, grvwHeight);
-                Xamarin.Forms.AbsoluteLayout.SetLayoutFlags(grvw, Xamarin.Forms.AbsoluteLayoutFlags.None);
-                Xamarin.Forms.AbsoluteLayout.SetLayoutBounds(grvw, new Xamarin.Forms.Rectangle(position.X, position.Y,
+                labelOffsetBottom    -= (BOX_BOX_SPACING + balloonConnectHeight);
+                position              = GuideCategoryPage.ToScreenPositonBottomRight(watchY, LABEL_OFFSET_RIGHT, labelOffsetBottom, balloonTimeAdjustmentWidth, balloonTimeAdjustmentHeight);
+                Xamarin.Forms.AbsoluteLayout.SetLayoutFlags(balloonTimeAdjustment, Xamarin.Forms.AbsoluteLayoutFlags.None);
+                Xamarin.Forms.AbsoluteLayout.SetLayoutBounds(balloonTimeAdjustment, new Xamarin.Forms.Rectangle(position.X, position.Y,
                                                                                                      Xamarin.Forms.AbsoluteLayout.AutoSize, Xamarin.Forms.AbsoluteLayout.AutoSize));
 
-                CASIO_UI_Kit.CasioLabel point         = (CASIO_UI_Kit.CasioLabel)mDetailLabels.GetValueOrDefault(LabelId.LblDisconnect);
-                double pointWidth                     = GuideCategoryPage.GetWidth(point);
-                double pointHeight                    = dependency.GetHeight2(point, pointWidth);
+                CASIO_UI_Kit.CasioLabel labelDisconnect = (CASIO_UI_Kit.CasioLabel)mDetailLabels.GetValueOrDefault(LabelId.LblDisconnect);
+                double disconnectWidth                  = GuideCategoryPage.GetWidth(labelDisconnect);
+                double disconnectHeight                 = dependency.GetHeight2(labelDisconnect, disconnectWidth);
                 // The disconnect label is anchored top-right at the top offset, mirroring the
                 // balloon stack that grows from the bottom offset.
-                position                              = GuideCategoryPage.ToScreenPositonTopRight(watchY, LABEL_OFFSET_RIGHT, LABEL_OFFSET_TOP, pointWidth, pointHeight);
-                Xamarin.Forms.AbsoluteLayout.SetLayoutFlags(point, Xamarin.Forms.AbsoluteLayoutFlags.None);
-                Xamarin.Forms.AbsoluteLayout.SetLayoutBounds(point, new Xamarin.Forms.Rectangle(position.X, position.Y,
+                position                              = GuideCategoryPage.ToScreenPositonTopRight(watchY, LABEL_OFFSET_RIGHT, LABEL_OFFSET_TOP, disconnectWidth, disconnectHeight);
+                Xamarin.Forms.AbsoluteLayout.SetLayoutFlags(labelDisconnect, Xamarin.Forms.AbsoluteLayoutFlags.None);
+                Xamarin.Forms.AbsoluteLayout.SetLayoutBounds(labelDisconnect, new Xamarin.Forms.Rectangle(position.X, position.Y,
                                                                                                      Xamarin.Forms.AbsoluteLayout.AutoSize, Xamarin.Forms.AbsoluteLayout.AutoSize));
             }
 
