@@ -95,11 +95,10 @@ namespace EDIFICE
 
             // watch
             mWatchView = WatchView.Create(WatchConstants.WatchModel.QXMD5, WatchView.WatchMode.GuideDetail_TargetTime);
-            // Despite its name this is the watch's top Y; X is the proportional 0.5 that centers
-            // it horizontally.
-            var watchX = CalcWatchTopYpos(WatchCenterY, WATCH_HEIGHT);
+            // X is the proportional 0.5 that centers the watch horizontally.
+            var watchViewY = CalcWatchTopYpos(WatchCenterY, WATCH_HEIGHT);
             AbsoluteLayout.SetLayoutFlags(mWatchView, AbsoluteLayoutFlags.XProportional);
-            AbsoluteLayout.SetLayoutBounds(mWatchView, new Rectangle(0.5, watchX, WATCH_WIDTH, WATCH_HEIGHT));
+            AbsoluteLayout.SetLayoutBounds(mWatchView, new Rectangle(0.5, watchViewY, WATCH_WIDTH, WATCH_HEIGHT));
 
             // Filled by SetLabels and consumed by LayoutLabels, so it must exist before SetLabels
             // runs.

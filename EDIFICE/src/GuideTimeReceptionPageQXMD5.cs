@@ -101,11 +101,10 @@ namespace EDIFICE
 
             // watch
             mWatchView = WatchView.Create(WatchConstants.WatchModel.QXMD5, WatchView.WatchMode.GuideDetail_TimeRecept);
-            // Despite its name this is the watch's top Y; horizontal centering comes from the
-            // proportional X of 0.5.
-            var watchX = CalcWatchTopYpos(WatchCenterY, WATCH_HEIGHT);
+            // Horizontal centering comes from the proportional X of 0.5.
+            var watchViewY = CalcWatchTopYpos(WatchCenterY, WATCH_HEIGHT);
             AbsoluteLayout.SetLayoutFlags(mWatchView, AbsoluteLayoutFlags.XProportional);
-            AbsoluteLayout.SetLayoutBounds(mWatchView, new Rectangle(0.5, watchX, WATCH_WIDTH, WATCH_HEIGHT));
+            AbsoluteLayout.SetLayoutBounds(mWatchView, new Rectangle(0.5, watchViewY, WATCH_WIDTH, WATCH_HEIGHT));
 
             // Must exist before SetLabels adds to it; LayoutLabels sets it to null after
             // placement, so layout runs once per initialization.
