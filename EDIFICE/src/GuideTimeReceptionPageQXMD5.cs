@@ -245,13 +245,12 @@ namespace EDIFICE
             var disconnectWidth = GetWidth((CasioLabel)labelDisconnect);
             var disconnectHeight = platform.GetHeight2((CasioLabel)labelDisconnect, disconnectWidth);
             // Anchored by its top-right corner at the same horizontal offset as the balloons, so
-            // its right edge lines up with theirs; the variable name says BottomRight but the
-            // anchor is top-right.
-            var disconnectPointBottomRight = ToScreenPositonTopRight(watchOrigin, LABEL_OFFSET_LEFT, LABEL_OFFSET_TOP, disconnectWidth, disconnectHeight);
+            // its right edge lines up with theirs.
+            var disconnectPointTopRight = ToScreenPositonTopRight(watchOrigin, LABEL_OFFSET_LEFT, LABEL_OFFSET_TOP, disconnectWidth, disconnectHeight);
             AbsoluteLayout.SetLayoutFlags(labelDisconnect, AbsoluteLayoutFlags.None);
             AbsoluteLayout.SetLayoutBounds(labelDisconnect, new Rectangle(
-                disconnectPointBottomRight.X,
-                disconnectPointBottomRight.Y,
+                disconnectPointTopRight.X,
+                disconnectPointTopRight.Y,
                 AbsoluteLayout.AutoSize,
                 AbsoluteLayout.AutoSize
             ));
