@@ -167,8 +167,8 @@ namespace EDIFICE
             var labelFast = (CasioLabel)mDetailLabels.GetValueOrDefault(LabelId.LblFast);
             // Width and height are measured before positioning because the anchor helper offsets
             // the label by its own size.
-            var fastWidth = GetWidth((CasioLabel)labelFast);
-            var fastHeight = platform.GetHeight2((CasioLabel)labelFast, fastWidth);
+            var fastWidth = GetWidth(labelFast);
+            var fastHeight = platform.GetHeight2(labelFast, fastWidth);
             // The fast label is anchored by its top-right corner, so its text grows leftward from
             // the offset point; LABEL_OFFSET_LEFT is -40 dp from the watch center.
             var fastPointTop = ToScreenPositonTopRight(watchOrigin, LABEL_OFFSET_LEFT, LABEL_OFFSET_VERTICAL, fastWidth, fastHeight);
@@ -181,8 +181,8 @@ namespace EDIFICE
             ));
 
             var labelSlow = (CasioLabel)mDetailLabels.GetValueOrDefault(LabelId.LblSlow);
-            var slowWidth = GetWidth((CasioLabel)labelSlow);
-            var slowHeight = platform.GetHeight2((CasioLabel)labelSlow, slowWidth);
+            var slowWidth = GetWidth(labelSlow);
+            var slowHeight = platform.GetHeight2(labelSlow, slowWidth);
             // The slow label uses the same offsets as the fast one but is anchored by its top-left
             // corner, so the two labels mirror each other around the same reference point.
             var slowPointTop = ToScreenPositonTopLeft(watchOrigin, LABEL_OFFSET_LEFT, LABEL_OFFSET_VERTICAL, slowWidth, slowHeight);

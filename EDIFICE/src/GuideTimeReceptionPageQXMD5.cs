@@ -242,8 +242,8 @@ namespace EDIFICE
             // Disconnect label
             //
             var labelDisconnect = (CasioLabel)mDetailLabels.GetValueOrDefault(LabelId.LblDisconnect);
-            var disconnectWidth = GetWidth((CasioLabel)labelDisconnect);
-            var disconnectHeight = platform.GetHeight2((CasioLabel)labelDisconnect, disconnectWidth);
+            var disconnectWidth = GetWidth(labelDisconnect);
+            var disconnectHeight = platform.GetHeight2(labelDisconnect, disconnectWidth);
             // Anchored by its top-right corner at the same horizontal offset as the balloons, so
             // its right edge lines up with theirs.
             var disconnectPointTopRight = ToScreenPositonTopRight(watchOrigin, LABEL_OFFSET_LEFT, LABEL_OFFSET_TOP, disconnectWidth, disconnectHeight);

@@ -198,7 +198,7 @@ namespace EDIFICE
             AbsoluteLayout.SetLayoutBounds(image1, new Rectangle(0.5, viewPos.Y, viewWidth, viewHeight));
             // 切断中ラベル
             var label = (CasioLabel)mDetailLabels.GetValueOrDefault(LabelId.LblDisconnect);
-            viewWidth = (double)GetWidth(label);
+            viewWidth = GetWidth(label);
             var viewHeight0 = dependencyService.GetHeight2(label, viewWidth);
             viewPos = ToScreenPositonTopRight(watchTopY, LABEL_OFFSET_RIGHT, LABEL_OFFSET_TOP, viewWidth, viewHeight0);
             AbsoluteLayout.SetLayoutFlags(label, AbsoluteLayoutFlags.None);
