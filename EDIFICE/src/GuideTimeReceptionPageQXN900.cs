@@ -199,8 +199,8 @@ namespace EDIFICE
             // 切断中ラベル
             var label = (CasioLabel)mDetailLabels.GetValueOrDefault(LabelId.LblDisconnect);
             viewWidth = GetWidth(label);
-            var viewHeight0 = dependencyService.GetHeight2(label, viewWidth);
-            viewPos = ToScreenPositonTopRight(watchTopY, LABEL_OFFSET_RIGHT, LABEL_OFFSET_TOP, viewWidth, viewHeight0);
+            var labelHeight = dependencyService.GetHeight2(label, viewWidth);
+            viewPos = ToScreenPositonTopRight(watchTopY, LABEL_OFFSET_RIGHT, LABEL_OFFSET_TOP, viewWidth, labelHeight);
             AbsoluteLayout.SetLayoutFlags(label, AbsoluteLayoutFlags.None);
             AbsoluteLayout.SetLayoutBounds(label, new Rectangle(viewPos.X, viewPos.Y, AbsoluteLayout.AutoSize, AbsoluteLayout.AutoSize));
 
