@@ -58,10 +58,8 @@ namespace EDIFICE
         }
         private Dictionary<LabelId, View> mDetailLabels;        // レイアウト用
 
-        // *** ufo header modify end 111
         private double WatchCenterY => (App.Model.Navigation.ContentsArea.Height * 0.6);
 
-        // *** ufo header modify begin 111
         // 時計の上端座標を取得（中央基準）
         // aHeight 時計サイズ（直線表示時は時計のサイズ。ベゼル表示時は、ガイド表示用に作ったベゼル含むビューのサイズ）
         private static double CalcWatchTopYpos(double aCenterY, double aHeight)
