@@ -199,9 +199,9 @@ namespace EDIFICE
 
 
                 // Position of disclosure icon at fixed position
-                Rectangle disclosureLayouBounds = new Rectangle(mWidth - RIGHT_MARGIN - ITALIC_PADDING, (mHeight - RIGHT_MARGIN) / 2.0, 10.0, 15.0);
+                Rectangle disclosureLayoutBounds = new Rectangle(mWidth - RIGHT_MARGIN - ITALIC_PADDING, (mHeight - RIGHT_MARGIN) / 2.0, 10.0, 15.0);
                 AbsoluteLayout.SetLayoutFlags(DisclosureIcon, AbsoluteLayoutFlags.None);
-                AbsoluteLayout.SetLayoutBounds(DisclosureIcon, disclosureLayouBounds);
+                AbsoluteLayout.SetLayoutBounds(DisclosureIcon, disclosureLayoutBounds);
             }
 
             public void UpdateData()
@@ -224,19 +224,19 @@ namespace EDIFICE
                 }
 
                 double height = utils.GetHeight2(Switch);
-                double singleLineHeight = utils.GetMeasureText(Switch) + ITALIC_PADDING;
+                double switchWidth = utils.GetMeasureText(Switch) + ITALIC_PADDING;
                 // Right-aligns the on/off label against the content area. The label's width
                 // includes one extra ITALIC_PADDING so the italic slant is not clipped. Two more
                 // paddings and RIGHT_MARGIN leave room for the disclosure icon.
-                Rectangle dep2LayoutBounds = new Rectangle(
-                    App.Model.Navigation.ContentsArea.Width - singleLineHeight - ITALIC_PADDING - ITALIC_PADDING - RIGHT_MARGIN,
+                Rectangle switchLayoutBounds = new Rectangle(
+                    App.Model.Navigation.ContentsArea.Width - switchWidth - ITALIC_PADDING - ITALIC_PADDING - RIGHT_MARGIN,
                     (mHeight - height) / 2.0,
-                    singleLineHeight,
+                    switchWidth,
                     AbsoluteLayout.AutoSize
                 );
 
                 AbsoluteLayout.SetLayoutFlags(Switch, AbsoluteLayoutFlags.None);
-                AbsoluteLayout.SetLayoutBounds(Switch, dep2LayoutBounds);
+                AbsoluteLayout.SetLayoutBounds(Switch, switchLayoutBounds);
 
                 height = utils.GetHeight2(Caption);
                 double space = utils.GetFontMetricsDescent(Caption.DesignFont, Caption.FontSize);
@@ -303,15 +303,15 @@ namespace EDIFICE
                 }
 
                 width = utils.GetMeasureText(Information);
-                double heigthInfo = utils.GetHeight2(Information);
+                double heightInfo = utils.GetHeight2(Information);
                 // Moves the information text down so that its baseline lines up with the time's
                 // baseline. Height minus descent is each label's baseline offset, and the
                 // difference between the two offsets is added to top.
-                top += heightDesc - spaceDesc - (heigthInfo - spaceInfo);
+                top += heightDesc - spaceDesc - (heightInfo - spaceInfo);
 
                 // The information label starts 7 points right of the shared right edge of the
                 // time, so it never overlaps the time.
-                Rectangle dep2_2LayoutBounds = new Rectangle(
+                Rectangle informationLayoutBounds = new Rectangle(
                     LEFT_MARGIN + mDescriptionWidth + 7.0,
                     top,
                     AbsoluteLayout.AutoSize,
@@ -319,7 +319,7 @@ namespace EDIFICE
                 );
 
                 AbsoluteLayout.SetLayoutFlags(Information, AbsoluteLayoutFlags.None);
-                AbsoluteLayout.SetLayoutBounds(Information, dep2_2LayoutBounds);
+                AbsoluteLayout.SetLayoutBounds(Information, informationLayoutBounds);
 
 
             }
@@ -444,14 +444,14 @@ namespace EDIFICE
                 mHeight = height;
 
                 // Position of disclosure icon at fixed position
-                Rectangle DepLayoutBounds = new Rectangle(mWidth - RIGHT_MARGIN - ITALIC_PADDING, (mHeight - RIGHT_MARGIN) / 2.0, 10.0, 15.0);
+                Rectangle disclosureLayoutBounds = new Rectangle(mWidth - RIGHT_MARGIN - ITALIC_PADDING, (mHeight - RIGHT_MARGIN) / 2.0, 10.0, 15.0);
                 AbsoluteLayout.SetLayoutFlags(DisclosureIcon, AbsoluteLayoutFlags.None);
-                AbsoluteLayout.SetLayoutBounds(DisclosureIcon, DepLayoutBounds);
+                AbsoluteLayout.SetLayoutBounds(DisclosureIcon, disclosureLayoutBounds);
 
 
-                double height1 = utils.GetHeight2(Caption);
+                double captionHeight = utils.GetHeight2(Caption);
                 // Centres the caption vertically, using the height it has when this runs.
-                double top = (mHeight - height1) / 2.0;
+                double top = (mHeight - captionHeight) / 2.0;
 
                 Rectangle Caption1LayoutBounds = new Rectangle(
                     LEFT_MARGIN,
@@ -481,16 +481,16 @@ namespace EDIFICE
                 }
 
                 double height = utils.GetHeight2(Switch);
-                double singleLineHeight = utils.GetMeasureText(Switch) + ITALIC_PADDING;
-                Rectangle dep2LayoutBounds = new Rectangle(
-                    App.Model.Navigation.ContentsArea.Width - singleLineHeight - ITALIC_PADDING - ITALIC_PADDING - RIGHT_MARGIN,
+                double switchWidth = utils.GetMeasureText(Switch) + ITALIC_PADDING;
+                Rectangle switchLayoutBounds = new Rectangle(
+                    App.Model.Navigation.ContentsArea.Width - switchWidth - ITALIC_PADDING - ITALIC_PADDING - RIGHT_MARGIN,
                     (mHeight - height) / 2.0,
-                    singleLineHeight,
+                    switchWidth,
                     AbsoluteLayout.AutoSize
                 );
 
                 AbsoluteLayout.SetLayoutFlags(Switch, AbsoluteLayoutFlags.None);
-                AbsoluteLayout.SetLayoutBounds(Switch, dep2LayoutBounds);
+                AbsoluteLayout.SetLayoutBounds(Switch, switchLayoutBounds);
 
             }
         }
