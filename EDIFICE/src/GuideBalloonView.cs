@@ -717,7 +717,7 @@ namespace EDIFICE
         /// <param name="balloon_width">親幅</param>
         internal void SetWidth(double balloon_width)
         {
-            double balloon_widtht = 0;
+            double total_width = 0;
             double title_width = 0;
             double detail_width = 0;
             double de_width = 0;
@@ -817,14 +817,14 @@ namespace EDIFICE
                 case WinType.H_TitleAndLinkNone:
                     title_width = GetLabelWidth(mTitle); ;
                     de_width = GetLabelWidth(mDetail);
-                    balloon_widtht = title_width + mBaseLayout.Spacing + de_width;
+                    total_width = title_width + mBaseLayout.Spacing + de_width;
 
                     // Only the detail shrinks, and the title keeps its full width. Example: title
                     // 40, Spacing 5, detail 100 gives 145. With balloon_width 120 the detail gets
                     // 100 - 5 - 25 = 70.
-                    if (balloon_widtht > balloon_width)
+                    if (total_width > balloon_width)
                     {
-                        mDetail.WidthRequest = de_width - mBaseLayout.Spacing - (balloon_widtht - balloon_width);
+                        mDetail.WidthRequest = de_width - mBaseLayout.Spacing - (total_width - balloon_width);
                        
                     }
 
@@ -867,22 +867,22 @@ namespace EDIFICE
             else
             {
                 //改行付き時を考慮する
-                string kaiLab = aLabel.Text;
-                int kaiNum = -1;
+                string text = aLabel.Text;
+                int index = -1;
                 // Each "\n" ends a line that is measured on its own. The remainder after the last
                 // newline is measured after the loop. Empty lines measure as whatever
                 // GetMeasureText returns for an empty string.
-                while ((kaiNum = kaiLab.IndexOf("\n")) >= 0)
+                while ((index = text.IndexOf("\n")) >= 0)
                 {
-                    string subKai = kaiLab.Substring(0, kaiNum);
-                    kaiLab = kaiLab.Substring(kaiNum + "\n".Length);
+                    string line = text.Substring(0, index);
+                    text = text.Substring(index + "\n".Length);
                     // Each line's width is rounded down before the maximum is taken, so a
                     // fractional width never adds a pixel.
-                    double kaidw = Math.Floor(mUtil.GetMeasureText(subKai, design_font, font_size));
-                    result = Math.Max(kaidw, result);
+                    double line_width = Math.Floor(mUtil.GetMeasureText(line, design_font, font_size));
+                    result = Math.Max(line_width, result);
                 }
-                double dw = Math.Floor(mUtil.GetMeasureText(kaiLab, design_font, font_size));
-                result = Math.Max(dw, result);
+                double last_line_width = Math.Floor(mUtil.GetMeasureText(text, design_font, font_size));
+                result = Math.Max(last_line_width, result);
             }
 
             return result;
