@@ -989,14 +989,14 @@ namespace EDIFICE
             }
             Log.Debug("", "WatchViewQXR500.AdjustHomeCity() : Dst={0}",
                 aCity.CityTimeInfo.Dst);
-            bool tf = aCity.CityTimeInfo.Dst;
+            bool dst = aCity.CityTimeInfo.Dst;
             foreach (KeyValuePair<WatchMode, PartAndView> kv in mModeDSTMarkMap)
             {
                 // The world-time screen is skipped so that a home-city change does not overwrite
                 // the world city's DST state.
                 if (kv.Key != WatchMode.CasioMenu_WorldTimeTop)
                 {
-                    ChangeAlternativeImage(kv.Value, tf);
+                    ChangeAlternativeImage(kv.Value, dst);
                 }
             }
         }
