@@ -1553,11 +1553,11 @@ namespace EDIFICE
             WPartsQXR500 part = (WPartsQXR500)aPart;
             if (part.IsBluetoothPart)
             {
-                PartAndView aov =
+                PartAndView partAndView =
                     new PartAndView(aPart, aImage);
                 // Dictionary.Add throws ArgumentException on a repeated key. Each mode may
                 // therefore hold at most one LCDBluetooth part across all of its lists.
-                mBluetoothMarkMap.Add(aWatchMode, aov);
+                mBluetoothMarkMap.Add(aWatchMode, partAndView);
             }
 
         }
