@@ -310,12 +310,12 @@ namespace EDIFICE
                 // The zone difference is taken once. Each tick adds a fraction of it to the source
                 // city's current time, so the clock keeps running while it rolls. For example,
                 // 09:00 to 17:00 is 8 h, and at v = 0.5 the clock shows 13:00.
-                TimeSpan javaSpan = toCityData - fromCityData;
+                TimeSpan timeDifference = toCityData - fromCityData;
                 Action<double> timeAnim = (v) =>
                 {
                     DateTime nowData = mFromCity.CityTimeInfo.DateTime;
-                    double javaHours = javaSpan.TotalHours * v;
-                    DateTime timeMovingData = nowData.AddHours(javaHours);
+                    double movedHours = timeDifference.TotalHours * v;
+                    DateTime timeMovingData = nowData.AddHours(movedHours);
                     mDateView.Update(timeMovingData);
                     mClockView.Update(timeMovingData);
                 };
