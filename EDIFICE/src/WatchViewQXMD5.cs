@@ -407,10 +407,10 @@ namespace EDIFICE
         /// </summary>
         internal override void AdjustWeek(double aValue)
         {
-            var aHandSet = GetHandMap(mCurrentWatchDisplayMode);
-            if (aHandSet != null)
+            var handSet = GetHandMap(mCurrentWatchDisplayMode);
+            if (handSet != null)
             {
-                ChangeImageAngle(aHandSet, HandType.FunctionHand, aValue);
+                ChangeImageAngle(handSet, HandType.FunctionHand, aValue);
             }
         }
 
