@@ -112,8 +112,7 @@ namespace EDIFICE
         {
             IDependencyUtils utils = DependencyService.Get<IDependencyUtils>();
             double descent = utils.GetFontMetricsDescent(FONT_NAME, TEXT_SIZE);
-            double viewHeight = ((TEXT_SIZE - descent) + BOTTOM_MARGIN) * 2;
-            return viewHeight;
+            return ((TEXT_SIZE - descent) + BOTTOM_MARGIN) * 2;
         }
 
         public bool IsVisible
