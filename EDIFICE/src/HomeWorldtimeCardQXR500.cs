@@ -279,50 +279,50 @@ namespace EDIFICE
 			base.LayoutContents(parentWidth, parentHeight);
 			double watchWidth = CardNavigation.WatchView.BODY_WIDTH;
 			double watchHeight = CardNavigation.WatchView.BODY_HEIGHT;
-			double x = (parentWidth - watchWidth) / 2.0;
+			double watchX = (parentWidth - watchWidth) / 2.0;
 			// The watch is centered at 33% of the screen height below the status bar.
-			double y = CasioViewConstants.STATUS_BAR_HEIGHT + 0.33 * SCREEN_HEIGHT - watchHeight / 2.0;
-			base.WatchBounds = new Rectangle(x, y, watchWidth, watchHeight);
+			double watchY = CasioViewConstants.STATUS_BAR_HEIGHT + 0.33 * SCREEN_HEIGHT - watchHeight / 2.0;
+			base.WatchBounds = new Rectangle(watchX, watchY, watchWidth, watchHeight);
 			// Top of the 165-high city panels, 62 above the bottom edge.
-			double num = parentHeight - 62.0 - 165.0;
-			double widthRequest = 169.0;
-			double height = dependencyUtils.GetHeight2(mAdjustedLabel);
-			double x2 = (parentWidth - widthRequest) / 2.0;
-			double y2 = num - 10.0 - height;
-			FindElement(mAdjustedLabel).Bounds = new Rectangle(x2, y2, AbsoluteLayout.AutoSize, AbsoluteLayout.AutoSize);
-			double num2 = parentWidth / 2.0;
-			double num3 = 148.0;
-			double height2 = 165.0;
-			double x3 = num2 - 4.0 - num3;
+			double cardBottom = parentHeight - 62.0 - 165.0;
+			double adjustViewWidth = 169.0;
+			double adjustViewHeight = dependencyUtils.GetHeight2(mAdjustedLabel);
+			double adjustViewX = (parentWidth - adjustViewWidth) / 2.0;
+			double adjustViewY = cardBottom - 10.0 - adjustViewHeight;
+			FindElement(mAdjustedLabel).Bounds = new Rectangle(adjustViewX, adjustViewY, AbsoluteLayout.AutoSize, AbsoluteLayout.AutoSize);
+			double halfWidth = parentWidth / 2.0;
+			double eachCityWidth = 148.0;
+			double eachCityHeight = 165.0;
+			double wtX = halfWidth - 4.0 - eachCityWidth;
 			// Two 148 panels with an 8 gap, centered; each background covers one half, the home
 			// one moved by 156.
-			Rectangle rectangle = new Rectangle(x3, num, 2.0 * num3 + 8.0, height2);
-			FindElement(mWtInfoView).Bounds = rectangle;
-			Rectangle rectangle2 = new Rectangle(x3, num, num3, height2);
-			FindElement(mWtInfoViewBg).Bounds = rectangle2;
-			FindElement(mWorldtimeButton).Bounds = rectangle2;
-			double x4 = (parentWidth - 44.0) / 2.0;
+			Rectangle cityRect = new Rectangle(wtX, cardBottom, 2.0 * eachCityWidth + 8.0, eachCityHeight);
+			FindElement(mWtInfoView).Bounds = cityRect;
+			Rectangle wtRect = new Rectangle(wtX, cardBottom, eachCityWidth, eachCityHeight);
+			FindElement(mWtInfoViewBg).Bounds = wtRect;
+			FindElement(mWorldtimeButton).Bounds = wtRect;
+			double swapButtonX = (parentWidth - 44.0) / 2.0;
 			// 60.5 puts the 44 swap button near the vertical middle of the panels.
-			double num4 = num + 60.5;
-			Rectangle bounds = new Rectangle(x4, num4, 44.0, 44.0);
-			FindElement(mSwapButton).Bounds = bounds;
-			FindElement(mHtInfoView).Bounds = rectangle;
-			FindElement(mHtInfoViewBg).Bounds = rectangle2.Offset(num3 + 8.0, 0.0);
-			mHtInfoView.LayoutContents(rectangle.Width);
-			mWtInfoView.LayoutContents(rectangle.Width);
+			double swapButtonY = cardBottom + 60.5;
+			Rectangle swapButtonRect = new Rectangle(swapButtonX, swapButtonY, 44.0, 44.0);
+			FindElement(mSwapButton).Bounds = swapButtonRect;
+			FindElement(mHtInfoView).Bounds = cityRect;
+			FindElement(mHtInfoViewBg).Bounds = wtRect.Offset(eachCityWidth + 8.0, 0.0);
+			mHtInfoView.LayoutContents(cityRect.Width);
+			mWtInfoView.LayoutContents(cityRect.Width);
 			// Send button sits just below the card, and the swap preview slides it up by its
 			// height.
 			FindElement(mSendButton).Bounds = new Rectangle(0.0, parentHeight, parentWidth, 65.0);
-			double y3 = 0.0 + CasioViewConstants.STATUS_BAR_HEIGHT;
-			FindElement(mCancelButton).Bounds = new Rectangle(15.0, y3, AbsoluteLayout.AutoSize, AbsoluteLayout.AutoSize);
-			double y4 = 80.0 + CasioViewConstants.STATUS_BAR_HEIGHT;
+			double cancelButtonY = 0.0 + CasioViewConstants.STATUS_BAR_HEIGHT;
+			FindElement(mCancelButton).Bounds = new Rectangle(15.0, cancelButtonY, AbsoluteLayout.AutoSize, AbsoluteLayout.AutoSize);
+			double messageLabelY = 80.0 + CasioViewConstants.STATUS_BAR_HEIGHT;
 			App.AppScreenType screenType = App.ScreenType;
 			if (screenType == App.AppScreenType.ScreenType4_3)
 			{
 				// 4:3 screens move the guide text up 30.
-				y4 -= 30.0;
+				messageLabelY -= 30.0;
 			}
-			FindElement(mMessageLabel).Bounds = new Rectangle(15.0, y4, parentWidth - 30.0, AbsoluteLayout.AutoSize);
+			FindElement(mMessageLabel).Bounds = new Rectangle(15.0, messageLabelY, parentWidth - 30.0, AbsoluteLayout.AutoSize);
 			// The mask starts below the card; the swap moves it up by its height to cover the
 			// card.
 			FindElement(mMaskView).Bounds = new Rectangle(0.0, parentHeight, parentWidth, parentHeight);
