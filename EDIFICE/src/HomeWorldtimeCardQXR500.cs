@@ -208,7 +208,7 @@ namespace EDIFICE
 				AutomationId = "ATButton_Send",
 				Style = SettingsStyle.SettingButtonStyle(),
 				BackgroundColor = casioTheme.GetBackgroundColor(AppTheme.COLOR_SEND_WATCH),
-				FontSize = 14.0,
+				FontSize = SEND_BUTTON_TEXT_SIZE,
 				TextColor = casioTheme.GetTextColor(AppTheme.COLOR_SEND_WATCH),
 				Source = (ImageSource)casioTheme.GetImageString(AppTheme.IMAGE_SEND_WATCH_ANALOG),
 				Text = EDIFICE.Resx.AppResources.send_setting_to_watch
@@ -224,10 +224,10 @@ namespace EDIFICE
 				BackgroundColor = Color.Transparent,
 				Text = EDIFICE.Resx.AppResources.cancel,
 				TextColor = casioTheme.GetTextColor(AppTheme.COLOR_CELL_TEXT),
-				FontSize = 13.0,
+				FontSize = CANCEL_BUTTON_TEXT_SIZE,
 				VerticalTextAlignment = TextAlignment.Start,
 				HorizontalTextAlignment = TextAlignment.Start,
-				HeightRequest = 65.0,
+				HeightRequest = CANCEL_BUTTON_HEIGHT,
 				Spacing = 0.0
 			};
 			mCancelButton.Clicked += MCancelButton_Clicked;
@@ -252,8 +252,8 @@ namespace EDIFICE
 			{
 				AutomationId = "ATButton_Swap",
 				Source = (ImageSource)"cmn_button_exchange_time",
-				WidthRequest = 22.0,
-				HeightRequest = 14.0,
+				WidthRequest = SWAP_BUTTON_ICON_WIDTH,
+				HeightRequest = SWAP_BUTTON_ICON_HEIGHT,
 				Padding = new Thickness(11.0, 15.0)
 			};
 			mSwapButton.Clicked += MSwapButton_Clicked;
@@ -301,10 +301,10 @@ namespace EDIFICE
 			Rectangle wtRect = new Rectangle(wtX, cardBottom, eachCityWidth, eachCityHeight);
 			FindElement(mWtInfoViewBg).Bounds = wtRect;
 			FindElement(mWorldtimeButton).Bounds = wtRect;
-			double swapButtonX = (parentWidth - 44.0) / 2.0;
+			double swapButtonX = (parentWidth - SWAP_BUTTON_SIZE) / 2.0;
 			// 60.5 puts the 44 swap button near the vertical middle of the panels.
 			double swapButtonY = cardBottom + 60.5;
-			Rectangle swapButtonRect = new Rectangle(swapButtonX, swapButtonY, 44.0, 44.0);
+			Rectangle swapButtonRect = new Rectangle(swapButtonX, swapButtonY, SWAP_BUTTON_SIZE, SWAP_BUTTON_SIZE);
 			FindElement(mSwapButton).Bounds = swapButtonRect;
 			FindElement(mHtInfoView).Bounds = cityRect;
 			FindElement(mHtInfoViewBg).Bounds = wtRect.Offset(eachCityWidth + 8.0, 0.0);
@@ -312,7 +312,7 @@ namespace EDIFICE
 			mWtInfoView.LayoutContents(cityRect.Width);
 			// Send button sits just below the card, and the swap preview slides it up by its
 			// height.
-			FindElement(mSendButton).Bounds = new Rectangle(0.0, parentHeight, parentWidth, 65.0);
+			FindElement(mSendButton).Bounds = new Rectangle(0.0, parentHeight, parentWidth, CANCEL_BUTTON_HEIGHT);
 			double cancelButtonY = 0.0 + CasioViewConstants.STATUS_BAR_HEIGHT;
 			FindElement(mCancelButton).Bounds = new Rectangle(15.0, cancelButtonY, AbsoluteLayout.AutoSize, AbsoluteLayout.AutoSize);
 			double messageLabelY = 80.0 + CasioViewConstants.STATUS_BAR_HEIGHT;
