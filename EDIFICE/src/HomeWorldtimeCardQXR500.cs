@@ -426,7 +426,7 @@ namespace EDIFICE
 				mHtInfoViewBg.Opacity = 0.0;
 				mSwapButton.Opacity = 0.0;
 				CardNavigation.WatchView.Prepare4Transition(WatchView.WatchMode.CasioMenu_WorldTimeTop);
-				CardAnimation cardAnimation = new CardAnimation(0.0, 1.0, delegate(double o)
+				CardAnimation mainAnim = new CardAnimation(0.0, 1.0, delegate(double o)
 				{
 					mAdjustedLabel.Opacity = o;
 					if (isConnected)
@@ -439,9 +439,9 @@ namespace EDIFICE
 					}
 					else
 					{
-						double num = 0.5 * o;
-						mWtInfoView.Opacity = num;
-						mHtInfoView.Opacity = num;
+						double opacity = 0.5 * o;
+						mWtInfoView.Opacity = opacity;
+						mHtInfoView.Opacity = opacity;
 						mWtInfoViewBg.Opacity = 0.0;
 						mHtInfoViewBg.Opacity = 0.0;
 						mSwapButton.Opacity = 0.0;
@@ -460,19 +460,19 @@ namespace EDIFICE
 					}
 					else
 					{
-						double num = 0.5;
-						mWtInfoView.Opacity = num;
-						mHtInfoView.Opacity = num;
+						double opacity = 0.5;
+						mWtInfoView.Opacity = opacity;
+						mHtInfoView.Opacity = opacity;
 						mWtInfoViewBg.Opacity = 0.0;
 						mHtInfoViewBg.Opacity = 0.0;
 						mSwapButton.Opacity = 0.0;
 					}
 				});
-				AddPageCardAnimation(cardAnimation);
+				AddPageCardAnimation(mainAnim);
 			}
 			else
 			{
-				CardAnimation cardAnimation2 = new CardAnimation(0.0, 1.0, delegate(double o)
+				CardAnimation mainAnim = new CardAnimation(0.0, 1.0, delegate(double o)
 				{
 					mAdjustedLabel.Opacity = o;
 					if (isConnected)
@@ -485,9 +485,9 @@ namespace EDIFICE
 					}
 					else
 					{
-						double num = 0.5 * o;
-						mWtInfoView.Opacity = num;
-						mHtInfoView.Opacity = num;
+						double opacity = 0.5 * o;
+						mWtInfoView.Opacity = opacity;
+						mHtInfoView.Opacity = opacity;
 						mWtInfoViewBg.Opacity = 0.0;
 						mHtInfoViewBg.Opacity = 0.0;
 						mSwapButton.Opacity = 0.0;
@@ -501,7 +501,7 @@ namespace EDIFICE
 					mHtInfoViewBg.Opacity = 0.0;
 					mSwapButton.Opacity = 0.0;
 				});
-				AddPageCardAnimation(cardAnimation2);
+				AddPageCardAnimation(mainAnim);
 			}
 		}
 
