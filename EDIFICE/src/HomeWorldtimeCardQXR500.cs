@@ -720,8 +720,8 @@ namespace EDIFICE
 		{
 			string title = EDIFICE.Resx.AppResources.time_is_out_of_sync;
 			string message = EDIFICE.Resx.AppResources.the_time_displayed_in_the_application_may_differ_depending_on_the_operation_of_the_watch;
-			bool flag = await CardNavigation.Owner.DisplayAlert(title, message, EDIFICE.Resx.AppResources.yes, EDIFICE.Resx.AppResources.no);
-			if (flag)
+			bool result = await CardNavigation.Owner.DisplayAlert(title, message, EDIFICE.Resx.AppResources.yes, EDIFICE.Resx.AppResources.no);
+			if (result)
 			{
 				aCallback();
 			}
@@ -872,12 +872,12 @@ namespace EDIFICE
 			mHtInfoView.ClockView.Opacity = 0.0;
 			mHtInfoView.ClockView.TranslationX = 0.0;
 			Animation animation = new Animation();
-			uint num = 700u;
-			animation.Add(0.0, 700.0 / (double)num, new Animation(delegate(double y)
+			uint duration = 700u;
+			animation.Add(0.0, 700.0 / (double)duration, new Animation(delegate(double y)
 			{
 				mSendButton.TranslationY = y;
 			}, mSendButton.TranslationY, 0.0, Easing.CubicOut));
-			animation.Add(0.0, 700.0 / (double)num, new Animation(delegate(double o)
+			animation.Add(0.0, 700.0 / (double)duration, new Animation(delegate(double o)
 			{
 				foreach (View mFadedOutView in mFadedOutViews)
 				{
@@ -894,11 +894,11 @@ namespace EDIFICE
 				CardNavigation.TabFocus.Opacity = o;
 				CardNavigation.TabFocusBg.Opacity = CardNavigationControlQXR500.TAB_BG_OPACITY * o;
 			}, 0.0, 1.0));
-			animation.Add(0.0, 700.0 / (double)num, new Animation(delegate(double x)
+			animation.Add(0.0, 700.0 / (double)duration, new Animation(delegate(double x)
 			{
 				mWtInfoView.Caption.TranslationX = x;
 			}, mWtInfoView.Caption.TranslationX, 0.0, Easing.CubicOut));
-			animation.Add(0.0, 700.0 / (double)num, new Animation(delegate(double o)
+			animation.Add(0.0, 700.0 / (double)duration, new Animation(delegate(double o)
 			{
 				mWtInfoView.CityNameLabel.Opacity = o;
 				mWtInfoView.DateView.Opacity = o;
@@ -908,13 +908,13 @@ namespace EDIFICE
 				mHtInfoView.ClockView.Opacity = o;
 			}, 0.0, 1.0, Easing.CubicOut));
 			WatchView watchView = CardNavigation.WatchView;
-			animation.Add(0.0, 700.0 / (double)num, new Animation(delegate(double y)
+			animation.Add(0.0, 700.0 / (double)duration, new Animation(delegate(double y)
 			{
 				watchView.TranslationY = y;
 			}, watchView.TranslationY, mWatchTransYBeforeSwap, Easing.CubicOut));
 			// On completion the views are taken from the watch again, so what the watch reports
 			// wins over the preview cities.
-			mSwapFinishAnimName = homePage.StartAnimation(animation, num, null, delegate
+			mSwapFinishAnimName = homePage.StartAnimation(animation, duration, null, delegate
 			{
 				mSwapFinishAnimName = null;
 				mFadedInViews.Clear();
@@ -979,8 +979,8 @@ namespace EDIFICE
 						// Time spent capturing the screen, capped at 700 ms, is taken from the
 						// 1700 ms cancel sequence so the whole cancel takes about the same time.
 						// Example: 300 ms capture gives 1400.
-						uint num = (uint)Math.Min(stopwatch.ElapsedMilliseconds, 700L);
-						uint produceTime = 1700 - num;
+						uint processAnimTime = (uint)Math.Min(stopwatch.ElapsedMilliseconds, 700L);
+						uint produceTime = 1700 - processAnimTime;
 						HomePage homePage = CardNavigation.Owner as HomePage;
 						Animation animation = new Animation();
 						mCancelView.Opacity = 1.0;
@@ -1047,7 +1047,7 @@ namespace EDIFICE
 							homePage.NavigationBar.Opacity = 1.0 - v;
 							homePage.TitleImage.Opacity = 1.0 - v;
 							mCancelView.Opacity = v;
-						}, produceTime, 1000 - num, 700.0, 1.0, 0.0);
+						}, produceTime, 1000 - processAnimTime, 700.0, 1.0, 0.0);
 						mSwapFinishAnimName = homePage.StartAnimation(animation, produceTime, null, delegate
 						{
 							mSwapFinishAnimName = null;
@@ -1233,12 +1233,12 @@ namespace EDIFICE
 				// second or minute and 30 degrees per hour on a 12-hour face. Example: 37800 s
 				// (10:30) puts the minute hand at 180 and the hour hand at 315.
 				double htSecond = (double)(htSeconds + (double)htMovingSeconds * v) % 86400.0;
-				double angle = (double)(htSeconds + htSecondHandMoving * v) % 60.0 * 6.0;
-				double angle2 = htSecond / 60.0 % 60.0 * 6.0;
-				double angle3 = htSecond / 60.0 / 60.0 % 12.0 * 30.0;
-				watchView.AdjustHand(HandType.Second, angle);
-				watchView.AdjustHand(HandType.MinHome, angle2);
-				watchView.AdjustHand(HandType.Hour12Home, angle3);
+				double htSecondHandMove = (double)(htSeconds + htSecondHandMoving * v) % 60.0 * 6.0;
+				double htMin = htSecond / 60.0 % 60.0 * 6.0;
+				double htHour = htSecond / 60.0 / 60.0 % 12.0 * 30.0;
+				watchView.AdjustHand(HandType.Second, htSecondHandMove);
+				watchView.AdjustHand(HandType.MinHome, htMin);
+				watchView.AdjustHand(HandType.Hour12Home, htHour);
 				// World hands go the other way, toward the home time, and get raw seconds, minutes
 				// and hours rather than degrees.
 				double wtSecond = (double)(wtSeconds + (double)wtMovingSeconds * v) % 86400.0;
