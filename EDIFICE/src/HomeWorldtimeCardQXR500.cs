@@ -1220,7 +1220,7 @@ namespace EDIFICE
 			// The second hand travels at most 180 seconds plus the leftover seconds of the
 			// difference, so it keeps spinning without sweeping hours. Example: 7230 seconds gives
 			// 180 + 30 = 210.
-			double htSecondHandMoving = Math.Min(180, htMovingSeconds) + (double)(htMovingSeconds % 60);
+			double htSecondHandMoving = Math.Min(180, htMovingSeconds) + htMovingSeconds % 60;
 			int wtMovingSeconds = htSeconds - wtSeconds;
 			if (wtMovingSeconds < 0)
 			{
@@ -1232,8 +1232,8 @@ namespace EDIFICE
 				// Home hands go from the home time toward the world time; angles are 6 degrees per
 				// second or minute and 30 degrees per hour on a 12-hour face. Example: 37800 s
 				// (10:30) puts the minute hand at 180 and the hour hand at 315.
-				double htSecond = (double)(htSeconds + (double)htMovingSeconds * v) % 86400.0;
-				double htSecondHandMove = (double)(htSeconds + htSecondHandMoving * v) % 60.0 * 6.0;
+				double htSecond = (htSeconds + htMovingSeconds * v) % 86400.0;
+				double htSecondHandMove = (htSeconds + htSecondHandMoving * v) % 60.0 * 6.0;
 				double htMin = htSecond / 60.0 % 60.0 * 6.0;
 				double htHour = htSecond / 60.0 / 60.0 % 12.0 * 30.0;
 				watchView.AdjustHand(HandType.Second, htSecondHandMove);
@@ -1241,7 +1241,7 @@ namespace EDIFICE
 				watchView.AdjustHand(HandType.Hour12Home, htHour);
 				// World hands go the other way, toward the home time, and get raw seconds, minutes
 				// and hours rather than degrees.
-				double wtSecond = (double)(wtSeconds + (double)wtMovingSeconds * v) % 86400.0;
+				double wtSecond = (wtSeconds + wtMovingSeconds * v) % 86400.0;
 				double wtMin = wtSecond / 60.0 % 60.0;
 				double wtHour = wtSecond / 60.0 / 60.0;
 				watchView.AdjustHand(HandType.SecHand, wtSecond % 60.0);
