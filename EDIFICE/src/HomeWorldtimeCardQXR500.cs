@@ -165,7 +165,7 @@ namespace EDIFICE
 			});
 			mWtInfoViewBg = new CasioImage
 			{
-				Source = (ImageSource)"cmn_timebase_worldtime"
+				Source = "cmn_timebase_worldtime"
 			};
 			base.Elements.Add(new CardItemElement
 			{
@@ -173,7 +173,7 @@ namespace EDIFICE
 			});
 			mHtInfoViewBg = new CasioImage
 			{
-				Source = (ImageSource)"cmn_timebase_hometime",
+				Source = "cmn_timebase_hometime",
 				InputTransparent = true
 			};
 			base.Elements.Add(new CardItemElement
@@ -210,7 +210,7 @@ namespace EDIFICE
 				BackgroundColor = casioTheme.GetBackgroundColor(AppTheme.COLOR_SEND_WATCH),
 				FontSize = SEND_BUTTON_TEXT_SIZE,
 				TextColor = casioTheme.GetTextColor(AppTheme.COLOR_SEND_WATCH),
-				Source = (ImageSource)casioTheme.GetImageString(AppTheme.IMAGE_SEND_WATCH_ANALOG),
+				Source = casioTheme.GetImageString(AppTheme.IMAGE_SEND_WATCH_ANALOG),
 				Text = EDIFICE.Resx.AppResources.send_setting_to_watch
 			};
 			mSendButton.Clicked += MSendButton_Clicked;
@@ -251,7 +251,7 @@ namespace EDIFICE
 			mSwapButton = new CasioImageButton
 			{
 				AutomationId = "ATButton_Swap",
-				Source = (ImageSource)"cmn_button_exchange_time",
+				Source = "cmn_button_exchange_time",
 				WidthRequest = SWAP_BUTTON_ICON_WIDTH,
 				HeightRequest = SWAP_BUTTON_ICON_HEIGHT,
 				Padding = new Thickness(11.0, 15.0)
