@@ -316,8 +316,7 @@ namespace EDIFICE
 			double cancelButtonY = 0.0 + CasioViewConstants.STATUS_BAR_HEIGHT;
 			FindElement(mCancelButton).Bounds = new Rectangle(15.0, cancelButtonY, AbsoluteLayout.AutoSize, AbsoluteLayout.AutoSize);
 			double messageLabelY = 80.0 + CasioViewConstants.STATUS_BAR_HEIGHT;
-			App.AppScreenType screenType = App.ScreenType;
-			if (screenType == App.AppScreenType.ScreenType4_3)
+			if (App.ScreenType == App.AppScreenType.ScreenType4_3)
 			{
 				// 4:3 screens move the guide text up 30.
 				messageLabelY -= 30.0;
