@@ -451,9 +451,9 @@ namespace EDIFICE
 				    {
 				        // When not connected, the city info shows at half opacity, and the
 				        // backgrounds and swap button stay hidden.
-				        var o2 = 0.5 * o;
-				        mWtInfoView.Opacity = o2;
-				        mHtInfoView.Opacity = o2;
+				        var opacity = 0.5 * o;
+				        mWtInfoView.Opacity = opacity;
+				        mHtInfoView.Opacity = opacity;
 				        mWtInfoViewBg.Opacity = 0;
 				        mHtInfoViewBg.Opacity = 0;
 				        mSwapButton.Opacity = 0;
@@ -472,9 +472,9 @@ namespace EDIFICE
 				    }
 				    else
 				    {
-				        double o = 0;
-				        mWtInfoView.Opacity = o;
-				        mHtInfoView.Opacity = o;
+				        double opacity = 0;
+				        mWtInfoView.Opacity = opacity;
+				        mHtInfoView.Opacity = opacity;
 				        mWtInfoViewBg.Opacity = 0;
 				        mHtInfoViewBg.Opacity = 0;
 				        mSwapButton.Opacity = 0;
@@ -491,9 +491,9 @@ namespace EDIFICE
 				    }
 				    else
 				    {
-				        double o = 0.5;
-				        mWtInfoView.Opacity = o;
-				        mHtInfoView.Opacity = o;
+				        double opacity = 0.5;
+				        mWtInfoView.Opacity = opacity;
+				        mHtInfoView.Opacity = opacity;
 				        mWtInfoViewBg.Opacity = 0;
 				        mHtInfoViewBg.Opacity = 0;
 				        mSwapButton.Opacity = 0;
@@ -517,9 +517,9 @@ namespace EDIFICE
 				    }
 				    else
 				    {
-				        double o2 = 0.5 * o;
-				        mWtInfoView.Opacity = o2;
-				        mHtInfoView.Opacity = o2;
+				        double opacity = 0.5 * o;
+				        mWtInfoView.Opacity = opacity;
+				        mHtInfoView.Opacity = opacity;
 				        mWtInfoViewBg.Opacity = 0;
 				        mHtInfoViewBg.Opacity = 0;
 				        mSwapButton.Opacity = 0;
@@ -564,9 +564,9 @@ namespace EDIFICE
 			    }
 			    else
 			    {
-			        double o2 = 0.5;
-			        mWtInfoView.Opacity = o2;
-			        mHtInfoView.Opacity = o2;
+			        double opacity = 0.5;
+			        mWtInfoView.Opacity = opacity;
+			        mHtInfoView.Opacity = opacity;
 			    }
 
 				CardNavigation.WatchView.ChangeCasioMenuMode(WatchView.WatchMode.CasioMenu_WorldTimeTop);
