@@ -603,7 +603,7 @@ namespace EDIFICE
 		        }
 		    }
             //
-            var bFlag = CardNavigation.IsClockUpdaterRunning;
+            var isClockUpdaterRunning = CardNavigation.IsClockUpdaterRunning;
             CardNavigation.StopClockUpdater();
             CardNavigation.UnregisterClock(mHtInfoView);
             CardNavigation.UnregisterClock(mWtInfoView);
@@ -620,13 +620,13 @@ namespace EDIFICE
             {
                 // Fallback cities, by CityData id, for when there is no watch or its cities are
                 // null.
-                var htCity2 = CityData.Instance.GetCity(281);
-                var wtCity2 = CityData.Instance.GetCity(202);
-                mHtInfoView.SetCity(htCity2);
-                mWtInfoView.SetCity(wtCity2);
+                var htDefCity = CityData.Instance.GetCity(281);
+                var wtDefCity = CityData.Instance.GetCity(202);
+                mHtInfoView.SetCity(htDefCity);
+                mWtInfoView.SetCity(wtDefCity);
                 //
-                CardNavigation.RegisterClock(mHtInfoView, htCity2);
-                CardNavigation.RegisterClock(mWtInfoView, wtCity2);
+                CardNavigation.RegisterClock(mHtInfoView, htDefCity);
+                CardNavigation.RegisterClock(mWtInfoView, wtDefCity);
             }
             mHtInfoView.SetIsConnected(isRegistered);
             mWtInfoView.SetIsConnected(isRegistered);
@@ -641,7 +641,7 @@ namespace EDIFICE
 			mWtInfoViewBg.Opacity = isRegistered ? 1 : 0;
 	        mSwapButton.Opacity = isRegistered ? 1 : 0;
             //
-            if (bFlag)
+            if (isClockUpdaterRunning)
             {
                 CardNavigation.StartClockUpdater();
             }
