@@ -1135,10 +1135,10 @@ namespace EDIFICE
 			double topY = CasioViewConstants.STATUS_BAR_HEIGHT + SCREEN_HEIGHT * 0.45 - CardNavigation.WATCH_HEIGHT / 2;
 			double distanceY = topY - WatchBounds.Y;
 			anim.Add(500 / (float)duration, 1500 / (float)duration, new Animation((y) => watchView.TranslationY = mWatchTransYBeforeSwap + y, 0, distanceY, Easing.CubicOut));
-			double captionTopX = 148;
+			double elementWidth = 148;
 			// Centres the caption in the 148-wide world city column. The value matches cityWidth
 			// in LayoutContents and must stay in step with it.
-			double captionX = (captionTopX - mWtInfoView.Caption.Width) / 2;
+			double captionX = (elementWidth - mWtInfoView.Caption.Width) / 2;
 			double distanceX = captionX - mWtInfoView.Caption.X;
 			anim.Add(500 / (float)duration, 1500 / (float)duration, new Animation((x) => mWtInfoView.Caption.TranslationX = x, 0, distanceX, Easing.CubicOut));
 			anim.Add(500 / (float)duration, 1500 / (float)duration, new Animation((o) =>
@@ -1149,12 +1149,12 @@ namespace EDIFICE
 			}));
 			// The slide distance is one column plus the margin (148 + 8 = 156). This carries each
 			// city's labels into the other column.
-			double distanceX2 = captionTopX + 8;
+			double elementWidthWithMargin = elementWidth + 8;
 			anim.Add(1800 / (float)duration, 2500 / (float)duration, new Animation((x) =>
 			{
 				mWtInfoView.CityNameLabel.TranslationX = x;
 				mHtInfoView.CityNameLabel.TranslationX = -x;
-			}, 0, distanceX2, Easing.CubicOut));
+			}, 0, elementWidthWithMargin, Easing.CubicOut));
 
 			anim.Add(1800 / (float)duration, 2500 / (float)duration, new Animation((v) =>
 			{
@@ -1176,7 +1176,7 @@ namespace EDIFICE
 				mWtInfoView.ClockView.TranslationX = x;
 				mHtInfoView.DateView.TranslationX = -x;
 				mHtInfoView.ClockView.TranslationX = -x;
-			}, 0, distanceX2, Easing.CubicOut));
+			}, 0, elementWidthWithMargin, Easing.CubicOut));
 
 			// Both target times are taken 3500 ms ahead (offsetSec), the point at which the hand
 			// sweep starts, so the hands land where the real time will be then. The +6 in the next
