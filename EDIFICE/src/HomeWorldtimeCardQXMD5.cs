@@ -251,7 +251,7 @@ namespace EDIFICE
 			// ウォッチ (時刻の配置が変更されたのでX座標をParentCenter(カード中央座標)にしてます。)
 			WatchBounds = new Rectangle((parentWidth - CardNavigation.WATCH_WIDTH) / 2, CasioViewConstants.STATUS_BAR_HEIGHT + SCREEN_HEIGHT * 0.33 - CardNavigation.WATCH_HEIGHT / 2, CardNavigation.WATCH_WIDTH, CardNavigation.WATCH_HEIGHT);
 		    // The info block is 62 above the bottom and 165 tall, which matches cityHeight.
-		    var buttonBoundY = parentHeight - 62 - 165;
+		    var cardBottom = parentHeight - 62 - 165;
 
             // ワールドタイム時刻情報
             double centerX = parentWidth / 2;
@@ -260,21 +260,21 @@ namespace EDIFICE
 		    const double margin = 8;
 		    // Both info views span the two columns plus the margin, 148*2+8 = 304 wide. The home
 		    // and world halves are arranged inside.
-		    var buttonBound = new Rectangle(centerX - margin / 2 - cityWidth, buttonBoundY, cityWidth * 2 + margin,  cityHeight);
-            FindElement(mWtInfoView).Bounds = buttonBound;
-            var wtInfoViewBgBound = new Rectangle((centerX - margin / 2 - cityWidth), buttonBoundY, cityWidth, cityHeight);
+		    var cityRect = new Rectangle(centerX - margin / 2 - cityWidth, cardBottom, cityWidth * 2 + margin,  cityHeight);
+            FindElement(mWtInfoView).Bounds = cityRect;
+            var wtInfoViewBgBound = new Rectangle((centerX - margin / 2 - cityWidth), cardBottom, cityWidth, cityHeight);
             FindElement(mWtInfoViewBg).Bounds = wtInfoViewBgBound;
             FindElement(mWorldtimeButton).Bounds = wtInfoViewBgBound;
             //入れ替えボタン
-			FindElement(mSwapButton).Bounds = new Rectangle((parentWidth - SWAP_BUTTON_SIZE) / 2, buttonBoundY + 60.5, SWAP_BUTTON_SIZE, SWAP_BUTTON_SIZE);
+			FindElement(mSwapButton).Bounds = new Rectangle((parentWidth - SWAP_BUTTON_SIZE) / 2, cardBottom + 60.5, SWAP_BUTTON_SIZE, SWAP_BUTTON_SIZE);
             //HOMETIME情報
-			FindElement(mHtInfoView).Bounds = buttonBound;
+			FindElement(mHtInfoView).Bounds = cityRect;
 			// The home background sits one column plus the margin (156) to the right of the world
 			// background.
 			FindElement(mHtInfoViewBg).Bounds = wtInfoViewBgBound.Offset(cityWidth + margin, 0);
 
-            mHtInfoView.LayoutContents(buttonBound.Width);
-			mWtInfoView.LayoutContents(buttonBound.Width);
+            mHtInfoView.LayoutContents(cityRect.Width);
+			mWtInfoView.LayoutContents(cityRect.Width);
 
 			// 底のマスク
 			FindElement(mMaskView).Bounds = new Rectangle(0, parentHeight, parentWidth, parentHeight);
