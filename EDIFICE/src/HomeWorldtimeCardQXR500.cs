@@ -631,27 +631,27 @@ namespace EDIFICE
 
 		private void MWorldtimeButton_Clicked(object sender, EventArgs e)
 		{
-			City city = null;
-			City city2 = null;
+			City htCity = null;
+			City wtCity = null;
 			if (Watch != null)
 			{
 				if (Watch is ConnectingWatch)
 				{
 					ConnectingWatch connectingWatch = Watch as ConnectingWatch;
-					city = connectingWatch.HTCity;
-					city2 = connectingWatch.WTCity;
+					htCity = connectingWatch.HTCity;
+					wtCity = connectingWatch.WTCity;
 				}
 				else if (Watch is RegisteredWatch)
 				{
 					RegisteredWatch registeredWatch = Watch as RegisteredWatch;
-					city = registeredWatch.HTCity;
-					city2 = registeredWatch.WTCity;
+					htCity = registeredWatch.HTCity;
+					wtCity = registeredWatch.WTCity;
 				}
 			}
 			AdobeAnalytics.AdobeMobileAnalytics instance = AdobeAnalytics.AdobeMobileAnalytics.Instance;
-			// city and city2 stay null without a watch, and a missing name is then passed as
+			// htCity and wtCity stay null without a watch, and a missing name is then passed as
 			// null.
-			instance.ActionStartWorldTimeSetting(city?.CityName, city2?.CityName);
+			instance.ActionStartWorldTimeSetting(htCity?.CityName, wtCity?.CityName);
 			// Settings only open while not swapping and while a watch is connected.
 			if (!IsInSwapCity && Watch is ConnectingWatch)
 			{
@@ -680,31 +680,31 @@ namespace EDIFICE
 
 		private async void SwapButton()
 		{
-			City city = null;
-			City city2 = null;
+			City htCity = null;
+			City wtCity = null;
 			if (Watch != null)
 			{
 				if (Watch is ConnectingWatch)
 				{
 					ConnectingWatch connectingWatch = Watch as ConnectingWatch;
-					city = connectingWatch.HTCity;
-					city2 = connectingWatch.WTCity;
+					htCity = connectingWatch.HTCity;
+					wtCity = connectingWatch.WTCity;
 				}
 				else if (Watch is RegisteredWatch)
 				{
 					RegisteredWatch registeredWatch = Watch as RegisteredWatch;
-					city = registeredWatch.HTCity;
-					city2 = registeredWatch.WTCity;
+					htCity = registeredWatch.HTCity;
+					wtCity = registeredWatch.WTCity;
 				}
 			}
 			AdobeAnalytics.AdobeMobileAnalytics instance = AdobeAnalytics.AdobeMobileAnalytics.Instance;
 			// A missing city name is passed as null, as in MWorldtimeButton_Clicked.
-			instance.ActionStartWorldTimeSwitching(city?.CityName, city2?.CityName);
-			if (mWatchProvider.GetWatch() is ConnectingWatch connectingWatch2)
+			instance.ActionStartWorldTimeSwitching(htCity?.CityName, wtCity?.CityName);
+			if (mWatchProvider.GetWatch() is ConnectingWatch watch)
 			{
 				// A watch that cannot swap gets an alert; otherwise the preview starts only if
 				// none is running.
-				if (!connectingWatch2.EnabledSwapHTWTCity)
+				if (!watch.EnabledSwapHTWTCity)
 				{
 					await CardNavigation.Owner.DisplayAlert("", EDIFICE.Resx.AppResources.city_swapping_is_not, EDIFICE.Resx.AppResources.ok);
 				}
