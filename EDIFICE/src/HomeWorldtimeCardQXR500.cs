@@ -538,8 +538,8 @@ namespace EDIFICE
 			if (App.Model.IsDemoMode)
 			{
 				ConnectingWatch connectingWatch = (ConnectingWatch)Watch;
-				DateTime dateTime = mDateCreated.AddMinutes(connectingWatch.HTCityTimeInfo.TimeZone);
-				mAdjustedLabel.Text = EDIFICE.Resx.AppResources.time_adjusted + dateTime.ToString(" MMM.dd,yyyy H:mm", CULTUREINFO_US);
+				DateTime demoAdjustedTime = mDateCreated.AddMinutes(connectingWatch.HTCityTimeInfo.TimeZone);
+				mAdjustedLabel.Text = EDIFICE.Resx.AppResources.time_adjusted + demoAdjustedTime.ToString(" MMM.dd,yyyy H:mm", CULTUREINFO_US);
 			}
 			else if (Watch == null)
 			{
@@ -564,8 +564,8 @@ namespace EDIFICE
 				{
 					// The stored update time plus the home time zone offset in minutes, shown with
 					// the US format. Example: 01:00 with +540 shows 10:00.
-					DateTime dateTime2 = registeredWatch.LastUpdatedTime.AddMinutes(cityTimeInfo.TimeZone);
-					mAdjustedLabel.Text = EDIFICE.Resx.AppResources.time_adjusted + dateTime2.ToString(" MMM.dd,yyyy H:mm", CULTUREINFO_US);
+					DateTime adjustedTime = registeredWatch.LastUpdatedTime.AddMinutes(cityTimeInfo.TimeZone);
+					mAdjustedLabel.Text = EDIFICE.Resx.AppResources.time_adjusted + adjustedTime.ToString(" MMM.dd,yyyy H:mm", CULTUREINFO_US);
 				}
 			}
 			// The label can be faded out by the swap, so it is shown again every refresh.
@@ -574,8 +574,8 @@ namespace EDIFICE
 
 		private void RefreshCityInfo()
 		{
-			City city = null;
-			City city2 = null;
+			City htCity = null;
+			City wtCity = null;
 			bool isConnected = false;
 			if (Watch != null)
 			{
@@ -583,36 +583,36 @@ namespace EDIFICE
 				{
 					isConnected = true;
 					ConnectingWatch connectingWatch = Watch as ConnectingWatch;
-					city = connectingWatch.HTCity;
-					city2 = connectingWatch.WTCity;
+					htCity = connectingWatch.HTCity;
+					wtCity = connectingWatch.WTCity;
 				}
 				else if (Watch is RegisteredWatch)
 				{
 					RegisteredWatch registeredWatch = Watch as RegisteredWatch;
-					city = registeredWatch.HTCity;
-					city2 = registeredWatch.WTCity;
+					htCity = registeredWatch.HTCity;
+					wtCity = registeredWatch.WTCity;
 				}
 			}
 			// Providers are swapped with the updater stopped; the updater is started again only if
 			// it was running.
 			bool isClockUpdaterRunning = CardNavigation.IsClockUpdaterRunning;
 			CardNavigation.StopClockUpdater();
-			if (city != null && city2 != null)
+			if (htCity != null && wtCity != null)
 			{
-				mHtInfoView.SetCity(city);
-				mWtInfoView.SetCity(city2);
-				CardNavigation.RegisterClock(mHtInfoView, new RawTimeProvider(city));
-				CardNavigation.RegisterClock(mWtInfoView, new RawTimeProvider(city2));
+				mHtInfoView.SetCity(htCity);
+				mWtInfoView.SetCity(wtCity);
+				CardNavigation.RegisterClock(mHtInfoView, new RawTimeProvider(htCity));
+				CardNavigation.RegisterClock(mWtInfoView, new RawTimeProvider(wtCity));
 			}
 			else
 			{
 				// Default cities from CityData when there is no watch or either city is missing.
-				City city3 = CityData.Instance.GetCity(281u);
-				City city4 = CityData.Instance.GetCity(202u);
-				mHtInfoView.SetCity(city3);
-				mWtInfoView.SetCity(city4);
-				CardNavigation.RegisterClock(mHtInfoView, new RawTimeProvider(city3));
-				CardNavigation.RegisterClock(mWtInfoView, new RawTimeProvider(city4));
+				City htDefCity = CityData.Instance.GetCity(281u);
+				City wtDefCity = CityData.Instance.GetCity(202u);
+				mHtInfoView.SetCity(htDefCity);
+				mWtInfoView.SetCity(wtDefCity);
+				CardNavigation.RegisterClock(mHtInfoView, new RawTimeProvider(htDefCity));
+				CardNavigation.RegisterClock(mWtInfoView, new RawTimeProvider(wtDefCity));
 			}
 			mHtInfoView.SetIsConnected(isConnected);
 			mWtInfoView.SetIsConnected(isConnected);
