@@ -157,7 +157,7 @@ namespace EDIFICE
 				DesignFont = casioTheme.GetDesignFont(AppTheme.FONT_ALPHA_REGULAR),
 				TextColor = Color.FromHex("#CCCCCC"),
 				FontSize = 11.0,
-				Text = EDIFICE.Resx.AppResources.time_adjusted + mDateCreated.ToLocalTime().ToString(" MMM.dd,yyyy H:mm", CULTUREINFO_US)
+				Text = EDIFICE.Resx.AppResources.time_adjusted + mDateCreated.ToLocalTime().ToString(ADJUSTMENT_FORMAT, CULTUREINFO_US)
 			};
 			base.Elements.Add(new CardItemElement
 			{
@@ -539,7 +539,7 @@ namespace EDIFICE
 			{
 				ConnectingWatch connectingWatch = (ConnectingWatch)Watch;
 				DateTime demoAdjustedTime = mDateCreated.AddMinutes(connectingWatch.HTCityTimeInfo.TimeZone);
-				mAdjustedLabel.Text = EDIFICE.Resx.AppResources.time_adjusted + demoAdjustedTime.ToString(" MMM.dd,yyyy H:mm", CULTUREINFO_US);
+				mAdjustedLabel.Text = EDIFICE.Resx.AppResources.time_adjusted + demoAdjustedTime.ToString(ADJUSTMENT_FORMAT, CULTUREINFO_US);
 			}
 			else if (Watch == null)
 			{
@@ -565,7 +565,7 @@ namespace EDIFICE
 					// The stored update time plus the home time zone offset in minutes, shown with
 					// the US format. Example: 01:00 with +540 shows 10:00.
 					DateTime adjustedTime = registeredWatch.LastUpdatedTime.AddMinutes(cityTimeInfo.TimeZone);
-					mAdjustedLabel.Text = EDIFICE.Resx.AppResources.time_adjusted + adjustedTime.ToString(" MMM.dd,yyyy H:mm", CULTUREINFO_US);
+					mAdjustedLabel.Text = EDIFICE.Resx.AppResources.time_adjusted + adjustedTime.ToString(ADJUSTMENT_FORMAT, CULTUREINFO_US);
 				}
 			}
 			// The label can be faded out by the swap, so it is shown again every refresh.
