@@ -878,15 +878,15 @@ namespace EDIFICE
 			}, mSendButton.TranslationY, 0.0, Easing.CubicOut));
 			animation.Add(0.0, 700.0 / (double)duration, new Animation(delegate(double o)
 			{
-				foreach (View mFadedOutView in mFadedOutViews)
+				foreach (View fadedOutView in mFadedOutViews)
 				{
 					// Max keeps views that are already partly shown from dimming again.
-					mFadedOutView.Opacity = Math.Max(mFadedOutView.Opacity, o);
+					fadedOutView.Opacity = Math.Max(fadedOutView.Opacity, o);
 				}
 				homePage.NavigationBar.Opacity = o;
-				foreach (View mFadedInView in mFadedInViews)
+				foreach (View fadedInView in mFadedInViews)
 				{
-					mFadedInView.Opacity = 1.0 - o;
+					fadedInView.Opacity = 1.0 - o;
 				}
 				CardNavigation.ChangeTabOpacity(o);
 				CardNavigation.TabBorder.Opacity = o;
@@ -1008,19 +1008,19 @@ namespace EDIFICE
 								mHtInfoView.DateView.TranslationX = 0.0;
 								mHtInfoView.ClockView.TranslationX = 0.0;
 								mSendButton.TranslationY = 0.0;
-								foreach (View mFadedOutView in mFadedOutViews)
+								foreach (View fadedOutView in mFadedOutViews)
 								{
 									// The navigation bar and title image are left for the next
 									// animation, which fades them in as the captured image fades
 									// out.
-									if (mFadedOutView != homePage.NavigationBar && mFadedOutView != homePage.TitleImage)
+									if (fadedOutView != homePage.NavigationBar && fadedOutView != homePage.TitleImage)
 									{
-										mFadedOutView.Opacity = 1.0;
+										fadedOutView.Opacity = 1.0;
 									}
 								}
-								foreach (View mFadedInView in mFadedInViews)
+								foreach (View fadedInView in mFadedInViews)
 								{
-									mFadedInView.Opacity = 0.0;
+									fadedInView.Opacity = 0.0;
 								}
 								CardNavigation.ChangeTabOpacity(1.0);
 								CardNavigation.TabBorder.Opacity = 1.0;
@@ -1294,14 +1294,14 @@ namespace EDIFICE
 			mHtInfoView.ClockView.TranslationX = 0.0;
 			mHtInfoView.SetCity(mWtCityForSwap);
 			mSendButton.TranslationY = 0.0;
-			foreach (View mFadedOutView in mFadedOutViews)
+			foreach (View fadedOutView in mFadedOutViews)
 			{
-				mFadedOutView.Opacity = 1.0;
+				fadedOutView.Opacity = 1.0;
 			}
 			CardNavigation.Owner.NavigationBar.Opacity = 1.0;
-			foreach (View mFadedInView in mFadedInViews)
+			foreach (View fadedInView in mFadedInViews)
 			{
-				mFadedInView.Opacity = 0.0;
+				fadedInView.Opacity = 0.0;
 			}
 			WatchView watchView = CardNavigation.WatchView;
 			watchView.FlashHands(0.0);
