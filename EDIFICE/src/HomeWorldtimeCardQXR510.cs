@@ -1488,12 +1488,12 @@ namespace EDIFICE
             // only when the second changes, so the adjustment is not called every frame.
             anim.Add(0 / (double)all, saveTime / (double)all, new Animation(v =>
             {
-                int sec2 = watch.HTCityTimeInfo.DateTime.Second;
+                int second = watch.HTCityTimeInfo.DateTime.Second;
 
-                if (sec != sec2)
+                if (sec != second)
                 {
                     mWtInfoView.Update(watch.WTCityTimeInfo.DateTime);
-                    sec = sec2;
+                    sec = second;
                     // 6 degrees per second.
                     watchView.AdjustHand(HandType.Second, sec * 6);
                 }
