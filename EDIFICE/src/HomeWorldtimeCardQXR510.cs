@@ -1544,7 +1544,7 @@ namespace EDIFICE
             // Offset that centres the caption within one 148-wide city cell, taken relative to its
             // current X.
             var diff = (elementWidth - mWtInfoView.Caption.Width) / 2;
-            var dx1 = diff - (double)mWtInfoView.Caption.X;
+            var dx1 = diff - mWtInfoView.Caption.X;
 
             anim.Add(500 / (double)all, 1500 / (double)all, new Animation(x =>
             {
