@@ -1618,12 +1618,12 @@ namespace EDIFICE
             }
             else
             {
-                RegisteredWatch watch2 = mWatchProvider.GetWatch() as RegisteredWatch;
-                if ( watch2 != null )
+                RegisteredWatch registeredWatch = mWatchProvider.GetWatch() as RegisteredWatch;
+                if ( registeredWatch != null )
                 {
                     // Watch の世界時刻表示を、結果にあわせて設定する。
-                    watchView.AdjustHomeCity( watch2.HTCity );
-                    watchView.AdjustWorldCity( watch2.WTCity );
+                    watchView.AdjustHomeCity( registeredWatch.HTCity );
+                    watchView.AdjustWorldCity( registeredWatch.WTCity );
                 }
             }
 
