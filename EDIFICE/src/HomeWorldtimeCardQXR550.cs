@@ -984,10 +984,10 @@ namespace EDIFICE
             int sec = -1;
             anim.Add(0.0 / totalDuration, startAnimTime / totalDuration, new Animation((v) =>
             {
-                int sec_tmp = watch.HTCityTimeInfo.DateTime.Second;
-                if (sec != sec_tmp)
+                int newSec = watch.HTCityTimeInfo.DateTime.Second;
+                if (sec != newSec)
                 {
-                    sec = sec_tmp;
+                    sec = newSec;
                     watchView.AdjustHand(HandType.HomeTimeSecond, sec * 6);
                 }
             }, 0.0, 1));
