@@ -163,12 +163,12 @@ namespace EDIFICE
             // The info block sits 62 above the bottom edge and is 165 high. For example, a parent
             // height of 700 gives a top of 473.
             double infoTop = parentHeight - 62 - 165;
-            double labelWidth = parentWidth / 2;
+            double halfWidth = parentWidth / 2;
             // Two 148-wide panels with an 8 gap give 304. infoLeft centres this pair: on a 375
             // width, 187.5 - 4 - 148 = 35.5.
             double infoWidth = 2 * disclosureWidth + 8;
             double infoHeight = 165;
-            double infoLeft = labelWidth - 4 - disclosureWidth;
+            double infoLeft = halfWidth - 4 - disclosureWidth;
             Rectangle wtInfoBounds = new Rectangle(infoLeft, infoTop, infoWidth, infoHeight);
             FindElement(mWtInfoView).Bounds = wtInfoBounds;
 
