@@ -1145,12 +1145,12 @@ namespace EDIFICE
 											new Animation(
 												v =>
 												{
-													var val = watch.HTCityTimeInfo.DateTime.Second;
-													if (sec != val)
+													var newSec = watch.HTCityTimeInfo.DateTime.Second;
+													if (sec != newSec)
 													{
 														mHtInfoView.Update(watch.HTCityTimeInfo.DateTime);
 														mWtInfoView.Update(watch.WTCityTimeInfo.DateTime);
-														sec = val;
+														sec = newSec;
 														// Second hand angle is second times 6 degrees.
 														watchView.AdjustHand(HandType.Second, sec * 6.0);
 														var moreLocalTime = watch.WTCityTimeInfo.DateTime;
