@@ -329,8 +329,8 @@ namespace EDIFICE
                 // reported as negative.
                 if (Device.RuntimePlatform == Device.iOS)
                 {
-                    double height2 = DependencyService.Get<IDependencyUtils>().GetHeight2(Caption, width);
-                    y = iconBounds.Center.Y - height2 / 2;
+                    double captionHeight = DependencyService.Get<IDependencyUtils>().GetHeight2(Caption, width);
+                    y = iconBounds.Center.Y - captionHeight / 2;
                     captionBounds = new Rectangle(x, y, caption_width + 10, Caption.FontSize);
                 } 
                 else
