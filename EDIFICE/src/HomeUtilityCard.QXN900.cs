@@ -346,27 +346,27 @@ namespace EDIFICE
 
             internal void SetTransitionAnimationPosition(double position)
             {
-                var c6 = 1.4;
+                var cover1ViewPos = 1.4;
 
-                var a6 = 4 / 14.0;
-                var c7 = 14 / 10.0;
+                var caption1ViewPos = 4 / 14.0;
+                var cover1FinalViewPos = 14 / 10.0;
 
-                var x6 = Math.Min(1.0, c6 * position);
-                x6 = Easing.CubicOut.Ease(x6);
+                var cover1Pos = Math.Min(1.0, cover1ViewPos * position);
+                cover1Pos = Easing.CubicOut.Ease(cover1Pos);
 
-                BackgroundCoverView.TranslationX = BackgroundCoverView.Width * x6;
+                BackgroundCoverView.TranslationX = BackgroundCoverView.Width * cover1Pos;
 
                 // Clamped to 0..1 so that positions outside the range never give a negative or
                 // overshooting opacity. For example, position 0.5 gives (0.5 - 0.286) * 1.4 = 0.3.
-                var x7 = Math.Min(1.0, Math.Max(0.0, (position - a6) * c7));
+                var caption1Opacity = Math.Min(1.0, Math.Max(0.0, (position - caption1ViewPos) * cover1FinalViewPos));
 
                 // A card that is not linked still shows its caption, but dimmed to 0.3. The
                 // disclosure icon is hidden entirely because tapping does nothing.
                 var baseOpacity = mOwner.IsConnected ? 1 : InactiveOpacity;
-                Caption.Opacity = baseOpacity * x7;
+                Caption.Opacity = baseOpacity * caption1Opacity;
 
                 var iconOpacity = mOwner.IsConnected ? 1 : 0;
-                DisclosureIcon.Opacity = iconOpacity * x7;
+                DisclosureIcon.Opacity = iconOpacity * caption1Opacity;
             }
         }
     }
