@@ -253,11 +253,11 @@ namespace EDIFICE
 
                 // Ranges are fractions of the 900 ms show; here the watch face fades in over the
                 // first 400 ms.
-                var a4 = new CardAnimation(0.0, 400.0 / PageShowAnimDuration, (o) =>
+                var casioMenuModeFadeInAnim = new CardAnimation(0.0, 400.0 / PageShowAnimDuration, (o) =>
                 {
                     watchView.FadeCasioMenuMode(CurrentWatchMode, o);
                 });
-                AddPageCardAnimation(a4);
+                AddPageCardAnimation(casioMenuModeFadeInAnim);
 
                 // Pointer is never faded in for a connecting watch, matching the 0 opacity set
                 // when the transition finishes.
@@ -270,41 +270,41 @@ namespace EDIFICE
                     AddPageCardAnimation(popPointerAnimation);
                 }
 
-                var a3 = new CardAnimation(0.0, 400.0 / PageShowAnimDuration, (o) =>
+                var buttonFadeInAnim = new CardAnimation(0.0, 400.0 / PageShowAnimDuration, (o) =>
                 {
                     mWatchNameLabel.Opacity = o;
                     mShowGuideButton.Opacity = o;
                 });
-                AddPageCardAnimation(a3);
+                AddPageCardAnimation(buttonFadeInAnim);
                 
                 //矢印の線の表示
-                var a5 = new CardAnimation(100.0 / PageShowAnimDuration, 700.0 / PageShowAnimDuration, (o) =>
+                var popLineFadeInAnim = new CardAnimation(100.0 / PageShowAnimDuration, 700.0 / PageShowAnimDuration, (o) =>
                 {
                     mPopLine.Opacity = o;
                 });
-                AddPageCardAnimation(a5);
-                var aH = mPopLine.DisplayingHeight;
+                AddPageCardAnimation(popLineFadeInAnim);
+                var popLineHeight = mPopLine.DisplayingHeight;
                 // Clip starts at 10% of the line's height and grows to full height between 100 and
                 // 700 ms, easing out, so the line appears to be drawn downward.
-                mPopLine.ClippingRect = new Rectangle(0, 0, mPopLine.DisplayingWidth, aH * 0.1);
-                var a6 = new CardAnimation(100.0 / PageShowAnimDuration, 700.0 / PageShowAnimDuration, (h) =>
+                mPopLine.ClippingRect = new Rectangle(0, 0, mPopLine.DisplayingWidth, popLineHeight * 0.1);
+                var popLineGrowthAnim = new CardAnimation(100.0 / PageShowAnimDuration, 700.0 / PageShowAnimDuration, (h) =>
                 {
                     mPopLine.ClippingRect = new Rectangle(0, 0, mPopLine.DisplayingWidth, h);
-                }, 0.1 * aH, aH, Easing.CubicOut);
-                AddPageCardAnimation(a6);
+                }, 0.1 * popLineHeight, popLineHeight, Easing.CubicOut);
+                AddPageCardAnimation(popLineGrowthAnim);
                 
                 // Balloon fades in last, from 500 to 900 ms, after the line has finished growing.
-                var a2 = new CardAnimation(500.0 / PageShowAnimDuration, 900.0 / PageShowAnimDuration, (o) =>
+                var balloonFadeInAnim = new CardAnimation(500.0 / PageShowAnimDuration, 900.0 / PageShowAnimDuration, (o) =>
                 {
                     mBalloonView.Opacity = o;
                 });
-                AddPageCardAnimation(a2);
+                AddPageCardAnimation(balloonFadeInAnim);
             }
             else
             {
                 // Min keeps a view that is already dimmer from brightening again as the hide fade
                 // runs from 1 to 0.
-                var a1 = new CardAnimation(0.0, 1.0, (o) =>
+                var thisFadeOutAnim = new CardAnimation(0.0, 1.0, (o) =>
                 {
                     foreach (View v in views)
                     {
@@ -312,7 +312,7 @@ namespace EDIFICE
                     }
                     mPopPointer.Opacity = Math.Min(mPopPointer.Opacity, o);
                 }, 1.0, 0.0);
-                AddPageCardAnimation(a1);
+                AddPageCardAnimation(thisFadeOutAnim);
             }
         }
 
