@@ -270,7 +270,7 @@ namespace EDIFICE
             {
                 // Centring uses half of the whole view width, not INFO_AREA_WIDTH, so the date's X
                 // depends on the width passed in.
-                var width2 = width / 2;
+                var halfWidth = width / 2;
                 // 情報表示エリアのX座標
                 double infoAreaX = mIsHometime ? 156 : 0;
 
@@ -279,7 +279,7 @@ namespace EDIFICE
                 var dateWidth = DependencyService.Get<IDependencyUtils>().GetMeasureText(DateView);
 
                 // 表示開始X座標
-                var x = ((width2) - dateWidth) / 2 + infoAreaX;
+                var x = ((halfWidth) - dateWidth) / 2 + infoAreaX;
 
                 // 描画領域設定
                 var dateRect = new Rectangle(x, 1, AbsoluteLayout.AutoSize, AbsoluteLayout.AutoSize);
