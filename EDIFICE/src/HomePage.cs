@@ -610,7 +610,7 @@ namespace EDIFICE
                 }
                 else
                 {
-                    // #2317 ペアリング解除後にBTON案内が出ないように、theme型式を指定
+                    // ペアリング解除後にBTON案内が出ないように、theme型式を指定
                     App.Model.ChangeTheme(WatchConstants.WatchModel.QXMD1);
                     ModelSelectPage modelSelectPage = new ModelSelectPage(true);
                     Navigation.Push(modelSelectPage,
