@@ -390,7 +390,7 @@ namespace EDIFICE
                 CardNavigation.WatchView.ChangeCasioMenuMode( WatchView.WatchMode.CasioMenu_WorldTimeTop );
             }
 
-            // #2286 電池残量を Full で表示する
+            // 電池残量を Full で表示する
             IWatch watch = mWatchProvider.GetWatch();
             if ( !( watch is ConnectingWatch ) )
             {
@@ -692,7 +692,7 @@ namespace EDIFICE
                 }
             }
 
-            // #2431 2つのクロックビューを動的登録するためにClockUpdaterを一時停止する
+            // 2つのクロックビューを動的登録するためにClockUpdaterを一時停止する
             bool isRunning = CardNavigation.IsClockUpdaterRunning;
             CardNavigation.StopClockUpdater();
 
@@ -1222,7 +1222,7 @@ namespace EDIFICE
 
             WatchView watchView = CardNavigation.WatchView;
 
-            // #1433 世界時間と都市名が入れ替わるアニメーション中は秒針が運針しないようにします。
+            // 世界時間と都市名が入れ替わるアニメーション中は秒針が運針しないようにします。
             CardNavigation.StopWatchMoveAnimationTimer();
 
             // ボタンを操作できないように制御
@@ -1236,7 +1236,7 @@ namespace EDIFICE
             // its bounds are laid out.
             mMaskView.TranslationY = -mMaskView.Height;
 
-            // #2431 2つのクロックビューを動的登録するためにClockUpdaterを一時停止する
+            // 2つのクロックビューを動的登録するためにClockUpdaterを一時停止する
             CardNavigation.StopClockUpdater();
 
             // ClockUpdaterからクロックビューを一度削除する
@@ -1279,7 +1279,7 @@ namespace EDIFICE
             // 時計用スライドアニメーション
             ConnectingWatch watch = mWatchProvider.GetWatch() as ConnectingWatch;
 
-            // #1708: タイムゾーンのみを差し替えたデータを利用する。
+            // タイムゾーンのみを差し替えたデータを利用する。
             // WTCity : mWtCityForSwapは、スワップ操作直近にmWatchProvider.GetWatch()から取得した世界時刻
             // HTCity : mHtCityForSwapは、スワップ操作直近にmWatchProvider.GetWatch()から取得したホーム時刻
             mWtCityForSwap = watch.WTCity.Clone;
@@ -1494,7 +1494,7 @@ namespace EDIFICE
                 watchView.AdjustHand( HandType.HomeSecond,worldSeconds % 60 );
             }, 0f, 1f, Easing.CubicInOut, () =>
             {
-                // #1708: 反映用のCityに、CountryIDを除く都市情報を上書き保存する。
+                // 反映用のCityに、CountryIDを除く都市情報を上書き保存する。
                 watchView.AdjustHomeCity( mWtCityForSwap );
                 watchView.AdjustWorldCity( mHtCityForSwap );
 
@@ -1503,7 +1503,7 @@ namespace EDIFICE
                 mWtInfoView.Update( wt );
             } ));
 
-            // #1708から。スワップ時、World/Home側で記憶している内部Cityのタイムゾーンが異なる状態になっている。
+            // スワップ時、World/Home側で記憶している内部Cityのタイムゾーンが異なる状態になっている。
             // そのため、ムーブメントのフラッシュアニメーションを行うと、1時間進行した値がセットされてしまう。
             // フラッシュアニメーションでの時刻を正しくするために、アニメーションが終了して、内部世界時刻が更新されたタイミングで、
             // ムーブメントのフラッシュアニメーションを行うようにします。
@@ -1537,7 +1537,7 @@ namespace EDIFICE
             {
                 mSwapAnimName = null;
 
-                // #2564 アニメ中にキーが押されてしまったことによるイレギュラーを防ぐため、また単純な禁止に回帰する
+                // アニメ中にキーが押されてしまったことによるイレギュラーを防ぐため、また単純な禁止に回帰する
                 CardNavigation.Owner.IsUserInteractionEnable = true;
 
                 // スワップアニメーション中はタブ切り替えによる横移動を行わないようにする
@@ -1640,14 +1640,14 @@ namespace EDIFICE
             // アニメーション名をクリアする
             mSwapFinishAnimName = null;
 
-            // #2164 キャンセル用のキャプチャ画像はいずれにせよ解放する
+            // キャンセル用のキャプチャ画像はいずれにせよ解放する
             mCancelView.Source = null;
             mCancelView.IsVisible = false;
 
             // タブ切り替えによる横移動を再び有効にする
             CardNavigation.IsFlickEnable = true;
 
-            // #1433 世界時間と都市名が入れ替わるアニメーションは終わったので、秒針を運針を再開する。
+            // 世界時間と都市名が入れ替わるアニメーションは終わったので、秒針を運針を再開する。
             CardNavigation.StartWatchMoveAnimationTimer();
         }
     }
