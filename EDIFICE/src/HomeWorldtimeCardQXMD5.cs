@@ -336,7 +336,7 @@ namespace EDIFICE
         }
 
 	    /// <summary>
-	    /// fts_0008 : アプリ→Homeのタブ遷移時に違和感を緩和するため、ここはPage遷移中の呼び出しよりも後に呼ぶ
+	    /// アプリ→Homeのタブ遷移時に違和感を緩和するため、ここはPage遷移中の呼び出しよりも後に呼ぶ
 	    /// </summary>
 	    public override void OnAppearingFinished()
 		{
