@@ -200,7 +200,7 @@ namespace EDIFICE
                 // This centres the measured clock text inside its info area. The 8 pt offset must
                 // match infoAreaBeginPos in LayoutContents.
                 var clockBounds = new Rectangle((INFO_AREA_WIDTH - clockMeasureWidth) / 2d + (mIsHometime ? (INFO_AREA_WIDTH + 8) : 0), 1, AutoSize, AutoSize);
-                AbsoluteLayout.SetLayoutFlags(ClockView, AbsoluteLayoutFlags.WidthProportional);  // For FA-172 bug fixing to center hour and minute on clock display.
+                AbsoluteLayout.SetLayoutFlags(ClockView, AbsoluteLayoutFlags.WidthProportional);  // To center hour and minute on clock display.
                 AbsoluteLayout.SetLayoutBounds(ClockView, clockBounds);
             }
         }
@@ -216,7 +216,7 @@ namespace EDIFICE
             // from (INFO_AREA_WIDTH - measured) / 2 plus the area start.
             var x = (INFO_AREA_WIDTH - dateMeasureWidth) / 2 + infoAreaBeginPos;
             var dateBounds = new Rectangle(x, 1, AutoSize, AutoSize);
-            AbsoluteLayout.SetLayoutFlags(DateView, AbsoluteLayoutFlags.WidthProportional);  // For FA-172 bug fixing to center date on clock display.
+            AbsoluteLayout.SetLayoutFlags(DateView, AbsoluteLayoutFlags.WidthProportional);  // To center date on clock display.
             AbsoluteLayout.SetLayoutBounds(DateView, dateBounds);
             // The text is cached only after a layout that used a valid width. Calls that return
             // early therefore try again later.
