@@ -183,8 +183,8 @@ namespace EDIFICE
             };
             Elements.Add(new CardItemElement() { View = mGraph });
 
-            var mActiveTextColor = Color.FromHex("#3471ea");
-            var mInactiveTextColor = Color.FromHex("#5e677a");
+            var activatedTextColor = Color.FromHex("#3471ea");
+            var inactivatedTextColor = Color.FromHex("#5e677a");
             var theme = EDIFICE.App.Model.AppTheme();
 
             mLastDataButton = new CasioComboButton(CasioComboButton.ButtonType.SideAlignedIconButton);
@@ -193,8 +193,8 @@ namespace EDIFICE
             mLastDataButton.Label.FontAttributes = FontAttributes.Bold | FontAttributes.Italic;
             mLastDataButton.Label.Text = AppResources.last_data;
             mLastDataButton.Label.FontSize = 16;
-            mLastDataButton.ActivatedTextColor = mActiveTextColor;
-            mLastDataButton.InactivatedTextColor = mInactiveTextColor;
+            mLastDataButton.ActivatedTextColor = activatedTextColor;
+            mLastDataButton.InactivatedTextColor = inactivatedTextColor;
             mLastDataButton.Icon.Source = "cmn_cell_disclosure_indicator";
             mLastDataButton.Clicked += MLastDataButton_Clicked;
             Elements.Add(new CardItemElement() { View = mLastDataButton });
@@ -212,8 +212,8 @@ namespace EDIFICE
             mAllDataButton.Label.FontAttributes = FontAttributes.Bold | FontAttributes.Italic;
             mAllDataButton.Label.Text = AppResources.all_data;
             mAllDataButton.Label.FontSize = 16;
-            mAllDataButton.ActivatedTextColor = mActiveTextColor;
-            mAllDataButton.InactivatedTextColor = mInactiveTextColor;
+            mAllDataButton.ActivatedTextColor = activatedTextColor;
+            mAllDataButton.InactivatedTextColor = inactivatedTextColor;
             mAllDataButton.Icon.Source = "cmn_cell_disclosure_indicator";
             mAllDataButton.Clicked += MAllDataButton_Clicked;
             // Always active, unlike Last Data, which follows whether a log exists.
@@ -231,14 +231,14 @@ namespace EDIFICE
             mStopwatchModeButton1.Label.FontAttributes = FontAttributes.Bold | FontAttributes.Italic;
             mStopwatchModeButton1.Label.Text = AppResources.stopwatch_mode;
             mStopwatchModeButton1.Label.FontSize = 11;
-            mStopwatchModeButton1.ActivatedTextColor = mActiveTextColor;
-            mStopwatchModeButton1.InactivatedTextColor = mInactiveTextColor;
+            mStopwatchModeButton1.ActivatedTextColor = activatedTextColor;
+            mStopwatchModeButton1.InactivatedTextColor = inactivatedTextColor;
             mStopwatchModeButton1.Icon.Source = "cmn_cell_disclosure_indicator_mini";
             mStopwatchModeButton1.Clicked += MStopwatchModeButton1_Clicked;
             Elements.Add(new CardItemElement() { View = mStopwatchModeButton1 });
 
-            var mCellSeparatorColor = Color.FromHex("#3f4450");
-            mStopwatchModeSeparator = new BoxView() { BackgroundColor = mCellSeparatorColor };
+            var settingsSeparatorColor = Color.FromHex("#3f4450");
+            mStopwatchModeSeparator = new BoxView() { BackgroundColor = settingsSeparatorColor };
             Elements.Add(new CardItemElement() { View = mStopwatchModeSeparator });
 
             mStopwatchModeLabel = new CasioLabel() { AutomationId = "ATButton_StopwatchMode2" };
@@ -271,13 +271,13 @@ namespace EDIFICE
             mSpeedometerButton.Label.FontAttributes = FontAttributes.Bold | FontAttributes.Italic;
             mSpeedometerButton.Label.Text = AppResources.speedometer;
             mSpeedometerButton.Label.FontSize = 11;
-            mSpeedometerButton.ActivatedTextColor = mActiveTextColor;
-            mSpeedometerButton.InactivatedTextColor = mInactiveTextColor;
+            mSpeedometerButton.ActivatedTextColor = activatedTextColor;
+            mSpeedometerButton.InactivatedTextColor = inactivatedTextColor;
             mSpeedometerButton.Icon.Source = "cmn_cell_disclosure_indicator_mini";
             mSpeedometerButton.Clicked += MSpeedometerButton_Clicked;
             Elements.Add(new CardItemElement() { View = mSpeedometerButton });
 
-            mSpeedometerSeparator = new BoxView() { BackgroundColor = mCellSeparatorColor };
+            mSpeedometerSeparator = new BoxView() { BackgroundColor = settingsSeparatorColor };
             Elements.Add(new CardItemElement() { View = mSpeedometerSeparator });
 
             mSpeedometerLabel = new CasioLabel() { AutomationId = "ATLabel_Speedometer" };
@@ -637,7 +637,7 @@ namespace EDIFICE
         private void LayoutStopwatchModeDetailButton()
         {
             var stopWatchModeLabelBounds = Rectangle.Zero;
-            var mTargetTimeLabelBounds = Rectangle.Zero;
+            var targetTimeLabelBounds = Rectangle.Zero;
             var watch = mWatchProvider.GetWatch();
             if (watch != null)
             {
@@ -654,14 +654,14 @@ namespace EDIFICE
                         break;
                     case STWTargetLastTimeSetType.TargetTime:
                         stopWatchModeLabelBounds = new Rectangle(13, 7, container.Width, mStopwatchModeLabel.FontSize);
-                        mTargetTimeLabelBounds = new Rectangle(13, 7 + mStopwatchModeLabel.FontSize + 7, container.Width, mTargetTimeLabel.FontSize);
+                        targetTimeLabelBounds = new Rectangle(13, 7 + mStopwatchModeLabel.FontSize + 7, container.Width, mTargetTimeLabel.FontSize);
                         break;
                 }
             }
 
             // With no watch, or a mode not listed, both labels get zero bounds and are not shown.
             AbsoluteLayout.SetLayoutBounds(mStopwatchModeLabel, stopWatchModeLabelBounds);
-            AbsoluteLayout.SetLayoutBounds(mTargetTimeLabel, mTargetTimeLabelBounds);
+            AbsoluteLayout.SetLayoutBounds(mTargetTimeLabel, targetTimeLabelBounds);
         }
 
         /// <summary>
