@@ -208,23 +208,23 @@ namespace EDIFICE
 
 			
 			// Total height of the button column, used to centre that column on the watch body.
-			double mLastDataButton_yoff = mLastDataButton.FontSize + 8 + mLastDataLabel.FontSize + 18 + 16 + 20 + 25.5 + 0 + 6;
-			double mBaseY = WatchBounds.Center.Y - mLastDataButton_yoff / 2;
+			double contentsHeight = mLastDataButton.FontSize + 8 + mLastDataLabel.FontSize + 18 + 16 + 20 + 25.5 + 0 + 6;
+			double itemsTop = WatchBounds.Center.Y - contentsHeight / 2;
 
 			Rectangle graphRect = new Rectangle (parentWidth - 190, WatchBounds.Center.Y - 98 - 120, 190, 120);
 			FindElement (mGraph).Bounds = graphRect;
 
-			Rectangle mLastDataButton_Rect = new Rectangle (xBase, mBaseY, 111, mLastDataButton.FontSize + 10);
-			FindElement (mLastDataButton).Bounds = mLastDataButton_Rect;
+			Rectangle lastDataBounds = new Rectangle (xBase, itemsTop, 111, mLastDataButton.FontSize + 10);
+			FindElement (mLastDataButton).Bounds = lastDataBounds;
 
-			Rectangle mLastDataLabel_Rect = new Rectangle (xBase, mLastDataButton_Rect.Bottom - 5 + 8 - 5, 111, mLastDataLabel.FontSize + 0);
-			FindElement (mLastDataLabel).Bounds = mLastDataLabel_Rect;
+			Rectangle dateLabelBounds = new Rectangle (xBase, lastDataBounds.Bottom - 5 + 8 - 5, 111, mLastDataLabel.FontSize + 0);
+			FindElement (mLastDataLabel).Bounds = dateLabelBounds;
 
-			Rectangle mAllDataButton_Rect = new Rectangle (xBase, mLastDataLabel_Rect.Bottom + 18 - 5, 111, mAllDataButton.FontSize + 10);
-			FindElement (mAllDataButton).Bounds = mAllDataButton_Rect;
+			Rectangle allDataButtonBounds = new Rectangle (xBase, dateLabelBounds.Bottom + 18 - 5, 111, mAllDataButton.FontSize + 10);
+			FindElement (mAllDataButton).Bounds = allDataButtonBounds;
 
-			Rectangle mLogImportButton_Rect = new Rectangle (xBase, mAllDataButton_Rect.Bottom - 5 + 20, 112, 25.5);
-			FindElement (mLogImportButton).Bounds = mLogImportButton_Rect;
+			Rectangle logImportBounds = new Rectangle (xBase, allDataButtonBounds.Bottom - 5 + 20, 112, 25.5);
+			FindElement (mLogImportButton).Bounds = logImportBounds;
 		}
 
 
