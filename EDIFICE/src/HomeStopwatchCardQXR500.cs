@@ -371,22 +371,22 @@ namespace EDIFICE
 				CardNavigation.WatchView.Prepare4Transition (WatchView.WatchMode.CasioMenu_StopWatchTop);
 				// The fade occupies 400 ms of the swipe; with the 600 ms swipe it runs over the
 				// first two thirds of the animation.
-				var animation = new CardAnimation (0, 400.0 / duration,
+				var cardAnimWatchFrame = new CardAnimation (0, 400.0 / duration,
 					(double value) => {
 						CardNavigation.WatchView.FadeCasioMenuMode (WatchView.WatchMode.CasioMenu_StopWatchTop, value);
 					});
-				AddPageCardAnimation (animation);
+				AddPageCardAnimation (cardAnimWatchFrame);
 
 				PrepareFadeInViews ();
 
-				var animation2 = new CardAnimation (0, 400.0 / duration,
+				var fadeInAnim = new CardAnimation (0, 400.0 / duration,
 					(double value) => {
 						foreach (View view in mFadingInViews)
 						{
 							view.Opacity = value;
 						}
 					});
-				AddPageCardAnimation (animation2);
+				AddPageCardAnimation (fadeInAnim);
 			}
 			else
 			{
@@ -400,7 +400,7 @@ namespace EDIFICE
 				mFadingOutViews.Add (mAllDataButton);
 				mFadingOutViews.Add (mLogImportButton);
 				// Disappearing views fade from opacity 1 down to 0 over the whole animation.
-				var animation = new CardAnimation (0, 1,
+				var fadeOutAnim = new CardAnimation (0, 1,
 					(double value) => {
 						foreach (View view in mFadingOutViews)
 						{
@@ -408,7 +408,7 @@ namespace EDIFICE
 						}
 					},
 					1, 0);
-				AddPageCardAnimation (animation);
+				AddPageCardAnimation (fadeOutAnim);
 			}
 		}
 
