@@ -132,8 +132,8 @@ namespace EDIFICE
                 }
                 else
                 {
-                    double c = mCaption.GetFontMetricDescent();
-                    captionY = chevronBounds.Center.Y - (mCaption.FontSize + c) / 2.0;
+                    double descent = mCaption.GetFontMetricDescent();
+                    captionY = chevronBounds.Center.Y - (mCaption.FontSize + descent) / 2.0;
                 }
                 // The width gets extra room the size of the chevron width beyond the measured
                 // text. The height is the font size.
