@@ -372,18 +372,18 @@ namespace EDIFICE
 
             if (willAppear) {
                 // 表示開始側のカード側
-                double d = SwipeAnimDuration;
+                double duration = SwipeAnimDuration;
                 CardNavigation.WatchView.Prepare4Transition(WatchView.WatchMode.CasioMenu_StopWatchTop);
                 // The fade takes the first 400 ms of the swipe, given as a fraction of its length:
                 // 400 / 600, about 0.67.
-                CardAnimation cardAnimation = new CardAnimation(0, 400 / d, (o) => {
+                CardAnimation cardAnimation = new CardAnimation(0, 400 / duration, (o) => {
                     CardNavigation.WatchView.FadeCasioMenuMode(WatchView.WatchMode.CasioMenu_StopWatchTop, o);
                 });
                 AddPageCardAnimation(cardAnimation);
 
                 PrepareFadeInViews();
 
-                cardAnimation = new CardAnimation(0, 400 / d, (o) => {
+                cardAnimation = new CardAnimation(0, 400 / duration, (o) => {
                     foreach (Xamarin.Forms.View view in mFadingInViews) {
                         view.Opacity = o;
                     }
