@@ -201,42 +201,42 @@ namespace EDIFICE
         // 各パーツの配置
         private void LayoutContentsImpl(double parentWidth, double parentHeight)
         {
-            double handWidth = CardNavigation.WatchView.BODY_WIDTH;
-            double handHeight = CardNavigation.WatchView.BODY_HEIGHT;
+            double watchBodyWidth = CardNavigation.WatchView.BODY_WIDTH;
+            double watchBodyHeight = CardNavigation.WatchView.BODY_HEIGHT;
 
             // The watch graphic is centered at 15% of the width, and vertically in the space below
             // the status bar.
-            double hx = parentWidth * 0.15 - handWidth / 2;
+            double watchBodyX = parentWidth * 0.15 - watchBodyWidth / 2;
             double statusBarHeight = CasioViewConstants.STATUS_BAR_HEIGHT;
-            double hy = statusBarHeight + ( parentHeight - statusBarHeight - handHeight ) / 2;
+            double watchBodyY = statusBarHeight + ( parentHeight - statusBarHeight - watchBodyHeight ) / 2;
 
-            WatchBounds = new Rectangle(hx, hy, handWidth, handHeight);
+            WatchBounds = new Rectangle(watchBodyX, watchBodyY, watchBodyWidth, watchBodyHeight);
 
             // 最後のデータ
-            double px = parentWidth - 15 - 111;
+            double xBase = parentWidth - 15 - 111;
             // This is the total height of the right-hand column: button, label, second button,
             // import button, and their gaps. It is used to center the column on the watch.
             double contentsHeight = mLastDataButton.FontSize + 8 + mLastDataLabel.FontSize + 18 + 16 + 20 + 25.5 + 0 + 6;
-            double py = WatchBounds.Center.Y - contentsHeight / 2;
+            double itemsTop = WatchBounds.Center.Y - contentsHeight / 2;
 
             // The graph sits right-aligned above the watch's vertical center, with its bottom edge
             // 98 (195 - 97) above that center.
             Rectangle graphBounds = new Rectangle(parentWidth - 190, WatchBounds.Center.Y - (195 - 97) - 120, 190, 120);
             FindElement(mGraph).Bounds = graphBounds;
 
-            Rectangle buttonBounds = new Rectangle(px, py, 111, mLastDataButton.FontSize + 10);
-            FindElement(mLastDataButton).Bounds = buttonBounds;
+            Rectangle lastDataBounds = new Rectangle(xBase, itemsTop, 111, mLastDataButton.FontSize + 10);
+            FindElement(mLastDataButton).Bounds = lastDataBounds;
 
             // The -5 offsets offset the 10 of extra height each button gets beyond its font size.
-            Rectangle labelBounds = new Rectangle(px, buttonBounds.Bottom - 5 + 8 - 5, 111, mLastDataLabel.FontSize);
-            FindElement(mLastDataLabel).Bounds = labelBounds;
+            Rectangle dateLabelBounds = new Rectangle(xBase, lastDataBounds.Bottom - 5 + 8 - 5, 111, mLastDataLabel.FontSize);
+            FindElement(mLastDataLabel).Bounds = dateLabelBounds;
 
-            Rectangle button2Bounds = new Rectangle(px, labelBounds.Bottom + 18 - 5, 111, mAllDataButton.FontSize + 10);
-            FindElement(mAllDataButton).Bounds = button2Bounds;
+            Rectangle allDataButtonBounds = new Rectangle(xBase, dateLabelBounds.Bottom + 18 - 5, 111, mAllDataButton.FontSize + 10);
+            FindElement(mAllDataButton).Bounds = allDataButtonBounds;
 
             // ログデータの転送
-            Rectangle logImoprtBounds = new Rectangle(px, button2Bounds.Bottom - 5 + 20, 111 + 1, 25.5);
-            FindElement(mLogImportButton).Bounds = logImoprtBounds;
+            Rectangle logImportBounds = new Rectangle(xBase, allDataButtonBounds.Bottom - 5 + 20, 111 + 1, 25.5);
+            FindElement(mLogImportButton).Bounds = logImportBounds;
         }
 
         // 表示更新
