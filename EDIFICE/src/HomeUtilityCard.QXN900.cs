@@ -184,7 +184,7 @@ namespace EDIFICE
                 mAlarmInfoView.Opacity = 1;
                 mTimerInfoView.Opacity = 1;
 
-                var anim1 = new CardAnimation(0, 1,
+                var infoAnimation = new CardAnimation(0, 1,
                     (p) =>
                     {
                         mAlarmInfoView.SetTransitionAnimationPosition(p);
@@ -192,26 +192,26 @@ namespace EDIFICE
                     },
                     0, 1
                 );
-                AddPageCardAnimation(anim1);
+                AddPageCardAnimation(infoAnimation);
 
                 CardNavigation.WatchView.Prepare4Transition(WatchView.WatchMode.CasioMenu_UtilityTop);
 
                 // The watch menu fade ends at 400/700 of the page show animation, so the watch
                 // settles before the entry rows finish sliding.
-                var anim0 = new CardAnimation(0, 400.0 / PageShowAnimDuration,
+                var watchAnimation = new CardAnimation(0, 400.0 / PageShowAnimDuration,
                     (f) =>
                     {
                         CardNavigation.WatchView.FadeCasioMenuMode(WatchView.WatchMode.CasioMenu_UtilityTop, f);
                     },
                     0, 1
                 );
-                AddPageCardAnimation(anim0);
+                AddPageCardAnimation(watchAnimation);
             }
             else
             {
                 // Hiding only fades the rows. The slide position is left as it is, and the next
                 // show resets it.
-                var anim1 = new CardAnimation(0, 1,
+                var hideAnimation = new CardAnimation(0, 1,
                     (f) =>
                     {
                         mAlarmInfoView.Opacity = f;
@@ -219,7 +219,7 @@ namespace EDIFICE
                     },
                     1, 0
                 );
-                AddPageCardAnimation(anim1);
+                AddPageCardAnimation(hideAnimation);
             }
         }
 
