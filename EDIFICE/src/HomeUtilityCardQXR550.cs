@@ -313,21 +313,21 @@ namespace EDIFICE
                 // the first frame does not flash the previous state.
                 mAlarmInfoView.SetTransitionAnimationPosition(0.0);
                 mAlarmInfoView.Opacity = 1.0;
-                CardAnimation cardAnimation1 = new CardAnimation(0.0, 1.0, (p) => mAlarmInfoView.SetTransitionAnimationPosition(p), 0, 1.0);
-                AddPageCardAnimation(cardAnimation1);
+                CardAnimation infoAnimation = new CardAnimation(0.0, 1.0, (p) => mAlarmInfoView.SetTransitionAnimationPosition(p), 0, 1.0);
+                AddPageCardAnimation(infoAnimation);
 
                 CardNavigation.WatchView.Prepare4Transition(WatchView.WatchMode.CasioMenu_UtilityTop);
                 // The watch menu fade spans 400 ms of the 700 ms show, which is a fraction of
                 // about 0.571 of the animation.
                 double watchDuration = 400.0 / PageShowAnimDuration;
-                CardAnimation cardAnimation2 = new CardAnimation(0.0, watchDuration, (o) => CardNavigation.WatchView.FadeCasioMenuMode(WatchView.WatchMode.CasioMenu_UtilityTop, o), 0, 1.0);
-                AddPageCardAnimation(cardAnimation2);
+                CardAnimation watchAnimation = new CardAnimation(0.0, watchDuration, (o) => CardNavigation.WatchView.FadeCasioMenuMode(WatchView.WatchMode.CasioMenu_UtilityTop, o), 0, 1.0);
+                AddPageCardAnimation(watchAnimation);
             }
             else
             {
                 // On hide, the whole panel fades out instead of reversing the slide.
-                CardAnimation cardAnimation1 = new CardAnimation(0.0, 1.0, (o) => mAlarmInfoView.Opacity = o, 1.0, 0.0);
-                AddPageCardAnimation(cardAnimation1);
+                CardAnimation hideAnimation = new CardAnimation(0.0, 1.0, (o) => mAlarmInfoView.Opacity = o, 1.0, 0.0);
+                AddPageCardAnimation(hideAnimation);
             }
         }
 
