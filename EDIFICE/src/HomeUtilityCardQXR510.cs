@@ -686,7 +686,7 @@ namespace EDIFICE
                 }
                 // The cast keeps the division in floating point: 400 / 300 gives about 1.33 rather
                 // than an integer result.
-                CardAnimation anim1 = new CardAnimation(0, (double)SWIPE_ANIM_DURATION / PageShowAnimDuration, delegate (double o)
+                CardAnimation anim = new CardAnimation(0, (double)SWIPE_ANIM_DURATION / PageShowAnimDuration, delegate (double o)
                 {
                     mScheduleView.SetFadeAnimation(o);
                     foreach (var view in infoViews)
@@ -694,15 +694,15 @@ namespace EDIFICE
                         view.SetFadeAnimation(o);
                     }
                 });
-                AddPageCardAnimation(anim1);
+                AddPageCardAnimation(anim);
                 // The watch is prepared before its fade animation is added, so the first frame
                 // already shows the utility menu mode.
                 watchView.Prepare4Transition(WatchView.WatchMode.CasioMenu_UtilityTop);
-                CardAnimation anim2 = new CardAnimation(0, 1, delegate (double p)
+                CardAnimation watchAnim = new CardAnimation(0, 1, delegate (double p)
                 {
                     watchView.FadeCasioMenuMode(WatchView.WatchMode.CasioMenu_UtilityTop, p);
                 });
-                AddPageCardAnimation(anim2);
+                AddPageCardAnimation(watchAnim);
             }
             else
             {
