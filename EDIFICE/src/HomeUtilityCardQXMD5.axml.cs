@@ -138,11 +138,11 @@ namespace EDIFICE
             else
             {
                 // Hiding only fades the whole row out; the slide-in is not reversed.
-                var anim1 = new CardAnimation(0, 1, o => {
+                var hideAnimation = new CardAnimation(0, 1, o => {
 
                     mAlarmCaptionView.Opacity = o;
                 }, 1, 0);
-                AddPageCardAnimation(anim1);
+                AddPageCardAnimation(hideAnimation);
             }
         }
 
