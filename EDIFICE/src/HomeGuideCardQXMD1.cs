@@ -265,11 +265,11 @@ namespace EDIFICE
                 watchView.Prepare4Transition(CurrentWatchMode);
                 // Start and end are fractions of the 900 ms show time, so 400.0 / 900 makes the
                 // watch fade over the first 400 ms.
-                CardAnimation anim = new CardAnimation(0, 400.0 / PageShowAnimDuration, x =>
+                CardAnimation casioMenuModeFadeInAnim = new CardAnimation(0, 400.0 / PageShowAnimDuration, x =>
                 {
                     watchView.FadeCasioMenuMode(CurrentWatchMode, x);
                 }, 0, 1, Easing.Linear);
-                AddPageCardAnimation(anim);
+                AddPageCardAnimation(casioMenuModeFadeInAnim);
 
                 // 押すポインタ（接続中の場合表示しない）
                 if (!(Watch is ConnectingWatch))
@@ -282,36 +282,36 @@ namespace EDIFICE
                 }
 
                 // タイトルとガイドボタン
-                CardAnimation anim2 = new CardAnimation(0, 400.0 / PageShowAnimDuration, x =>
+                CardAnimation buttonFadeInAnim = new CardAnimation(0, 400.0 / PageShowAnimDuration, x =>
                 {
                     mWatchNameLabel.Opacity = x;
                     mShowGuideButton.Opacity = x;
                 }, 0, 1, Easing.Linear);
-                AddPageCardAnimation(anim2);
+                AddPageCardAnimation(buttonFadeInAnim);
 
                 // 吹き出し - ライン
-                CardAnimation anim4 = new CardAnimation(100.0 / PageShowAnimDuration, 700.0 / PageShowAnimDuration, x =>
+                CardAnimation popLineFadeInAnim = new CardAnimation(100.0 / PageShowAnimDuration, 700.0 / PageShowAnimDuration, x =>
                 {
                     mPopLine.Opacity = x;
                 }, 0, 1, Easing.Linear);
-                AddPageCardAnimation(anim4);
+                AddPageCardAnimation(popLineFadeInAnim);
                 double linePH = mPopLine.DisplayingHeight;
                 // The line starts clipped to its top 10% so it appears to grow downward.
                 mPopLine.ClippingRect = new Rectangle(0, 0, mPopLine.DisplayingWidth, linePH * 0.1);
                 // Runs 100 to 700 ms alongside the line's fade, growing the clip height from 10%
                 // to full with an ease-out.
-                CardAnimation anim5 = new CardAnimation(100.0 / PageShowAnimDuration, 700.0 / PageShowAnimDuration, x =>
+                CardAnimation popLineGrowthAnim = new CardAnimation(100.0 / PageShowAnimDuration, 700.0 / PageShowAnimDuration, x =>
                 {
                     mPopLine.ClippingRect = new Rectangle(0, 0, mPopLine.DisplayingWidth, x);
                 }, 0.1 * linePH, linePH, Easing.CubicOut);
-                AddPageCardAnimation(anim5);
+                AddPageCardAnimation(popLineGrowthAnim);
 
                 // 吹き出し - バルーン
-                CardAnimation anim3 = new CardAnimation(500.0/ PageShowAnimDuration, 900.0 / PageShowAnimDuration, x =>
+                CardAnimation balloonFadeInAnim = new CardAnimation(500.0/ PageShowAnimDuration, 900.0 / PageShowAnimDuration, x =>
                 {
                     mBalloonView.Opacity = x;
                 }, 0, 1, Easing.Linear);
-                AddPageCardAnimation(anim3);
+                AddPageCardAnimation(balloonFadeInAnim);
 
                 #endregion
             }
@@ -320,7 +320,7 @@ namespace EDIFICE
                 #region 消去アニメーションの定義
 
                 // どれかひとつが1からスタートすれば、消える方のアニメーションは動く
-                CardAnimation anim3 = new CardAnimation(0, 1, delegate(double x)
+                CardAnimation thisFadeOutAnim = new CardAnimation(0, 1, delegate(double x)
                 {
                     foreach (View view in animTargetExcPop)
                     {
@@ -330,7 +330,7 @@ namespace EDIFICE
                     }
                     mPopPointer.Opacity = Math.Min(mPopPointer.Opacity, x);
                 }, 1, 0, Easing.Linear);
-                AddPageCardAnimation(anim3);
+                AddPageCardAnimation(thisFadeOutAnim);
 
                 #endregion
             }
