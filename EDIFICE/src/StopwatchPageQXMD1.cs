@@ -1201,28 +1201,28 @@ namespace EDIFICE
                 // Total Layout,
                 {
                     // Total
-                    var fontHeight1 = d.GetHeight2(mTotalLabel, -1);
-                    var fontDescent1 = d.GetFontMetricsDescent(mTotalLabel.DesignFont, mTotalLabel.FontSize);
+                    var totalHeight = d.GetHeight2(mTotalLabel, -1);
+                    var totalDescent = d.GetFontMetricsDescent(mTotalLabel.DesignFont, mTotalLabel.FontSize);
 
                     // The label's top is its baseline minus its height plus its descent, so the
                     // text sits on the baseline rather than its box bottom. The same rule is used
                     // for every label below.
-                    y = valueBaseline - fontHeight1 + fontDescent1;
+                    y = valueBaseline - totalHeight + totalDescent;
                     AbsoluteLayout.SetLayoutFlags(mTotalLabel, AbsoluteLayoutFlags.None);
                     AbsoluteLayout.SetLayoutBounds(mTotalLabel, new Rectangle(0, y, AbsoluteLayout.AutoSize, AbsoluteLayout.AutoSize));
 
                     // Lap
-                    var fontHeight2 = d.GetHeight2(mLapTitleLabel, -1);
-                    var fontDescent2 = d.GetFontMetricsDescent(mLapTitleLabel.DesignFont, mLapTitleLabel.FontSize);
+                    var lapTitleHeight = d.GetHeight2(mLapTitleLabel, -1);
+                    var lapTitleDescent = d.GetFontMetricsDescent(mLapTitleLabel.DesignFont, mLapTitleLabel.FontSize);
 
-                    y = fontBaseline - fontHeight2 + fontDescent2;
+                    y = fontBaseline - lapTitleHeight + lapTitleDescent;
                     AbsoluteLayout.SetLayoutFlags(mLapTitleLabel, AbsoluteLayoutFlags.None);
                     AbsoluteLayout.SetLayoutBounds(mLapTitleLabel, new Rectangle(0, y, AbsoluteLayout.AutoSize, AbsoluteLayout.AutoSize));
 
-                    var fontHeight3 = d.GetHeight2(mLapValueLabel, -1);
-                    var fontDescent3 = d.GetFontMetricsDescent(mLapValueLabel.DesignFont, mLapValueLabel.FontSize);
+                    var lapValueHeight = d.GetHeight2(mLapValueLabel, -1);
+                    var lapValueDescent = d.GetFontMetricsDescent(mLapValueLabel.DesignFont, mLapValueLabel.FontSize);
 
-                    y = fontBaseline - fontHeight3 + fontDescent3;
+                    y = fontBaseline - lapValueHeight + lapValueDescent;
                     AbsoluteLayout.SetLayoutFlags(mLapValueLabel, AbsoluteLayoutFlags.None);
                     AbsoluteLayout.SetLayoutBounds(mLapValueLabel, new Rectangle(lapTitleWidth + separatorMarginLeft, y, AbsoluteLayout.AutoSize, AbsoluteLayout.AutoSize));
                 }
@@ -1250,11 +1250,11 @@ namespace EDIFICE
                 // Timeは基準が上にある。
                 {
                     // Time Title
-                    var fontHeight1 = d.GetHeight2(mTotalLabel, -1);
-                    var fontDescent1 = d.GetFontMetricsDescent(mTimeTitleLabel.DesignFont, mTimeTitleLabel.FontSize);
+                    var timeTitleLabelHeight = d.GetHeight2(mTotalLabel, -1);
+                    var timeTitleLabelDescent = d.GetFontMetricsDescent(mTimeTitleLabel.DesignFont, mTimeTitleLabel.FontSize);
 
                     x = infoRegionWidth;
-                    y = valueBaseline - fontHeight1 + fontDescent1;
+                    y = valueBaseline - timeTitleLabelHeight + timeTitleLabelDescent;
 
                     AbsoluteLayout.SetLayoutFlags(mTimeTitleLabel, AbsoluteLayoutFlags.None);
                     AbsoluteLayout.SetLayoutBounds(mTimeTitleLabel, new Rectangle(x, y, AbsoluteLayout.AutoSize, AbsoluteLayout.AutoSize));
@@ -1271,23 +1271,23 @@ namespace EDIFICE
                 // Distanceは基準が下にある。
                 {
                     // Distance Title
-                    var fontHeight4 = d.GetHeight2(mDistanceTitleLabel, -1);
-                    var fontDescent4 = d.GetFontMetricsDescent(mDistanceTitleLabel.DesignFont, mDistanceTitleLabel.FontSize);
-                    var distanceTitleDescentWidth = d.GetMeasureText(mDistanceTitleLabel);
+                    var distanceTitleHeight = d.GetHeight2(mDistanceTitleLabel, -1);
+                    var distanceTitleDescent = d.GetFontMetricsDescent(mDistanceTitleLabel.DesignFont, mDistanceTitleLabel.FontSize);
+                    var distanceTitleWidth = d.GetMeasureText(mDistanceTitleLabel);
 
                     x = infoRegionWidth;
-                    y = fontBaseline - fontHeight4 + fontDescent4;
+                    y = fontBaseline - distanceTitleHeight + distanceTitleDescent;
 
                     AbsoluteLayout.SetLayoutFlags(mDistanceTitleLabel, AbsoluteLayoutFlags.None);
                     AbsoluteLayout.SetLayoutBounds(mDistanceTitleLabel, new Rectangle(x, y, AbsoluteLayout.AutoSize, AbsoluteLayout.AutoSize));
 
                     // Distance
-                    var fontHeight3 = d.GetHeight2(mDistanceValueLabel, -1);
-                    var fontDescent3 = d.GetFontMetricsDescent(mDistanceValueLabel.DesignFont, mDistanceValueLabel.FontSize);
-                    var distanceValueDescentWidth = d.GetMeasureText(mDistanceValueLabel);
+                    var distanceValueHeight = d.GetHeight2(mDistanceValueLabel, -1);
+                    var distanceValueDescent = d.GetFontMetricsDescent(mDistanceValueLabel.DesignFont, mDistanceValueLabel.FontSize);
+                    var distanceValueWidth = d.GetMeasureText(mDistanceValueLabel);
 
-                    x = infoRegionWidth + distanceTitleDescentWidth + separatorMarginLeft;
-                    y = fontBaseline - fontHeight3 + fontDescent3;
+                    x = infoRegionWidth + distanceTitleWidth + separatorMarginLeft;
+                    y = fontBaseline - distanceValueHeight + distanceValueDescent;
 
                     AbsoluteLayout.SetLayoutFlags(mDistanceValueLabel, AbsoluteLayoutFlags.None);
                     AbsoluteLayout.SetLayoutBounds(mDistanceValueLabel, new Rectangle(x, y, AbsoluteLayout.AutoSize, AbsoluteLayout.AutoSize));
