@@ -519,10 +519,10 @@ namespace EDIFICE
             List<System.Int64> splitTimeList = new List<System.Int64>();
 
             //Demoモードからの遷移以外はnullなので、ここはnullで入ってくる
-            List<System.TimeSpan> test = (mStopwatchLog.SplitTimeListForDemoMode != null) ? mStopwatchLog.SplitTimeListForDemoMode : mStopwatchLog.SplitTimeList;
-            if (test != null)
+            List<System.TimeSpan> timeList = (mStopwatchLog.SplitTimeListForDemoMode != null) ? mStopwatchLog.SplitTimeListForDemoMode : mStopwatchLog.SplitTimeList;
+            if (timeList != null)
             {
-                foreach (TimeSpan span in test)
+                foreach (TimeSpan span in timeList)
                 {
                     // The cast drops fractions of a millisecond. For example, a span of 65 123.7
                     // ms becomes 65123.
@@ -667,20 +667,20 @@ namespace EDIFICE
         private string CreateDiffTimeString(TimeSpan aTime)
         {
             var ret = default(String);
-            TimeSpan cal;
+            TimeSpan time;
             // Zero is written as "+". The sign is added here and the magnitude is formatted
             // separately.
             if (aTime >= TimeSpan.Zero)
             {
                 ret = "+";
-                cal = aTime;
+                time = aTime;
             }
             else
             {
                 ret = "-";
-                cal = aTime.Negate();
+                time = aTime.Negate();
             }
-            ret += InfoView.CreateTimeString(cal);
+            ret += InfoView.CreateTimeString(time);
             return ret;
         }
 
