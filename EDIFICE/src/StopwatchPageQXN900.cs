@@ -125,14 +125,14 @@ namespace EDIFICE
 			// インフォビューの高さを取得
 			double infoViewHeight = 23;
 			// ラベルを作成
-			double tagertTimeY = targetY + 16;
+			double targetTimeY = targetY + 16;
 			mTargetTimeLabel = new ColoredTimeLabel() {
 				DesignFont = CasioLabel.HELVETICA_NEUE_MEDIUM, FontSize = 25,
 				HeadColor = Color.FromRgb(54, 57, 63), TailColor = Color.White
 			};
 			AbsoluteLayout.SetLayoutFlags(mTargetTimeLabel, AbsoluteLayoutFlags.None);
 			AbsoluteLayout.SetLayoutBounds(mTargetTimeLabel, new Rectangle(
-				15, tagertTimeY, AbsoluteLayout.AutoSize, AbsoluteLayout.AutoSize));
+				15, targetTimeY, AbsoluteLayout.AutoSize, AbsoluteLayout.AutoSize));
 			// -----インフォビュー-----
 			double infoViewY = 8 + infoViewHeight + 16;
 			mInfoView = new InfoView() {Margin = new Thickness(0, 0, 15, 0)};
@@ -324,7 +324,7 @@ namespace EDIFICE
 			// ターゲットタイム
 			TimeSpan targetTime = mStopwatchLog.TargetTime;
 			// 距離
-			double dictance = mStopwatchLog.Distance;
+			double distance = mStopwatchLog.Distance;
 			// スプリットタイムリストを Long のリストに変換する
 			List<long> splitTimeList = new List<long>();
 			// Demo-mode splits take priority over the stored list. A null list yields an empty
@@ -343,7 +343,7 @@ namespace EDIFICE
 			// データ作成
 			mStopwatchGraphView.Data = new CasioStopwatchGraphView.StopwatchGraphData() {
 				TargetTime = (int)targetTime.TotalMilliseconds,
-				Distance = (long)(dictance * 1000),
+				Distance = (long)(distance * 1000),
 				SplitTimeList = splitTimeList
 			};
 			// ターゲットタイム 更新
@@ -1130,13 +1130,13 @@ namespace EDIFICE
 					targetX, targetY,
 					AbsoluteLayout.AutoSize, AbsoluteLayout.AutoSize));
 				// ラップ値ラベルの高さを取得
-				double lapValueDHeight = utils.GetHeight2(mLapValueLabel, -1);
+				double lapValueHeight = utils.GetHeight2(mLapValueLabel, -1);
 				// ラップ値ラベルのテキストサイズのディセント値を取得
-				double lapValueDDescent = utils.GetFontMetricsDescent(mLapValueLabel.DesignFont,
+				double lapValueDescent = utils.GetFontMetricsDescent(mLapValueLabel.DesignFont,
 																	  mLapValueLabel.FontSize);
 				// ラップ値ラベル座標 X Y を求める
 				targetX = lapTitleWidth + 4;
-				targetY = baseY - lapValueDHeight + lapValueDDescent;
+				targetY = baseY - lapValueHeight + lapValueDescent;
 				// ラップタイトルビューレイアウト値を設定
 				AbsoluteLayout.SetLayoutFlags(mLapValueLabel, AbsoluteLayoutFlags.None);
 				// ラップタイトルビュー座標とサイズをレイアウトに設定
