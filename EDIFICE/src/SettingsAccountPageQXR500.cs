@@ -481,7 +481,7 @@ namespace EDIFICE
 
                 for (var i = 0; i < mAccountList.Count; i++)
                 {
-                    var flag = false;
+                    var isCurrent = false;
                     var accountListWithCheck = mAccountList[i];
                     // Accounts are matched by AccountID only. A row is on if its ID appears among
                     // the current accounts; an empty current list leaves every row off.
@@ -489,7 +489,7 @@ namespace EDIFICE
                     {
                         if (accountListWithCheck.AccountID == currentAccount.AccountID)
                         {
-                            flag = true;
+                            isCurrent = true;
                             break;
                         }
                     }
@@ -498,8 +498,8 @@ namespace EDIFICE
                     // third has IsLastCell true.
                     accountListWithCheck.RecordNumber = i + 1;
                     accountListWithCheck.IsLastCell = (i == mAccountList.Count - 1);
-                    accountListWithCheck.IsChangeToggled = flag;
-                    accountListWithCheck.IsSelectToggled = flag;
+                    accountListWithCheck.IsChangeToggled = isCurrent;
+                    accountListWithCheck.IsSelectToggled = isCurrent;
                     // Rows are locked whenever "all accounts" is on.
                     accountListWithCheck.IsEnabledSwitch = !mChangeSwStatus;
                 }
@@ -557,7 +557,7 @@ namespace EDIFICE
             // Skipped during bulk updates; the caller runs it once at the end.
             if (mDisableSendButton) return;
 
-            bool subFlag = true;
+            bool accountsEqualFlag = true;
             for (var i = 0; i < mAccountList.Count; i++)
             {
                 var accountListWithCheck = mAccountList[i];
@@ -565,14 +565,14 @@ namespace EDIFICE
                 // show the button.
                 if (accountListWithCheck.IsChangeToggled != accountListWithCheck.IsSelectToggled)
                 {
-                    subFlag = false;
+                    accountsEqualFlag = false;
                     break;
                 }
             }
             // The button is hidden only when both the all switch and every row match their saved
             // values.
-            bool sw = (mSelectSwStatus == mChangeSwStatus);
-            if (sw && subFlag)
+            bool swEqualFlag = (mSelectSwStatus == mChangeSwStatus);
+            if (swEqualFlag && accountsEqualFlag)
             {
                 // 設定ボタンを表示しない.
                 if (mSettingButtonVisible)
