@@ -211,15 +211,15 @@ namespace EDIFICE
 			// The text width is the content width minus the 15 left inset, a 5 gap, the 15-wide
 			// indicator and the 15 right inset. For example, a content width of 375 gives 325.
 			double width = App.Model.Navigation.ContentsArea.Width - 15 - 5 - 15 - 15;
-            var height1 = impl.GetHeight2(lbAutoMationDate, width);
-            AbsoluteLayout.SetLayoutBounds(lbAutoMationDate, new Rectangle(15, 10.5, width, height1));
+            var dateHeight = impl.GetHeight2(lbAutoMationDate, width);
+            AbsoluteLayout.SetLayoutBounds(lbAutoMationDate, new Rectangle(15, 10.5, width, dateHeight));
             al.Children.Add(lbAutoMationDate);
 
             // The title starts 7 below the date, which itself sits 10.5 from the top.
-            var y2 = 10.5 + height1 + 7;
+            var titleY = 10.5 + dateHeight + 7;
 
-            var height2 = impl.GetHeight2(lbAutoMationTitle, width);
-            AbsoluteLayout.SetLayoutBounds(lbAutoMationTitle, new Rectangle(15, y2, width, height2));
+            var titleHeight = impl.GetHeight2(lbAutoMationTitle, width);
+            AbsoluteLayout.SetLayoutBounds(lbAutoMationTitle, new Rectangle(15, titleY, width, titleHeight));
             al.Children.Add(lbAutoMationTitle);
 
             // With a proportional Y of 0.5, the indicator stays vertically centred whatever the
@@ -232,7 +232,7 @@ namespace EDIFICE
 
             // The row height is the top padding, date, gap, title and bottom padding. For example,
             // label heights of 12 and 16 give 10.5 + 12 + 7 + 16 + 10.5 = 56.
-            var height = 10.5 + height1 + 7 + height2 + 10.5;
+            var height = 10.5 + dateHeight + 7 + titleHeight + 10.5;
             // The container spans the full width, while its height stays absolute so the row fits
             // its measured labels.
             AbsoluteLayout.SetLayoutFlags(al, AbsoluteLayoutFlags.PositionProportional | AbsoluteLayoutFlags.WidthProportional);
