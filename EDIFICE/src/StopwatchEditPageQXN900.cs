@@ -1105,13 +1105,13 @@ namespace EDIFICE
                     mNoLabel.HorizontalTextAlignment = TextAlignment.Center;
                     // The number label's width is measured from its current text plus 10, so
                     // Relayout must run after No is set.
-                    var wideth = mUtil.GetMeasureText(mNoLabel) + VERTICAL_MARGIN;
+                    var noLabelWidth = mUtil.GetMeasureText(mNoLabel) + VERTICAL_MARGIN;
                     AbsoluteLayout.SetLayoutFlags(mNoLabel, AbsoluteLayoutFlags.YProportional);
-                    AbsoluteLayout.SetLayoutBounds(mNoLabel, new Rectangle(55, 0.5, wideth, AutoSize));
+                    AbsoluteLayout.SetLayoutBounds(mNoLabel, new Rectangle(55, 0.5, noLabelWidth, AutoSize));
 
-                    var width2 = mLapTimeLabel.MinimumWidthRequest;
+                    var lapTimeWidth = mLapTimeLabel.MinimumWidthRequest;
                     AbsoluteLayout.SetLayoutFlags(mLapTimeLabel, AbsoluteLayoutFlags.YProportional);
-                    AbsoluteLayout.SetLayoutBounds(mLapTimeLabel, new Rectangle(111, 0.5, width2, AutoSize));
+                    AbsoluteLayout.SetLayoutBounds(mLapTimeLabel, new Rectangle(111, 0.5, lapTimeWidth, AutoSize));
 
                     // Centres the check mark in the 55-wide column left of the lap number: (55 -
                     // 22) / 2 = 16.5.
