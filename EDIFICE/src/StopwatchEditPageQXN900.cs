@@ -341,11 +341,11 @@ namespace EDIFICE
 
         private CasioListView MakeLapTimeListView()
         {
-            var clt = new DataTemplate(typeof(StopwatchDataListCell));
+            var dataTemplate = new DataTemplate(typeof(StopwatchDataListCell));
 
-            clt.SetBinding(StopwatchDataListCell.LapNoProperty, "LapNo");
-            clt.SetBinding(StopwatchDataListCell.LapTimeProperty, "LapTime");
-            clt.SetBinding(StopwatchDataListCell.CheckedProperty, "Checked");
+            dataTemplate.SetBinding(StopwatchDataListCell.LapNoProperty, "LapNo");
+            dataTemplate.SetBinding(StopwatchDataListCell.LapTimeProperty, "LapTime");
+            dataTemplate.SetBinding(StopwatchDataListCell.CheckedProperty, "Checked");
 
             var list = new CasioListView()
             {
@@ -353,7 +353,7 @@ namespace EDIFICE
                 HorizontalOptions = LayoutOptions.FillAndExpand,
                 RowHeight = CELL_HEIGHT,
                 SeparatorVisibility = SeparatorVisibility.None,
-                ItemTemplate = clt,
+                ItemTemplate = dataTemplate,
                 ItemsSource = mViewContent,
                 SelectionStyle = CasioListView.SelectionStyleState.None
             };
