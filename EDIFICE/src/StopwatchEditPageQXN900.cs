@@ -821,12 +821,12 @@ namespace EDIFICE
         {
             if (aAnimation)
             {
-                double startY = 60;
+                double startY = DELETE_BUTTON_HEIGHT;
                 HideFooterAnimation(mFooterControl, 200, startY);
             }
             else
             {
-                mFooterControl.TranslationY = 60;
+                mFooterControl.TranslationY = DELETE_BUTTON_HEIGHT;
                 mFooterVisible = false;
             }
         }
