@@ -821,8 +821,8 @@ namespace EDIFICE
         {
             if (aAnimation)
             {
-                double startY = DELETE_BUTTON_HEIGHT;
-                HideFooterAnimation(mFooterControl, 200, startY);
+                double finalYPos = DELETE_BUTTON_HEIGHT;
+                HideFooterAnimation(mFooterControl, 200, finalYPos);
             }
             else
             {
