@@ -808,8 +808,8 @@ namespace EDIFICE
 
             mFooterAnimations = new Animation();
             CasioAnimUtils.AddAnimation(mFooterAnimations, callback,
-                                (double)aAnimLength, 0,
-                                (double)aAnimLength, 1,
+                                aAnimLength, 0,
+                                aAnimLength, 1,
                                 0, Easing.CubicOut);
 
             // The stored name is cleared when the animation completes, which marks that no footer
@@ -850,8 +850,8 @@ namespace EDIFICE
 
             mFooterAnimations = new Animation();
             CasioAnimUtils.AddAnimation(mFooterAnimations, callback,
-                            (double)aAnimLength, 0,
-                            (double)aAnimLength, 0,
+                            aAnimLength, 0,
+                            aAnimLength, 0,
                             1, Easing.CubicIn);
 
             mFooterAnimationName = StartAnimation(mFooterAnimations, aAnimLength, null, () => { mFooterAnimationName = null; }, 16);
