@@ -1428,19 +1428,19 @@ namespace EDIFICE
 			// 距離設定
 			// Dist表示部分で入力したケースを考慮して、入力した値を数字として TryParse する。
 			double fromString = -1;
-			bool converturl = DoubleTryParse( mDistanceEntry.Text, out fromString );
-			if( !converturl )
+			bool isParsed = DoubleTryParse( mDistanceEntry.Text, out fromString );
+			if( !isParsed )
 			{
-				string str = null;
+				string inputText = null;
 				if( mDistanceEntry.Text.Contains( "." ) )
 				{
-					str = mDistanceEntry.Text.Replace( '.', ',' );
+					inputText = mDistanceEntry.Text.Replace( '.', ',' );
 				}
 				else if( mDistanceEntry.Text.Contains( "," ) )
 				{
-					str = mDistanceEntry.Text.Replace( ',', '.' );
+					inputText = mDistanceEntry.Text.Replace( ',', '.' );
 				}
-				converturl = DoubleTryParse( str, out fromString );
+				isParsed = DoubleTryParse( inputText, out fromString );
 			}
 			// fromString starts at -1, but a failed TryParse sets it to 0, so text that does not
 			// parse saves a distance of 0.
