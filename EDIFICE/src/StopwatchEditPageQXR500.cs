@@ -446,15 +446,15 @@ namespace EDIFICE {
 			bool ret = DoubleTryParse(inputTxt, out inputNum);
 
 			if (!ret) {
-				String temp = null;
+				String parseText = null;
 				
 				if (inputTxt.Contains(".")){
-					temp = inputTxt.Replace('.', ',');
+					parseText = inputTxt.Replace('.', ',');
 				} else if (inputTxt.Contains(",")) {
-					temp = inputTxt.Replace(',', '.');
+					parseText = inputTxt.Replace(',', '.');
 				}
 
-				ret = DoubleTryParse(temp, out inputNum);
+				ret = DoubleTryParse(parseText, out inputNum);
 				if (!ret) {
 					if (e.NewTextValue.Length > 0) {
 						entry.Text = e.OldTextValue;
@@ -583,15 +583,15 @@ namespace EDIFICE {
 			// If the first parse fails, the text is retried with the decimal mark swapped.
 			bool ret = DoubleTryParse(this.mDistanceEntry.Text, out lDistance);
 			if (!ret) {
-				String temp = null;
+				String inputText = null;
 
 				if (this.mDistanceEntry.Text.Contains(".")) {
-					temp = this.mDistanceEntry.Text.Replace('.', ',');
+					inputText = this.mDistanceEntry.Text.Replace('.', ',');
 				} else if (this.mDistanceEntry.Text.Contains(",")) {
-					temp = this.mDistanceEntry.Text.Replace(',', '.');
+					inputText = this.mDistanceEntry.Text.Replace(',', '.');
 				}
 
-				ret = DoubleTryParse(temp, out lDistance);
+				ret = DoubleTryParse(inputText, out lDistance);
 			}
 			if (lDistance >= 0) {
 				this.mStopwatchLog.Distance = lDistance;
