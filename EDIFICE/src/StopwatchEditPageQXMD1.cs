@@ -81,7 +81,7 @@ namespace EDIFICE
 
 				DeleteButton.Children.Add( label );
 				DeleteButton.WidthRequest = aWidth;
-				DeleteButton.HeightRequest = 60;
+				DeleteButton.HeightRequest = DELETE_BUTTON_HEIGHT;
 
 				this.Children.Add( DeleteButton );
 			}
@@ -680,9 +680,9 @@ namespace EDIFICE
 
 			// Footer
 			mFooterControl = new FooterControl { BackgroundColor = Color.FromHex( "787878" ) };
-			mFooterControl.LayoutContent( App.Model.Navigation.ContentsArea.Width, 60 );
+			mFooterControl.LayoutContent( App.Model.Navigation.ContentsArea.Width, DELETE_BUTTON_HEIGHT );
 			AbsoluteLayout.SetLayoutFlags( mFooterControl, AbsoluteLayoutFlags.PositionProportional | AbsoluteLayoutFlags.WidthProportional );
-			AbsoluteLayout.SetLayoutBounds( mFooterControl, new Rectangle( 0, 1, 1, 60 ) );
+			AbsoluteLayout.SetLayoutBounds( mFooterControl, new Rectangle( 0, 1, 1, DELETE_BUTTON_HEIGHT ) );
 			// The footer starts pushed down by its own height, off the bottom edge. It slides up
 			// only when a lap is checked.
 			HideFooterAnimation( false );
