@@ -1353,14 +1353,14 @@ namespace EDIFICE
 		protected void InitNavigationBar()
 		{
 			// 「編集」のタイトルラベル作成
-			var leftBtnLabel = new CasioLabel {
+			var titleLabel = new CasioLabel {
 				Text = Resx.AppResources.edit,
 				DesignFont = CasioLabel.HELVETICA_NEUE_LIGHT,
 				AutomationId = "ATLabel_SW_Edit_NavigationCenter",
 				FontSize = 16,
 				Margin = new Thickness( 0, 0, 15, 0 )
 			};
-			NavigationBar.PushTitleView( leftBtnLabel );
+			NavigationBar.PushTitleView( titleLabel );
 
 			// 「完了」ボタン用のlayout作製
 			var rightNavButtonLayout = new CasioCompoundControl {
