@@ -106,7 +106,7 @@ namespace EDIFICE
                 AutomationId = "ATLabel_SW_Edit_Title",
                 HorizontalOptions = LayoutOptions.Start,
                 VerticalOptions = LayoutOptions.Center,
-                Margin = new Thickness(15, VERTICAL_MARGIN, RIGHT_MARGIN, VERTICAL_MARGIN),
+                Margin = new Thickness(LEFT_MARGIN, VERTICAL_MARGIN, RIGHT_MARGIN, VERTICAL_MARGIN),
                 Text = Resx.AppResources.title,
                 FontSize = 13,
                 MinimumFontSize = VERTICAL_MARGIN,
