@@ -101,7 +101,7 @@ namespace EDIFICE
             var _theme = App.Model.AppTheme();
             var _containerWidth = App.Model.Navigation.ContentsArea.Width;
 
-            var _timeLabel = new CasioLabel()
+            var _titleLabel = new CasioLabel()
             {
                 AutomationId = "ATLabel_SW_Edit_Title",
                 HorizontalOptions = LayoutOptions.Start,
@@ -120,7 +120,7 @@ namespace EDIFICE
             var _entry = new CasioEntry
             {
                 FontSize = 13,
-                WidthRequest = _containerWidth - LEFT_MARGIN - RIGHT_MARGIN - _hrService.GetMeasureText(_timeLabel) - 30,
+                WidthRequest = _containerWidth - LEFT_MARGIN - RIGHT_MARGIN - _hrService.GetMeasureText(_titleLabel) - 30,
                 HeightRequest = 45,
                 TextColor = App.Model.AppTheme().GetTextColor(CasioEntry.ThemeKey),
                 Text = mStopwatchLog.Title,
@@ -139,7 +139,7 @@ namespace EDIFICE
                 HeightRequest = 45,
                 Margin = new Thickness(0, 0, 0, 0),
             };
-            _titleContainer.Children.Add(_timeLabel,
+            _titleContainer.Children.Add(_titleLabel,
                 xConstraint: Constraint.Constant(0),
                 yConstraint: Constraint.Constant(0),
                 widthConstraint: Constraint.Constant(100),
