@@ -88,7 +88,6 @@ namespace EDIFICE
 
 			/// <summary>
 			/// サイズ指定
-			/// AbsoluteLayoutInfo #146939
 			/// WidthRequestもHeightRequestも変更なくFooterControlが移動していたため、
 			/// 再レイアウト直前にレイアウトフラグとレイアウトバウンドを再設定する。
 			/// </summary>
@@ -352,7 +351,6 @@ namespace EDIFICE
 		private const int CELL_HEIGHT = 42;
 		private const double LEFT_MARGIN = 15;
 
-		//看板要望 No.39（UI設計変更）対応
 		private const double RIGHT_MARGIN = 20;
 		private const double VERTICAL_MARGIN = 10;
 		private const double SWITCH_LAYOUT_HEIGHT = 50;
@@ -482,7 +480,6 @@ namespace EDIFICE
 			// 「タイトル」のラベル
 			ICasioTheme theme = App.Model.AppTheme();
 
-			// #146923
 			double aContentsWidth = App.Model.Navigation.ContentsArea.Width;
 
 			CasioLabel titleLabel = new CasioLabel
@@ -567,7 +564,6 @@ namespace EDIFICE
 				Text = Resx.AppResources.distance_setting,
 				FontSize = 13,
 				MinimumFontSize = 10,
-				//看板要望 No.39（UI設計変更）対応
 				WidthRequest = 100,
 				HorizontalTextAlignment = TextAlignment.Start,
 				TextColor = Color.FromHex( "7fffffff" ),
@@ -582,7 +578,6 @@ namespace EDIFICE
 				AutomationId = "ATEntry_SW_Edit_Distance",
 				HorizontalOptions = LayoutOptions.Start,
 				VerticalOptions = LayoutOptions.CenterAndExpand,
-				// #146923
 				WidthRequest = aContentsWidth - LEFT_MARGIN - RIGHT_MARGIN - util.GetMeasureText( distanceLabel ) ,
 				HeightRequest = 45,
 				Margin = new Thickness( VERTICAL_MARGIN, 0, VERTICAL_MARGIN, 0 ),
@@ -620,7 +615,6 @@ namespace EDIFICE
 				HeightRequest = 45,
 				Margin = new Thickness( 0, 0, 0, 0 ),
 			};
-			//看板要望 No.39（UI設計変更）対応
 			distanceInnerLayout.Children.Add( distanceLabel,
 										Constraint.Constant( 0 ),
 										Constraint.Constant( 0 ),
@@ -666,7 +660,6 @@ namespace EDIFICE
 				Margin = new Thickness( 0, VERTICAL_MARGIN, 0, VERTICAL_MARGIN),
 				Text = Resx.AppResources.target_time_settings,
 				FontSize = 13,
-				//看板要望 No.39（UI設計変更）対応
 				HorizontalTextAlignment = TextAlignment.Start,
 				TextColor = Color.FromHex( "7fffffff" ),
 			};
@@ -1026,7 +1019,6 @@ namespace EDIFICE
 		/// <returns></returns>
 		private AbsoluteLayout CreateEntryLayout( CasioEntry entry, int radius )
 		{
-			// 看板要望 No.39（UI設計変更）対応
 			var area = new CasioShapeView
 			{
 				BackgroundColor = App.Model.AppTheme().GetBackgroundColor( AppTheme.COLOR_STOPWATCH_TIME_ENTRY ),
@@ -1566,7 +1558,6 @@ namespace EDIFICE
 
 		/// <summary>
 		/// Footer表示アニメーション起動
-		/// AbsoluteLayoutInfo #146939
 		/// FooterControlの移動
 		/// </summary>
 		/// <param name="aAnimation">animationを使うかどうか</param>
@@ -1639,13 +1630,13 @@ namespace EDIFICE
 		{
 			if( aAnimation )
 			{
-				// 2017/10/31 Footerアニメーションを下にスライドさせる #109707
+				// 2017/10/31 Footerアニメーションを下にスライドさせる
 				double finalYPos = DELETE_BUTTON_HEIGHT;
 				HideFooterAnimation( mFooterControl, 200, finalYPos );
 			}
 			else
 			{
-				// 2017/10/31 Footerアニメーションを下にスライドさせる #109707
+				// 2017/10/31 Footerアニメーションを下にスライドさせる
 				mFooterControl.TranslationY = DELETE_BUTTON_HEIGHT;
 				mFooterVisible = false;
 			}
@@ -1695,7 +1686,7 @@ namespace EDIFICE
 		{
 			base.OnAnimationAborted( name );
 			// フッター表示アニメーションの場合は、最終状態を適用
-			// 2017/10/31 Footerアニメーションを下にスライドさせる #109707
+			// 2017/10/31 Footerアニメーションを下にスライドさせる
 			if( name == mFooterAnimationName ){
 				// An aborted footer animation is snapped to the end state that the flag already
 				// records, so the footer never stays halfway.
