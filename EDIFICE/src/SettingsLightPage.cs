@@ -117,7 +117,7 @@ namespace EDIFICE
 			};
 			
 			// 親レイアウト(1).
-			var layout1 = new StackLayout() {
+			var switchContainer = new StackLayout() {
 				HeightRequest		= 45,
 				Margin				= new Thickness( 0, 0, 0, 0 ),
 				Orientation			= StackOrientation.Horizontal,
@@ -126,7 +126,7 @@ namespace EDIFICE
 			};
 			
 			// 説明ラベル(2).
-			var layout1_1Label = new CasioLabel() {
+			var switchLabel = new CasioLabel() {
 				AutomationId		= "ATLabel_Switch",
 				HorizontalOptions	= LayoutOptions.FillAndExpand,
 				VerticalOptions		= LayoutOptions.Center,
@@ -134,8 +134,8 @@ namespace EDIFICE
 				Text				= AppResources.auto_light,
 				FontSize			= 13
 			};
-			layout1.Children.Add( layout1_1Label );
-			layout1.Children.Add( mSwitch );
+			switchContainer.Children.Add( switchLabel );
+			switchContainer.Children.Add( mSwitch );
 			
 			var lLabel2 = new CasioLabel() {
 				AutomationId	= "ATLabel_Description2",
@@ -216,7 +216,7 @@ namespace EDIFICE
 					lLabel1,
 					// セパレータ.
 					new CasioSeparator(),
-					layout1,
+					switchContainer,
 					// セパレータ.
 					new CasioSeparator(),
 					lLabel2,
