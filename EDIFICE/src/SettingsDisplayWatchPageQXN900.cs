@@ -124,8 +124,8 @@ namespace EDIFICE
 
             // The alert is shown for every result, success included. A false return sends the user
             // back to the home page.
-            bool retk = await DisplayReadResponseAlert(e.Result);
-            if (!retk)
+            bool response = await DisplayReadResponseAlert(e.Result);
+            if (!response)
             {
                 App.Model.BackToHomePage();
             }
