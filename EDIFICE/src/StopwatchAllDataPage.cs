@@ -181,13 +181,13 @@ namespace EDIFICE
             for (int i = 0; i < sortedList.Count; i++)
             {
                 var lapTimeData = new LapTimeData();
-                var soruceData = sortedList[i];
+                var sourceData = sortedList[i];
 
-                lapTimeData.LapNo = soruceData.LapNo;
+                lapTimeData.LapNo = sourceData.LapNo;
                 // Rebuilding from the Days through Milliseconds components drops any ticks below
                 // one millisecond, so the shown time matches the millisecond precision used by the
                 // diffs.
-                lapTimeData.LapTime = new TimeSpan(soruceData.LapTime.Days, soruceData.LapTime.Hours, soruceData.LapTime.Minutes, soruceData.LapTime.Seconds, soruceData.LapTime.Milliseconds);
+                lapTimeData.LapTime = new TimeSpan(sourceData.LapTime.Days, sourceData.LapTime.Hours, sourceData.LapTime.Minutes, sourceData.LapTime.Seconds, sourceData.LapTime.Milliseconds);
                 // In ascending order each diff is measured against a lap no slower than the
                 // current one, so every row after the first shows "+". For example, laps 58.200
                 // and 1:00.000 give "-" and then "+1.800".

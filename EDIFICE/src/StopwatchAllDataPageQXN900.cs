@@ -505,12 +505,12 @@ namespace EDIFICE
             for (int i = 0; i < lSortedByTime.Count; i++)
             {
                 LapTimeData lLastData = new LapTimeData();
-                var lTmp = lSortedByTime[i];
-                lLastData.LapNo = lTmp.LapNo;
+                var sourceData = lSortedByTime[i];
+                lLastData.LapNo = sourceData.LapNo;
                 // Builds a new TimeSpan from whole milliseconds, so any sub-millisecond ticks of
                 // the lap are dropped. Because new objects are created, the lap-order list keeps
                 // its own LapTimeData items and is never modified here.
-                lLastData.LapTime = new TimeSpan(lTmp.LapTime.Days, lTmp.LapTime.Hours, lTmp.LapTime.Minutes, lTmp.LapTime.Seconds, lTmp.LapTime.Milliseconds);
+                lLastData.LapTime = new TimeSpan(sourceData.LapTime.Days, sourceData.LapTime.Hours, sourceData.LapTime.Minutes, sourceData.LapTime.Seconds, sourceData.LapTime.Milliseconds);
                 // In this list the difference is taken against the previous entry in sorted order,
                 // not the previous lap number. After the sort every entry except the first is
                 // therefore "+" something.
