@@ -195,11 +195,11 @@ namespace EDIFICE
 
             // The bottom margin subtracts the font descent, so the visible gap under the text
             // stays near 10.
-            double mScheduletimerAccessDescent = util.GetFontMetricsDescent(mLabelScheduletimerAccess.DesignFont, mLabelScheduletimerAccess.FontSize);
+            double scheduletimerAccessDescent = util.GetFontMetricsDescent(mLabelScheduletimerAccess.DesignFont, mLabelScheduletimerAccess.FontSize);
             AbsoluteLayout layout = new AbsoluteLayout
             {
                 BackgroundColor = Color.Transparent,
-                Margin = new Thickness(15, 30, 0, 10 - mScheduletimerAccessDescent),
+                Margin = new Thickness(15, 30, 0, 10 - scheduletimerAccessDescent),
                 Children = { mImageScheduletimerAccess, mLabelScheduletimerAccess },
             };
 
@@ -725,8 +725,8 @@ namespace EDIFICE
             IDependencyUtils util = DependencyService.Get<IDependencyUtils>();
             // The title width leaves room for the state label's measured width plus the margins; a
             // null state label counts as 0.
-            var stetWidth = (aLabelState != null) ? util.GetMeasureText(aLabelState) : 0;
-            var width = App.Model.Navigation.ContentsArea.Width - 45 - stetWidth - 40;
+            var stateWidth = (aLabelState != null) ? util.GetMeasureText(aLabelState) : 0;
+            var width = App.Model.Navigation.ContentsArea.Width - 45 - stateWidth - 40;
 
             CasioImage indicator = new CasioImage
             {
@@ -766,13 +766,13 @@ namespace EDIFICE
             if (aLabelValue != null)
             {
                 IDependencyUtils util = DependencyService.Get<IDependencyUtils>();
-                double mLabelValueWidth = util.GetMeasureText(aLabelValue);
+                double labelValueWidth = util.GetMeasureText(aLabelValue);
                 var width = App.Model.Navigation.ContentsArea.Width - 30;
                 AbsoluteLayout.SetLayoutFlags(aLabelValue, AbsoluteLayoutFlags.YProportional);
                 // Right-aligns the value label: its left edge is the content width minus 30, minus
                 // its own width, minus 25 for the indicator and padding. Its text must be set
                 // before this call so the measurement is correct.
-                AbsoluteLayout.SetLayoutBounds(aLabelValue, new Rectangle(width - mLabelValueWidth - 10 - 15, 0.5, AbsoluteLayout.AutoSize, AbsoluteLayout.AutoSize));
+                AbsoluteLayout.SetLayoutBounds(aLabelValue, new Rectangle(width - labelValueWidth - 10 - 15, 0.5, AbsoluteLayout.AutoSize, AbsoluteLayout.AutoSize));
             }
         }
     }
