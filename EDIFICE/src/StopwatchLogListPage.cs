@@ -503,11 +503,11 @@ namespace EDIFICE
             // The -1 is passed through as the model expects it. Sessions are sorted newest first,
             // and RecordNumber counts from 0 in that order, so the newest session is 0.
             var logs = mModel.GetStopwatchLog(mWatch.Identifier, -1);
-            var v = logs.OrderByDescending(x =>x.DateTime);
+            var sortedLogs = logs.OrderByDescending(x =>x.DateTime);
 
             var obs = new ObservableCollection<StopwatchLogWithCheck>();
             int number = 0;
-            foreach(var log in v)
+            foreach(var log in sortedLogs)
             {
                 // RecordNumber is the row's place in this list, not a stored value. It is worked
                 // out again on every reload, so after a delete the numbers close up with no gaps.
