@@ -63,7 +63,7 @@ namespace EDIFICE
             AbsoluteLayout.SetLayoutBounds(oButtonContentLayout1, new Rectangle(0, 0, 1f, 1f));
 
             // 1つめのボタン
-            var oAddStationButton = new CasioSettingLineButton()
+            var oButton1 = new CasioSettingLineButton()
             {
                 Style = SettingsStyle.SettingCellSingleStyle(),
                 Children =
@@ -73,7 +73,7 @@ namespace EDIFICE
             };
             // A new sub-page is created on every tap, so no state carries over between visits to
             // it.
-            oAddStationButton.Clicked += (s, a) =>
+            oButton1.Clicked += (s, a) =>
             {
                 var page = new SettingsConnectTimePage();
                 Navigation.Push(page);
@@ -102,7 +102,7 @@ namespace EDIFICE
             AbsoluteLayout.SetLayoutBounds(oButtonContentLayout2, new Rectangle(0, 0, 1f, 1f));
 
             // 2つめのボタン
-            var oAddStationButton2 = new CasioSettingLineButton()
+            var oButton2 = new CasioSettingLineButton()
             {
                 Style = SettingsStyle.SettingCellSingleStyle(),
                 Children =
@@ -110,7 +110,7 @@ namespace EDIFICE
                     oButtonContentLayout2,
                 }
             };
-            oAddStationButton2.Clicked += (s, a) =>
+            oButton2.Clicked += (s, a) =>
             {
                 // Like the first row, this builds a new page per tap and pushes it with the
                 // navigation bar shown.
@@ -142,7 +142,7 @@ namespace EDIFICE
             AbsoluteLayout.SetLayoutBounds(oButtonContentLayout3, new Rectangle(0, 0, 1f, 1f));
 
             // 3つめのボタン
-            var oAddStationButton3 = new CasioSettingLineButton()
+            var oButton3 = new CasioSettingLineButton()
             {
                 Style = SettingsStyle.SettingCellSingleStyle(),
                 Children =
@@ -150,7 +150,7 @@ namespace EDIFICE
                     oButtonContentLayout3,
                 }
             };
-            oAddStationButton3.Clicked += (s, a) =>
+            oButton3.Clicked += (s, a) =>
             {
             };
             #endregion
@@ -178,7 +178,7 @@ namespace EDIFICE
             AbsoluteLayout.SetLayoutBounds(oButtonContentLayout4, new Rectangle(0, 0, 1f, 1f));
 
             // 4つめのボタン
-            var oAddStationButton4 = new CasioSettingLineButton()
+            var oButton4 = new CasioSettingLineButton()
             {
                 Style = SettingsStyle.SettingCellSingleStyle(),
                 Children =
@@ -186,7 +186,7 @@ namespace EDIFICE
                     oButtonContentLayout4,
                 }
             };
-            oAddStationButton4.Clicked += (s, a) =>
+            oButton4.Clicked += (s, a) =>
             {
             };
             #endregion
@@ -214,7 +214,7 @@ namespace EDIFICE
             AbsoluteLayout.SetLayoutBounds(oButtonContentLayout5, new Rectangle(0, 0, 1f, 1f));
 
             // 5つめのボタン
-            var oAddStationButton5 = new CasioSettingLineButton()
+            var oButton5 = new CasioSettingLineButton()
             {
                 Style = SettingsStyle.SettingCellSingleStyle(),
                 Children =
@@ -222,7 +222,7 @@ namespace EDIFICE
                     oButtonContentLayout5,
                 }
             };
-            oAddStationButton5.Clicked += (s, a) =>
+            oButton5.Clicked += (s, a) =>
             {
             };
             #endregion
@@ -250,7 +250,7 @@ namespace EDIFICE
             AbsoluteLayout.SetLayoutBounds(oButtonContentLayout6, new Rectangle(0, 0, 1f, 1f));
 
             // 6つめのボタン
-            var oAddStationButton6 = new CasioSettingLineButton()
+            var oButton6 = new CasioSettingLineButton()
             {
                 Style = SettingsStyle.SettingCellSingleStyle(),
                 Children =
@@ -258,7 +258,7 @@ namespace EDIFICE
                     oButtonContentLayout6,
                 }
             };
-            oAddStationButton6.Clicked += (s, a) =>
+            oButton6.Clicked += (s, a) =>
             {
             };
             #endregion     
@@ -282,22 +282,22 @@ namespace EDIFICE
                         },
                         new CasioSeparator(),
                         // 1つめ
-                        oAddStationButton,
+                        oButton1,
                         new CasioSeparator() { Style = SettingsStyle.SettingLineSeparatorStyle() },
                         // 2つめ
-                        oAddStationButton2,
+                        oButton2,
                         new CasioSeparator() { Style = SettingsStyle.SettingLineSeparatorStyle() },
                         // 3つめ
-                        oAddStationButton3,
+                        oButton3,
                         new CasioSeparator() { Style = SettingsStyle.SettingLineSeparatorStyle() },
                         // 4つめ
-                        oAddStationButton4,
+                        oButton4,
                         new CasioSeparator() { Style = SettingsStyle.SettingLineSeparatorStyle() },
                         // 5つめ
-                        oAddStationButton5,
+                        oButton5,
                         new CasioSeparator() { Style = SettingsStyle.SettingLineSeparatorStyle() },
                         // 6つめ
-                        oAddStationButton6,
+                        oButton6,
                         new CasioSeparator()
                     }
                 }
