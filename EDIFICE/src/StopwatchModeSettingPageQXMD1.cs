@@ -251,10 +251,9 @@ namespace EDIFICE
             al.Children.Add(mTabButtons);
             al.Children.Add(body);
             al.Children.Add(mSendWatchButton);
-            var whole = al;
-            AbsoluteLayout.SetLayoutFlags(whole, AbsoluteLayoutFlags.SizeProportional);
-            AbsoluteLayout.SetLayoutBounds(whole, new Rectangle(0, 0, 1, 1));
-            Content = whole;
+            AbsoluteLayout.SetLayoutFlags(al, AbsoluteLayoutFlags.SizeProportional);
+            AbsoluteLayout.SetLayoutBounds(al, new Rectangle(0, 0, 1, 1));
+            Content = al;
 
             // The tab, description and switch are set up before the watch read completes, so the
             // page is not blank behind the loading overlay.
@@ -1191,13 +1190,12 @@ namespace EDIFICE
             var sepTimeSecondMilli = CreateNumberLabel(".", "ATLabel_SecondMilli_Separator");
             mTargetTimeSeparators.Add(sepTimeSecondMilli);
 
-            var separator2 = new CasioSeparator
+            separator = new CasioSeparator
             {
                 BackgroundColor = mAppTheme.GetBackgroundColor(CasioSeparator.ThemeKey),
                 HorizontalOptions = LayoutOptions.FillAndExpand,
                 VerticalOptions = LayoutOptions.End,
             };
-            separator = separator2;
 
             // Get height of target time entry standard
             var dummyEntry = CreateNumberEntry("ATEntry_Dummy");
