@@ -524,11 +524,11 @@ namespace EDIFICE
 
 
             AbsoluteLayout.SetLayoutFlags(l_labelTitle, AbsoluteLayoutFlags.YProportional);
-            AbsoluteLayout.SetLayoutBounds(l_labelTitle, new Rectangle(15, (double)0.5, (halfContentWidth - 15), AbsoluteLayout.AutoSize));
+            AbsoluteLayout.SetLayoutBounds(l_labelTitle, new Rectangle(15, 0.5, (halfContentWidth - 15), AbsoluteLayout.AutoSize));
 
             //ラベル設定（実際の値）
             AbsoluteLayout.SetLayoutFlags(aLabelValue, AbsoluteLayoutFlags.YProportional);
-            AbsoluteLayout.SetLayoutBounds(aLabelValue, new Rectangle(halfContentWidth, (double)0.5, (halfContentWidth - 15), AbsoluteLayout.AutoSize));
+            AbsoluteLayout.SetLayoutBounds(aLabelValue, new Rectangle(halfContentWidth, 0.5, (halfContentWidth - 15), AbsoluteLayout.AutoSize));
 
             // The row height is the title height plus 15 above and 15 below. For example, a title
             // 20 high gives a row of 50.
