@@ -490,7 +490,7 @@ namespace EDIFICE
                 Style = SettingsStyle.SettingCellNameStyle(),
                 LineSpacingExtra = 3
             };
-            double titleHeight = DependencyService.Get<IDependencyUtils>().GetMeasureText(titleLabel);
+            double titleWidth = DependencyService.Get<IDependencyUtils>().GetMeasureText(titleLabel);
             // The title is measured at its wrapped width, so the row grows for titles that wrap
             // onto several lines.
             double titleSizeHeight = DependencyService.Get<IDependencyUtils>().GetHeight2(titleLabel, divLabelWidth - 15);
