@@ -6,7 +6,7 @@ using EDIFICE.Resx;
 namespace EDIFICE.Droid
 {
 	/// <summary>
-	/// Android side of 004's StoreCommentDialog: the native dialog that asks the user to rate the
+	/// Android side of EDIFICE's StoreCommentDialog: the native dialog that asks the user to rate the
 	/// app. StoreCommentDialog decides when it is due; this shows it and stores the answer.
 	/// </summary>
 	public class StoreCommentDialogRenderer
