@@ -683,15 +683,15 @@ namespace EDIFICE.Droid
               Bitmap mapSelectTargetBitmap = null;
               if (!string.IsNullOrEmpty(targetFilename))
               {
-                  var fileImageSource2 = new FileImageSource { File = targetFilename };
-                  mapSelectTargetBitmap = await CreateBitmap(context, fileImageSource2);
+                  var targetImageSource = new FileImageSource { File = targetFilename };
+                  mapSelectTargetBitmap = await CreateBitmap(context, targetImageSource);
               }
 
               Bitmap centerBitmap = null;
               if (!string.IsNullOrEmpty(centerFilename))
               {
-                  var fileImageSource3 = new FileImageSource { File = centerFilename };
-                  centerBitmap = await CreateBitmap(context, fileImageSource3);
+                  var centerImageSource = new FileImageSource { File = centerFilename };
+                  centerBitmap = await CreateBitmap(context, centerImageSource);
               }
 
               int width = mapSelectBitmap.Width;
@@ -1120,8 +1120,8 @@ namespace EDIFICE.Droid
                 activity.RequestPermissions(()=>
                 {
                     var permission = activity;
-                    var flagGranted = ContextCompat.CheckSelfPermission(permission,Manifest.Permission.AccessFineLocation) == Android.Content.PM.Permission.Granted;
-                    if(!beforeLocationGranted && flagGranted)
+                    var locationGranted = ContextCompat.CheckSelfPermission(permission,Manifest.Permission.AccessFineLocation) == Android.Content.PM.Permission.Granted;
+                    if(!beforeLocationGranted && locationGranted)
                     {
                         GTSManager.Instance.StartUpdate();
                     }
@@ -1286,7 +1286,7 @@ namespace EDIFICE.Droid
         {
             var body = AppResources.the_hand_position_may_be_misaligned_due_to_magnetism_connect_the_watch_and_check_by_adjusting_the_home_positions;
 
-            Android.App.AlertDialog TimeAdjustmentCheckDialog = new Android.App.AlertDialog.Builder(Xamarin.Forms.Forms.Context)
+            Android.App.AlertDialog TimeAdjustmentTimeResolveDialog = new Android.App.AlertDialog.Builder(Xamarin.Forms.Forms.Context)
                 .SetTitle("")
                 .SetMessage(body)
                 .SetCancelable(false)
@@ -1295,10 +1295,10 @@ namespace EDIFICE.Droid
                 })
                 .Create();
 
-            TimeAdjustmentCheckDialog.SetOnShowListener(new OnShowListener(() =>
+            TimeAdjustmentTimeResolveDialog.SetOnShowListener(new OnShowListener(() =>
             {
             }));
-            TimeAdjustmentCheckDialog.Show();
+            TimeAdjustmentTimeResolveDialog.Show();
         }
 
         /// <summary>
@@ -1443,7 +1443,7 @@ namespace EDIFICE.Droid
 
             Java.Lang.Runtime runtime = Java.Lang.Runtime.GetRuntime();
             var maxMem = runtime.MaxMemory() / 1048576L;
-            var totalMem2 = runtime.TotalMemory() / 1048576L;
+            var runtimeTotalMem = runtime.TotalMemory() / 1048576L;
             var freeMem = runtime.FreeMemory() / 1048576L;
 
             IWindowManager windowManager = context.GetSystemService(Context.WindowService) as IWindowManager;
@@ -1619,7 +1619,7 @@ namespace EDIFICE.Droid
             builder.Append("IsInteractive: ").AppendLine(convertOnOff(powerManager.IsInteractive));
             builder.AppendLine("---");
             builder.Append("MemoryInfo.LowMemory: ").AppendLine(convertYesNo(memInfo.LowMemory));
-            builder.Append("Runtime.TotalMemory: ").Append(totalMem2).AppendLine(" MB");
+            builder.Append("Runtime.TotalMemory: ").Append(runtimeTotalMem).AppendLine(" MB");
             builder.Append("Runtime.FreeMemory: ").Append(freeMem).AppendLine(" MB");
             builder.AppendLine();
 
