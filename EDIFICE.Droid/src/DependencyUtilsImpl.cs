@@ -188,9 +188,6 @@ namespace EDIFICE.Droid
         /// <returns>改行、行間を含めた高さ</returns>
         double IDependencyUtils.GetHeight2(CasioLabel aLabel, double aWidth)
         {
-            // CastioLabelの高さを保持する変数ret
-            double ret = -1;
-
             // CasioLabelの左右Marginを考慮した横幅（補正後横幅）を計算
             double width = aWidth - aLabel.Margin.Left - aLabel.Margin.Right;
 
@@ -220,9 +217,7 @@ namespace EDIFICE.Droid
             textView.Measure(widthSpec, heightSpec); // 描画前にStyleの設定を反映させてからAndroidの機能を使って計算させたほうが精度が上がる。
 
             // 描画後にTextViewの高さを取得する
-            ret = textView.MeasuredHeight / density;
-
-            return ret;
+            return textView.MeasuredHeight / density;
         }
 
         /// <summary>
@@ -1119,8 +1114,7 @@ namespace EDIFICE.Droid
                 var activity = Xamarin.Forms.Forms.Context as MainActivity;
                 activity.RequestPermissions(()=>
                 {
-                    var permission = activity;
-                    var locationGranted = ContextCompat.CheckSelfPermission(permission,Manifest.Permission.AccessFineLocation) == Android.Content.PM.Permission.Granted;
+                    var locationGranted = ContextCompat.CheckSelfPermission(activity,Manifest.Permission.AccessFineLocation) == Android.Content.PM.Permission.Granted;
                     if(!beforeLocationGranted && locationGranted)
                     {
                         GTSManager.Instance.StartUpdate();

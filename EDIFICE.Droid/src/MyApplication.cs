@@ -490,11 +490,10 @@ namespace EDIFICE.Droid
             {
                 using (Paint myTextPaint = new Paint())
                 {
-                    String cleanedStr = aText;
                     double density = AndroidApp.Context.Resources.DisplayMetrics.Density;
                     myTextPaint.SetTypeface(tf);
                     myTextPaint.TextSize = (float)(aFontSize * density);
-                    width = myTextPaint.MeasureText(cleanedStr);
+                    width = myTextPaint.MeasureText(aText);
                     width /= density;
                 }
             }
