@@ -296,7 +296,7 @@ namespace EDIFICE.Droid
                 }
 
             //バックグラウンドアプリ制限チェック
-            if ((int)Android.OS.Build.VERSION.SdkInt >= 28 && (GetSystemService(Context.ActivityService) as Android.App.ActivityManager).IsBackgroundRestricted)
+            if (Android.OS.Build.VERSION.SdkInt >= BuildVersionCodes.P && (GetSystemService(Context.ActivityService) as Android.App.ActivityManager).IsBackgroundRestricted)
                 {
 				new AndroidX.AppCompat.App.AlertDialog.Builder(this)
                     .SetCancelable(false)
@@ -449,7 +449,7 @@ namespace EDIFICE.Droid
 		public void RequestPermissions(Action resultCallback)
 		{
 			//M：Android 6.0 以降で許可を行う
-			if ((int)Android.OS.Build.VERSION.SdkInt >= 23)
+			if (Android.OS.Build.VERSION.SdkInt >= BuildVersionCodes.M)
 			{
 				//パーミッションを保持
 				mRequestPermissionsResultCallback = resultCallback;
@@ -492,7 +492,7 @@ namespace EDIFICE.Droid
         public void RequestCalendarPermissions(Action resultCallback)
         {
             //M：Android 6.0 以降で許可を行う
-            if ((int)Android.OS.Build.VERSION.SdkInt >= 23)
+            if (Android.OS.Build.VERSION.SdkInt >= BuildVersionCodes.M)
             {
                 //パーミッションを保持
                 mRequestPermissionsResultCallback = resultCallback;
