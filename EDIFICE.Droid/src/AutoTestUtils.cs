@@ -74,7 +74,7 @@ namespace EDIFICE.Managers.AutoTest
 			return (watch != null && watch.Identifier == watchId) ? watch.ConnectionState.ToString() : ConnectionState.DISCONNECTED.ToString();
 		}
 
-		public static string AutoTest_ConnectedWatch(string watchModel, string watchId, bool b1, bool b2, int n)
+		public static string AutoTest_ConnectedWatch(string watchModel, string watchId, bool success, bool unregistered, int n)
 		{
 			return NotSupported(nameof(AutoTest_ConnectedWatch));
 		}
