@@ -56,9 +56,9 @@ namespace AdobeAnalytics.Android
 
             if (customContext != null)
             {
-                foreach (var key in customContext)
+                foreach (var pair in customContext)
                 {
-                    dic.Add(key.Key, new Java.Lang.String(key.Value));
+                    dic.Add(pair.Key, new Java.Lang.String(pair.Value));
                 }
             }
 
@@ -77,9 +77,9 @@ namespace AdobeAnalytics.Android
 
             if (customContext != null)
             {
-                foreach (var key in customContext)
+                foreach (var pair in customContext)
                 {
-                    dic.Add(key.Key, new Java.Lang.String(key.Value));
+                    dic.Add(pair.Key, new Java.Lang.String(pair.Value));
                 }
             }
 
