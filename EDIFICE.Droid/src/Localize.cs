@@ -54,7 +54,7 @@ namespace EDIFICE.Droid
 			{
 				// A '#' in the locale string marks a script part, so the culture is rebuilt as
 				// language plus script, e.g. zh-Hans.
-				if (netLanguage.ToString().IndexOf('#') >= 0)
+				if (netLanguage.IndexOf('#') >= 0)
 				{
 					netLanguage = androidLocale.Language + "-" + androidLocale.Script;
 				}
