@@ -234,15 +234,15 @@ namespace EDIFICE
             mKindOfConnection = mBLEManager.KindOfConnection;
 
             // The splash background clears the recorded background before the first page is built.
-            View tmpView = CreateSplashBackgroundView();
+            View background = CreateSplashBackgroundView();
 
             if (mSaveData == null)
             {
-                mNavigation = new CasioNavigationPage(new SplashPage(), tmpView, true);
+                mNavigation = new CasioNavigationPage(new SplashPage(), background, true);
             }
             else
             {
-                mNavigation = new CasioNavigationPage(mSaveData, tmpView);
+                mNavigation = new CasioNavigationPage(mSaveData, background);
             }
 
             // Pops are delayed by 100 ms.
@@ -1587,9 +1587,9 @@ namespace EDIFICE
                 // The callback is copied and cleared before it runs, so it may start another
                 // write. Only one callback is held, and a second write before completion replaces
                 // the first callback.
-                Action<bool> tmp = mPrivacySettingFinished;
+                Action<bool> finished = mPrivacySettingFinished;
                 mPrivacySettingFinished = null;
-                tmp(e.Success);
+                finished(e.Success);
             }
         }
 

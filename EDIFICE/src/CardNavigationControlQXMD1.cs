@@ -302,8 +302,8 @@ namespace EDIFICE
                     var moveWidth = prevTabFocusWidth + (diffTabFocusWidth * p);
                     var reloc = new Rectangle((this.Width - moveWidth) / 2, TabFocus.Y, moveWidth, TabFocus.Height);
                     AbsoluteLayout.SetLayoutBounds(TabFocus, reloc);
-                    var reloc2 = new Rectangle(reloc.Location, new Size(reloc.Width, TAB_HEIGHT));
-                    AbsoluteLayout.SetLayoutBounds(TabFocusBg, reloc2);
+                    var bgBounds = new Rectangle(reloc.Location, new Size(reloc.Width, TAB_HEIGHT));
+                    AbsoluteLayout.SetLayoutBounds(TabFocusBg, bgBounds);
                 }, 0, 1, Easing.Linear, null, null, true);
             AddSwipeCardAnimation(tabMoveAnimation);
             if (!aNotAnimate)
@@ -315,7 +315,7 @@ namespace EDIFICE
                 uint prevCardHideAnimDuration = prevCard.PageHideAnimDuration;
                 Xamarin.Forms.Animation anim = new Xamarin.Forms.Animation();
                 anim.Add(0, 1, new Xamarin.Forms.Animation(
-                    (Action<double>)((double p) =>
+                    ((double p) =>
                     {
                         prevCard.AnimatePageCard(p);
                     }), 0, 1, Easing.Linear, () =>
@@ -450,7 +450,7 @@ namespace EDIFICE
                     ClockUpdater.UpdateClocks();
                     Xamarin.Forms.Animation anim = new Xamarin.Forms.Animation();
                     anim.Add(0, 1, new Xamarin.Forms.Animation(
-                        (Action<double>)((double p) =>
+                        ((double p) =>
                         {
                             nextCard.AnimatePageCard(p);
                         }), 0, 1, Easing.Linear, () =>
@@ -487,7 +487,7 @@ namespace EDIFICE
                     ClockUpdater.UpdateClocks();
                     Xamarin.Forms.Animation anim = new Xamarin.Forms.Animation();
                     anim.Add(0, 1, new Xamarin.Forms.Animation(
-                        (Action<double>)((double p) =>
+                        ((double p) =>
                         {
                             nextCard.AnimatePageCard(p);
                         }), 0, 1, Easing.Linear, () =>

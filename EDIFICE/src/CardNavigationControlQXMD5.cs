@@ -153,12 +153,12 @@ namespace EDIFICE
             // tracking the finger exactly.
             mSpring = new Spring(0.06, 5.0 / 10.0, 0, 0);
             mWatchAnimation = new CardAnimation(0, 400.0 / SwipeAnimDuration, (p) => {
-                var count = DateTime.Now.TimeOfDay.TotalMilliseconds;
+                var now = DateTime.Now.TimeOfDay.TotalMilliseconds;
                 // Converts elapsed milliseconds into 60 Hz ticks; the spring is stepped once per
                 // tick missed since the last call, so its motion does not depend on how often the
                 // timer fires.
-                var C = (count - mWatchAnimationTime) * 60f / 1000;
-                var steps = C - mWatchAnimationCount;
+                var curWatchAnimationCount = (now - mWatchAnimationTime) * 60f / 1000;
+                var steps = curWatchAnimationCount - mWatchAnimationCount;
                 for (int i = 0; i < steps; i++) {
                     var point = mSpring.Move(watchDx * p, watchDy * p);
                     // The spring works in offsets from the previous card; adding prev minus card 1
@@ -260,8 +260,8 @@ namespace EDIFICE
                 // width to the target.
                 var rect = new Rectangle((Width - w) / 2, TabFocus.Y, w, TabFocus.Height);
                 AbsoluteLayout.SetLayoutBounds(TabFocus, rect);
-                var f = new Rectangle(rect.Location, new Size(rect.Width, TAB_HEIGHT));
-                AbsoluteLayout.SetLayoutBounds(TabFocusBg, f);
+                var bgBounds = new Rectangle(rect.Location, new Size(rect.Width, TAB_HEIGHT));
+                AbsoluteLayout.SetLayoutBounds(TabFocusBg, bgBounds);
             }, 0, 1, Easing.Linear, null, null, true);
             AddSwipeCardAnimation(animFocus);
 
@@ -551,7 +551,7 @@ namespace EDIFICE
 			mHeight = height;
 
 			// A swipe must cross half the width to count as a page flip.
-			FlickThreshold = (float)((double)width / 2);
+			FlickThreshold = (float)(width / 2);
 
 			// 背景
 			var bgW = BackgroundImageSize.Width / BackgroundImageSize.Height * height;
@@ -689,8 +689,8 @@ namespace EDIFICE
 				2
 			);
 			AbsoluteLayout.SetLayoutBounds( TabFocus, focusRect );
-            var f = new Rectangle(focusRect.Location, new Size(focusRect.Width, TAB_HEIGHT));
-            AbsoluteLayout.SetLayoutBounds( TabFocusBg, f );
+            var bgBounds = new Rectangle(focusRect.Location, new Size(focusRect.Width, TAB_HEIGHT));
+            AbsoluteLayout.SetLayoutBounds( TabFocusBg, bgBounds );
 		}
 	}
 }

@@ -258,20 +258,20 @@ namespace EDIFICE
             // Animates from the current X to the target, as a translation. InitializeLayout later
             // moves the bounds and resets TranslationX to 0.
             double dx = bgImageXTarget - BackgroundView.X;
-            CardAnimation animation1 = new CardAnimation(0.0D, 400.0D / (double)SwipeAnimDuration, new Action<double>((x) =>
+            CardAnimation backgroundImageAnimation = new CardAnimation(0.0D, 400.0D / (double)SwipeAnimDuration, new Action<double>((x) =>
             {
                 BackgroundView.TranslationX = x;
             }), 0.0D, dx, Easing.CubicOut);
-            AddSwipeCardAnimation(animation1);
+            AddSwipeCardAnimation(backgroundImageAnimation);
 
-            CardAnimation animation2 = new CardAnimation(0.0D, 400.0D / (double)SwipeAnimDuration, new Action<double>((x) =>
+            CardAnimation tabAnimation = new CardAnimation(0.0D, 400.0D / (double)SwipeAnimDuration, new Action<double>((x) =>
             {
                 foreach (View tab in Tabs)
                 {
                     tab.TranslationX = x;
                 }
             }), 0.0D, mTabDx, Easing.CubicInOut);
-            AddSwipeCardAnimation(animation2);
+            AddSwipeCardAnimation(tabAnimation);
 
 # endregion
 #region ---------- Tab ----------
@@ -489,7 +489,7 @@ namespace EDIFICE
             }
             else
             {
-                // hand limit 等の挙動を改善 #616 対応
+                // hand limit 等の挙動を改善
                 if (CardIndex == prevCardIndex)
                 {
                     CardItem nextCard = CardItems[(int)CardIndex];
@@ -638,7 +638,7 @@ namespace EDIFICE
             {
                 View tab = Tabs[i];
                 
-                // tab のスライドで error 発生中の対応 #1417
+                // tab のスライドで error 発生中の対応
                 tab.Opacity = aOpacity;
             }
         }
@@ -719,9 +719,9 @@ namespace EDIFICE
             // Old, Get Active tab bounds
             {
                 CardItem prevItem = CardItems[(int)CardIndex];
-                double width2 = prevItem.TabTitleWidth + TAB_TAP_MARGIN * 2;
-                double height2 = prevItem.TabTitleHeight + TAB_TAP_MARGIN * 2;
-                activeBounds = new Rectangle((width - width2) / 2, centerPos - height2 / 2, width2, height2);
+                double tabWidth = prevItem.TabTitleWidth + TAB_TAP_MARGIN * 2;
+                double tabHeight = prevItem.TabTitleHeight + TAB_TAP_MARGIN * 2;
+                activeBounds = new Rectangle((width - tabWidth) / 2, centerPos - tabHeight / 2, tabWidth, tabHeight);
             }
 
             // Aperture animation
@@ -738,7 +738,7 @@ namespace EDIFICE
             CasioLabel tab = Tabs[(int)CardIndex] as CasioLabel;
             tab.TextColor = FOCUS_COLOR;
             tab.Opacity = 1.0;
-            AbsoluteLayout.SetLayoutBounds((View)tab, activeBounds);
+            AbsoluteLayout.SetLayoutBounds(tab, activeBounds);
             tab.TranslationX = 0;
 
             // Prev item の座標調整
@@ -748,10 +748,10 @@ namespace EDIFICE
                 CasioLabel prevTab = Tabs[i] as CasioLabel;
                 prevTab.TextColor = UNFOCUS_COLOR;
 
-                double width2 = prevItem.TabTitleWidth + TAB_TAP_MARGIN * 2;
-                double height2 = prevItem.TabTitleHeight + TAB_TAP_MARGIN * 2;
-                activeBounds = new Rectangle(activeBounds.Left - (tabItemMargin - TAB_TAP_MARGIN * 2) - width2, centerPos - height2 / 2, width2, height2);
-                AbsoluteLayout.SetLayoutBounds((View)prevTab, activeBounds);
+                double tabWidth = prevItem.TabTitleWidth + TAB_TAP_MARGIN * 2;
+                double tabHeight = prevItem.TabTitleHeight + TAB_TAP_MARGIN * 2;
+                activeBounds = new Rectangle(activeBounds.Left - (tabItemMargin - TAB_TAP_MARGIN * 2) - tabWidth, centerPos - tabHeight / 2, tabWidth, tabHeight);
+                AbsoluteLayout.SetLayoutBounds(prevTab, activeBounds);
                 prevTab.TranslationX = 0;
             }
 
@@ -763,11 +763,11 @@ namespace EDIFICE
                 CasioLabel nextTab = Tabs[i] as CasioLabel;
                 nextTab.TextColor = UNFOCUS_COLOR;
 
-                double width2 = nextItem.TabTitleWidth + TAB_TAP_MARGIN * 2;
-                double height2 = nextItem.TabTitleHeight + TAB_TAP_MARGIN * 2;
-                activeBounds = new Rectangle(activeBounds.Right + (tabItemMargin - TAB_TAP_MARGIN * 2), centerPos - height2 / 2, width2, height2);
+                double tabWidth = nextItem.TabTitleWidth + TAB_TAP_MARGIN * 2;
+                double tabHeight = nextItem.TabTitleHeight + TAB_TAP_MARGIN * 2;
+                activeBounds = new Rectangle(activeBounds.Right + (tabItemMargin - TAB_TAP_MARGIN * 2), centerPos - tabHeight / 2, tabWidth, tabHeight);
 
-                AbsoluteLayout.SetLayoutBounds((View)nextTab, activeBounds);
+                AbsoluteLayout.SetLayoutBounds(nextTab, activeBounds);
                 nextTab.TranslationX = 0;
             }
 

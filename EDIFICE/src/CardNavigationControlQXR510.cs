@@ -123,18 +123,16 @@ namespace EDIFICE
 			// Tab.
 			var prevTab = this.Tabs [(int)aPrevCardIndex];
 			var nextTab = this.Tabs [(int)aCardIndex];
-			var sRect1 = prevTab.Bounds;
-			var dRect1 = nextTab.Bounds;
+			var prevBounds = prevTab.Bounds;
+			var nextBounds = nextTab.Bounds;
 			// Tabs slide by the negative gap between tab centres, which brings the next tab to
 			// where the previous one sat, e.g. a next tab 80 units to the right gives -80.
-			this.mTabDx = -(dRect1.Center.X - sRect1.Center.X);
-			var dRect2 = nextTab.Bounds.Offset (this.mTabDx, 0);
-			// Unused here; only dRect2 and dRect5 feed the animations below.
-			var dRect3 = new Rectangle (dRect2.X + TAB_TAP_MARGIN, dRect2.Y + TAB_TAP_MARGIN, dRect2.Width - TAB_TAP_MARGIN * 2, dRect2.Height - TAB_TAP_MARGIN * 2);
-			var dRect4 = 20.0;
+			this.mTabDx = -(nextBounds.Center.X - prevBounds.Center.X);
+			var tabOffsetBounds = nextTab.Bounds.Offset (this.mTabDx, 0);
+			var borderLength = 20.0;
 			// Target underline: the shifted tab widened by 20 on each side, 2 high, centred on the
 			// tab border line; its width drives the focus width animation.
-			var dRect5 = new Rectangle (dRect2.X - dRect4, this.TabBorder.Y - 0.5, dRect2.Width + dRect4 * 2, 2);
+			var borderBounds = new Rectangle (tabOffsetBounds.X - borderLength, this.TabBorder.Y - 0.5, tabOffsetBounds.Width + borderLength * 2, 2);
 
 			// Card 1's watch bounds are the fixed layout base for the watch view here and in
 			// InitializeLayout and UpdateWatchPosition, so at least two cards are required or this
@@ -157,11 +155,11 @@ namespace EDIFICE
 				// number of 60 Hz steps due since the start callback, e.g. 50 ms gives 3 steps.
 				// Each step advances the spring once, so motion speed does not depend on how often
 				// this callback runs.
-				var v1 = (now.TimeOfDay.TotalMilliseconds - this.mWatchAnimationTime) * 60.0 / 1000;
+				var currentWatchAnimationCount = (now.TimeOfDay.TotalMilliseconds - this.mWatchAnimationTime) * 60.0 / 1000;
 				// Only steps not yet applied are run; the count starts at 1 in the start callback
 				// because that callback already moved the spring once.
-				var v2 = v1 - this.mWatchAnimationCount;
-				for (int i = 0; i < v2; i++) {
+				var addOn = currentWatchAnimationCount - this.mWatchAnimationCount;
+				for (int i = 0; i < addOn; i++) {
 					var res = mSpring.Move (watchDx * aPos, watchDy * aPos);
 					// The watch view is laid out at card 1's watch bounds, so the spring result is
 					// offset by the gap from card 1 to the previous card to place it relative to
@@ -190,17 +188,17 @@ namespace EDIFICE
 			var imageMargin = 15 * (this.Owner.Navigation.ContentsArea.Width / 320.0);
 			var assetRatio = BackgroundImageSize.Width / BackgroundImageSize.Height;
 			var imageWidth = this.Owner.Navigation.ContentsArea.Height * assetRatio;
-			double wx;
+			double backgroundLeft;
 			// The background image is wider than the screen and is spread evenly over the cards,
 			// so card i shifts it by i times (image width - screen width) / (count - 1). With one
 			// card the image is centred, which also avoids dividing by zero.
 			if (this.CardItems.Count > 1)
-				wx = -((imageWidth - this.Owner.Navigation.ContentsArea.Width) / (this.CardItems.Count - 1)) * this.CardIndex;
+				backgroundLeft = -((imageWidth - this.Owner.Navigation.ContentsArea.Width) / (this.CardItems.Count - 1)) * this.CardIndex;
 			else
-				wx = (this.Owner.Navigation.ContentsArea.Width - imageWidth) / 2;
+				backgroundLeft = (this.Owner.Navigation.ContentsArea.Width - imageWidth) / 2;
 			// The animation moves TranslationX from 0 to this offset; InitializeLayout later sets
 			// the final X and clears TranslationX to 0.
-			var dx = wx - this.BackgroundView.X;
+			var dx = backgroundLeft - this.BackgroundView.X;
 			var backgroundAnimation = new CardAnimation (0, 400.0 / this.SwipeAnimDuration, (double aPos) => {
 				this.BackgroundView.TranslationX = aPos;
 			}, 0, dx, Easing.CubicOut, null, null, false);
@@ -248,15 +246,15 @@ namespace EDIFICE
 			AddSwipeCardAnimation (tabColorAnimation);
 
 			// Focused area of the tab.
-			double diffTabFocusWidth = dRect5.Width - TabFocus.Width;
+			double diffTabFocusWidth = borderBounds.Width - TabFocus.Width;
 			var prevTabFocusWidth = this.TabFocus.Width;
 			var animTabFocus = new CardAnimation (0, 400.0 / this.SwipeAnimDuration, (double aPos) => {
 				var nextwidth = prevTabFocusWidth + diffTabFocusWidth * aPos;
 				var newRect = new Rectangle ((this.Width - nextwidth) / 2, this.TabFocus.Y, nextwidth, this.TabFocus.Height);
 				AbsoluteLayout.SetLayoutBounds (this.TabFocus, newRect);
 
-				var newRect2 = new Rectangle (newRect.Location, new Size (newRect.Width, TAB_HEIGHT));
-				AbsoluteLayout.SetLayoutBounds (this.TabFocusBg, newRect2);
+				var bgBounds = new Rectangle (newRect.Location, new Size (newRect.Width, TAB_HEIGHT));
+				AbsoluteLayout.SetLayoutBounds (this.TabFocusBg, bgBounds);
 			}, 0, 1, Easing.Linear, null, null, true);
 			AddSwipeCardAnimation (animTabFocus);
 
@@ -355,16 +353,16 @@ namespace EDIFICE
 			// The clamped value is unused; CardIndex takes the raw index, so callers must pass an
 			// index inside the card range.
 			uint clampedIndex = Math.Max (0, Math.Min (index, (uint)(CardItems.Count - 1)));
-			uint tmpCardIndex = CardIndex;
+			uint prevCardIndex = CardIndex;
 
 			CardIndex = index;
 			// A forced switch lays out at once with no animation. The old card still gets its
 			// disappearing calls when the index changes.
 			if (force) {
 				CardItem nextCard = CardItems [(int)CardIndex];
-				CardItem prevCard = CardItems [(int)tmpCardIndex];
+				CardItem prevCard = CardItems [(int)prevCardIndex];
 
-				if (CardIndex != tmpCardIndex) {
+				if (CardIndex != prevCardIndex) {
 					// Close the screen once first.
 					// Need to notify the current screen that the screen will change.
 					// Otherwise, the current screen on mute may continue to do so.
@@ -386,8 +384,8 @@ namespace EDIFICE
 			}
 
 			// Same index: the show animation is replayed. PrevCardIndex is hidden here, not the
-			// card at tmpCardIndex.
-			if (CardIndex == tmpCardIndex) {
+			// card at prevCardIndex.
+			if (CardIndex == prevCardIndex) {
 				CardItem nextCard = CardItems [(int)CardIndex];
 				CardItem prevCard = CardItems [(int)PrevCardIndex];
 
@@ -402,8 +400,8 @@ namespace EDIFICE
 
 				uint duration = nextCard.PageShowAnimDuration;
 				ClockUpdater.UpdateClocks ();
-				Animation a = new Animation ();
-				a.Add (0, 1, new Animation (delegate (double aPos) {
+				Animation animation = new Animation ();
+				animation.Add (0, 1, new Animation (delegate (double aPos) {
 					nextCard.AnimatePageCard (aPos);
 				}, 0, 1, Easing.Linear
 					, () => {
@@ -424,20 +422,20 @@ namespace EDIFICE
 						}
 					}
 				));
-				mCardAnimationName = Owner.StartAnimation (a, duration, Easing.Linear);
+				mCardAnimationName = Owner.StartAnimation (animation, duration, Easing.Linear);
 				return;
 			}
 
-			// CardIndex != tmpCardIndex.
+			// CardIndex != prevCardIndex.
 			{
 				CardItem nextCard = CardItems [(int)CardIndex];
-				CardItem prevCard = CardItems [(int)tmpCardIndex];
+				CardItem prevCard = CardItems [(int)prevCardIndex];
 
 				nextCard.SetElementEnabled (true);
 				nextCard.OnAppearingStarted (false);
 
 				CASIO_Lib.Log.Debug ("", "***** nextCard.OnAppearingStarted() :" + CardIndex);
-				InitTransitionAnimations (CardIndex, tmpCardIndex, true);
+				InitTransitionAnimations (CardIndex, prevCardIndex, true);
 				nextCard.AnimatePageCard (0);
 				InitializeTabLayout (mWidth, mHeight, false);
 				nextCard.SetElementVisibilities (IsVisibleCardContent);
@@ -445,8 +443,8 @@ namespace EDIFICE
 
 				uint duration = nextCard.PageShowAnimDuration;
 				ClockUpdater.UpdateClocks ();
-				Animation a = new Animation ();
-				a.Add (0, 1, new Animation (delegate (double aPos) {
+				Animation animation = new Animation ();
+				animation.Add (0, 1, new Animation (delegate (double aPos) {
 					nextCard.AnimatePageCard (aPos);
 				}, 0, 1, Easing.Linear
 					, () => {
@@ -463,7 +461,7 @@ namespace EDIFICE
 						}
 					}
 				));
-				mCardAnimationName = Owner.StartAnimation (a, duration, Easing.Linear);
+				mCardAnimationName = Owner.StartAnimation (animation, duration, Easing.Linear);
 			}
 		}
 
@@ -515,12 +513,12 @@ namespace EDIFICE
 			var assetRatio = BackgroundImageSize.Width / BackgroundImageSize.Height;
 			var imageWidth = height * assetRatio;	// Single image width.
 
-			double bx;
+			double backgroundLeft;
 			if (this.CardItems.Count > 1)
-				bx = -((imageWidth - width) / (this.CardItems.Count - 1)) * this.CardIndex;
+				backgroundLeft = -((imageWidth - width) / (this.CardItems.Count - 1)) * this.CardIndex;
 			else
-				bx = (width - imageWidth) / 2;
-			var backgroundRect = new Rectangle (bx, 0, imageWidth, height);
+				backgroundLeft = (width - imageWidth) / 2;
+			var backgroundRect = new Rectangle (backgroundLeft, 0, imageWidth, height);
 			AbsoluteLayout.SetLayoutBounds (this.BackgroundView, backgroundRect);
 			// Clears the translation left by the swipe background animation, since the final X is
 			// now in the layout bounds.
@@ -607,8 +605,8 @@ namespace EDIFICE
 
 			var gradientRect = new Rectangle (tabFocusRect.X - 20, tabLineRect.Y - 0.5, tabFocusRect.Width + 40, 2);
 			AbsoluteLayout.SetLayoutBounds (TabFocus, gradientRect);
-			var rect2 = new Rectangle (gradientRect.Location, new Size (gradientRect.Width, TAB_HEIGHT));
-			AbsoluteLayout.SetLayoutBounds (TabFocusBg, rect2);
+			var bgBounds = new Rectangle (gradientRect.Location, new Size (gradientRect.Width, TAB_HEIGHT));
+			AbsoluteLayout.SetLayoutBounds (TabFocusBg, bgBounds);
 		}
 	}
 }

@@ -125,13 +125,13 @@ namespace EDIFICE
 
 			// Where the next tab will sit once the strip has finished sliding. The focus bar
 			// targets this rectangle.
-			Rectangle nextTab2 = nextTab.Bounds.Offset(mTabDx, 0);
+			Rectangle tabOffsetBounds = nextTab.Bounds.Offset(mTabDx, 0);
 
 			double tabFocusMargin = 20;
-			Rectangle nextTabRect3 = new Rectangle(
-				nextTab2.X - tabFocusMargin,
+			Rectangle borderBounds = new Rectangle(
+				tabOffsetBounds.X - tabFocusMargin,
 				TabBorder.Y - 0.5,
-				nextTab2.Width + tabFocusMargin * 2,
+				tabOffsetBounds.Width + tabFocusMargin * 2,
 				2);
 
 			// The watch is always laid out at card 1's bounds, and every card's position is
@@ -186,7 +186,7 @@ namespace EDIFICE
 			// The background is scaled to the content height, so its on-screen width is height ×
 			// 960/568.
 			double imageAsp = BackgroundImageSize.Width / BackgroundImageSize.Height;
-			double viewHeight = Owner.Navigation.ContentsArea.Height * imageAsp;
+			double backgroundImageWidth = Owner.Navigation.ContentsArea.Height * imageAsp;
 			double bgX;
 			if (CardItems.Count > 1)
 			{
@@ -194,12 +194,12 @@ namespace EDIFICE
 				// card to its right edge at the last. For example, a height of 500 gives a width
 				// of about 845. With a view 320 wide and three cards, each step is (845−320)/2 =
 				// 262.5, so card 2 sits at −525.
-				bgX = -((viewHeight - Owner.Navigation.ContentsArea.Width) / (CardItems.Count - 1)) * CardIndex;
+				bgX = -((backgroundImageWidth - Owner.Navigation.ContentsArea.Width) / (CardItems.Count - 1)) * CardIndex;
 			}
 			else
 			{
 				// With a single card there is nothing to pan, so the image is centred.
-				bgX = (Owner.Navigation.ContentsArea.Width - viewHeight) / 2;
+				bgX = (Owner.Navigation.ContentsArea.Width - backgroundImageWidth) / 2;
 			}
 			// Animated through TranslationX from the current layout X. InitializeLayout later
 			// moves the offset into the layout bounds and resets the translation to 0.
@@ -269,7 +269,7 @@ namespace EDIFICE
 
 			// The focus bar stays centred and only its width is interpolated, from the current
 			// width to the next tab's width plus 20 on each side.
-			double diffTabFocusWidth = nextTabRect3.Width - TabFocus.Width;
+			double diffTabFocusWidth = borderBounds.Width - TabFocus.Width;
 			double prevTabFocusWidth = TabFocus.Width;
 			CardAnimation tabFocusRectAnim = new CardAnimation(
 				0.0, 400.0 / SwipeAnimDuration, (p) =>
@@ -382,7 +382,7 @@ namespace EDIFICE
 			}
 
 			// Holds the index from before the change, i.e. the card being left.
-			uint nextCardIndex = CardIndex;
+			uint prevCardIndex = CardIndex;
 			CardIndex = index;
 
 			// A forced switch skips the page animation. The old card is closed immediately and
@@ -390,10 +390,10 @@ namespace EDIFICE
 			if (force)
 			{
 				CardItem nextCard = CardItems[(int)CardIndex];
-				CardItem prevCard = CardItems[(int)nextCardIndex];
+				CardItem prevCard = CardItems[(int)prevCardIndex];
 				// When the index is unchanged, the current card is not told that it is
 				// disappearing.
-				if (CardIndex != nextCardIndex)
+				if (CardIndex != prevCardIndex)
 				{
 					prevCard.OnDisappearingStarted(false);
 					prevCard.OnDisappearingFinished();
@@ -413,7 +413,7 @@ namespace EDIFICE
 			{
 				// Same index but not forced: the current card is shown again with its page
 				// animation, and the stored PrevCardIndex is hidden.
-				if (CardIndex == nextCardIndex)
+				if (CardIndex == prevCardIndex)
 				{
 					CardItem nextCard = CardItems[(int)CardIndex];
 					CardItem prevCard = CardItems[(int)PrevCardIndex];
@@ -456,11 +456,11 @@ namespace EDIFICE
 				else
 				{
 					CardItem nextCard = CardItems[(int)CardIndex];
-					CardItem prevCard = CardItems[(int)nextCardIndex];
+					CardItem prevCard = CardItems[(int)prevCardIndex];
 					nextCard.SetElementEnabled(true);
 					nextCard.OnAppearingStarted(false);
 					Log.Debug("", "***** nextCard.OnAppearingStarted() :" + CardIndex);
-					InitTransitionAnimations(CardIndex, nextCardIndex, true);
+					InitTransitionAnimations(CardIndex, prevCardIndex, true);
 					nextCard.AnimatePageCard(0);
 					InitializeTabLayout(mWidth, mHeight, false);
 					nextCard.SetElementVisibilities(IsVisibleCardContent, false);
@@ -534,17 +534,17 @@ namespace EDIFICE
 			FlickThreshold = (float)(width / 2);
 
 			double imageAsp = BackgroundImageSize.Width / BackgroundImageSize.Height;
-			double viewHeight = height * imageAsp;
+			double backgroundImageWidth = height * imageAsp;
 			double bgX;
 			if (CardItems.Count > 1)
 			{
-				bgX = -((viewHeight - width) / (CardItems.Count - 1)) * CardIndex;
+				bgX = -((backgroundImageWidth - width) / (CardItems.Count - 1)) * CardIndex;
 			}
 			else
 			{
-				bgX = (width - viewHeight) / 2;
+				bgX = (width - backgroundImageWidth) / 2;
 			}
-			Rectangle bgRect = new Rectangle(bgX, 0, viewHeight, height);
+			Rectangle bgRect = new Rectangle(bgX, 0, backgroundImageWidth, height);
 			AbsoluteLayout.SetLayoutBounds(BackgroundView, bgRect);
 			BackgroundView.TranslationX = 0;
 
@@ -615,32 +615,32 @@ namespace EDIFICE
 				// gap before the previous one starts.
 				for (int i = (int)CardIndex - 1; i >= 0; i--)
 				{
-					CardItem item2 = CardItems[i];
-					View tab2 = Tabs[i];
-					label = (CasioLabel)tab2;
+					CardItem prevItem = CardItems[i];
+					View prevTab = Tabs[i];
+					label = (CasioLabel)prevTab;
 					label.TextColor = UNFOCUS_COLOR;
 
-					var tabWidth = item2.TabTitleWidth + TAB_TAP_MARGIN * 2;
-					var tabHeight = item2.TabTitleHeight + TAB_TAP_MARGIN * 2;
+					var tabWidth = prevItem.TabTitleWidth + TAB_TAP_MARGIN * 2;
+					var tabHeight = prevItem.TabTitleHeight + TAB_TAP_MARGIN * 2;
 					tabRect = new Rectangle(tabRect.Left - (space - TAB_TAP_MARGIN * 2) - tabWidth, tabY - tabHeight / 2, tabWidth, tabHeight);
-					AbsoluteLayout.SetLayoutBounds(tab2, tabRect);
-					tab2.TranslationX = 0;
+					AbsoluteLayout.SetLayoutBounds(prevTab, tabRect);
+					prevTab.TranslationX = 0;
 				}
 			}
 			tabRect = curTabRect;
 			// Tabs to the right are placed left to right, starting from the current tab.
 			for (int i = (int)CardIndex + 1; i < CardItems.Count; i++)
 			{
-				CardItem item2 = CardItems[i];
-				View tab2 = Tabs[i];
-				var label = (CasioLabel)tab2;
+				CardItem nextItem = CardItems[i];
+				View nextTab = Tabs[i];
+				var label = (CasioLabel)nextTab;
 				label.TextColor = UNFOCUS_COLOR;
 
-				var tabWidth = item2.TabTitleWidth + TAB_TAP_MARGIN * 2;
-				var tabHeight = item2.TabTitleHeight + TAB_TAP_MARGIN * 2;
+				var tabWidth = nextItem.TabTitleWidth + TAB_TAP_MARGIN * 2;
+				var tabHeight = nextItem.TabTitleHeight + TAB_TAP_MARGIN * 2;
 				tabRect = new Rectangle(tabRect.Right + (space - TAB_TAP_MARGIN * 2), tabY - tabHeight / 2, tabWidth, tabHeight);
-				AbsoluteLayout.SetLayoutBounds(tab2, tabRect);
-				tab2.TranslationX = 0;
+				AbsoluteLayout.SetLayoutBounds(nextTab, tabRect);
+				nextTab.TranslationX = 0;
 			}
 
 			// A one-pixel line along the top of the tab bar.

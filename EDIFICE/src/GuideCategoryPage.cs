@@ -207,9 +207,9 @@ namespace EDIFICE
 			AbsoluteLayout.SetLayoutBounds(vBackground, new Rectangle(0, 0, 1, 1));
 
 			//カテゴリーレイアウト
-			AbsoluteLayout vCategoryBor = CategoryBarLayout();
-			AbsoluteLayout.SetLayoutFlags(vCategoryBor, AbsoluteLayoutFlags.WidthProportional);
-			AbsoluteLayout.SetLayoutBounds(vCategoryBor, new Rectangle(0, 0, 1, vCategoryBarHeight));
+			AbsoluteLayout vCategoryBar = CategoryBarLayout();
+			AbsoluteLayout.SetLayoutFlags(vCategoryBar, AbsoluteLayoutFlags.WidthProportional);
+			AbsoluteLayout.SetLayoutBounds(vCategoryBar, new Rectangle(0, 0, 1, vCategoryBarHeight));
 
 			//内容詳細を表示するレイアウト
 			double vDetailViewHeight = DetailViewHeight();
@@ -258,7 +258,7 @@ namespace EDIFICE
 			vLayout.HorizontalOptions = LayoutOptions.FillAndExpand;
 			vLayout.VerticalOptions = LayoutOptions.FillAndExpand;
 			vLayout.Children.Add(vBackground);
-			vLayout.Children.Add(vCategoryBor);
+			vLayout.Children.Add(vCategoryBar);
 			vLayout.Children.Add(vScrollView);
 
 			return vLayout;
@@ -270,7 +270,7 @@ namespace EDIFICE
 			// カテゴリ 行列の数
 			int vColumn = CategoryBarColumn();
 			int vRow = CategoryBarRow();
-			int vLayout = vColumn * vRow;
+			int vCellCount = vColumn * vRow;
 
 			double vCategoryViewWidth = 1 / (double)vColumn;
 			double vCategoryViewHeight = 1 / (double)vRow;
@@ -313,7 +313,7 @@ namespace EDIFICE
 				vCheckbox.Children.Add(vLabel);
 				//アイテム毎のRectangle
 				double vOriginX = 0, vOriginY = 0;
-				if (vItemCounter < vLayout)
+				if (vItemCounter < vCellCount)
 				{
 					if (vColumn > 1)
 					{
@@ -379,10 +379,9 @@ namespace EDIFICE
 			// The X origin is the horizontal centre of the contents area. The Right variants
 			// subtract the item width plus a 1-point margin, so the item's right edge ends at
 			// centre + aX - 1.
-			double a = App.Model.Navigation.ContentsArea.Width / 2;
-			double b = aYOffset;
-			double x = a + aX - (aSizeWidth) - POSITION_RIGHT_MARGIN;
-			double y = b - (aY);
+			double centerX = App.Model.Navigation.ContentsArea.Width / 2;
+			double x = centerX + aX - (aSizeWidth) - POSITION_RIGHT_MARGIN;
+			double y = aYOffset - (aY);
 			return new Point(x, y);
 		}
 		/// <summary>
@@ -390,61 +389,54 @@ namespace EDIFICE
 		/// </summary>
 		internal static Point ToScreenPositonTopLeft(double aYOffset, double aX, double aY, double aSizeWidth, double aSizeHeight)
 		{
-			double a = App.Model.Navigation.ContentsArea.Width / 2;
-			double b = aYOffset;
-			double x = a - (aX);
-			double y = b - (aY);
+			double centerX = App.Model.Navigation.ContentsArea.Width / 2;
+			double x = centerX - (aX);
+			double y = aYOffset - (aY);
 			return new Point(x, y);
 		}
 		internal static Point ToScreenPositonBottomRight(double aYOffset, double aX, double aY, double aSizeWidth)
 		{
-			double a = App.Model.Navigation.ContentsArea.Width / 2;
-			double b = aYOffset;
-			double x = a + aX - (aSizeWidth) - POSITION_RIGHT_MARGIN;
-			double y = b + (aY);
+			double centerX = App.Model.Navigation.ContentsArea.Width / 2;
+			double x = centerX + aX - (aSizeWidth) - POSITION_RIGHT_MARGIN;
+			double y = aYOffset + (aY);
 			return new Point(x, y);
 		}
 		internal static Point ToScreenPositonBottomRight(double aYOffset, double aX, double aY, double aSizeWidth, double aSizeHeight)
 		{
-			double a = App.Model.Navigation.ContentsArea.Width / 2;
-			double b = aYOffset;
-			double x = a + aX - (aSizeWidth) - POSITION_RIGHT_MARGIN;
+			double centerX = App.Model.Navigation.ContentsArea.Width / 2;
+			double x = centerX + aX - (aSizeWidth) - POSITION_RIGHT_MARGIN;
 			// The item sits above the point, with its bottom edge at aYOffset + aY.
-			double y = b + (aY) - (aSizeHeight);
+			double y = aYOffset + (aY) - (aSizeHeight);
 			return new Point(x, y);
 		}
 		internal static Point ToScreenPositonBottomLeft(double aYOffset, double aX, double aY, double aSizeWidth)
 		{
-			double a = App.Model.Navigation.ContentsArea.Width / 2;
-			double b = aYOffset;
-			double x = a - (aX);
-			double y = b + (aY);
+			double centerX = App.Model.Navigation.ContentsArea.Width / 2;
+			double x = centerX - (aX);
+			double y = aYOffset + (aY);
 			return new Point(x, y);
 		}
 		internal static Point ToScreenPositonBottomLeft(double aYOffset, double aX, double aY, double aSizeWidth, double aSizeHeight)
 		{
-			double a = App.Model.Navigation.ContentsArea.Width / 2;
-			double b = aYOffset;
-			double x = a - (aX);
-			double y = b + (aY) - (aSizeHeight);
+			double centerX = App.Model.Navigation.ContentsArea.Width / 2;
+			double x = centerX - (aX);
+			double y = aYOffset + (aY) - (aSizeHeight);
 			return new Point(x, y);
 		}
 		internal static Point ToScreenPositonBottomCenter(double aYOffset, double aX, double aY, double aSizeWidth)
 		{
-			double a = App.Model.Navigation.ContentsArea.Width / 2;
-			double b = aYOffset;
+			double centerX = App.Model.Navigation.ContentsArea.Width / 2;
 			// Centres the item horizontally on centre + aX. For example, width 40 and aX 10 on a
 			// 320-wide area give 160 + 10 - 20 = 150.
-			double x = a + aX - ((aSizeWidth) / 2);
-			double y = b + (aY);
+			double x = centerX + aX - ((aSizeWidth) / 2);
+			double y = aYOffset + (aY);
 			return new Point(x, y);
 		}
 		internal static Point ToScreenPositonBottomCenter(double aYOffset, double aX, double aY, double aSizeWidth, double aSizeHeight)
 		{
-			double a = App.Model.Navigation.ContentsArea.Width / 2;
-			double b = aYOffset;
-			double x = a + aX - ((aSizeWidth) / 2);
-			double y = b + (aY) - (aSizeHeight);
+			double centerX = App.Model.Navigation.ContentsArea.Width / 2;
+			double x = centerX + aX - ((aSizeWidth) / 2);
+			double y = aYOffset + (aY) - (aSizeHeight);
 			return new Point(x, y);
 		}
 

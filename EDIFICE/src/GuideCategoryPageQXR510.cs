@@ -305,9 +305,9 @@ namespace EDIFICE
 				CasioSeparator separator = new CasioSeparator();
 				// Three horizontal lines at proportional Y 0, 0.5 and 1 draw the top edge, the mid
 				// line and the bottom edge.
-				double x = (double)i / row;
+				double y = (double)i / row;
 				AbsoluteLayout.SetLayoutFlags(separator, AbsoluteLayoutFlags.YProportional | AbsoluteLayoutFlags.WidthProportional);
-				AbsoluteLayout.SetLayoutBounds(separator, new Rectangle(0.0, x, 1.0, 0.5));
+				AbsoluteLayout.SetLayoutBounds(separator, new Rectangle(0.0, y, 1.0, 0.5));
 				categoryBar.Children.Add(separator);
 			}
 			
@@ -1969,22 +1969,22 @@ namespace EDIFICE
 			HideCategorySelector();
 			// The target is looked up by id, not by a fixed index, so reordering mCategories keeps
 			// the cycle working. Removing an id from the list would give -1.
-			var i = mCategories.IndexOf(CateId.WatchMode2);
+			var index = mCategories.IndexOf(CateId.WatchMode2);
 			// HideCategorySelector runs first so the selector is closed before the category
 			// changes.
-			SwitchCategory(i, false);
+			SwitchCategory(index, false);
 		}
 		void SwitchViewTapArea2_Clicked(object aSender, EventArgs aArg)
 		{
 			HideCategorySelector();
-			var i = mCategories.IndexOf(CateId.WatchMode3);
-			SwitchCategory(i, false);
+			var index = mCategories.IndexOf(CateId.WatchMode3);
+			SwitchCategory(index, false);
 		}
 		void SwitchViewTapArea3_Clicked(object aSender, EventArgs aArg)
 		{
 			HideCategorySelector();
-			var i = mCategories.IndexOf(CateId.WatchMode1);
-			SwitchCategory(i, false);
+			var index = mCategories.IndexOf(CateId.WatchMode1);
+			SwitchCategory(index, false);
 		}
 		async void OpenSite_Clicked(object aSender, EventArgs aArg)
 		{

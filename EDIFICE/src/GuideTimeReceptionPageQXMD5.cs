@@ -101,11 +101,10 @@ namespace EDIFICE
 
             // watch
             mWatchView = WatchView.Create(WatchConstants.WatchModel.QXMD5, WatchView.WatchMode.GuideDetail_TimeRecept);
-            // Despite its name this is the watch's top Y; horizontal centering comes from the
-            // proportional X of 0.5.
-            var watchX = CalcWatchTopYpos(WatchCenterY, WATCH_HEIGHT);
+            // Horizontal centering comes from the proportional X of 0.5.
+            var watchViewY = CalcWatchTopYpos(WatchCenterY, WATCH_HEIGHT);
             AbsoluteLayout.SetLayoutFlags(mWatchView, AbsoluteLayoutFlags.XProportional);
-            AbsoluteLayout.SetLayoutBounds(mWatchView, new Rectangle(0.5, watchX, WATCH_WIDTH, WATCH_HEIGHT));
+            AbsoluteLayout.SetLayoutBounds(mWatchView, new Rectangle(0.5, watchViewY, WATCH_WIDTH, WATCH_HEIGHT));
 
             // Must exist before SetLabels adds to it; LayoutLabels sets it to null after
             // placement, so layout runs once per initialization.
@@ -243,16 +242,15 @@ namespace EDIFICE
             // Disconnect label
             //
             var labelDisconnect = (CasioLabel)mDetailLabels.GetValueOrDefault(LabelId.LblDisconnect);
-            var disconnectWidth = GetWidth((CasioLabel)labelDisconnect);
-            var disconnectHeight = platform.GetHeight2((CasioLabel)labelDisconnect, disconnectWidth);
+            var disconnectWidth = GetWidth(labelDisconnect);
+            var disconnectHeight = platform.GetHeight2(labelDisconnect, disconnectWidth);
             // Anchored by its top-right corner at the same horizontal offset as the balloons, so
-            // its right edge lines up with theirs; the variable name says BottomRight but the
-            // anchor is top-right.
-            var disconnectPointBottomRight = ToScreenPositonTopRight(watchOrigin, LABEL_OFFSET_LEFT, LABEL_OFFSET_TOP, disconnectWidth, disconnectHeight);
+            // its right edge lines up with theirs.
+            var disconnectPointTopRight = ToScreenPositonTopRight(watchOrigin, LABEL_OFFSET_LEFT, LABEL_OFFSET_TOP, disconnectWidth, disconnectHeight);
             AbsoluteLayout.SetLayoutFlags(labelDisconnect, AbsoluteLayoutFlags.None);
             AbsoluteLayout.SetLayoutBounds(labelDisconnect, new Rectangle(
-                disconnectPointBottomRight.X,
-                disconnectPointBottomRight.Y,
+                disconnectPointTopRight.X,
+                disconnectPointTopRight.Y,
                 AbsoluteLayout.AutoSize,
                 AbsoluteLayout.AutoSize
             ));

@@ -208,23 +208,23 @@ namespace EDIFICE
 
 			
 			// Total height of the button column, used to centre that column on the watch body.
-			double mLastDataButton_yoff = mLastDataButton.FontSize + 8 + mLastDataLabel.FontSize + 18 + 16 + 20 + 25.5 + 0 + 6;
-			double mBaseY = WatchBounds.Center.Y - mLastDataButton_yoff / 2;
+			double contentsHeight = mLastDataButton.FontSize + 8 + mLastDataLabel.FontSize + 18 + 16 + 20 + 25.5 + 0 + 6;
+			double itemsTop = WatchBounds.Center.Y - contentsHeight / 2;
 
 			Rectangle graphRect = new Rectangle (parentWidth - 190, WatchBounds.Center.Y - 98 - 120, 190, 120);
 			FindElement (mGraph).Bounds = graphRect;
 
-			Rectangle mLastDataButton_Rect = new Rectangle (xBase, mBaseY, 111, mLastDataButton.FontSize + 10);
-			FindElement (mLastDataButton).Bounds = mLastDataButton_Rect;
+			Rectangle lastDataBounds = new Rectangle (xBase, itemsTop, 111, mLastDataButton.FontSize + 10);
+			FindElement (mLastDataButton).Bounds = lastDataBounds;
 
-			Rectangle mLastDataLabel_Rect = new Rectangle (xBase, mLastDataButton_Rect.Bottom - 5 + 8 - 5, 111, mLastDataLabel.FontSize + 0);
-			FindElement (mLastDataLabel).Bounds = mLastDataLabel_Rect;
+			Rectangle dateLabelBounds = new Rectangle (xBase, lastDataBounds.Bottom - 5 + 8 - 5, 111, mLastDataLabel.FontSize + 0);
+			FindElement (mLastDataLabel).Bounds = dateLabelBounds;
 
-			Rectangle mAllDataButton_Rect = new Rectangle (xBase, mLastDataLabel_Rect.Bottom + 18 - 5, 111, mAllDataButton.FontSize + 10);
-			FindElement (mAllDataButton).Bounds = mAllDataButton_Rect;
+			Rectangle allDataButtonBounds = new Rectangle (xBase, dateLabelBounds.Bottom + 18 - 5, 111, mAllDataButton.FontSize + 10);
+			FindElement (mAllDataButton).Bounds = allDataButtonBounds;
 
-			Rectangle mLogImportButton_Rect = new Rectangle (xBase, mAllDataButton_Rect.Bottom - 5 + 20, 112, 25.5);
-			FindElement (mLogImportButton).Bounds = mLogImportButton_Rect;
+			Rectangle logImportBounds = new Rectangle (xBase, allDataButtonBounds.Bottom - 5 + 20, 112, 25.5);
+			FindElement (mLogImportButton).Bounds = logImportBounds;
 		}
 
 
@@ -371,22 +371,22 @@ namespace EDIFICE
 				CardNavigation.WatchView.Prepare4Transition (WatchView.WatchMode.CasioMenu_StopWatchTop);
 				// The fade occupies 400 ms of the swipe; with the 600 ms swipe it runs over the
 				// first two thirds of the animation.
-				var animation = new CardAnimation (0, 400.0 / duration,
+				var cardAnimWatchFrame = new CardAnimation (0, 400.0 / duration,
 					(double value) => {
 						CardNavigation.WatchView.FadeCasioMenuMode (WatchView.WatchMode.CasioMenu_StopWatchTop, value);
 					});
-				AddPageCardAnimation (animation);
+				AddPageCardAnimation (cardAnimWatchFrame);
 
 				PrepareFadeInViews ();
 
-				var animation2 = new CardAnimation (0, 400.0 / duration,
+				var fadeInAnim = new CardAnimation (0, 400.0 / duration,
 					(double value) => {
 						foreach (View view in mFadingInViews)
 						{
 							view.Opacity = value;
 						}
 					});
-				AddPageCardAnimation (animation2);
+				AddPageCardAnimation (fadeInAnim);
 			}
 			else
 			{
@@ -400,7 +400,7 @@ namespace EDIFICE
 				mFadingOutViews.Add (mAllDataButton);
 				mFadingOutViews.Add (mLogImportButton);
 				// Disappearing views fade from opacity 1 down to 0 over the whole animation.
-				var animation = new CardAnimation (0, 1,
+				var fadeOutAnim = new CardAnimation (0, 1,
 					(double value) => {
 						foreach (View view in mFadingOutViews)
 						{
@@ -408,7 +408,7 @@ namespace EDIFICE
 						}
 					},
 					1, 0);
-				AddPageCardAnimation (animation);
+				AddPageCardAnimation (fadeOutAnim);
 			}
 		}
 

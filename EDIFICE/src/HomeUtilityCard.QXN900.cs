@@ -184,7 +184,7 @@ namespace EDIFICE
                 mAlarmInfoView.Opacity = 1;
                 mTimerInfoView.Opacity = 1;
 
-                var anim1 = new CardAnimation(0, 1,
+                var infoAnimation = new CardAnimation(0, 1,
                     (p) =>
                     {
                         mAlarmInfoView.SetTransitionAnimationPosition(p);
@@ -192,26 +192,26 @@ namespace EDIFICE
                     },
                     0, 1
                 );
-                AddPageCardAnimation(anim1);
+                AddPageCardAnimation(infoAnimation);
 
                 CardNavigation.WatchView.Prepare4Transition(WatchView.WatchMode.CasioMenu_UtilityTop);
 
                 // The watch menu fade ends at 400/700 of the page show animation, so the watch
                 // settles before the entry rows finish sliding.
-                var anim0 = new CardAnimation(0, 400.0 / PageShowAnimDuration,
+                var watchAnimation = new CardAnimation(0, 400.0 / PageShowAnimDuration,
                     (f) =>
                     {
                         CardNavigation.WatchView.FadeCasioMenuMode(WatchView.WatchMode.CasioMenu_UtilityTop, f);
                     },
                     0, 1
                 );
-                AddPageCardAnimation(anim0);
+                AddPageCardAnimation(watchAnimation);
             }
             else
             {
                 // Hiding only fades the rows. The slide position is left as it is, and the next
                 // show resets it.
-                var anim1 = new CardAnimation(0, 1,
+                var hideAnimation = new CardAnimation(0, 1,
                     (f) =>
                     {
                         mAlarmInfoView.Opacity = f;
@@ -219,7 +219,7 @@ namespace EDIFICE
                     },
                     1, 0
                 );
-                AddPageCardAnimation(anim1);
+                AddPageCardAnimation(hideAnimation);
             }
         }
 
@@ -329,8 +329,8 @@ namespace EDIFICE
                 // reported as negative.
                 if (Device.RuntimePlatform == Device.iOS)
                 {
-                    double height2 = DependencyService.Get<IDependencyUtils>().GetHeight2(Caption, width);
-                    y = iconBounds.Center.Y - height2 / 2;
+                    double captionHeight = DependencyService.Get<IDependencyUtils>().GetHeight2(Caption, width);
+                    y = iconBounds.Center.Y - captionHeight / 2;
                     captionBounds = new Rectangle(x, y, caption_width + 10, Caption.FontSize);
                 } 
                 else
@@ -346,27 +346,27 @@ namespace EDIFICE
 
             internal void SetTransitionAnimationPosition(double position)
             {
-                var c6 = 1.4;
+                var cover1ViewPos = 1.4;
 
-                var a6 = 4 / 14.0;
-                var c7 = 14 / 10.0;
+                var caption1ViewPos = 4 / 14.0;
+                var cover1FinalViewPos = 14 / 10.0;
 
-                var x6 = Math.Min(1.0, c6 * position);
-                x6 = Easing.CubicOut.Ease(x6);
+                var cover1Pos = Math.Min(1.0, cover1ViewPos * position);
+                cover1Pos = Easing.CubicOut.Ease(cover1Pos);
 
-                BackgroundCoverView.TranslationX = BackgroundCoverView.Width * x6;
+                BackgroundCoverView.TranslationX = BackgroundCoverView.Width * cover1Pos;
 
                 // Clamped to 0..1 so that positions outside the range never give a negative or
                 // overshooting opacity. For example, position 0.5 gives (0.5 - 0.286) * 1.4 = 0.3.
-                var x7 = Math.Min(1.0, Math.Max(0.0, (position - a6) * c7));
+                var caption1Opacity = Math.Min(1.0, Math.Max(0.0, (position - caption1ViewPos) * cover1FinalViewPos));
 
                 // A card that is not linked still shows its caption, but dimmed to 0.3. The
                 // disclosure icon is hidden entirely because tapping does nothing.
                 var baseOpacity = mOwner.IsConnected ? 1 : InactiveOpacity;
-                Caption.Opacity = baseOpacity * x7;
+                Caption.Opacity = baseOpacity * caption1Opacity;
 
                 var iconOpacity = mOwner.IsConnected ? 1 : 0;
-                DisclosureIcon.Opacity = iconOpacity * x7;
+                DisclosureIcon.Opacity = iconOpacity * caption1Opacity;
             }
         }
     }

@@ -251,7 +251,7 @@ namespace EDIFICE
 			// ウォッチ (時刻の配置が変更されたのでX座標をParentCenter(カード中央座標)にしてます。)
 			WatchBounds = new Rectangle((parentWidth - CardNavigation.WATCH_WIDTH) / 2, CasioViewConstants.STATUS_BAR_HEIGHT + SCREEN_HEIGHT * 0.33 - CardNavigation.WATCH_HEIGHT / 2, CardNavigation.WATCH_WIDTH, CardNavigation.WATCH_HEIGHT);
 		    // The info block is 62 above the bottom and 165 tall, which matches cityHeight.
-		    var buttonBoundY = parentHeight - 62 - 165;
+		    var cardBottom = parentHeight - 62 - 165;
 
             // ワールドタイム時刻情報
             double centerX = parentWidth / 2;
@@ -260,21 +260,21 @@ namespace EDIFICE
 		    const double margin = 8;
 		    // Both info views span the two columns plus the margin, 148*2+8 = 304 wide. The home
 		    // and world halves are arranged inside.
-		    var buttonBound = new Rectangle(centerX - margin / 2 - cityWidth, buttonBoundY, cityWidth * 2 + margin,  cityHeight);
-            FindElement(mWtInfoView).Bounds = buttonBound;
-            var wtInfoViewBgBound = new Rectangle((centerX - margin / 2 - cityWidth), buttonBoundY, cityWidth, cityHeight);
+		    var cityRect = new Rectangle(centerX - margin / 2 - cityWidth, cardBottom, cityWidth * 2 + margin,  cityHeight);
+            FindElement(mWtInfoView).Bounds = cityRect;
+            var wtInfoViewBgBound = new Rectangle((centerX - margin / 2 - cityWidth), cardBottom, cityWidth, cityHeight);
             FindElement(mWtInfoViewBg).Bounds = wtInfoViewBgBound;
             FindElement(mWorldtimeButton).Bounds = wtInfoViewBgBound;
             //入れ替えボタン
-			FindElement(mSwapButton).Bounds = new Rectangle((parentWidth - SWAP_BUTTON_SIZE) / 2, buttonBoundY + 60.5, SWAP_BUTTON_SIZE, SWAP_BUTTON_SIZE);
+			FindElement(mSwapButton).Bounds = new Rectangle((parentWidth - SWAP_BUTTON_SIZE) / 2, cardBottom + 60.5, SWAP_BUTTON_SIZE, SWAP_BUTTON_SIZE);
             //HOMETIME情報
-			FindElement(mHtInfoView).Bounds = buttonBound;
+			FindElement(mHtInfoView).Bounds = cityRect;
 			// The home background sits one column plus the margin (156) to the right of the world
 			// background.
 			FindElement(mHtInfoViewBg).Bounds = wtInfoViewBgBound.Offset(cityWidth + margin, 0);
 
-            mHtInfoView.LayoutContents(buttonBound.Width);
-			mWtInfoView.LayoutContents(buttonBound.Width);
+            mHtInfoView.LayoutContents(cityRect.Width);
+			mWtInfoView.LayoutContents(cityRect.Width);
 
 			// 底のマスク
 			FindElement(mMaskView).Bounds = new Rectangle(0, parentHeight, parentWidth, parentHeight);
@@ -336,7 +336,7 @@ namespace EDIFICE
         }
 
 	    /// <summary>
-	    /// fts_0008 : アプリ→Homeのタブ遷移時に違和感を緩和するため、ここはPage遷移中の呼び出しよりも後に呼ぶ
+	    /// アプリ→Homeのタブ遷移時に違和感を緩和するため、ここはPage遷移中の呼び出しよりも後に呼ぶ
 	    /// </summary>
 	    public override void OnAppearingFinished()
 		{
@@ -451,9 +451,9 @@ namespace EDIFICE
 				    {
 				        // When not connected, the city info shows at half opacity, and the
 				        // backgrounds and swap button stay hidden.
-				        var o2 = 0.5 * o;
-				        mWtInfoView.Opacity = o2;
-				        mHtInfoView.Opacity = o2;
+				        var opacity = 0.5 * o;
+				        mWtInfoView.Opacity = opacity;
+				        mHtInfoView.Opacity = opacity;
 				        mWtInfoViewBg.Opacity = 0;
 				        mHtInfoViewBg.Opacity = 0;
 				        mSwapButton.Opacity = 0;
@@ -472,9 +472,9 @@ namespace EDIFICE
 				    }
 				    else
 				    {
-				        double o = 0;
-				        mWtInfoView.Opacity = o;
-				        mHtInfoView.Opacity = o;
+				        double opacity = 0;
+				        mWtInfoView.Opacity = opacity;
+				        mHtInfoView.Opacity = opacity;
 				        mWtInfoViewBg.Opacity = 0;
 				        mHtInfoViewBg.Opacity = 0;
 				        mSwapButton.Opacity = 0;
@@ -491,9 +491,9 @@ namespace EDIFICE
 				    }
 				    else
 				    {
-				        double o = 0.5;
-				        mWtInfoView.Opacity = o;
-				        mHtInfoView.Opacity = o;
+				        double opacity = 0.5;
+				        mWtInfoView.Opacity = opacity;
+				        mHtInfoView.Opacity = opacity;
 				        mWtInfoViewBg.Opacity = 0;
 				        mHtInfoViewBg.Opacity = 0;
 				        mSwapButton.Opacity = 0;
@@ -517,9 +517,9 @@ namespace EDIFICE
 				    }
 				    else
 				    {
-				        double o2 = 0.5 * o;
-				        mWtInfoView.Opacity = o2;
-				        mHtInfoView.Opacity = o2;
+				        double opacity = 0.5 * o;
+				        mWtInfoView.Opacity = opacity;
+				        mHtInfoView.Opacity = opacity;
 				        mWtInfoViewBg.Opacity = 0;
 				        mHtInfoViewBg.Opacity = 0;
 				        mSwapButton.Opacity = 0;
@@ -564,9 +564,9 @@ namespace EDIFICE
 			    }
 			    else
 			    {
-			        double o2 = 0.5;
-			        mWtInfoView.Opacity = o2;
-			        mHtInfoView.Opacity = o2;
+			        double opacity = 0.5;
+			        mWtInfoView.Opacity = opacity;
+			        mHtInfoView.Opacity = opacity;
 			    }
 
 				CardNavigation.WatchView.ChangeCasioMenuMode(WatchView.WatchMode.CasioMenu_WorldTimeTop);
@@ -603,7 +603,7 @@ namespace EDIFICE
 		        }
 		    }
             //
-            var bFlag = CardNavigation.IsClockUpdaterRunning;
+            var isClockUpdaterRunning = CardNavigation.IsClockUpdaterRunning;
             CardNavigation.StopClockUpdater();
             CardNavigation.UnregisterClock(mHtInfoView);
             CardNavigation.UnregisterClock(mWtInfoView);
@@ -620,13 +620,13 @@ namespace EDIFICE
             {
                 // Fallback cities, by CityData id, for when there is no watch or its cities are
                 // null.
-                var htCity2 = CityData.Instance.GetCity(281);
-                var wtCity2 = CityData.Instance.GetCity(202);
-                mHtInfoView.SetCity(htCity2);
-                mWtInfoView.SetCity(wtCity2);
+                var htDefCity = CityData.Instance.GetCity(281);
+                var wtDefCity = CityData.Instance.GetCity(202);
+                mHtInfoView.SetCity(htDefCity);
+                mWtInfoView.SetCity(wtDefCity);
                 //
-                CardNavigation.RegisterClock(mHtInfoView, htCity2);
-                CardNavigation.RegisterClock(mWtInfoView, wtCity2);
+                CardNavigation.RegisterClock(mHtInfoView, htDefCity);
+                CardNavigation.RegisterClock(mWtInfoView, wtDefCity);
             }
             mHtInfoView.SetIsConnected(isRegistered);
             mWtInfoView.SetIsConnected(isRegistered);
@@ -641,7 +641,7 @@ namespace EDIFICE
 			mWtInfoViewBg.Opacity = isRegistered ? 1 : 0;
 	        mSwapButton.Opacity = isRegistered ? 1 : 0;
             //
-            if (bFlag)
+            if (isClockUpdaterRunning)
             {
                 CardNavigation.StartClockUpdater();
             }
@@ -1135,10 +1135,10 @@ namespace EDIFICE
 			double topY = CasioViewConstants.STATUS_BAR_HEIGHT + SCREEN_HEIGHT * 0.45 - CardNavigation.WATCH_HEIGHT / 2;
 			double distanceY = topY - WatchBounds.Y;
 			anim.Add(500 / (float)duration, 1500 / (float)duration, new Animation((y) => watchView.TranslationY = mWatchTransYBeforeSwap + y, 0, distanceY, Easing.CubicOut));
-			double captionTopX = 148;
+			double elementWidth = 148;
 			// Centres the caption in the 148-wide world city column. The value matches cityWidth
 			// in LayoutContents and must stay in step with it.
-			double captionX = (captionTopX - mWtInfoView.Caption.Width) / 2;
+			double captionX = (elementWidth - mWtInfoView.Caption.Width) / 2;
 			double distanceX = captionX - mWtInfoView.Caption.X;
 			anim.Add(500 / (float)duration, 1500 / (float)duration, new Animation((x) => mWtInfoView.Caption.TranslationX = x, 0, distanceX, Easing.CubicOut));
 			anim.Add(500 / (float)duration, 1500 / (float)duration, new Animation((o) =>
@@ -1149,12 +1149,12 @@ namespace EDIFICE
 			}));
 			// The slide distance is one column plus the margin (148 + 8 = 156). This carries each
 			// city's labels into the other column.
-			double distanceX2 = captionTopX + 8;
+			double elementWidthWithMargin = elementWidth + 8;
 			anim.Add(1800 / (float)duration, 2500 / (float)duration, new Animation((x) =>
 			{
 				mWtInfoView.CityNameLabel.TranslationX = x;
 				mHtInfoView.CityNameLabel.TranslationX = -x;
-			}, 0, distanceX2, Easing.CubicOut));
+			}, 0, elementWidthWithMargin, Easing.CubicOut));
 
 			anim.Add(1800 / (float)duration, 2500 / (float)duration, new Animation((v) =>
 			{
@@ -1176,7 +1176,7 @@ namespace EDIFICE
 				mWtInfoView.ClockView.TranslationX = x;
 				mHtInfoView.DateView.TranslationX = -x;
 				mHtInfoView.ClockView.TranslationX = -x;
-			}, 0, distanceX2, Easing.CubicOut));
+			}, 0, elementWidthWithMargin, Easing.CubicOut));
 
 			// Both target times are taken 3500 ms ahead (offsetSec), the point at which the hand
 			// sweep starts, so the hands land where the real time will be then. The +6 in the next

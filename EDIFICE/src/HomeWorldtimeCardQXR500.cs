@@ -157,7 +157,7 @@ namespace EDIFICE
 				DesignFont = casioTheme.GetDesignFont(AppTheme.FONT_ALPHA_REGULAR),
 				TextColor = Color.FromHex("#CCCCCC"),
 				FontSize = 11.0,
-				Text = EDIFICE.Resx.AppResources.time_adjusted + mDateCreated.ToLocalTime().ToString(" MMM.dd,yyyy H:mm", CULTUREINFO_US)
+				Text = EDIFICE.Resx.AppResources.time_adjusted + mDateCreated.ToLocalTime().ToString(ADJUSTMENT_FORMAT, CULTUREINFO_US)
 			};
 			base.Elements.Add(new CardItemElement
 			{
@@ -165,7 +165,7 @@ namespace EDIFICE
 			});
 			mWtInfoViewBg = new CasioImage
 			{
-				Source = (ImageSource)"cmn_timebase_worldtime"
+				Source = "cmn_timebase_worldtime"
 			};
 			base.Elements.Add(new CardItemElement
 			{
@@ -173,7 +173,7 @@ namespace EDIFICE
 			});
 			mHtInfoViewBg = new CasioImage
 			{
-				Source = (ImageSource)"cmn_timebase_hometime",
+				Source = "cmn_timebase_hometime",
 				InputTransparent = true
 			};
 			base.Elements.Add(new CardItemElement
@@ -208,9 +208,9 @@ namespace EDIFICE
 				AutomationId = "ATButton_Send",
 				Style = SettingsStyle.SettingButtonStyle(),
 				BackgroundColor = casioTheme.GetBackgroundColor(AppTheme.COLOR_SEND_WATCH),
-				FontSize = 14.0,
+				FontSize = SEND_BUTTON_TEXT_SIZE,
 				TextColor = casioTheme.GetTextColor(AppTheme.COLOR_SEND_WATCH),
-				Source = (ImageSource)casioTheme.GetImageString(AppTheme.IMAGE_SEND_WATCH_ANALOG),
+				Source = casioTheme.GetImageString(AppTheme.IMAGE_SEND_WATCH_ANALOG),
 				Text = EDIFICE.Resx.AppResources.send_setting_to_watch
 			};
 			mSendButton.Clicked += MSendButton_Clicked;
@@ -224,10 +224,10 @@ namespace EDIFICE
 				BackgroundColor = Color.Transparent,
 				Text = EDIFICE.Resx.AppResources.cancel,
 				TextColor = casioTheme.GetTextColor(AppTheme.COLOR_CELL_TEXT),
-				FontSize = 13.0,
+				FontSize = CANCEL_BUTTON_TEXT_SIZE,
 				VerticalTextAlignment = TextAlignment.Start,
 				HorizontalTextAlignment = TextAlignment.Start,
-				HeightRequest = 65.0,
+				HeightRequest = CANCEL_BUTTON_HEIGHT,
 				Spacing = 0.0
 			};
 			mCancelButton.Clicked += MCancelButton_Clicked;
@@ -251,9 +251,9 @@ namespace EDIFICE
 			mSwapButton = new CasioImageButton
 			{
 				AutomationId = "ATButton_Swap",
-				Source = (ImageSource)"cmn_button_exchange_time",
-				WidthRequest = 22.0,
-				HeightRequest = 14.0,
+				Source = "cmn_button_exchange_time",
+				WidthRequest = SWAP_BUTTON_ICON_WIDTH,
+				HeightRequest = SWAP_BUTTON_ICON_HEIGHT,
 				Padding = new Thickness(11.0, 15.0)
 			};
 			mSwapButton.Clicked += MSwapButton_Clicked;
@@ -279,50 +279,49 @@ namespace EDIFICE
 			base.LayoutContents(parentWidth, parentHeight);
 			double watchWidth = CardNavigation.WatchView.BODY_WIDTH;
 			double watchHeight = CardNavigation.WatchView.BODY_HEIGHT;
-			double x = (parentWidth - watchWidth) / 2.0;
+			double watchX = (parentWidth - watchWidth) / 2.0;
 			// The watch is centered at 33% of the screen height below the status bar.
-			double y = CasioViewConstants.STATUS_BAR_HEIGHT + 0.33 * SCREEN_HEIGHT - watchHeight / 2.0;
-			base.WatchBounds = new Rectangle(x, y, watchWidth, watchHeight);
+			double watchY = CasioViewConstants.STATUS_BAR_HEIGHT + 0.33 * SCREEN_HEIGHT - watchHeight / 2.0;
+			base.WatchBounds = new Rectangle(watchX, watchY, watchWidth, watchHeight);
 			// Top of the 165-high city panels, 62 above the bottom edge.
-			double num = parentHeight - 62.0 - 165.0;
-			double widthRequest = 169.0;
-			double height = dependencyUtils.GetHeight2(mAdjustedLabel);
-			double x2 = (parentWidth - widthRequest) / 2.0;
-			double y2 = num - 10.0 - height;
-			FindElement(mAdjustedLabel).Bounds = new Rectangle(x2, y2, AbsoluteLayout.AutoSize, AbsoluteLayout.AutoSize);
-			double num2 = parentWidth / 2.0;
-			double num3 = 148.0;
-			double height2 = 165.0;
-			double x3 = num2 - 4.0 - num3;
+			double cardBottom = parentHeight - 62.0 - 165.0;
+			double adjustViewWidth = 169.0;
+			double adjustViewHeight = dependencyUtils.GetHeight2(mAdjustedLabel);
+			double adjustViewX = (parentWidth - adjustViewWidth) / 2.0;
+			double adjustViewY = cardBottom - 10.0 - adjustViewHeight;
+			FindElement(mAdjustedLabel).Bounds = new Rectangle(adjustViewX, adjustViewY, AbsoluteLayout.AutoSize, AbsoluteLayout.AutoSize);
+			double halfWidth = parentWidth / 2.0;
+			double eachCityWidth = 148.0;
+			double eachCityHeight = 165.0;
+			double wtX = halfWidth - 4.0 - eachCityWidth;
 			// Two 148 panels with an 8 gap, centered; each background covers one half, the home
 			// one moved by 156.
-			Rectangle rectangle = new Rectangle(x3, num, 2.0 * num3 + 8.0, height2);
-			FindElement(mWtInfoView).Bounds = rectangle;
-			Rectangle rectangle2 = new Rectangle(x3, num, num3, height2);
-			FindElement(mWtInfoViewBg).Bounds = rectangle2;
-			FindElement(mWorldtimeButton).Bounds = rectangle2;
-			double x4 = (parentWidth - 44.0) / 2.0;
+			Rectangle cityRect = new Rectangle(wtX, cardBottom, 2.0 * eachCityWidth + 8.0, eachCityHeight);
+			FindElement(mWtInfoView).Bounds = cityRect;
+			Rectangle wtRect = new Rectangle(wtX, cardBottom, eachCityWidth, eachCityHeight);
+			FindElement(mWtInfoViewBg).Bounds = wtRect;
+			FindElement(mWorldtimeButton).Bounds = wtRect;
+			double swapButtonX = (parentWidth - SWAP_BUTTON_SIZE) / 2.0;
 			// 60.5 puts the 44 swap button near the vertical middle of the panels.
-			double num4 = num + 60.5;
-			Rectangle bounds = new Rectangle(x4, num4, 44.0, 44.0);
-			FindElement(mSwapButton).Bounds = bounds;
-			FindElement(mHtInfoView).Bounds = rectangle;
-			FindElement(mHtInfoViewBg).Bounds = rectangle2.Offset(num3 + 8.0, 0.0);
-			mHtInfoView.LayoutContents(rectangle.Width);
-			mWtInfoView.LayoutContents(rectangle.Width);
+			double swapButtonY = cardBottom + 60.5;
+			Rectangle swapButtonRect = new Rectangle(swapButtonX, swapButtonY, SWAP_BUTTON_SIZE, SWAP_BUTTON_SIZE);
+			FindElement(mSwapButton).Bounds = swapButtonRect;
+			FindElement(mHtInfoView).Bounds = cityRect;
+			FindElement(mHtInfoViewBg).Bounds = wtRect.Offset(eachCityWidth + 8.0, 0.0);
+			mHtInfoView.LayoutContents(cityRect.Width);
+			mWtInfoView.LayoutContents(cityRect.Width);
 			// Send button sits just below the card, and the swap preview slides it up by its
 			// height.
-			FindElement(mSendButton).Bounds = new Rectangle(0.0, parentHeight, parentWidth, 65.0);
-			double y3 = 0.0 + CasioViewConstants.STATUS_BAR_HEIGHT;
-			FindElement(mCancelButton).Bounds = new Rectangle(15.0, y3, AbsoluteLayout.AutoSize, AbsoluteLayout.AutoSize);
-			double y4 = 80.0 + CasioViewConstants.STATUS_BAR_HEIGHT;
-			App.AppScreenType screenType = App.ScreenType;
-			if (screenType == App.AppScreenType.ScreenType4_3)
+			FindElement(mSendButton).Bounds = new Rectangle(0.0, parentHeight, parentWidth, CANCEL_BUTTON_HEIGHT);
+			double cancelButtonY = 0.0 + CasioViewConstants.STATUS_BAR_HEIGHT;
+			FindElement(mCancelButton).Bounds = new Rectangle(15.0, cancelButtonY, AbsoluteLayout.AutoSize, AbsoluteLayout.AutoSize);
+			double messageLabelY = 80.0 + CasioViewConstants.STATUS_BAR_HEIGHT;
+			if (App.ScreenType == App.AppScreenType.ScreenType4_3)
 			{
 				// 4:3 screens move the guide text up 30.
-				y4 -= 30.0;
+				messageLabelY -= 30.0;
 			}
-			FindElement(mMessageLabel).Bounds = new Rectangle(15.0, y4, parentWidth - 30.0, AbsoluteLayout.AutoSize);
+			FindElement(mMessageLabel).Bounds = new Rectangle(15.0, messageLabelY, parentWidth - 30.0, AbsoluteLayout.AutoSize);
 			// The mask starts below the card; the swap moves it up by its height to cover the
 			// card.
 			FindElement(mMaskView).Bounds = new Rectangle(0.0, parentHeight, parentWidth, parentHeight);
@@ -426,7 +425,7 @@ namespace EDIFICE
 				mHtInfoViewBg.Opacity = 0.0;
 				mSwapButton.Opacity = 0.0;
 				CardNavigation.WatchView.Prepare4Transition(WatchView.WatchMode.CasioMenu_WorldTimeTop);
-				CardAnimation cardAnimation = new CardAnimation(0.0, 1.0, delegate(double o)
+				CardAnimation mainAnim = new CardAnimation(0.0, 1.0, delegate(double o)
 				{
 					mAdjustedLabel.Opacity = o;
 					if (isConnected)
@@ -439,9 +438,9 @@ namespace EDIFICE
 					}
 					else
 					{
-						double num = 0.5 * o;
-						mWtInfoView.Opacity = num;
-						mHtInfoView.Opacity = num;
+						double opacity = 0.5 * o;
+						mWtInfoView.Opacity = opacity;
+						mHtInfoView.Opacity = opacity;
 						mWtInfoViewBg.Opacity = 0.0;
 						mHtInfoViewBg.Opacity = 0.0;
 						mSwapButton.Opacity = 0.0;
@@ -460,19 +459,19 @@ namespace EDIFICE
 					}
 					else
 					{
-						double num = 0.5;
-						mWtInfoView.Opacity = num;
-						mHtInfoView.Opacity = num;
+						double opacity = 0.5;
+						mWtInfoView.Opacity = opacity;
+						mHtInfoView.Opacity = opacity;
 						mWtInfoViewBg.Opacity = 0.0;
 						mHtInfoViewBg.Opacity = 0.0;
 						mSwapButton.Opacity = 0.0;
 					}
 				});
-				AddPageCardAnimation(cardAnimation);
+				AddPageCardAnimation(mainAnim);
 			}
 			else
 			{
-				CardAnimation cardAnimation2 = new CardAnimation(0.0, 1.0, delegate(double o)
+				CardAnimation mainAnim = new CardAnimation(0.0, 1.0, delegate(double o)
 				{
 					mAdjustedLabel.Opacity = o;
 					if (isConnected)
@@ -485,9 +484,9 @@ namespace EDIFICE
 					}
 					else
 					{
-						double num = 0.5 * o;
-						mWtInfoView.Opacity = num;
-						mHtInfoView.Opacity = num;
+						double opacity = 0.5 * o;
+						mWtInfoView.Opacity = opacity;
+						mHtInfoView.Opacity = opacity;
 						mWtInfoViewBg.Opacity = 0.0;
 						mHtInfoViewBg.Opacity = 0.0;
 						mSwapButton.Opacity = 0.0;
@@ -501,7 +500,7 @@ namespace EDIFICE
 					mHtInfoViewBg.Opacity = 0.0;
 					mSwapButton.Opacity = 0.0;
 				});
-				AddPageCardAnimation(cardAnimation2);
+				AddPageCardAnimation(mainAnim);
 			}
 		}
 
@@ -539,8 +538,8 @@ namespace EDIFICE
 			if (App.Model.IsDemoMode)
 			{
 				ConnectingWatch connectingWatch = (ConnectingWatch)Watch;
-				DateTime dateTime = mDateCreated.AddMinutes(connectingWatch.HTCityTimeInfo.TimeZone);
-				mAdjustedLabel.Text = EDIFICE.Resx.AppResources.time_adjusted + dateTime.ToString(" MMM.dd,yyyy H:mm", CULTUREINFO_US);
+				DateTime demoAdjustedTime = mDateCreated.AddMinutes(connectingWatch.HTCityTimeInfo.TimeZone);
+				mAdjustedLabel.Text = EDIFICE.Resx.AppResources.time_adjusted + demoAdjustedTime.ToString(ADJUSTMENT_FORMAT, CULTUREINFO_US);
 			}
 			else if (Watch == null)
 			{
@@ -565,8 +564,8 @@ namespace EDIFICE
 				{
 					// The stored update time plus the home time zone offset in minutes, shown with
 					// the US format. Example: 01:00 with +540 shows 10:00.
-					DateTime dateTime2 = registeredWatch.LastUpdatedTime.AddMinutes(cityTimeInfo.TimeZone);
-					mAdjustedLabel.Text = EDIFICE.Resx.AppResources.time_adjusted + dateTime2.ToString(" MMM.dd,yyyy H:mm", CULTUREINFO_US);
+					DateTime adjustedTime = registeredWatch.LastUpdatedTime.AddMinutes(cityTimeInfo.TimeZone);
+					mAdjustedLabel.Text = EDIFICE.Resx.AppResources.time_adjusted + adjustedTime.ToString(ADJUSTMENT_FORMAT, CULTUREINFO_US);
 				}
 			}
 			// The label can be faded out by the swap, so it is shown again every refresh.
@@ -575,8 +574,8 @@ namespace EDIFICE
 
 		private void RefreshCityInfo()
 		{
-			City city = null;
-			City city2 = null;
+			City htCity = null;
+			City wtCity = null;
 			bool isConnected = false;
 			if (Watch != null)
 			{
@@ -584,36 +583,36 @@ namespace EDIFICE
 				{
 					isConnected = true;
 					ConnectingWatch connectingWatch = Watch as ConnectingWatch;
-					city = connectingWatch.HTCity;
-					city2 = connectingWatch.WTCity;
+					htCity = connectingWatch.HTCity;
+					wtCity = connectingWatch.WTCity;
 				}
 				else if (Watch is RegisteredWatch)
 				{
 					RegisteredWatch registeredWatch = Watch as RegisteredWatch;
-					city = registeredWatch.HTCity;
-					city2 = registeredWatch.WTCity;
+					htCity = registeredWatch.HTCity;
+					wtCity = registeredWatch.WTCity;
 				}
 			}
 			// Providers are swapped with the updater stopped; the updater is started again only if
 			// it was running.
 			bool isClockUpdaterRunning = CardNavigation.IsClockUpdaterRunning;
 			CardNavigation.StopClockUpdater();
-			if (city != null && city2 != null)
+			if (htCity != null && wtCity != null)
 			{
-				mHtInfoView.SetCity(city);
-				mWtInfoView.SetCity(city2);
-				CardNavigation.RegisterClock(mHtInfoView, new RawTimeProvider(city));
-				CardNavigation.RegisterClock(mWtInfoView, new RawTimeProvider(city2));
+				mHtInfoView.SetCity(htCity);
+				mWtInfoView.SetCity(wtCity);
+				CardNavigation.RegisterClock(mHtInfoView, new RawTimeProvider(htCity));
+				CardNavigation.RegisterClock(mWtInfoView, new RawTimeProvider(wtCity));
 			}
 			else
 			{
 				// Default cities from CityData when there is no watch or either city is missing.
-				City city3 = CityData.Instance.GetCity(281u);
-				City city4 = CityData.Instance.GetCity(202u);
-				mHtInfoView.SetCity(city3);
-				mWtInfoView.SetCity(city4);
-				CardNavigation.RegisterClock(mHtInfoView, new RawTimeProvider(city3));
-				CardNavigation.RegisterClock(mWtInfoView, new RawTimeProvider(city4));
+				City htDefCity = CityData.Instance.GetCity(281u);
+				City wtDefCity = CityData.Instance.GetCity(202u);
+				mHtInfoView.SetCity(htDefCity);
+				mWtInfoView.SetCity(wtDefCity);
+				CardNavigation.RegisterClock(mHtInfoView, new RawTimeProvider(htDefCity));
+				CardNavigation.RegisterClock(mWtInfoView, new RawTimeProvider(wtDefCity));
 			}
 			mHtInfoView.SetIsConnected(isConnected);
 			mWtInfoView.SetIsConnected(isConnected);
@@ -632,27 +631,27 @@ namespace EDIFICE
 
 		private void MWorldtimeButton_Clicked(object sender, EventArgs e)
 		{
-			City city = null;
-			City city2 = null;
+			City htCity = null;
+			City wtCity = null;
 			if (Watch != null)
 			{
 				if (Watch is ConnectingWatch)
 				{
 					ConnectingWatch connectingWatch = Watch as ConnectingWatch;
-					city = connectingWatch.HTCity;
-					city2 = connectingWatch.WTCity;
+					htCity = connectingWatch.HTCity;
+					wtCity = connectingWatch.WTCity;
 				}
 				else if (Watch is RegisteredWatch)
 				{
 					RegisteredWatch registeredWatch = Watch as RegisteredWatch;
-					city = registeredWatch.HTCity;
-					city2 = registeredWatch.WTCity;
+					htCity = registeredWatch.HTCity;
+					wtCity = registeredWatch.WTCity;
 				}
 			}
 			AdobeAnalytics.AdobeMobileAnalytics instance = AdobeAnalytics.AdobeMobileAnalytics.Instance;
-			// city and city2 stay null without a watch, and a missing name is then passed as
+			// htCity and wtCity stay null without a watch, and a missing name is then passed as
 			// null.
-			instance.ActionStartWorldTimeSetting(city?.CityName, city2?.CityName);
+			instance.ActionStartWorldTimeSetting(htCity?.CityName, wtCity?.CityName);
 			// Settings only open while not swapping and while a watch is connected.
 			if (!IsInSwapCity && Watch is ConnectingWatch)
 			{
@@ -681,31 +680,31 @@ namespace EDIFICE
 
 		private async void SwapButton()
 		{
-			City city = null;
-			City city2 = null;
+			City htCity = null;
+			City wtCity = null;
 			if (Watch != null)
 			{
 				if (Watch is ConnectingWatch)
 				{
 					ConnectingWatch connectingWatch = Watch as ConnectingWatch;
-					city = connectingWatch.HTCity;
-					city2 = connectingWatch.WTCity;
+					htCity = connectingWatch.HTCity;
+					wtCity = connectingWatch.WTCity;
 				}
 				else if (Watch is RegisteredWatch)
 				{
 					RegisteredWatch registeredWatch = Watch as RegisteredWatch;
-					city = registeredWatch.HTCity;
-					city2 = registeredWatch.WTCity;
+					htCity = registeredWatch.HTCity;
+					wtCity = registeredWatch.WTCity;
 				}
 			}
 			AdobeAnalytics.AdobeMobileAnalytics instance = AdobeAnalytics.AdobeMobileAnalytics.Instance;
 			// A missing city name is passed as null, as in MWorldtimeButton_Clicked.
-			instance.ActionStartWorldTimeSwitching(city?.CityName, city2?.CityName);
-			if (mWatchProvider.GetWatch() is ConnectingWatch connectingWatch2)
+			instance.ActionStartWorldTimeSwitching(htCity?.CityName, wtCity?.CityName);
+			if (mWatchProvider.GetWatch() is ConnectingWatch watch)
 			{
 				// A watch that cannot swap gets an alert; otherwise the preview starts only if
 				// none is running.
-				if (!connectingWatch2.EnabledSwapHTWTCity)
+				if (!watch.EnabledSwapHTWTCity)
 				{
 					await CardNavigation.Owner.DisplayAlert("", EDIFICE.Resx.AppResources.city_swapping_is_not, EDIFICE.Resx.AppResources.ok);
 				}
@@ -720,8 +719,8 @@ namespace EDIFICE
 		{
 			string title = EDIFICE.Resx.AppResources.time_is_out_of_sync;
 			string message = EDIFICE.Resx.AppResources.the_time_displayed_in_the_application_may_differ_depending_on_the_operation_of_the_watch;
-			bool flag = await CardNavigation.Owner.DisplayAlert(title, message, EDIFICE.Resx.AppResources.yes, EDIFICE.Resx.AppResources.no);
-			if (flag)
+			bool result = await CardNavigation.Owner.DisplayAlert(title, message, EDIFICE.Resx.AppResources.yes, EDIFICE.Resx.AppResources.no);
+			if (result)
 			{
 				aCallback();
 			}
@@ -872,33 +871,33 @@ namespace EDIFICE
 			mHtInfoView.ClockView.Opacity = 0.0;
 			mHtInfoView.ClockView.TranslationX = 0.0;
 			Animation animation = new Animation();
-			uint num = 700u;
-			animation.Add(0.0, 700.0 / (double)num, new Animation(delegate(double y)
+			uint duration = 700u;
+			animation.Add(0.0, 700.0 / (double)duration, new Animation(delegate(double y)
 			{
 				mSendButton.TranslationY = y;
 			}, mSendButton.TranslationY, 0.0, Easing.CubicOut));
-			animation.Add(0.0, 700.0 / (double)num, new Animation(delegate(double o)
+			animation.Add(0.0, 700.0 / (double)duration, new Animation(delegate(double o)
 			{
-				foreach (View mFadedOutView in mFadedOutViews)
+				foreach (View fadedOutView in mFadedOutViews)
 				{
 					// Max keeps views that are already partly shown from dimming again.
-					mFadedOutView.Opacity = Math.Max(mFadedOutView.Opacity, o);
+					fadedOutView.Opacity = Math.Max(fadedOutView.Opacity, o);
 				}
 				homePage.NavigationBar.Opacity = o;
-				foreach (View mFadedInView in mFadedInViews)
+				foreach (View fadedInView in mFadedInViews)
 				{
-					mFadedInView.Opacity = 1.0 - o;
+					fadedInView.Opacity = 1.0 - o;
 				}
 				CardNavigation.ChangeTabOpacity(o);
 				CardNavigation.TabBorder.Opacity = o;
 				CardNavigation.TabFocus.Opacity = o;
 				CardNavigation.TabFocusBg.Opacity = CardNavigationControlQXR500.TAB_BG_OPACITY * o;
 			}, 0.0, 1.0));
-			animation.Add(0.0, 700.0 / (double)num, new Animation(delegate(double x)
+			animation.Add(0.0, 700.0 / (double)duration, new Animation(delegate(double x)
 			{
 				mWtInfoView.Caption.TranslationX = x;
 			}, mWtInfoView.Caption.TranslationX, 0.0, Easing.CubicOut));
-			animation.Add(0.0, 700.0 / (double)num, new Animation(delegate(double o)
+			animation.Add(0.0, 700.0 / (double)duration, new Animation(delegate(double o)
 			{
 				mWtInfoView.CityNameLabel.Opacity = o;
 				mWtInfoView.DateView.Opacity = o;
@@ -908,13 +907,13 @@ namespace EDIFICE
 				mHtInfoView.ClockView.Opacity = o;
 			}, 0.0, 1.0, Easing.CubicOut));
 			WatchView watchView = CardNavigation.WatchView;
-			animation.Add(0.0, 700.0 / (double)num, new Animation(delegate(double y)
+			animation.Add(0.0, 700.0 / (double)duration, new Animation(delegate(double y)
 			{
 				watchView.TranslationY = y;
 			}, watchView.TranslationY, mWatchTransYBeforeSwap, Easing.CubicOut));
 			// On completion the views are taken from the watch again, so what the watch reports
 			// wins over the preview cities.
-			mSwapFinishAnimName = homePage.StartAnimation(animation, num, null, delegate
+			mSwapFinishAnimName = homePage.StartAnimation(animation, duration, null, delegate
 			{
 				mSwapFinishAnimName = null;
 				mFadedInViews.Clear();
@@ -979,8 +978,8 @@ namespace EDIFICE
 						// Time spent capturing the screen, capped at 700 ms, is taken from the
 						// 1700 ms cancel sequence so the whole cancel takes about the same time.
 						// Example: 300 ms capture gives 1400.
-						uint num = (uint)Math.Min(stopwatch.ElapsedMilliseconds, 700L);
-						uint produceTime = 1700 - num;
+						uint processAnimTime = (uint)Math.Min(stopwatch.ElapsedMilliseconds, 700L);
+						uint produceTime = 1700 - processAnimTime;
 						HomePage homePage = CardNavigation.Owner as HomePage;
 						Animation animation = new Animation();
 						mCancelView.Opacity = 1.0;
@@ -1009,19 +1008,19 @@ namespace EDIFICE
 								mHtInfoView.DateView.TranslationX = 0.0;
 								mHtInfoView.ClockView.TranslationX = 0.0;
 								mSendButton.TranslationY = 0.0;
-								foreach (View mFadedOutView in mFadedOutViews)
+								foreach (View fadedOutView in mFadedOutViews)
 								{
 									// The navigation bar and title image are left for the next
 									// animation, which fades them in as the captured image fades
 									// out.
-									if (mFadedOutView != homePage.NavigationBar && mFadedOutView != homePage.TitleImage)
+									if (fadedOutView != homePage.NavigationBar && fadedOutView != homePage.TitleImage)
 									{
-										mFadedOutView.Opacity = 1.0;
+										fadedOutView.Opacity = 1.0;
 									}
 								}
-								foreach (View mFadedInView in mFadedInViews)
+								foreach (View fadedInView in mFadedInViews)
 								{
-									mFadedInView.Opacity = 0.0;
+									fadedInView.Opacity = 0.0;
 								}
 								CardNavigation.ChangeTabOpacity(1.0);
 								CardNavigation.TabBorder.Opacity = 1.0;
@@ -1047,7 +1046,7 @@ namespace EDIFICE
 							homePage.NavigationBar.Opacity = 1.0 - v;
 							homePage.TitleImage.Opacity = 1.0 - v;
 							mCancelView.Opacity = v;
-						}, produceTime, 1000 - num, 700.0, 1.0, 0.0);
+						}, produceTime, 1000 - processAnimTime, 700.0, 1.0, 0.0);
 						mSwapFinishAnimName = homePage.StartAnimation(animation, produceTime, null, delegate
 						{
 							mSwapFinishAnimName = null;
@@ -1220,7 +1219,7 @@ namespace EDIFICE
 			// The second hand travels at most 180 seconds plus the leftover seconds of the
 			// difference, so it keeps spinning without sweeping hours. Example: 7230 seconds gives
 			// 180 + 30 = 210.
-			double htSecondHandMoving = Math.Min(180, htMovingSeconds) + (double)(htMovingSeconds % 60);
+			double htSecondHandMoving = Math.Min(180, htMovingSeconds) + htMovingSeconds % 60;
 			int wtMovingSeconds = htSeconds - wtSeconds;
 			if (wtMovingSeconds < 0)
 			{
@@ -1232,16 +1231,16 @@ namespace EDIFICE
 				// Home hands go from the home time toward the world time; angles are 6 degrees per
 				// second or minute and 30 degrees per hour on a 12-hour face. Example: 37800 s
 				// (10:30) puts the minute hand at 180 and the hour hand at 315.
-				double htSecond = (double)(htSeconds + (double)htMovingSeconds * v) % 86400.0;
-				double angle = (double)(htSeconds + htSecondHandMoving * v) % 60.0 * 6.0;
-				double angle2 = htSecond / 60.0 % 60.0 * 6.0;
-				double angle3 = htSecond / 60.0 / 60.0 % 12.0 * 30.0;
-				watchView.AdjustHand(HandType.Second, angle);
-				watchView.AdjustHand(HandType.MinHome, angle2);
-				watchView.AdjustHand(HandType.Hour12Home, angle3);
+				double htSecond = (htSeconds + htMovingSeconds * v) % 86400.0;
+				double htSecondHandMove = (htSeconds + htSecondHandMoving * v) % 60.0 * 6.0;
+				double htMin = htSecond / 60.0 % 60.0 * 6.0;
+				double htHour = htSecond / 60.0 / 60.0 % 12.0 * 30.0;
+				watchView.AdjustHand(HandType.Second, htSecondHandMove);
+				watchView.AdjustHand(HandType.MinHome, htMin);
+				watchView.AdjustHand(HandType.Hour12Home, htHour);
 				// World hands go the other way, toward the home time, and get raw seconds, minutes
 				// and hours rather than degrees.
-				double wtSecond = (double)(wtSeconds + (double)wtMovingSeconds * v) % 86400.0;
+				double wtSecond = (wtSeconds + wtMovingSeconds * v) % 86400.0;
 				double wtMin = wtSecond / 60.0 % 60.0;
 				double wtHour = wtSecond / 60.0 / 60.0;
 				watchView.AdjustHand(HandType.SecHand, wtSecond % 60.0);
@@ -1295,14 +1294,14 @@ namespace EDIFICE
 			mHtInfoView.ClockView.TranslationX = 0.0;
 			mHtInfoView.SetCity(mWtCityForSwap);
 			mSendButton.TranslationY = 0.0;
-			foreach (View mFadedOutView in mFadedOutViews)
+			foreach (View fadedOutView in mFadedOutViews)
 			{
-				mFadedOutView.Opacity = 1.0;
+				fadedOutView.Opacity = 1.0;
 			}
 			CardNavigation.Owner.NavigationBar.Opacity = 1.0;
-			foreach (View mFadedInView in mFadedInViews)
+			foreach (View fadedInView in mFadedInViews)
 			{
-				mFadedInView.Opacity = 0.0;
+				fadedInView.Opacity = 0.0;
 			}
 			WatchView watchView = CardNavigation.WatchView;
 			watchView.FlashHands(0.0);

@@ -1488,12 +1488,12 @@ namespace EDIFICE
             // only when the second changes, so the adjustment is not called every frame.
             anim.Add(0 / (double)all, saveTime / (double)all, new Animation(v =>
             {
-                int sec2 = watch.HTCityTimeInfo.DateTime.Second;
+                int second = watch.HTCityTimeInfo.DateTime.Second;
 
-                if (sec != sec2)
+                if (sec != second)
                 {
                     mWtInfoView.Update(watch.WTCityTimeInfo.DateTime);
-                    sec = sec2;
+                    sec = second;
                     // 6 degrees per second.
                     watchView.AdjustHand(HandType.Second, sec * 6);
                 }
@@ -1544,7 +1544,7 @@ namespace EDIFICE
             // Offset that centres the caption within one 148-wide city cell, taken relative to its
             // current X.
             var diff = (elementWidth - mWtInfoView.Caption.Width) / 2;
-            var dx1 = diff - (double)mWtInfoView.Caption.X;
+            var dx1 = diff - mWtInfoView.Caption.X;
 
             anim.Add(500 / (double)all, 1500 / (double)all, new Animation(x =>
             {

@@ -341,11 +341,11 @@ namespace EDIFICE
 
         private CasioListView MakeLapTimeListView()
         {
-            var clt = new DataTemplate(typeof(StopwatchDataListCell));
+            var dataTemplate = new DataTemplate(typeof(StopwatchDataListCell));
 
-            clt.SetBinding(StopwatchDataListCell.LapNoProperty, "LapNo");
-            clt.SetBinding(StopwatchDataListCell.LapTimeProperty, "LapTime");
-            clt.SetBinding(StopwatchDataListCell.CheckedProperty, "Checked");
+            dataTemplate.SetBinding(StopwatchDataListCell.LapNoProperty, "LapNo");
+            dataTemplate.SetBinding(StopwatchDataListCell.LapTimeProperty, "LapTime");
+            dataTemplate.SetBinding(StopwatchDataListCell.CheckedProperty, "Checked");
 
             var list = new CasioListView()
             {
@@ -353,7 +353,7 @@ namespace EDIFICE
                 HorizontalOptions = LayoutOptions.FillAndExpand,
                 RowHeight = CELL_HEIGHT,
                 SeparatorVisibility = SeparatorVisibility.None,
-                ItemTemplate = clt,
+                ItemTemplate = dataTemplate,
                 ItemsSource = mViewContent,
                 SelectionStyle = CasioListView.SelectionStyleState.None
             };
@@ -808,8 +808,8 @@ namespace EDIFICE
 
             mFooterAnimations = new Animation();
             CasioAnimUtils.AddAnimation(mFooterAnimations, callback,
-                                (double)aAnimLength, 0,
-                                (double)aAnimLength, 1,
+                                aAnimLength, 0,
+                                aAnimLength, 1,
                                 0, Easing.CubicOut);
 
             // The stored name is cleared when the animation completes, which marks that no footer
@@ -821,12 +821,12 @@ namespace EDIFICE
         {
             if (aAnimation)
             {
-                double startY = 60;
-                HideFooterAnimation(mFooterControl, 200, startY);
+                double finalYPos = DELETE_BUTTON_HEIGHT;
+                HideFooterAnimation(mFooterControl, 200, finalYPos);
             }
             else
             {
-                mFooterControl.TranslationY = 60;
+                mFooterControl.TranslationY = DELETE_BUTTON_HEIGHT;
                 mFooterVisible = false;
             }
         }
@@ -850,8 +850,8 @@ namespace EDIFICE
 
             mFooterAnimations = new Animation();
             CasioAnimUtils.AddAnimation(mFooterAnimations, callback,
-                            (double)aAnimLength, 0,
-                            (double)aAnimLength, 0,
+                            aAnimLength, 0,
+                            aAnimLength, 0,
                             1, Easing.CubicIn);
 
             mFooterAnimationName = StartAnimation(mFooterAnimations, aAnimLength, null, () => { mFooterAnimationName = null; }, 16);
@@ -1105,13 +1105,13 @@ namespace EDIFICE
                     mNoLabel.HorizontalTextAlignment = TextAlignment.Center;
                     // The number label's width is measured from its current text plus 10, so
                     // Relayout must run after No is set.
-                    var wideth = mUtil.GetMeasureText(mNoLabel) + VERTICAL_MARGIN;
+                    var noLabelWidth = mUtil.GetMeasureText(mNoLabel) + VERTICAL_MARGIN;
                     AbsoluteLayout.SetLayoutFlags(mNoLabel, AbsoluteLayoutFlags.YProportional);
-                    AbsoluteLayout.SetLayoutBounds(mNoLabel, new Rectangle(55, 0.5, wideth, AutoSize));
+                    AbsoluteLayout.SetLayoutBounds(mNoLabel, new Rectangle(55, 0.5, noLabelWidth, AutoSize));
 
-                    var width2 = mLapTimeLabel.MinimumWidthRequest;
+                    var lapTimeWidth = mLapTimeLabel.MinimumWidthRequest;
                     AbsoluteLayout.SetLayoutFlags(mLapTimeLabel, AbsoluteLayoutFlags.YProportional);
-                    AbsoluteLayout.SetLayoutBounds(mLapTimeLabel, new Rectangle(111, 0.5, width2, AutoSize));
+                    AbsoluteLayout.SetLayoutBounds(mLapTimeLabel, new Rectangle(111, 0.5, lapTimeWidth, AutoSize));
 
                     // Centres the check mark in the 55-wide column left of the lap number: (55 -
                     // 22) / 2 = 16.5.

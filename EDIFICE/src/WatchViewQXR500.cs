@@ -989,14 +989,14 @@ namespace EDIFICE
             }
             Log.Debug("", "WatchViewQXR500.AdjustHomeCity() : Dst={0}",
                 aCity.CityTimeInfo.Dst);
-            bool tf = aCity.CityTimeInfo.Dst;
+            bool dst = aCity.CityTimeInfo.Dst;
             foreach (KeyValuePair<WatchMode, PartAndView> kv in mModeDSTMarkMap)
             {
                 // The world-time screen is skipped so that a home-city change does not overwrite
                 // the world city's DST state.
                 if (kv.Key != WatchMode.CasioMenu_WorldTimeTop)
                 {
-                    ChangeAlternativeImage(kv.Value, tf);
+                    ChangeAlternativeImage(kv.Value, dst);
                 }
             }
         }
@@ -1553,11 +1553,11 @@ namespace EDIFICE
             WPartsQXR500 part = (WPartsQXR500)aPart;
             if (part.IsBluetoothPart)
             {
-                PartAndView aov =
+                PartAndView partAndView =
                     new PartAndView(aPart, aImage);
                 // Dictionary.Add throws ArgumentException on a repeated key. Each mode may
                 // therefore hold at most one LCDBluetooth part across all of its lists.
-                mBluetoothMarkMap.Add(aWatchMode, aov);
+                mBluetoothMarkMap.Add(aWatchMode, partAndView);
             }
 
         }
