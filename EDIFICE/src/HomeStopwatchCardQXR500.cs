@@ -523,11 +523,11 @@ namespace EDIFICE
 				// until it finishes.
 				if (mLogImportOverlay == null)
 				{
-					// Marks the import as manual so watch-initiated transmit events, which share
-					// the overlay, do not open a second overlay or process the result twice.
-					mIsManualLogImport = true;
 					if (IsConnected)
 					{
+						// Marks the import as manual so watch-initiated transmit events, which share
+						// the overlay, do not open a second overlay or process the result twice.
+						mIsManualLogImport = true;
 						mLogImportOverlay = new LoadingOverlay ();
 						mHomePage.Navigation.ShowOverlay (mLogImportOverlay);
 						if (App.Model.IsDemoMode)
