@@ -608,11 +608,11 @@ namespace EDIFICE
 				// nothing until OnLogImportCompleted clears it.
 				if (mLogImportOverlay == null)
 				{
-					// This flag is set even on the disconnected path. It is cleared only in
-					// OnLogImportCompleted, and only when an overlay exists.
-					mIsManualLogImport = true;
 					if (IsConnected)
 					{
+						// Set only with an overlay, because OnLogImportCompleted clears it only
+						// when an overlay exists.
+						mIsManualLogImport = true;
 						mLogImportOverlay = new LoadingOverlay();
 						// 読込中アイコン表示
 						mHomePage.Navigation.ShowOverlay(mLogImportOverlay);
