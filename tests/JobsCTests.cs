@@ -83,6 +83,18 @@ namespace EDIFICE.Tests
         }
 
         [Fact]
+        public void AlarmSentOffThenSwitchedOnAndSentAgainIsOnOnTheWatch()
+        {
+            var app = new HostProcess().Run("QXR500", Then(PairR500,
+                "tap Utility", "wait 2", "tap ATButton_Alarm1", "wait 3", "tap Send setting to watch", "wait 4",
+                "toggle 3", "tap Send setting to watch", "wait 4", "back", "wait 2", "tap ATButton_Alarm1", "wait 3"));
+            var card = app.Screens.Last(s => HostProcess.PageOf(s) == "HomePageQXR500");
+            Assert.Matches(@"\. Alarm 1\r?\n.*\r?\n\s*\d+\. 0:00\r?\n", card);
+            Assert.Equal("UtilityAlarmPage", HostProcess.PageOf(app.Last));
+            Assert.Contains("Switch: on", app.Last);
+        }
+
+        [Fact]
         public void TimeSignalTurnedOnIsSentAndShownOnTheCardAndOnTheReopenedPage()
         {
             var app = new HostProcess().Run("QXR500", Then(PairR500,

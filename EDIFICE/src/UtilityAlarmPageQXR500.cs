@@ -156,10 +156,15 @@ namespace EDIFICE
                 this.Navigation.ShowOverlay(this.mLoadingOverlay);
 
                 // With the switch off, the alarm is sent as OFF, whatever tab and time are
-                // still held in mChangeAlarmInfo.
+                // still held in mChangeAlarmInfo. Switched on again after that, it is sent
+                // with the condition of the tab shown.
                 if (this.mAlarmSwitch.IsToggled == false)
                 {
                     this.mChangeAlarmInfo.AlarmCondition = AlarmCondition.OFF;
+                }
+                else if (this.mChangeAlarmInfo.AlarmCondition == AlarmCondition.OFF)
+                {
+                    this.mChangeAlarmInfo.AlarmCondition = IndexToSetType(this.mTabPage[1].IsVisible ? 1 : 0);
                 }
 
                 // This uses the same index-0-to-slot-1 mapping as the read and write-response
