@@ -95,6 +95,15 @@ namespace EDIFICE.Tests
         }
 
         [Fact]
+        public void AlarmSentOnThenSwitchedOffCanBeSentOffOnThePage()
+        {
+            var app = new HostProcess().Run("QXR500", Then(PairR500,
+                "tap Utility", "wait 2", "tap ATButton_Alarm1", "wait 3", "toggle 3", "tap Send setting to watch", "wait 4",
+                "toggle 3", "tap Send setting to watch", "wait 4", "back", "wait 2"));
+            Assert.Matches(@"\. Alarm 1\r?\n.*\r?\n\s*\d+\. Off\r?\n", app.Last);
+        }
+
+        [Fact]
         public void TimeSignalTurnedOnIsSentAndShownOnTheCardAndOnTheReopenedPage()
         {
             var app = new HostProcess().Run("QXR500", Then(PairR500,

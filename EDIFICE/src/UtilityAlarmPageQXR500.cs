@@ -542,6 +542,7 @@ namespace EDIFICE
                 {
                     this.mSelectAlarmInfo = this.mALMData.GetAlarmInfo(this.mIndex);
                 }
+                this.mSelectAlarmSwitch = this.mAlarmSwitch.IsToggled;
                 // Only on success is the overlay told to hide with the flag set. The alert is
                 // shown after the overlay has gone.
                 hide = true;
