@@ -281,8 +281,8 @@ namespace EDIFICE
                                 var walkthroughPage = new WalkthroughPageQXR500(true);
                                 Navigation.Push(walkthroughPage, AppModel.CreateBackgroundView(false), false);
                                 AppSettings.Instance.ShowWalkThrough(Watch.Identifier, true);
-                                IsUserInteractionEnable = true;
                             }
+                            IsUserInteractionEnable = true;
                         });
 
                     }
