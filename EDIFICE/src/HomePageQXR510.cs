@@ -306,8 +306,8 @@ namespace EDIFICE
                                 Navigation.Push(page, AppModel.CreateBackgroundView(isCreateView: false), animated: false);
 
                                 AppSettings.Instance.ShowWalkThrough(Watch.Identifier, true);
-                                IsUserInteractionEnable = true;
                             }
+                            IsUserInteractionEnable = true;
                         });
                     }
                     else

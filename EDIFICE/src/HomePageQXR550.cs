@@ -249,9 +249,9 @@ namespace EDIFICE
                                 WalkthroughPageQXR550 sWalkthroughPage = new WalkthroughPageQXR550(true);
                                 Navigation.Push(sWalkthroughPage, AppModel.CreateBackgroundView(false), false);
                                 AppSettings.Instance.ShowWalkThrough(this.Watch.Identifier, true);
-                                // ユーザ操作を受け付ける状態に戻す
-                                IsUserInteractionEnable = true;
                             }
+                            // ユーザ操作を受け付ける状態に戻す
+                            IsUserInteractionEnable = true;
                         });
                     }
                     else
