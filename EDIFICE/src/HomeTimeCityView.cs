@@ -532,11 +532,11 @@ namespace EDIFICE
 				break;
 			}
 			
-			// The range opacity is applied together with the button text. So a new opacity takes
-			// effect only when the button text changes.
+			// The range opacity is applied on each update, since the period type can change while
+			// the button text stays the same.
+			mSummertimeRange.Opacity = rangeOpacity;
 			if (summertimeButtonText != mSummertimeButton.Text)
 			{
-				mSummertimeRange.Opacity = rangeOpacity;
 				mSummertimeButton.Text = summertimeButtonText;
 			}
 			// ============================
