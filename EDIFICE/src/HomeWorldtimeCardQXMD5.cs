@@ -1239,7 +1239,7 @@ namespace EDIFICE
 				watchView.AdjustHand(HandType.WorldTimeMinute, wtMA); // 副針(分針2)
 				watchView.AdjustHand(HandType.WorldTimeHour, wtHA); // 副針(時針2)
 				watchView.AdjustHand(HandType.WorldTimeAP, wtDA); // 副針(時間Dウィールカムスイッチ開(時針2))
-				watchView.AdjustHand(HandType.WorldTimeSecond, wtSec % 60); // 副針(秒針2)
+				watchView.AdjustHand(HandType.WorldTimeSecond, wtSec % 60 * 6); // 副針(秒針2)
 			}, 0, 1, Easing.CubicInOut, () =>
 			{
 				// When the sweep ends, the watch picture's cities are set to the swapped pair. The
