@@ -1032,6 +1032,8 @@ namespace EDIFICE
                 {
                     CardNavigation.WatchView.AdjustHomeCity( watch.HTCity );
                     CardNavigation.WatchView.AdjustWorldCity( watch.WTCity );
+                    mHtInfoView.SetCity( watch.HTCity );
+                    mWtInfoView.SetCity( watch.WTCity );
 
                     // ClockUpdaterにクロックビューを登録する
                     CardNavigation.RegisterClock( mHtInfoView, watch.HTCity );
