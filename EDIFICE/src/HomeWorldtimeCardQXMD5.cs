@@ -875,6 +875,8 @@ namespace EDIFICE
 				{
 					CardNavigation.WatchView.AdjustHomeCity(watch.HTCity);
 					CardNavigation.WatchView.AdjustWorldCity(watch.WTCity);
+					mHtInfoView.SetCity(watch.HTCity);
+					mWtInfoView.SetCity(watch.WTCity);
 					CardNavigation.RegisterClock(mHtInfoView, watch.HTCity);
 					CardNavigation.RegisterClock(mWtInfoView, watch.WTCity);
 					CardNavigation.StartClockUpdater();
