@@ -881,6 +881,8 @@ namespace EDIFICE
 				{
 					CardNavigation.WatchView.AdjustHomeCity(watchHolder.HTCity);
 					CardNavigation.WatchView.AdjustWorldCity(watchHolder.WTCity);
+					mHtInfoView.SetCity(watchHolder.HTCity);
+					mWtInfoView.SetCity(watchHolder.WTCity);
 					CardNavigation.RegisterClock(mHtInfoView, watchHolder.HTCity);
 					CardNavigation.RegisterClock(mWtInfoView, watchHolder.WTCity);
 					CardNavigation.StartClockUpdater();
