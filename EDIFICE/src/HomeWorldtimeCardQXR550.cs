@@ -759,10 +759,14 @@ namespace EDIFICE
                 // enabled again in either case.
                 if (watch != null)
                 {
-                    // The face and clocks are taken back from the watch, not from the snapshots,
-                    // so the final state follows what the watch reports after the write.
+                    // The face, the info views and the clocks are taken back from the watch, not
+                    // from the snapshots, so the final state follows what the watch reports after
+                    // the write.
                     CardNavigation.WatchView.AdjustHomeCity(watch.HTCity);
                     CardNavigation.WatchView.AdjustWorldCity(watch.WTCity);
+
+                    mHtInfoView.SetCity(watch.HTCity);
+                    mWtInfoView.SetCity(watch.WTCity);
 
                     CardNavigation.RegisterClock(mHtInfoView, watch.HTCity);
                     CardNavigation.RegisterClock(mWtInfoView, watch.WTCity);
