@@ -764,7 +764,7 @@ namespace AdobeAnalytics
             context.Add("geo_condition", reason);
 
             // 記録
-            mAdobeAnalytics.TrackAction(AdobeConstants.ACTION_SUCCESS_LOCATIONINFO, context);
+            mAdobeAnalytics.TrackAction(AdobeConstants.ACTION_FAILED_LOCATIONINFO, context);
         }
 
         // 決定した時刻表示単位アナリティクス記録
