@@ -875,6 +875,8 @@ namespace EDIFICE
 				{
 					CardNavigation.WatchView.AdjustHomeCity(watch.HTCity);
 					CardNavigation.WatchView.AdjustWorldCity(watch.WTCity);
+					mHtInfoView.SetCity(watch.HTCity);
+					mWtInfoView.SetCity(watch.WTCity);
 					CardNavigation.RegisterClock(mHtInfoView, watch.HTCity);
 					CardNavigation.RegisterClock(mWtInfoView, watch.WTCity);
 					CardNavigation.StartClockUpdater();
@@ -1239,7 +1241,7 @@ namespace EDIFICE
 				watchView.AdjustHand(HandType.WorldTimeMinute, wtMA); // 副針(分針2)
 				watchView.AdjustHand(HandType.WorldTimeHour, wtHA); // 副針(時針2)
 				watchView.AdjustHand(HandType.WorldTimeAP, wtDA); // 副針(時間Dウィールカムスイッチ開(時針2))
-				watchView.AdjustHand(HandType.WorldTimeSecond, wtSec % 60); // 副針(秒針2)
+				watchView.AdjustHand(HandType.WorldTimeSecond, wtSec % 60 * 6); // 副針(秒針2)
 			}, 0, 1, Easing.CubicInOut, () =>
 			{
 				// When the sweep ends, the watch picture's cities are set to the swapped pair. The
